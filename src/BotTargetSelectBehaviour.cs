@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public abstract class BotTargetSelectBehaviour 
+{
+   public abstract Vector3 TransformTargetPointForBot(Vector3 BotPos, Vector3 targetPointForModif, PlayerController source);
+   
+   public BotTargetSelectBehaviour ShallowCopy()
+   {
+       // Shallow copy only: reference-type fields remain shared across every bot that receives a
+       // copy.
+       return (BotTargetSelectBehaviour)this.MemberwiseClone(); 
+   }
+}

@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public partial class HealthbarRoot : MonoBehaviour
+{
+	/// <summary>
+	/// Each bar's sibling index follows its position in _healthBars, and later siblings draw on
+	/// top.
+	/// </summary>
+	void Update()
+	{
+		var sorted = _healthBars.OrderBy(x => x.DistanceToCamera);
+		for (int i = 0; i < _healthBars.Count; i++)
+		{
+			int siblindIdx = _healthBars[i].HealthbarInstance.GetSiblingIndex();
+			int idx = i;
+			if (siblindIdx != idx)
+			{
+				_healthBars[i].HealthbarInstance.SetSiblingIndex(idx);
+			}
+		}
+	}
+
+	public void AddHealthBar(HealthBar bar)
+	{
+		_healthBars.Add(bar);
+		// worldPositionStays false keeps the prefab's local layout under the root.
+		bar.HealthbarInstance.SetParent(transform, worldPositionStays: false);
+	}
+
+	public void RemoveHealthBar(HealthBar bar)
+	{
+		if (bar == null)
+		{
+			return;
+		}
+		if (_healthBars != null)
+		{
+			_healthBars.Remove(bar);
+		}
+		Destroy(bar.HealthbarInstance.gameObject);
+	}
+}

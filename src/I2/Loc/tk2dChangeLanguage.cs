@@ -1,0 +1,20 @@
+using UnityEngine;
+
+namespace I2.Loc
+{
+	public class tk2dChangeLanguage : MonoBehaviour
+	{
+		public void SetLanguage_English () { SetLanguage ("English"); }
+		public void SetLanguage_French  () { SetLanguage ("French"); }
+		public void SetLanguage_Spanish () { SetLanguage ("Spanish"); }
+
+		/// <summary>
+		/// Names missing from the language list are ignored and the current language stays.
+		/// </summary>
+		public void SetLanguage (string LangName)
+		{
+			if (LocalizationManager.HasLanguage (LangName))
+				LocalizationManager.CurrentLanguage = LangName;
+		}
+	}
+}

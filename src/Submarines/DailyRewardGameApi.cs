@@ -1,0 +1,89 @@
+using System;
+using System.Xml.Serialization;
+using DraviBex;
+using DraviBex.SharedLogicClient;
+using DraviBex.SharedLogic.Modules;
+using DraviBex.Utils;
+using UnityEngine;
+
+namespace Submarines
+{
+    public partial class DailyRewardGameApi : MonoBehaviour, IDailyRewardsConcreteGameInterface
+    {
+        private void Start()
+        {
+            UnityDI.ContainerHolder.Container.BuildUp(this);
+        }
+
+        /// <summary>
+        /// A null result means nothing was claimed. On success the claimed rewards are kept.
+        /// </summary>
+        public bool Claim(bool withBonus)
+        {
+            var rewards = SharedLogicCommand.DailyRewardsConcreteModule.ClaimAllRewards(withBonus);
+
+            if(rewards == null)
+            {
+                return false;
+            }
+
+            _rewardDefs = rewards;
+            return true;
+        }
+
+        public void SetCurrentDay(int day)
+        {
+            currentDay = day;
+        }
+
+        public DailyRewardsVisualData GetRewardVisualData(DailyRewardsDef dailyRewardDef)
+        {
+            // Injects again when called before Start has injected dependencies.
+            if(_dailyRewards == null)
+            {
+                UnityDI.ContainerHolder.Container.BuildUp(this);
+            }
+
+            var currentDay = int.Parse(dailyRewardDef.Id);
+            var v = new DailyRewardsVisualData();
+            
+            var latestClaimDayDeltaT = _dailyRewards.LastClaimedDay;
+            // Days up to the last claimed day count as claimed. Only the day set by SetCurrentDay
+            // is available.
+            v.IsClaimed = currentDay <= latestClaimDayDeltaT;
+            v.IsAvailable = currentDay == this.currentDay;
+            // Days past 21 wrap around, for example day 22 shows as 1 and day 25 as 4.
+            v.Day = currentDay > 21 ? (currentDay % 22) + 1 : currentDay;
+
+            var color = default(Color);
+            // Keeps the default colour when the hex string doesn't parse.
+            if(ColorUnitls.HexToColor(dailyRewardDef.Color, ref color))
+            {
+                v.Color = color;
+            }
+            
+            v.Description = _localizationData.Get(dailyRewardDef.RewardId);
+            
+            return v;
+        }
+
+        public void ResetRewards()
+        {
+            SharedLogicCommand.DailyRewardModule.ResetRewards();
+        }
+
+        public void ShowAds(Action<bool> callback)
+        {
+            // When no ad is ready the callback is never invoked, neither with true nor with false.
+            if(_adsManager.IsReady())
+            {
+                _adsManager.ShowAd(
+                    () =>
+                    {
+                        callback(true);
+                    }
+                );
+            }
+        }
+    }
+}

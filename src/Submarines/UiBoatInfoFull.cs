@@ -1,0 +1,93 @@
+using System;
+using DraviBex.SharedLogic;
+using DraviBex.SharedLogic.Defs;
+using DraviBex.SharedLogic.Modules;
+using S;
+using UnityDI;
+using UnityEngine;
+
+namespace Submarines
+{
+	/// <summary>
+	/// Full boat card: adds description, special ability and physical stats on top of the faction
+	/// images set by the base view.
+	/// </summary>
+	public class UiBoatInfoFull : UiBoatInfoSelect
+	{
+		protected override void Awake()
+		{
+			base.Awake();
+			// Stats are re-rendered on locale change because length and mass are converted through
+			// ValueLocalization.
+			_localization.OnChangeLocale += SetBoatStats;
+		}
+
+		/// <summary>
+		/// Not a Unity message name, so the locale handler is removed only when this is called
+		/// explicitly.
+		/// </summary>
+		protected void Destroy()
+		{
+			_localization.OnChangeLocale -= SetBoatStats;
+		}
+
+		public override void ShowDefaultInfoBoat(string itemId)
+		{
+			base.ShowDefaultInfoBoat(itemId);
+			SetText(_descriptionBoatText, _localization.Get("Ships/" + def.Id + "_description"));
+			setUltInfo();
+			SetBoatStats();
+		}
+
+		public override void ShowStatsInfoBoat(SubmarineItem item)
+		{
+			base.ShowStatsInfoBoat(item);
+			SetText(_descriptionBoatText, def.Name);
+			setUltInfo();
+			SetBoatStats();
+		}
+
+		private void setUltInfo()
+		{
+			ShipDef shipDef = definitions.GetShipDef(def.Id);
+			ConsumableModule instance = ContainerHolder.Container.Resolve<ConsumableModule>();
+			ConsumableModuleDef ultDef = instance.GetDef(shipDef.UltId);
+			// Bonus may be absent; then the percent stays 0 and the description gets an empty
+			// first argument.
+			ConsumableModuleBuffDef bonus = ContainerHolder.Container.Resolve<Definitions>().ConsumableModuleBuffDefs.Find(a => a.ModuleId == ultDef.Id);
+			float bonusValue = 0f;
+			if (bonus != null)
+			{
+				// Stored as a fraction, shown as a positive percent: -0.25 becomes 25.
+				bonusValue = bonus.Value * 100f;
+				bonusValue = Mathf.Abs(bonusValue);
+			}
+			string ultBonus = bonusValue > 0f ? bonusValue.ToString() : string.Empty;
+			if (_ultIcon)
+			{
+				var spritesDatabase = ContainerHolder.Container.Resolve<DraviBex.UI.SpritesDatabase>();
+				string ultMechanicTag = ultDef.MechanicTag;
+				// This mechanic takes its icon from the buff's Param, so a matching bonus entry
+				// must exist here.
+				if (ultMechanicTag == "increase_status_chance")
+				{
+					ultMechanicTag = bonus.Param;
+				}
+				ultMechanicTag = "ult_" + ultMechanicTag;
+				_ultIcon.sprite = spritesDatabase.GetSprite(ultMechanicTag);
+			}
+			SetText(_ultTitle, _localization.Get("special_ability_header") + " " + _localization.Get(shipDef.UltId + "_name"));
+			// Localized description expects {0} as the bonus percent and {1} as the ult duration.
+			string text = string.Format(_localization.Get(shipDef.UltId + "_desc"), ultBonus, ultDef.Time);
+			SetText(_ultDesc, text);
+		}
+
+		private void SetBoatStats()
+		{
+			SetText(_boatLengthText, Math.Round(ValueLocalization.SetLenght((float)def.Length), 2).ToString());
+			SetText(_boatCrewText, def.Crew.ToString());
+			SetText(_boatMassText, Math.Round(ValueLocalization.SetMass(def.Mass), 2).ToString());
+			SetText(_boatYearText, def.Year.ToString());
+		}
+	}
+}

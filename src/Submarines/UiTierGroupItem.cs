@@ -1,0 +1,56 @@
+using DraviBex.Localization;
+using DraviBex.SharedLogic.Modules;
+using UnityDI;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Submarines
+{
+	public partial class UiTierGroupItem : MonoBehaviour
+	{
+		public RectTransform PremiumBlock
+		{
+			get
+			{
+				return _premiumBlock;
+			}
+		}
+		public RectTransform BaseBlock
+		{
+			get
+			{
+				return _baseBlock;
+			}
+		}
+		public RectTransform Bkg
+		{
+			get
+			{
+				return _bkgPanel;
+			}
+		}
+		public void Awake ()
+		{
+			ContainerHolder.Container.BuildUp (this);
+		}
+		/// <summary>
+		/// Tier 0 shows the "StoreBase" label; any other tier is formatted into "StoreTier".
+		/// </summary>
+		public void SetTier (int tier)
+		{
+			string text = ((tier != 0) ? string.Format (_localiztion.Get ("StoreTier"), tier) : _localiztion.Get ("StoreBase"));
+			if (_tierNumber != null) {
+				_tierNumber.text = text;
+			}
+		}
+		public void OffBkg ()
+		{
+			if (_bkgPanel != null) {
+				_bkgPanel.gameObject.SetActive (false);
+			}
+		}
+		public void SetTierColor (Color color)
+		{
+		}
+	}
+}

@@ -1,0 +1,1 @@
+namespace Tools.GameSettings { public class ImmediateSetting<T> : GameSetting<T> { public int Void; public ImmediateSetting() { } public ImmediateSetting(T defaultValue) : base(defaultValue) { } public override bool SetValue(T value) { bool result = base.SetValue(value); if (result) { ApplyValue(); } return result; } } }
