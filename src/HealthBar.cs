@@ -9,6 +9,30 @@ using Submarines;
 
 public partial class HealthBar : MonoBehaviour
 {
+	public RectTransform HealthbarInstance;
+	public GameObject HealthBarPrefab;
+	[SerializeField]
+	private Fireable fireable;
+	[SerializeField]
+	private float yOffset, showDistance;
+	private ShipBase _ship;
+	private Canvas canvas;
+	private Camera cam;
+	private HealthbarRoot _healthbarRoot;
+	private CanvasGroup canvasGroup;
+	private UIOffscreenIcon _offscreenIcon;
+	private ShaderValueInterpolator interpolator;
+	private Image healthVolume, backGround, pin;
+	private Text healthInfo, distanceInfo, distanceInfo2, submarineName, submarineName2;
+	private GameObject _death, _far, _close, _highlight;
+	private Coroutine _showTime;
+	private Color _color;
+	private bool showHealthbar, _forceHealthBar, isInDistance, _deathStarted, _isInitialized, isSuspended, shipIsDown;
+	private int defaultHealth, lastHealth, prevDist;
+	private float rate, canvasAlpha;
+	private StringBuilder distanceStringBuilder;
+	private readonly StringBuilder _shipNameStringBuilder = new StringBuilder();
+
 	/// <summary>
 	/// Distance from the local player's ship, not from the camera. Update refreshes it, and
 	/// InDistance and the fade read it.

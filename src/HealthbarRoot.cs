@@ -4,6 +4,8 @@ using UnityEngine;
 
 public partial class HealthbarRoot : MonoBehaviour
 {
+	private readonly List<HealthBar> _healthBars = new List<HealthBar>();
+
 	/// <summary>
 	/// Each bar's sibling index follows its position in _healthBars, and later siblings draw on
 	/// top.

@@ -8,6 +8,13 @@ namespace Submarines
 {
     public partial class AdsManager : MonoBehaviour
     {
+        [SerializeField]
+        private bool _testMode;
+        private bool _success;
+        private Action _successCallback;
+        [UnityDI.Dependency]
+        private DraviBex.Localization.LocalizationData _localizationData;
+
         private void Start()
         {
             Advertisement.Initialize("YOUR_UNITY_ADS_GAME_ID", _testMode);

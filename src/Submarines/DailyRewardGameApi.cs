@@ -10,6 +10,15 @@ namespace Submarines
 {
     public partial class DailyRewardGameApi : MonoBehaviour, IDailyRewardsConcreteGameInterface
     {
+        public System.Collections.Generic.List<ChestsRewardDef> _rewardDefs;
+        private int currentDay;
+        [UnityDI.Dependency]
+        private DailyRewardsConcreteModule _dailyRewards;
+        [UnityDI.Dependency]
+        private DraviBex.Localization.LocalizationData _localizationData;
+        [UnityDI.Dependency]
+        private AdsManager _adsManager;
+
         private void Start()
         {
             UnityDI.ContainerHolder.Container.BuildUp(this);

@@ -13,6 +13,8 @@ namespace Submarines
     
     public partial class FlurryIntegration : MonoBehaviour
     {
+        public bool Initialized { get; private set; }
+
         
         public void Initialize()
         {

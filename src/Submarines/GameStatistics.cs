@@ -15,6 +15,9 @@ namespace Submarines
 {
     public static partial class GameStatistics
     {
+        private static AbTesting _abTesting;
+        private static StatisticTracker _statisticTracker;
+
         private const bool EnableStatsLogs = false;
 
         public const string KEY_KILLS = "KILLS";

@@ -6,7 +6,7 @@ using GooglePlayGames;
 using GooglePlayGames.BasicApi;
 using DraviBex.ServerClientUtils;
 using DraviBex.SharedLogic.Modules;
-using DraviBex.SharedLogicClient.SharedLogicCommand;
+using DraviBex.SharedLogicClient;
 using I2.Loc;
 using S;
 using SharedLogicClient.Battle.Matchmaking;
@@ -19,6 +19,18 @@ namespace Submarines
 {
     public partial class GooglePlayLoginIntegration : MonoBehaviour
     {
+        private const string GoogleLoginEnabledKey = "GoogleLoginEnabled";
+        [Dependency]
+        private PlayerIdentity _playerIdentity;
+        [Dependency]
+        private RequestQueue _requestQueue;
+        [Dependency]
+        private DraviBex.Localization.LocalizationData _localizationData;
+        public event Action OnStateChanged = delegate { };
+        private Guid _facebookConnectedPlayerId;
+        private int facebookProgressExp;
+        private Coroutine coroutine;
+
         /// <summary>
         /// This defaults to enabled when the key has never been written. Saving right away keeps an
         /// opt-out across restarts.

@@ -12,6 +12,17 @@ namespace Submarines
 {
     public partial class LoadingScreen : MonoBehaviour
     {
+        [SerializeField]
+        private TextMeshProUGUI _playerIDText;
+        [SerializeField]
+        private TextMeshProUGUI _gameVersionText;
+        [SerializeField]
+        private Image _targetImage;
+        [SerializeField]
+        private Image _progressImage1;
+        [SerializeField]
+        private Image _progressImage2;
+
         /// <summary>
         /// The player id label stays hidden until the shared logic resolves, so an empty or stale
         /// id is never shown.

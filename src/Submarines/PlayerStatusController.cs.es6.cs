@@ -5,6 +5,8 @@ namespace Submarines
 {
 	public partial class PlayerStatusController
 	{
+		private HealthBar _healthBar;
+
 		public enum StatusType : byte
 		{
 			Depressurization,

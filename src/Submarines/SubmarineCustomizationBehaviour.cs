@@ -5,6 +5,15 @@ namespace Submarines
 {
 public partial class SubmarineCustomizationBehaviour : MonoBehaviour
 {
+    [UnityDI.Dependency]
+    private DraviBex.SharedLogic.Modules.SubmarinesModule _submarinesModule;
+    [UnityDI.Dependency]
+    private SubmarineCameraSwitcher _cameraSwitcher;
+    [UnityDI.Dependency]
+    private UOW_ShipConstructor _shipConstructor;
+    private ShipBase _shipInstance;
+    private bool _initialized;
+
     private void Start()
     {
         UnityDI.ContainerHolder.Container.BuildUp(this);

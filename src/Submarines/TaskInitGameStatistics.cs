@@ -9,6 +9,11 @@ namespace Submarines
     public partial class TaskInitGameStatistics : Task
     {
         [Dependency]
+        private GameAnalyticsIntegration _gameAnalitycsIntegration;
+        [Dependency]
+        private FlurryIntegration _flurryIntegration;
+
+        [Dependency]
         private DraviBex.Utils.UpdateProvider _updateProvider;
 
         public override void Run()

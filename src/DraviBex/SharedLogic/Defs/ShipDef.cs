@@ -46,6 +46,7 @@ namespace DraviBex.SharedLogic.Defs {
         [SerializeField, JsonProperty] private float _sonarCorrectionCoef;
         [SerializeField, JsonProperty] private float _sonarWorkingDistance;
         [SerializeField, JsonProperty] private float _minStatusChance;
+        [SerializeField, JsonProperty] private UIPlayerControlsPreset.ThrottleStyle _throttleStyle;
 
         public float IdleInertiaScale
         {

@@ -1,0 +1,6 @@
+namespace Assets.Scripts.Enums
+{
+    public enum CamPresetId
+    {
+    }
+}

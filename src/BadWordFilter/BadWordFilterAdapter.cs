@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace BadWordFilter
+{
+    public class BadWordFilterAdapter : MonoBehaviour, IBadWordFilter
+    {
+    }
+}

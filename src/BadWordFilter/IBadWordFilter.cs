@@ -1,0 +1,6 @@
+namespace BadWordFilter
+{
+    public interface IBadWordFilter
+    {
+    }
+}

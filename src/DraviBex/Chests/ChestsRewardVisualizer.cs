@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace DraviBex.Chests
+{
+    public class ChestsRewardVisualizer : MonoBehaviour
+    {
+    }
+}

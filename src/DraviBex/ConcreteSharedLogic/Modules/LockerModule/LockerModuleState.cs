@@ -1,0 +1,6 @@
+namespace DraviBex.ConcreteSharedLogic.Modules.LockerModule
+{
+    public class LockerModuleState
+    {
+    }
+}

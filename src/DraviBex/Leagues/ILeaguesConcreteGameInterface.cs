@@ -1,0 +1,6 @@
+namespace DraviBex.Leagues
+{
+    public interface ILeaguesConcreteGameInterface
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace DraviBex.Leagues
+{
+    public class LeaguesClient
+    {
+    }
+}

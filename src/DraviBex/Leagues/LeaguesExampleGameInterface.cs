@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace DraviBex.Leagues
+{
+    public class LeaguesExampleGameInterface : MonoBehaviour, ILeaguesConcreteGameInterface
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace DraviBex.Localization
+{
+    public interface ILocalization
+    {
+        string CurrentLocale { get; }
+
+        string Get(string key);
+    }
+}

@@ -1,0 +1,14 @@
+using DraviBex.SharedLogic;
+using UnityEngine;
+
+namespace DraviBex.PremiumShop
+{
+    public class PremiumShopItemVisualData
+    {
+        public string Name;
+        public string Description;
+        public string Price;
+        public Sprite Icon;
+        public PremiumShopItemDef Def;
+    }
+}

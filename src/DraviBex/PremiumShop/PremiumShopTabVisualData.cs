@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace DraviBex.PremiumShop
+{
+    public class PremiumShopTabVisualData
+    {
+        public Sprite Icon;
+        public string Name;
+        public string TabType;
+    }
+}

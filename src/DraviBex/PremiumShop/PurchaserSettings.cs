@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace DraviBex.PremiumShop
+{
+    public class PurchaserSettings : MonoBehaviour
+    {
+    }
+}

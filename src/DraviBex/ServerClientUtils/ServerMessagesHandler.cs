@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace DraviBex.ServerClientUtils
+{
+    public class ServerMessagesHandler : MonoBehaviour
+    {
+    }
+}

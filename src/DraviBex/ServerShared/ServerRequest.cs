@@ -1,0 +1,6 @@
+namespace DraviBex.ServerShared
+{
+    public class ServerRequest
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace DraviBex.SharedLogic.Modules
+{
+    public class ConsumableModuleDef
+    {
+        public string Id;
+        public ConsumableModuleType Type;
+    }
+}

@@ -1,0 +1,7 @@
+namespace DraviBex.SharedLogic.Modules
+{
+    public class ConsumableModuleState
+    {
+        public string CurrentEmblemId;
+    }
+}

@@ -1,0 +1,7 @@
+namespace DraviBex.SharedLogic.Modules
+{
+    public enum ConsumableModuleType
+    {
+        Torpedo
+    }
+}

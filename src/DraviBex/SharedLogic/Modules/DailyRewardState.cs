@@ -1,0 +1,10 @@
+namespace DraviBex.SharedLogic.Modules
+{
+    public class DailyRewardState
+    {
+        /// <summary>
+        /// 0 until the first day is claimed.
+        /// </summary>
+        public int LastClaimedDay;
+    }
+}

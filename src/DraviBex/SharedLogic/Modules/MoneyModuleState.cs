@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using S;
+
+namespace DraviBex.SharedLogic.Modules
+{
+    public class MoneyModuleState
+    {
+        public Dictionary<MoneyType, int> Amounts = new Dictionary<MoneyType, int>();
+    }
+}

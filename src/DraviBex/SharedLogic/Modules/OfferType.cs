@@ -1,0 +1,11 @@
+namespace DraviBex.SharedLogic.Modules
+{
+    public enum OfferType
+    {
+        Submarine,
+        SubmarineAndStore,
+        BOAT,
+        FastOffer,
+        SaleOff
+    }
+}

@@ -1,0 +1,7 @@
+namespace DraviBex.SharedLogic.Modules
+{
+    public class PirateBoxResult
+    {
+        public int BonusSoft;
+    }
+}

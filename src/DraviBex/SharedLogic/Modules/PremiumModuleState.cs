@@ -1,0 +1,9 @@
+using System;
+
+namespace DraviBex.SharedLogic.Modules
+{
+    public class PremiumModuleState
+    {
+        public DateTime PremiumEndTime;
+    }
+}

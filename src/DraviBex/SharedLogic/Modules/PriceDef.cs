@@ -1,0 +1,10 @@
+using S;
+
+namespace DraviBex.SharedLogic.Modules
+{
+    public class PriceDef
+    {
+        public MoneyType CurrencyType;
+        public int CurrencyAmount;
+    }
+}

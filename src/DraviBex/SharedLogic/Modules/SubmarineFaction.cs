@@ -1,0 +1,10 @@
+namespace DraviBex.SharedLogic.Modules
+{
+    public enum SubmarineFaction
+    {
+        neutral,
+        west,
+        east,
+        Eastern = east
+    }
+}

@@ -1,0 +1,6 @@
+namespace DraviBex.SharedLogic
+{
+    public class PropertyModule
+    {
+    }
+}

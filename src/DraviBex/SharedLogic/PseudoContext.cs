@@ -1,0 +1,7 @@
+namespace DraviBex.SharedLogic
+{
+    public class PseudoContext
+    {
+        public PropertyModule PropertyModule { get; } = new PropertyModule();
+    }
+}

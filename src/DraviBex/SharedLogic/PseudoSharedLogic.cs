@@ -1,0 +1,15 @@
+namespace DraviBex.SharedLogic
+{
+    /// <summary>
+    /// An offline logic context over the definitions alone, with no player profile.
+    /// </summary>
+    public class PseudoSharedLogic
+    {
+        public PseudoSharedLogic(object profile, PseudoDefinitions definitions)
+        {
+            PseudoContext = new PseudoContext();
+        }
+
+        public PseudoContext PseudoContext { get; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace DraviBex.SharedLogicBase
+{
+    public class Command
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace DraviBex.SharedLogicBase
+{
+    public interface ISharedLogic
+    {
+        Guid PlayerId { get; }
+
+        T GetModule<T>() where T : class;
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+namespace DraviBex.UI
+{
+    public static class GameObjectExtensions
+    {
+        /// <summary>
+        /// Changes the active state only when it differs, so no enable or disable runs otherwise.
+        /// </summary>
+        public static void SetActiveFast(this GameObject gameObject, bool active)
+        {
+            if (gameObject.activeSelf != active)
+            {
+                gameObject.SetActive(active);
+            }
+        }
+    }
+}

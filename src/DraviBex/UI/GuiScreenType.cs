@@ -1,0 +1,9 @@
+namespace DraviBex.UI
+{
+    public enum GuiScreenType
+    {
+        Screen,
+        Overlay,
+        Dialog
+    }
+}

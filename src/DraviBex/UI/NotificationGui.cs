@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace DraviBex.UI
+{
+    public class NotificationGui : MonoBehaviour
+    {
+    }
+}

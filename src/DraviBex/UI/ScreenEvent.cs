@@ -1,0 +1,14 @@
+namespace DraviBex.UI
+{
+    public enum ScreenEvent
+    {
+        WillShow,
+        DidShow,
+        OpenFinish,
+        Activate,
+        Deactivate,
+        WillClose,
+        Closing,
+        DidClose
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace DraviBex.Utils
+{
+    public class UpdateProvider : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace GoogleSpreadsheet
+{
+    public class LocalizationDef
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace GoogleSpreadsheet
+{
+    public class LocalizationDefContainer
+    {
+        public LocalizationDef LocalizationDef = new LocalizationDef();
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+using PlanetCommanderPlugin.DataTypes;
+
+namespace LordaraCrew.Scripts.Network
+{
+    public class PhotonServerMessageHandler
+    {
+        public event Action<PhotonServerMessage> OnServerMessage = delegate { };
+    }
+}

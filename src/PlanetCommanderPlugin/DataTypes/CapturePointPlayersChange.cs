@@ -1,0 +1,8 @@
+namespace PlanetCommanderPlugin.DataTypes
+{
+    public class CapturePointPlayersChange
+    {
+        public int CapturePointId;
+        public int[] PlayerIds;
+    }
+}

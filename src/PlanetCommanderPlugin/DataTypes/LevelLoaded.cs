@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace PlanetCommanderPlugin.DataTypes
+{
+    public class LevelLoaded
+    {
+        public int MatchTime;
+        public List<int> PointsPerKill;
+    }
+}

@@ -1,0 +1,8 @@
+namespace PlanetCommanderPlugin.DataTypes
+{
+    public class LoadLevelStatus
+    {
+        public int LoadedPlayers;
+        public int TotalPlayers;
+    }
+}

@@ -1,0 +1,7 @@
+namespace PlanetCommanderPlugin.DataTypes
+{
+    public class ReportNeedBotMmTier
+    {
+        public int MmTier;
+    }
+}

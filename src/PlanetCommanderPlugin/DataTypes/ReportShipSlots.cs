@@ -1,0 +1,6 @@
+namespace PlanetCommanderPlugin.DataTypes
+{
+    public class ReportShipSlots
+    {
+    }
+}

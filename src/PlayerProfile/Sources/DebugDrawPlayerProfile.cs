@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace PlayerProfile.Sources
+{
+    public class DebugDrawPlayerProfile : MonoBehaviour
+    {
+    }
+}

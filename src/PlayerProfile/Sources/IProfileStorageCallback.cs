@@ -1,0 +1,6 @@
+namespace PlayerProfile.Sources
+{
+    public interface IProfileStorageCallback
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace PlayerProfile.Sources
+{
+    public class PlayerProfileClient : IProfileStorageCallback
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace S
+{
+    public class AchievementsModule_UnequipAchievement
+    {
+        public int slot;
+    }
+}

@@ -1,0 +1,7 @@
+namespace S
+{
+    public class BattleResultsModule_GiveRewards
+    {
+        public string matchId;
+    }
+}

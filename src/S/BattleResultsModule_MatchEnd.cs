@@ -1,0 +1,7 @@
+namespace S
+{
+    public class BattleResultsModule_MatchEnd
+    {
+        public MatchEnd matchEnd;
+    }
+}

@@ -1,0 +1,7 @@
+namespace S
+{
+    public class ChestModule_GiveChestByRarity
+    {
+        public int chestRarity;
+    }
+}

@@ -1,0 +1,8 @@
+namespace S
+{
+    public class CommandContainer
+    {
+        public int CommandId;
+        public byte[] CommandData;
+    }
+}

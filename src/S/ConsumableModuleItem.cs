@@ -1,0 +1,7 @@
+namespace S
+{
+    public class ConsumableModuleItem
+    {
+        public string ItemId;
+    }
+}

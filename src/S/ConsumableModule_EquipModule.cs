@@ -1,0 +1,9 @@
+namespace S
+{
+    public class ConsumableModule_EquipModule
+    {
+        public int submarineSerialId;
+        public string moduleId;
+        public int slotIndex;
+    }
+}

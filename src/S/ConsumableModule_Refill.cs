@@ -1,0 +1,7 @@
+namespace S
+{
+    public class ConsumableModule_Refill
+    {
+        public int submarineSerialId;
+    }
+}

@@ -1,0 +1,7 @@
+namespace S
+{
+    public class DailyRewardModule_ClaimRewards
+    {
+        public bool withBonus;
+    }
+}

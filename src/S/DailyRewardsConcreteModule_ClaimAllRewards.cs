@@ -1,0 +1,7 @@
+namespace S
+{
+    public class DailyRewardsConcreteModule_ClaimAllRewards
+    {
+        public bool withBonus;
+    }
+}

@@ -1,0 +1,7 @@
+namespace S
+{
+    public class DailyRewardsConcreteModule_SetClaimTime
+    {
+        public int day;
+    }
+}

@@ -1,0 +1,8 @@
+namespace S
+{
+    public class DailyRewardsConcreteModule_SetDay
+    {
+        public int day;
+        public int premDay;
+    }
+}

@@ -1,0 +1,7 @@
+namespace S
+{
+    public class DataCollection
+    {
+        public byte[] Data;
+    }
+}

@@ -1,0 +1,7 @@
+namespace S
+{
+    public class EnergyModule_AddEnergyState
+    {
+        public EnergyState energyState;
+    }
+}

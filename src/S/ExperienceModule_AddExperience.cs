@@ -1,0 +1,7 @@
+namespace S
+{
+    public class ExperienceModule_AddExperience
+    {
+        public int delta;
+    }
+}

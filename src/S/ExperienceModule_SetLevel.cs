@@ -1,0 +1,7 @@
+namespace S
+{
+    public class ExperienceModule_SetLevel
+    {
+        public int level;
+    }
+}

@@ -1,0 +1,8 @@
+namespace S
+{
+    public enum GetProfileByFacebookIdCode
+    {
+        Success,
+        UserNotFound
+    }
+}

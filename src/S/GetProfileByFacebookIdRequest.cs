@@ -1,0 +1,7 @@
+namespace S
+{
+    public class GetProfileByFacebookIdRequest
+    {
+        public string FacebookId;
+    }
+}

@@ -1,0 +1,8 @@
+namespace S
+{
+    public class GetProfileByFacebookIdResponse
+    {
+        public GetProfileByFacebookIdCode ResultCode;
+        public byte[] Profile;
+    }
+}

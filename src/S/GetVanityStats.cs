@@ -1,0 +1,6 @@
+namespace S
+{
+    public class GetVanityStats
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace S
+{
+    public class LeaguesModule_ClaimRewards
+    {
+        public SeasonEndInfo seasonEndInfo;
+    }
+}

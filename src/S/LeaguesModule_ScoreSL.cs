@@ -1,0 +1,7 @@
+namespace S
+{
+    public class LeaguesModule_ScoreSL
+    {
+        public long score;
+    }
+}

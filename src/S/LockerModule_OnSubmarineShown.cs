@@ -1,0 +1,7 @@
+namespace S
+{
+    public class LockerModule_OnSubmarineShown
+    {
+        public string submarineId;
+    }
+}

@@ -1,0 +1,7 @@
+namespace S
+{
+    public class LockerModule_UnlockByPremium
+    {
+        public string premiumId;
+    }
+}

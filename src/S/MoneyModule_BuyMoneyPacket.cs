@@ -1,0 +1,7 @@
+namespace S
+{
+    public class MoneyModule_BuyMoneyPacket
+    {
+        public string packetId;
+    }
+}

@@ -1,0 +1,7 @@
+namespace S
+{
+    public class MyTestModuleLogic_AddByDefinition
+    {
+        public string id;
+    }
+}

@@ -1,0 +1,8 @@
+namespace S
+{
+    public class PerksModule_ChoosePerk
+    {
+        public int serialId;
+        public string perk;
+    }
+}

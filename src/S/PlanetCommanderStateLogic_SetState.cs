@@ -1,0 +1,7 @@
+namespace S
+{
+    public class PlanetCommanderStateLogic_SetState
+    {
+        public LegacyUserProfile newState;
+    }
+}

@@ -1,0 +1,7 @@
+namespace S
+{
+    public class PlayerIdentity_SetPlayerName
+    {
+        public string name;
+    }
+}

@@ -1,0 +1,7 @@
+namespace S
+{
+    public class PlayerIdentity_SetSocialNetworkNameSL
+    {
+        public string name;
+    }
+}

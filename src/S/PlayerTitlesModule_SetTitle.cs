@@ -1,0 +1,7 @@
+namespace S
+{
+    public class PlayerTitlesModule_SetTitle
+    {
+        public string id;
+    }
+}

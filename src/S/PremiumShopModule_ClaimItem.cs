@@ -1,0 +1,8 @@
+namespace S
+{
+    public class PremiumShopModule_ClaimItem
+    {
+        public string skuId;
+        public UnityPurchaseReceipt receipt;
+    }
+}

@@ -1,0 +1,7 @@
+namespace S
+{
+    public class PremiumShopModule_SetDeveloperPayload
+    {
+        public string developerPayload;
+    }
+}

@@ -1,0 +1,7 @@
+namespace S
+{
+    public class QuestModule_QuestWatchAds
+    {
+        public string id;
+    }
+}

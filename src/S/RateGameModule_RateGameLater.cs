@@ -1,0 +1,7 @@
+namespace S
+{
+    public class RateGameModule_RateGameLater
+    {
+        public int totalMatches;
+    }
+}

@@ -1,0 +1,8 @@
+namespace S
+{
+    public class Request
+    {
+        public SetFacebookIdRequest SetFacebookIdRequest;
+        public GetProfileByFacebookIdRequest GetProfileByFacebookIdRequest;
+    }
+}

@@ -1,0 +1,8 @@
+namespace S
+{
+    public class Response
+    {
+        public SetFacebookIdResponse SetFacebookIdResponse;
+        public GetProfileByFacebookIdResponse GetProfileByFacebookIdResponse;
+    }
+}

@@ -1,0 +1,8 @@
+namespace S
+{
+    public class RouletteModule_OpenBox
+    {
+        public string boxId;
+        public bool free;
+    }
+}

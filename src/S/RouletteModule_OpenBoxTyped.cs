@@ -1,0 +1,8 @@
+namespace S
+{
+    public class RouletteModule_OpenBoxTyped
+    {
+        public string boxId;
+        public string type;
+    }
+}

@@ -1,0 +1,9 @@
+namespace S
+{
+    public enum RoundType
+    {
+        Surive,
+        PVP,
+        TDM
+    }
+}

@@ -1,0 +1,8 @@
+namespace S
+{
+    public class SetFacebookIdRequest
+    {
+        public string FacebookId;
+        public bool Forced;
+    }
+}

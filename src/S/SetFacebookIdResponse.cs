@@ -1,0 +1,8 @@
+namespace S
+{
+    public class SetFacebookIdResponse
+    {
+        public bool Success;
+        public string NewPlayerId;
+    }
+}

@@ -1,0 +1,7 @@
+namespace S
+{
+    public class StorageModule_RemoveItem
+    {
+        public int serialId;
+    }
+}

@@ -1,0 +1,7 @@
+namespace S
+{
+    public class SubmarinePremiumShopModule_BuyPremiumItemForHard
+    {
+        public string premiumItemId;
+    }
+}

@@ -1,0 +1,6 @@
+namespace S
+{
+    public class SubmarineSpecialOffersModule_AddLagueOffer
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace S
+{
+    public class SubmarineSpecialOffersModule_UnlockOfferType
+    {
+        public string type;
+    }
+}

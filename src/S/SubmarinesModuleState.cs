@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+
+namespace S
+{
+    public class SubmarinesModuleState
+    {
+        public List<SubmarineItem> Submarines = new List<SubmarineItem>();
+        /// <summary>
+        /// The serial id of the submarine in each slot.
+        /// </summary>
+        public List<int> Slots = new List<int>();
+        public int SelectedSlot;
+    }
+}

@@ -1,0 +1,7 @@
+namespace S
+{
+    public class SubmarinesModule_ClaimSubmarineDailyBonus
+    {
+        public int serialId;
+    }
+}

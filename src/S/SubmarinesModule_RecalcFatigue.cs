@@ -1,0 +1,7 @@
+namespace S
+{
+    public class SubmarinesModule_RecalcFatigue
+    {
+        public int slotIndex;
+    }
+}

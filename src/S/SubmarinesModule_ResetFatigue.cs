@@ -1,0 +1,8 @@
+namespace S
+{
+    public class SubmarinesModule_ResetFatigue
+    {
+        public int slotIndex;
+        public bool isFree;
+    }
+}

@@ -1,0 +1,7 @@
+namespace S
+{
+    public class SubmarinesModule_SetActiveSubmarine
+    {
+        public int serialId;
+    }
+}

@@ -1,0 +1,7 @@
+namespace S
+{
+    public class TutorialModule_CompleteTutorialByIdSL
+    {
+        public string tutorialType;
+    }
+}

@@ -1,0 +1,7 @@
+namespace S
+{
+    public class TutorialModule_ResetTutorialByIdSL
+    {
+        public string tutorialType;
+    }
+}

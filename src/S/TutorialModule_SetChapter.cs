@@ -1,0 +1,7 @@
+namespace S
+{
+    public class TutorialModule_SetChapter
+    {
+        public int chapterId;
+    }
+}

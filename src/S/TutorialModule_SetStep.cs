@@ -1,0 +1,7 @@
+namespace S
+{
+    public class TutorialModule_SetStep
+    {
+        public int stepId;
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace S
+{
+    public class TutorialState
+    {
+        public List<string> Completed = new List<string>();
+    }
+}

@@ -1,0 +1,6 @@
+namespace ServerShared.GlobalConflict
+{
+    public class GlobalConflictState
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace ServerShared.PlayerProfile
+{
+    public class ProfileDTOArray
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Submarines
+{
+    public static class ControlsUtilities
+    {
+        public static void LoadSettings()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Submarines
+{
+    public enum MatchResult
+    {
+        WIN,
+        LOSE,
+        DRAW
+    }
+}

@@ -1,0 +1,7 @@
+namespace Submarines
+{
+    public enum MiniAchivements
+    {
+        survive
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Submarines
+{
+    public class PushNotificationsCached
+    {
+        public List<PushNotificationData> Notifications;
+    }
+}

@@ -1,0 +1,9 @@
+namespace Submarines
+{
+    public static class SoundUtilities
+    {
+        public static void LoadSettings()
+        {
+        }
+    }
+}

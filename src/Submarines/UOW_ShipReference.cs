@@ -1,0 +1,7 @@
+namespace Submarines
+{
+    public class UOW_ShipReference
+    {
+        public string Name;
+    }
+}

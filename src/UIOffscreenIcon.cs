@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UIOffscreenIcon : MonoBehaviour
+{
+    public bool SameTeam;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class UIPlayerControlsPreset : MonoBehaviour
+{
+    public enum ThrottleStyle
+    {
+    }
+}

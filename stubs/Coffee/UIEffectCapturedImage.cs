@@ -1,0 +1,7 @@
+// Stands in for the UIEffect package's captured-image component.
+namespace Coffee.UIExtensions
+{
+    public class UIEffectCapturedImage : UnityEngine.MonoBehaviour
+    {
+    }
+}

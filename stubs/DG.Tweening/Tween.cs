@@ -1,0 +1,84 @@
+// Stands in for DOTween's tweens: a value moves linearly over its duration, one step a frame.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace DG.Tweening
+{
+    public delegate void TweenCallback();
+
+    public class Tween
+    {
+        internal Action<float> _apply;
+        internal float _duration;
+        internal float _elapsed;
+        internal TweenCallback _onComplete;
+    }
+
+    public class Tweener : Tween
+    {
+    }
+
+    public static class TweenSettingsExtensions
+    {
+        public static T OnComplete<T>(this T tween, TweenCallback action) where T : Tween
+        {
+            tween._onComplete = action;
+            return tween;
+        }
+    }
+
+    public static class ShortcutExtensions
+    {
+        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
+        {
+            float start = target.localPosition.y;
+            return TweenRunner.Add(new Tweener(), duration, t =>
+            {
+                Vector3 position = target.localPosition;
+                position.y = Mathf.Lerp(start, endValue, t);
+                target.localPosition = position;
+            });
+        }
+    }
+
+    /// <summary>
+    /// Steps the running tweens in its Update; created on the first tween and kept across scenes.
+    /// </summary>
+    internal class TweenRunner : MonoBehaviour
+    {
+        private static readonly List<Tween> _tweens = new List<Tween>();
+        private static TweenRunner _instance;
+
+        internal static T Add<T>(T tween, float duration, Action<float> apply) where T : Tween
+        {
+            if (_instance == null)
+            {
+                _instance = new GameObject("[DOTween]").AddComponent<TweenRunner>();
+                DontDestroyOnLoad(_instance.gameObject);
+            }
+            tween._duration = duration;
+            tween._apply = apply;
+            _tweens.Add(tween);
+            return tween;
+        }
+
+        private void Update()
+        {
+            foreach (Tween tween in _tweens.ToArray())
+            {
+                tween._elapsed += Time.deltaTime;
+                bool done = tween._elapsed >= tween._duration;
+                tween._apply(done ? 1f : tween._elapsed / tween._duration);
+                if (done)
+                {
+                    _tweens.Remove(tween);
+                    if (tween._onComplete != null)
+                    {
+                        tween._onComplete();
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,26 @@
+// Stand-in for the engine's Camera: a perspective projection onto the screen, nothing drawn.
+using System;
+
+namespace UnityEngine
+{
+    public class Camera : Behaviour
+    {
+        public float fieldOfView { get; set; } = 60f;
+
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 p = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            float h = 2f * (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2f) * p.z;
+            float w = h * Screen.width / Screen.height;
+            return new Vector3((0.5f + p.x / w) * Screen.width, (0.5f + p.y / h) * Screen.height, p.z);
+        }
+    }
+
+    public static class RectTransformUtility
+    {
+        public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint)
+        {
+            return cam == null ? worldPoint : cam.WorldToScreenPoint(worldPoint);
+        }
+    }
+}

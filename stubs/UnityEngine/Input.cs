@@ -1,0 +1,39 @@
+// Stand-in for the engine's Input: keys that the host or a test presses.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum KeyCode
+    {
+        None,
+        Escape,
+        Return,
+        Space
+    }
+
+    public static class Input
+    {
+        private static readonly HashSet<KeyCode> _held = new HashSet<KeyCode>();
+
+        public static bool GetKeyDown(KeyCode key)
+        {
+            return _held.Contains(key);
+        }
+
+        public static bool GetKey(KeyCode key)
+        {
+            return _held.Contains(key);
+        }
+
+        // Not in the engine: holds the key down through the next frame.
+        public static void Press(KeyCode key)
+        {
+            _held.Add(key);
+        }
+
+        internal static void Release()
+        {
+            _held.Clear();
+        }
+    }
+}

@@ -1,0 +1,33 @@
+// Stand-in for the engine's Mathf.
+using System;
+
+namespace UnityEngine
+{
+    public static class Mathf
+    {
+        public const float PI = (float)Math.PI;
+        public const float Deg2Rad = PI / 180f;
+        public const float Rad2Deg = 180f / PI;
+
+        public static float Abs(float f) => Math.Abs(f);
+        public static int Abs(int i) => Math.Abs(i);
+        public static float Min(float a, float b) => a < b ? a : b;
+        public static int Min(int a, int b) => a < b ? a : b;
+        public static float Max(float a, float b) => a > b ? a : b;
+        public static int Max(int a, int b) => a > b ? a : b;
+        public static float Sign(float f) => f >= 0f ? 1f : -1f;
+        public static float Round(float f) => (float)Math.Round(f, MidpointRounding.ToEven);
+        public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
+        public static int FloorToInt(float f) => (int)Math.Floor(f);
+        public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
+        public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
+        public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
+        public static float Clamp01(float v) => Clamp(v, 0f, 1f);
+        public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
+
+        public static float MoveTowards(float current, float target, float maxDelta)
+        {
+            return Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
+        }
+    }
+}

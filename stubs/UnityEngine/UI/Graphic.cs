@@ -1,0 +1,33 @@
+// Stand-in for the engine's UI graphics: Graphic, Image and Text.
+namespace UnityEngine.UI
+{
+    [RequireComponent(typeof(RectTransform))]
+    public class Graphic : EventSystems.UIBehaviour
+    {
+        public Color color { get; set; } = Color.white;
+
+        public RectTransform rectTransform
+        {
+            get { return transform as RectTransform; }
+        }
+    }
+
+    public class MaskableGraphic : Graphic
+    {
+    }
+
+    public class Image : MaskableGraphic
+    {
+        public Sprite sprite { get; set; }
+        public Sprite overrideSprite { get; set; }
+        public float fillAmount { get; set; } = 1f;
+    }
+
+    public class Text : MaskableGraphic
+    {
+        public string text { get; set; } = "";
+        public bool resizeTextForBestFit { get; set; }
+        public int resizeTextMinSize { get; set; }
+        public int resizeTextMaxSize { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for the engine's UI base behaviours: UIBehaviour and Selectable.
+namespace UnityEngine.EventSystems
+{
+    public class UIBehaviour : MonoBehaviour
+    {
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Selectable : EventSystems.UIBehaviour
+    {
+        public bool interactable { get; set; } = true;
+    }
+}

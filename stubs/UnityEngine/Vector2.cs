@@ -1,0 +1,42 @@
+// Stand-in for the engine's Vector2.
+using System;
+
+namespace UnityEngine
+{
+    [Serializable]
+    public struct Vector2 : IEquatable<Vector2>
+    {
+        public float x;
+        public float y;
+
+        public Vector2(float x, float y)
+        {
+            this.x = x;
+            this.y = y;
+        }
+
+        public static Vector2 zero => new Vector2(0f, 0f);
+        public static Vector2 one => new Vector2(1f, 1f);
+
+        public float magnitude => (float)Math.Sqrt(sqrMagnitude);
+        public float sqrMagnitude => x * x + y * y;
+        public Vector2 normalized => magnitude > 1e-5f ? this / magnitude : zero;
+
+        public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
+        public static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
+
+        public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
+        public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
+        public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
+        public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
+        public static Vector2 operator *(float d, Vector2 a) => a * d;
+        public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
+        public static bool operator ==(Vector2 a, Vector2 b) => (a - b).sqrMagnitude < 1e-10f;
+        public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
+
+        public bool Equals(Vector2 other) => x.Equals(other.x) && y.Equals(other.y);
+        public override bool Equals(object other) => other is Vector2 v && Equals(v);
+        public override int GetHashCode() => HashCode.Combine(x, y);
+        public override string ToString() => string.Format("({0:F2}, {1:F2})", x, y);
+    }
+}
