@@ -42,7 +42,15 @@ public static class Program
                 continue;
             }
             Console.WriteLine("> " + line);
-            Tap(line.Trim());
+            KeyCode key;
+            if (Enum.TryParse(line.Trim(), out key))
+            {
+                Input.Press(key);
+            }
+            else
+            {
+                Tap(line.Trim());
+            }
             Step();
         }
         Step();
