@@ -58,11 +58,3 @@ namespace UnityEngine
         }
     }
 }
-
-// Named in a using line only; a namespace needs a type to be seen from another assembly.
-namespace UnityEngine.SocialPlatforms.GameCenter
-{
-    internal class Marker
-    {
-    }
-}
