@@ -101,7 +101,7 @@ public class PlayerController : Photon.MonoBehaviour
     }
 
     /// <summary>
-    /// Status quests are counted by the quest server, which is not part of this build.
+    /// Status quests are counted by the quest server.
     /// </summary>
     public void IncrementStatusQuest(PlayerStatusController.StatusType statusType, bool applied = false)
     {

@@ -7,7 +7,7 @@ namespace Submarines
     public static class MultiplayerUtilities
     {
         /// <summary>
-        /// Bots are drawn from the bot pool, which this build does not ship; the list is empty.
+        /// No bot pool is defined, so the list is empty.
         /// </summary>
         public static List<BotClientData> GetRandomBots(int count, int minTier, int maxTier)
         {

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using DraviBex.SharedLogicClient;
 using DraviBex.TaskQueueLib;
+using DraviBex.UniversalSerializer;
+using S;
 using Submarines;
 using UnityDI;
 using UnityEngine;
@@ -116,10 +118,20 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CommandIdsAreTheCrcOfTheModuleAndMethod()
+        public void CommandIdsAreTheCrcOfTheModuleAndMethodAndAnUnknownIdRunsNothing()
         {
             Assert.Equal(1087528472, CommandProcessor.CommandId("AchievementsModule_EquipAchievement"));
             Assert.Equal(836257653, CommandProcessor.CommandId("PlayerIdentity_GenerateSecret"));
+
+            using (new GameRun())
+            {
+                MessagePack.MessagePackInitializer.Initialize();
+                new TaskSetupSerialization().Run();
+                var processor = new GameObject("processor").AddComponent<CommandProcessor>();
+                var unknown = Serializer.Serialize(new CommandContainer { CommandId = 1, CommandData = new byte[0] });
+
+                Assert.False(processor.ExecuteCommand<bool>(unknown));
+            }
         }
     }
 }
