@@ -26,10 +26,12 @@ namespace DraviBex.SharedLogicBase
 
         public static LocalSharedLogic LoadOrCreate(string path)
         {
-            var profile = File.Exists(path)
-                ? MessagePackSerializer.Deserialize<UserProfile>(File.ReadAllBytes(path))
-                : new UserProfile { PlayerId = Guid.NewGuid(), ModulesDict = new Dictionary<string, byte[]>() };
-            var logic = new LocalSharedLogic(profile, path);
+            if (File.Exists(path))
+            {
+                return new LocalSharedLogic(MessagePackSerializer.Deserialize<UserProfile>(File.ReadAllBytes(path)), path);
+            }
+            // A new profile is written at once, so its player id is kept even if no command runs.
+            var logic = new LocalSharedLogic(new UserProfile { PlayerId = Guid.NewGuid(), ModulesDict = new Dictionary<string, byte[]>() }, path);
             logic.Save();
             return logic;
         }
