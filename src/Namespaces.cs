@@ -6,9 +6,15 @@ namespace Utils { }
 namespace SharedLogicClient.Battle.Matchmaking { }
 namespace Submarines.Localization { }
 namespace SubmarinesBattle { }
-namespace DraviBex.ChatClient { }
 namespace Devdog.SciFiDesign.UI { }
 namespace UnityEngine.SocialPlatforms.GameCenter { }
 namespace DraviBex.SharedLogic.ExperimentSystem { }
-namespace Devdog.General.ThirdParty.UniLinq { }
 namespace Sirenix.Serialization { }
+namespace DraviBex.ChatCommon { }
+namespace Submarines.Notifications { }
+namespace Submarines.Tutorials { }
+namespace DraviBex.Gui.Screens { }
+namespace DraviBex.Serialization { }
+namespace DraviBex.SharedLogicClient.Clients { }
+namespace DraviBex.SharedLogicClient.Submarine.Submarines { }
+namespace ServerClientCommon { }

@@ -8,6 +8,7 @@ using DraviBex.UI;
 using Submarines;
 using TMPro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
@@ -17,16 +18,21 @@ public static class Program
     // The prefabs each scene would hold, the fewest that the jobs need.
     private static readonly Dictionary<string, string[]> ScenePrefabs = new Dictionary<string, string[]>
     {
-        { "hangar", new[] { "LoadingScreen", "TutorialStarter" } }
+        { "hangar", new[] { "LoadingScreen", "TutorialStarter", "SubmarineNotificationGui", "UiPlayerPanel", "UIMainMenuButtonsAttention" } }
     };
 
     private const int FramesPerStep = 60;
     private static readonly List<MonoBehaviour> SceneScreens = new List<MonoBehaviour>();
     private static readonly HashSet<string> Shown = new HashSet<string>();
+    private static HashSet<int> Visible = new HashSet<int>();
 
     public static int Main()
     {
-        Initializer.OnInitComplete += () => Console.WriteLine("Startup complete");
+        Initializer.OnInitComplete += () =>
+        {
+            Console.WriteLine("Startup complete");
+            Object.FindObjectOfType<Gui>().Show<UiMainScreenController>(GuiScreenType.Overlay);
+        };
         SceneManager.sceneLoaded += (scene, mode) => CreateSceneObjects(scene.name);
         EngineLoop.SetActiveScene("hangar");
         RunInitializeMethods(RuntimeInitializeLoadType.BeforeSceneLoad);
@@ -92,15 +98,21 @@ public static class Program
     }
 
     /// <summary>
-    /// The top of the screen stack first (a pop-up or dialog), then the screen under it, then the
+    /// The showing pop-up first, then the top dialog, the top screen, the top overlay, then the
     /// objects of the scene.
     /// </summary>
     private static IEnumerable<MonoBehaviour> Screens()
     {
-        var gui = Object.FindObjectOfType<Gui>();
-        if (gui != null && gui.TopScreen != null)
+        var notifications = Object.FindObjectOfType<NotificationGui>();
+        var popUp = notifications == null ? null : FindField(typeof(NotificationGui), "_activeScreen").GetValue(notifications) as GameObject;
+        if (popUp != null)
         {
-            yield return gui.TopScreen;
+            yield return popUp.GetComponents<MonoBehaviour>().First();
+        }
+        var gui = Object.FindObjectOfType<Gui>();
+        foreach (var screen in new[] { gui?.TopDialog, gui?.TopScreen, gui?.TopOverlay }.Where(s => s != null))
+        {
+            yield return screen;
         }
         foreach (var screen in SceneScreens.Where(s => s != null))
         {
@@ -108,6 +120,10 @@ public static class Program
         }
     }
 
+    /// <summary>
+    /// Each part of the path is a field, a list index or a child object's name. The tap reaches
+    /// the pointer handlers, then the button or the toggle there, if it is active and interactable.
+    /// </summary>
     private static void Tap(string path)
     {
         foreach (var screen in Screens())
@@ -115,17 +131,43 @@ public static class Program
             object target = screen;
             foreach (var name in path.Split('.'))
             {
-                var field = target == null ? null : FindField(target.GetType(), name);
-                target = field?.GetValue(target);
+                target = Part(target, name);
             }
-            var button = target as Button ?? (target as GameObject)?.GetComponent<Button>() ?? (target as Component)?.GetComponent<Button>();
-            if (button != null)
+            var gameObject = (target as GameObject) ?? (target as Component)?.gameObject;
+            var selectable = gameObject?.GetComponent<Selectable>();
+            if (gameObject == null || !gameObject.activeInHierarchy || (selectable != null && !selectable.interactable))
             {
-                button.onClick.Invoke();
-                return;
+                continue;
             }
+            foreach (var handler in gameObject.GetComponents<MonoBehaviour>().OfType<IPointerClickHandler>())
+            {
+                handler.OnPointerClick(new PointerEventData());
+            }
+            var toggle = gameObject.GetComponent<Toggle>();
+            if (toggle != null)
+            {
+                toggle.isOn = !toggle.isOn;
+            }
+            gameObject.GetComponent<Button>()?.onClick.Invoke();
+            return;
         }
         Console.WriteLine("No button at " + path);
+    }
+
+    private static object Part(object target, string name)
+    {
+        int index;
+        if (target is System.Collections.IList list && int.TryParse(name, out index))
+        {
+            return index < list.Count ? list[index] : null;
+        }
+        var field = target == null ? null : FindField(target.GetType(), name);
+        if (field != null)
+        {
+            return field.GetValue(target);
+        }
+        var transform = (target as GameObject)?.transform ?? (target as Component)?.transform;
+        return transform == null ? null : transform.Find(name)?.gameObject;
     }
 
     private static FieldInfo FindField(Type type, string name)
@@ -142,15 +184,21 @@ public static class Program
     }
 
     /// <summary>
-    /// Prints each visible text of the open screens once it appears or changes.
+    /// Prints each screen as it comes into view and each visible text of the open screens once it appears
+    /// or changes.
     /// </summary>
     private static void PrintTexts()
     {
-        var top = Object.FindObjectOfType<Gui>()?.TopScreen;
-        if (top != null && Shown.Add("screen " + top.GetInstanceID()))
+        var visible = new HashSet<int>();
+        foreach (var screen in Screens().Where(s => !SceneScreens.Contains(s)))
         {
-            Console.WriteLine("Showing " + top.name);
+            visible.Add(screen.GetInstanceID());
+            if (!Visible.Contains(screen.GetInstanceID()))
+            {
+                Console.WriteLine("Showing " + screen.name);
+            }
         }
+        Visible = visible;
         foreach (var screen in Screens())
         {
             foreach (var text in screen.GetComponentsInChildren<TextMeshProUGUI>())

@@ -5,6 +5,13 @@ namespace PlanetCommander
 {
 	public partial class UIGridScaler : MonoBehaviour
 	{
+		[SerializeField]
+		private GridLayoutGroup _grid;
+		[SerializeField]
+		private RectTransform _parent;
+		[SerializeField]
+		private bool _saveProprtion;
+
 
 		void Start()
 		{

@@ -5,6 +5,11 @@ namespace PlanetCommander
 {
 	public partial class UISimpleToggleHandler : MonoBehaviour
 	{
+		[SerializeField]
+		private Toggle _toggle;
+		[SerializeField]
+		private CanvasGroup _canvasGroup;
+
 		void Awake()
 		{
 			if (_toggle == null)

@@ -2,5 +2,6 @@ namespace S
 {
     public class Item
     {
+        public int SerialId;
     }
 }

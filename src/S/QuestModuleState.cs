@@ -1,6 +1,9 @@
+using System.Collections.Generic;
+
 namespace S
 {
     public class QuestModuleState
     {
+        public List<QuestState> Quests = new List<QuestState>();
     }
 }

@@ -4,6 +4,7 @@ namespace S
     {
         Surive,
         PVP,
-        TDM
+        TDM,
+        Coop
     }
 }

@@ -2,9 +2,8 @@ using System.Collections.Generic;
 
 namespace S
 {
-    public class SubmarineItem
+    public class SubmarineItem : Item
     {
-        public int SerialId;
         public string ItemId;
         public int Level;
         public List<ConsumableModuleItem> Modules = new List<ConsumableModuleItem>();

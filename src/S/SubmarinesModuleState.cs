@@ -10,5 +10,9 @@ namespace S
         /// </summary>
         public List<int> Slots = new List<int>();
         public int SelectedSlot;
+        /// <summary>
+        /// The last serial id given to a submarine; the next one is one more.
+        /// </summary>
+        public int LastSerialId;
     }
 }

@@ -5,5 +5,6 @@ namespace S
     public class TutorialState
     {
         public List<string> Completed = new List<string>();
+        public bool IsFirstAfterBattleTutorial;
     }
 }

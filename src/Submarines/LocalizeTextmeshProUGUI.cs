@@ -7,6 +7,16 @@ namespace Submarines
     /// <summary> Localizes a TextMeshProUGUI component by key using the injected localization data </summary>
     public partial class LocalizeTextmeshProUGUI : MonoBehaviour
     {
+        [SerializeField]
+        private string _key;
+        [SerializeField]
+        private string _prependSprite;
+        [SerializeField]
+        private TextMeshProUGUI _text;
+        [UnityDI.Dependency]
+        private DraviBex.Localization.LocalizationData _localizationData;
+        private readonly System.Text.StringBuilder _stringBuilder = new System.Text.StringBuilder();
+
         /// <summary> Gets or sets the localization key </summary>
         public string Key
         {

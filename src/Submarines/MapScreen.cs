@@ -16,6 +16,17 @@ namespace Submarines
 {
     public partial class MapScreen : MainMenuUiPlayGamePanelBehaviour
     {
+        [UnityDI.Dependency]
+        private Gui _gui;
+        [SerializeField]
+        private Button _playButton;
+        [SerializeField]
+        private TextMeshProUGUI _playmodeTitle;
+        [SerializeField]
+        private TextMeshProUGUI _playmodeDescription;
+        [SerializeField]
+        private Image _playmodeImage;
+
         protected override void Awake()
         {
             base.Awake();

@@ -170,6 +170,7 @@ namespace Submarines
             container.RegisterCustom(() => container.Resolve<ISharedLogic>().GetModule<RandomModule>());
             container.RegisterCustom(() => container.Resolve<ISharedLogic>().GetModule<QuestModule>());
             container.RegisterCustom(() => container.Resolve<ISharedLogic>().GetModule<SubmarineQuestEvents>());
+            container.RegisterCustom<QuestEventsModule>(() => container.Resolve<ISharedLogic>().GetModule<SubmarineQuestEvents>());
             container.RegisterCustom(() => container.Resolve<Definitions>().QuestDefs);
             container.RegisterCustom(() => container.Resolve<Definitions>().QuestDefDict);
             container.RegisterCustom(() => container.Resolve<ISharedLogic>().GetModule<RouletteEventsModule>());

@@ -16,6 +16,44 @@ namespace Submarines
 {
     partial class UIMainMenuButtonsAttention : MonoBehaviour
     {
+        [Dependency]
+        private MoneyModule _moneyModule;
+        [Dependency]
+        private BlueprintModule _blueprintModule;
+        [Dependency]
+        private SubmarinesModule _submarineModule;
+        [Dependency]
+        private SubmarineUpgradesModule _upgradesModule;
+        [Dependency]
+        private PerksModule _perksModule;
+        [Dependency]
+        private LockerModule _lockerModule;
+        [Dependency]
+        private QuestModule _questModule;
+        [Dependency]
+        private LeaguesModule _leaguesModule;
+        [Dependency]
+        private SubmarineSpecialOffersModule _offerModule;
+        [Dependency]
+        private PlayerIdentity _identityModule;
+        [Dependency]
+        private ISharedLogic _sharedLogic;
+        [Dependency]
+        private DraviBex.Leagues.LeaguesClient _leaguesClient;
+        [Dependency]
+        private DraviBex.UI.NotificationGui _notificationGui;
+        [Dependency]
+        private DraviBex.ServerClientUtils.SharedTime _sharedTime;
+        [SerializeField]
+        private GameObject _shopAttention;
+        [SerializeField]
+        private GameObject _questsAttention;
+        [SerializeField]
+        private GameObject _treeAttention;
+        [SerializeField]
+        private GameObject _upgradesAttention;
+        private Coroutine _seasonCoroutine;
+
         /// <summary>
         /// Injects dependencies before anything else runs, so the module fields are usable here;
         /// the upgrade badge is computed once up front, then kept current by the money, blueprint

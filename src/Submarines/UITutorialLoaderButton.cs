@@ -9,6 +9,12 @@ namespace Submarines
 	[RequireComponent(typeof(Button))]
 	public partial class UITutorialLoaderButton : MonoBehaviour
 	{
+		[SerializeField]
+		private DraviBex.SharedLogic.Modules.TutorialType _tutorialId;
+		[Dependency]
+		private DraviBex.SharedLogic.Modules.TutorialModule _tutorialModule;
+		private Button _button;
+
 		private void Awake()
 		{
 			ContainerHolder.Container.BuildUp(this);

@@ -14,6 +14,47 @@ namespace Submarines
 {
 	public partial class UiEventScreen  : MonoBehaviour
 	{
+		[Dependency]
+		private Gui _gui;
+		[Dependency]
+		private NotificationGui _notificationGui;
+		[Dependency]
+		private DraviBex.SharedLogic.Definitions _def;
+		[Dependency]
+		private QuestEventsModule _questEvent;
+		[Dependency]
+		private DraviBex.Localization.ILocalization _localizationData;
+		[Dependency]
+		private SpritesDatabase _spritesDatabase;
+		[Dependency]
+		private DraviBex.ServerClientUtils.SharedTime _sharedTime;
+		[SerializeField]
+		private GameObject _capture;
+		[SerializeField]
+		private GameObject _content;
+		[SerializeField]
+		private Animator _captureAnim;
+		[SerializeField]
+		private TextMeshProUGUI _titleNameEvent;
+		[SerializeField]
+		private TextMeshProUGUI _nameEvent;
+		[SerializeField]
+		private TextMeshProUGUI _descriptionEvent;
+		[SerializeField]
+		private TextMeshProUGUI _titleDescriptionEvent;
+		[SerializeField]
+		private TextMeshProUGUI _rewardEvent;
+		[SerializeField]
+		private TextMeshProUGUI _timeEvent;
+		[SerializeField]
+		private Image _imageEvent;
+		[SerializeField]
+		private Image _iconEvent;
+		[SerializeField]
+		private Button _goButton;
+		[SerializeField]
+		private Button _closeButton;
+
 		protected void Awake()
 		{
 			ContainerHolder.Container.BuildUp(this);

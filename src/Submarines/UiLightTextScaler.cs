@@ -5,6 +5,11 @@ namespace Submarines
 {
 	partial class UiLightTextScaler : MonoBehaviour
 	{
+		[SerializeField]
+		private RectTransform _targetTransform;
+		[SerializeField]
+		private RectTransform _parent;
+
 		void Start()
 		{
 			SetImageScale();

@@ -8,6 +8,7 @@ using DraviBex.ChatCommon;
 using DraviBex.SharedLogic;
 using DraviBex.SharedLogic.Modules;
 using DraviBex.SharedLogicClient;
+using DraviBex.ServerClientUtils;
 using DraviBex.UI;
 using DraviBex.Utils;
 using S;
@@ -25,6 +26,59 @@ namespace Submarines
     /// </summary>
     public class UiMainScreenController : UiMenuBaseController
     {
+        [Dependency]
+        private TutorialModule _tutorialModule;
+        [Dependency]
+        private NotificationGui _notificationGui;
+        [Dependency]
+        private ExperienceModule _experienceModule;
+        [Dependency]
+        private StorageModule _storageModule;
+        [Dependency]
+        private ConsumableModule _consumableModule;
+        [Dependency]
+        private SubmarinesChatClient _chat;
+        [SerializeField]
+        private Button _battleButton;
+        [SerializeField]
+        private Button _settingsButton;
+        [SerializeField]
+        private Button _chatButton;
+        [SerializeField]
+        private Button _backButton;
+        [SerializeField]
+        private Button _shopButton;
+        [SerializeField]
+        private Image _silverGlow;
+        [SerializeField]
+        private Image _goldGlow;
+        [SerializeField]
+        private Image _settingsGlow;
+        [SerializeField]
+        private Image _chatGlow;
+        [SerializeField]
+        private Image _shopIcon;
+        [SerializeField]
+        private Image _battleButtonImage;
+        [SerializeField]
+        private Image _inactiveImage;
+        [SerializeField]
+        private Image _chatMarker;
+        [SerializeField]
+        private RectTransform _silverIcon;
+        [SerializeField]
+        private RectTransform _goldIcon;
+        [SerializeField]
+        private RectTransform _settingsIcon;
+        [SerializeField]
+        private RectTransform _chatIcon;
+        [SerializeField]
+        private RectTransform _premiumButton;
+        [SerializeField]
+        private TMPro.TextMeshProUGUI _battleButtonTitle;
+        [SerializeField]
+        private GameObject _backObject;
+
         [Inject] private SharedTime _sharedTime;
         [Inject] private QuestEventsModule _questEvent;
 

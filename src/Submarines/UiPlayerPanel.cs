@@ -17,6 +17,58 @@ namespace Submarines
 {
     public partial class UiPlayerPanel : MonoBehaviour
     {
+        [Dependency]
+        private MoneyModule _moneyModule;
+        [Dependency]
+        private ExperienceModule _experienceModule;
+        [Dependency]
+        private PremiumModule _premiumModule;
+        [Dependency]
+        private PlayerIdentity _playerIdentityModule;
+        [Dependency]
+        private DraviBex.ClientConfig.Config _config;
+        [Dependency]
+        private SubmarinesPlayerProfileClient _playerProfileClient;
+        [Dependency]
+        private DraviBex.ServerClientUtils.SharedTime _sharedTime;
+        [Dependency]
+        private Gui _gui;
+        [Dependency]
+        private NotificationGui _notificationGui;
+        [SerializeField]
+        private Button _buyMoneyReal;
+        [SerializeField]
+        private Button _buyMoneyInGame;
+        [SerializeField]
+        private Button _profileButton;
+        [SerializeField]
+        private Button _getPremium;
+        [SerializeField]
+        private Button _premiumDetails;
+        [SerializeField]
+        private UiPlayerInfoItem _playerInfo;
+        [SerializeField]
+        private TMPro.TextMeshProUGUI _ingameMoneyText;
+        [SerializeField]
+        private TMPro.TextMeshProUGUI _realMoneyText;
+        [SerializeField]
+        private TMPro.TextMeshProUGUI _expText;
+        [SerializeField]
+        private Image _expProgressBar;
+        [SerializeField]
+        private Image _battleButtonImag;
+        [SerializeField]
+        private Image _getPremiumSprite;
+        [SerializeField]
+        private Sprite _battleSprite;
+        [SerializeField]
+        private Sprite _battleSpritePremium;
+        [SerializeField]
+        private Color _colorPremium;
+        [SerializeField]
+        private Color _defaultColor;
+        private bool initialized;
+
         /// <summary>
         /// Dependencies are injected first. The initialized flag is set only after that, because
         /// SetPanelInfo reads the injected modules and returns early until the flag is set.

@@ -4,6 +4,11 @@ namespace Submarines
 {
 	public partial class UiSliderValueView:MonoBehaviour
 	{
+		[SerializeField]
+		private TMPro.TextMeshProUGUI _valueText;
+		[SerializeField]
+		private UnityEngine.UI.Slider _slider;
+
 		public void SetValueText()
 		{
 			if ( _valueText == null || _slider == null)

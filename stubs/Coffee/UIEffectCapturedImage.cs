@@ -3,5 +3,9 @@ namespace Coffee.UIExtensions
 {
     public class UIEffectCapturedImage : UnityEngine.MonoBehaviour
     {
+        // Nothing is drawn here, so there is no screen to capture.
+        public void Capture()
+        {
+        }
     }
 }

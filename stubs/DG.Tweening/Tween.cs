@@ -30,7 +30,13 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
+        public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
+        {
+            Vector3 start = target.localScale;
+            return TweenRunner.Add(new Tweener(), duration, t => target.localScale = Vector3.Lerp(start, endValue, t));
+        }
+
+        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
         {
             float start = target.localPosition.y;
             return TweenRunner.Add(new Tweener(), duration, t =>

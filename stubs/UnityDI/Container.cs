@@ -106,7 +106,7 @@ namespace UnityDI
         }
 
         /// <summary>
-        /// Fills the [Dependency] fields of the object, the ones declared on its base types too.
+        /// Fills the [Dependency] and [Inject] fields of the object, the ones declared on its base types too.
         /// </summary>
         public void BuildUp(object target)
         {
@@ -114,7 +114,7 @@ namespace UnityDI
             {
                 foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (field.IsDefined(typeof(DependencyAttribute), false))
+                    if (field.IsDefined(typeof(DependencyAttribute), false) || field.IsDefined(typeof(InjectAttribute), false))
                     {
                         field.SetValue(target, Resolve(field.FieldType));
                     }

@@ -14,6 +14,7 @@ namespace UnityEngine
         public static float Min(float a, float b) => a < b ? a : b;
         public static int Min(int a, int b) => a < b ? a : b;
         public static float Max(float a, float b) => a > b ? a : b;
+        public static float Max(params float[] values) => values.Length == 0 ? 0f : System.Linq.Enumerable.Max(values);
         public static int Max(int a, int b) => a > b ? a : b;
         public static float Sign(float f) => f >= 0f ? 1f : -1f;
         public static float Round(float f) => (float)Math.Round(f, MidpointRounding.ToEven);

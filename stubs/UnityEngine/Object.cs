@@ -130,12 +130,17 @@ namespace UnityEngine
             return FindObjectsOfType(type).FirstOrDefault();
         }
 
-        private static Object[] FindObjectsOfType(Type type)
+        public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object
+        {
+            return FindObjectsOfType(typeof(T), includeInactive).Cast<T>().ToArray();
+        }
+
+        private static Object[] FindObjectsOfType(Type type, bool includeInactive = false)
         {
             var found = new List<Object>();
             foreach (GameObject go in Engine.Live())
             {
-                if (!go.activeInHierarchy)
+                if (!go.activeInHierarchy && !includeInactive)
                 {
                     continue;
                 }

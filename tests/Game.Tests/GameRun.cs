@@ -17,6 +17,11 @@ namespace Game.Tests
     {
         public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 
+        static GameRun()
+        {
+            Initializer.OnInitComplete += () => Object.FindObjectOfType<Gui>().Show<UiMainScreenController>(GuiScreenType.Overlay);
+        }
+
         public GameRun()
         {
             Environment.SetEnvironmentVariable("GAME_DATA_PATH", DataPath);
@@ -30,6 +35,10 @@ namespace Game.Tests
             EngineLoop.SetActiveScene("hangar");
             Initializer.InitOnLevelLoad();
             var loadingScreen = ((GameObject)Object.Instantiate(Resources.Load("LoadingScreen"))).GetComponent<LoadingScreen>();
+            foreach (var prefab in new[] { "SubmarineNotificationGui", "UiPlayerPanel", "UIMainMenuButtonsAttention" })
+            {
+                Object.Instantiate(Resources.Load(prefab));
+            }
             Steps(60);
             return loadingScreen;
         }
@@ -42,7 +51,10 @@ namespace Game.Tests
             }
         }
 
-        public static MonoBehaviour TopScreen => Object.FindObjectOfType<Gui>()?.TopScreen;
+        /// <summary>
+        /// The top dialog, else the top screen.
+        /// </summary>
+        public static MonoBehaviour Top => Object.FindObjectOfType<Gui>()?.TopDialog ?? Object.FindObjectOfType<Gui>()?.TopScreen;
 
         public static T Field<T>(object target, string name) where T : class
         {
@@ -57,9 +69,41 @@ namespace Game.Tests
             return null;
         }
 
+        /// <summary>
+        /// Starts the game and accepts the agreement where it asks, up to the main menu.
+        /// </summary>
+        public UiMainScreenController StartToMainMenu(Action prepare = null, Action beforeAccept = null)
+        {
+            Start(prepare);
+            beforeAccept?.Invoke();
+            if (Top is AgreementPopup)
+            {
+                Field<UnityEngine.UI.Button>(Top, "_acceptButton").onClick.Invoke();
+            }
+            Steps(60);
+            return Object.FindObjectOfType<UiMainScreenController>();
+        }
+
+        public static void Set(object target, string name, object value)
+        {
+            for (var type = target.GetType(); type != null; type = type.BaseType)
+            {
+                var field = type.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+                if (field != null)
+                {
+                    field.SetValue(target, value);
+                    return;
+                }
+            }
+        }
+
+        public static Gui Gui => Object.FindObjectOfType<Gui>();
+
         public void Dispose()
         {
             EngineLoop.Reset();
+            Servers.LeagueServer.Reset();
+            Servers.ChatServer.Reset();
             Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
             try
             {

@@ -22,7 +22,7 @@ namespace Game.Tests
                 var completed = false;
                 Initializer.OnInitComplete += () => completed = true;
                 var loadingScreen = run.Start();
-                var popup = Assert.IsType<AgreementPopup>(GameRun.TopScreen);
+                var popup = Assert.IsType<AgreementPopup>(GameRun.Top);
                 Assert.False(completed);
                 var playerId = GameRun.Field<TextMeshProUGUI>(loadingScreen, "_playerIDText").text;
                 Assert.Equal(ContainerHolder.Container.Resolve<ISharedLogic>().PlayerId.ToString(), playerId);
@@ -35,7 +35,7 @@ namespace Game.Tests
                 Assert.Equal(1, PlayerPrefs.GetInt("agreed_key", 0));
 
                 var secondScreen = run.Start();
-                Assert.Null(GameRun.TopScreen);
+                Assert.Null(GameRun.Top);
                 Assert.Equal(playerId, GameRun.Field<TextMeshProUGUI>(secondScreen, "_playerIDText").text);
             }
         }
@@ -63,19 +63,19 @@ namespace Game.Tests
                 try
                 {
                     run.Start(() => Permission.SetGranted(Permission.ExternalStorageWrite, false));
-                    var box = Assert.IsType<MessageBoxView>(GameRun.TopScreen);
+                    var box = Assert.IsType<MessageBoxView>(GameRun.Top);
                     Assert.Equal("Storage access", GameRun.Field<TextMeshProUGUI>(box, "_captionTMP").text);
 
                     GameRun.Field<GameObject>(box, "_buttonA").GetComponent<Button>().onClick.Invoke();
                     GameRun.Steps(60);
-                    var denied = Assert.IsType<MessageBoxView>(GameRun.TopScreen);
+                    var denied = Assert.IsType<MessageBoxView>(GameRun.Top);
                     Assert.Equal("Storage access denied", GameRun.Field<TextMeshProUGUI>(denied, "_captionTMP").text);
 
                     Permission.SetGranted(Permission.ExternalStorageWrite, true);
                     GameRun.Field<GameObject>(denied, "_buttonB").GetComponent<Button>().onClick.Invoke();
                     GameRun.Steps(60);
 
-                    Assert.IsType<AgreementPopup>(GameRun.TopScreen);
+                    Assert.IsType<AgreementPopup>(GameRun.Top);
                 }
                 finally
                 {

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using UnityEngine;
@@ -13,6 +14,8 @@ namespace DraviBex.Localization
         private Dictionary<string, Dictionary<string, string>> _terms;
         private string _currentLocale;
 
+        public event Action OnChangeLocale;
+
         public string CurrentLocale
         {
             get
@@ -23,7 +26,16 @@ namespace DraviBex.Localization
                 }
                 return _currentLocale;
             }
-            set { _currentLocale = value; }
+            set
+            {
+                // The first choice is no change: texts are not drawn before it.
+                var chosen = _currentLocale != null;
+                _currentLocale = value;
+                if (chosen && OnChangeLocale != null)
+                {
+                    OnChangeLocale();
+                }
+            }
         }
 
         protected virtual void ChooseCurrentLocale()

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 using DraviBex.SharedLogic.Modules;
+using S;
 
 namespace DraviBex.SharedLogic
 {
@@ -18,11 +20,45 @@ namespace DraviBex.SharedLogic
         public List<PremiumShopClaimDef> PremiumShopClaimDefs = new List<PremiumShopClaimDef>();
         public List<QuestDef> QuestDefs = new List<QuestDef>();
         public Dictionary<string, QuestDef> QuestDefDict = new Dictionary<string, QuestDef>();
+        public List<SubmarineDef> SubmarineDefs = new List<SubmarineDef>();
         public Dictionary<string, SubmarineDef> SubmarineDefDict = new Dictionary<string, SubmarineDef>();
         public Dictionary<string, ConsumableModuleDef> ConsumableModuleDefDict = new Dictionary<string, ConsumableModuleDef>();
+        public Dictionary<string, PriceDef> PriceDefDict = new Dictionary<string, PriceDef>();
+        /// <summary>
+        /// Keyed by the upgrade level as text.
+        /// </summary>
+        public Dictionary<string, SubmarineUpgradesDef> SubmarineUpgradesDefDict = new Dictionary<string, SubmarineUpgradesDef>();
         /// <summary>
         /// Entry i is the experience that reaches level i + 1.
         /// </summary>
         public List<int> LevelExperience = new List<int>();
+        public List<LevelUpBoxDef> LevelUpBoxes = new List<LevelUpBoxDef>();
+        public List<QuestEventDef> QuestEventDefs = new List<QuestEventDef>();
+        public List<PirateBoxChestDef> PirateBoxChestDefs = new List<PirateBoxChestDef>();
+        public List<LeagueRewardDef> LeagueRewardDefs = new List<LeagueRewardDef>();
+        /// <summary>
+        /// What a new profile starts with.
+        /// </summary>
+        public Dictionary<MoneyType, int> StartMoney = new Dictionary<MoneyType, int>();
+        public List<string> StartSubmarines = new List<string>();
+        public float PremiumExpKoef;
+        public float PremiumMoneyKoef;
+        public float PremiumLeagueKoef;
+
+        /// <summary>
+        /// The tables read as lists are also keyed by id.
+        /// </summary>
+        [OnDeserialized]
+        private void FillDictionaries(StreamingContext context)
+        {
+            foreach (var def in QuestDefs)
+            {
+                QuestDefDict[def.Id] = def;
+            }
+            foreach (var def in SubmarineDefs)
+            {
+                SubmarineDefDict[def.Id] = def;
+            }
+        }
     }
 }

@@ -48,9 +48,16 @@ namespace DraviBex.SharedLogicBase
             {
                 module = Activator.CreateInstance(type);
                 byte[] state;
-                if (module is Module stateful && _profile.ModulesDict.TryGetValue(type.Name, out state))
+                if (module is Module stateful)
                 {
-                    stateful.LoadState(state);
+                    if (_profile.ModulesDict.TryGetValue(type.Name, out state))
+                    {
+                        stateful.LoadState(state);
+                    }
+                    else
+                    {
+                        stateful.InitNewState();
+                    }
                 }
                 _modules[type] = module;
             }

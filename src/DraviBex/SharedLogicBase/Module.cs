@@ -10,6 +10,13 @@ namespace DraviBex.SharedLogicBase
         internal abstract void LoadState(byte[] bytes);
 
         internal abstract byte[] SaveState();
+
+        /// <summary>
+        /// Runs instead of LoadState when the profile holds no state for the module yet.
+        /// </summary>
+        protected internal virtual void InitNewState()
+        {
+        }
     }
 
     public abstract class Module<TState> : Module where TState : class, new()

@@ -5,44 +5,131 @@ using UnityEngine;
 namespace DraviBex.UI
 {
     /// <summary>
-    /// Opens screens from their prefabs in Resources, named after the screen's component type, and
-    /// keeps them in the order they were opened; the last one open is on top.
+    /// Opens screens from their prefabs in Resources, named after the screen's component type.
+    /// Screens are kept in the order they were opened and only the top one is visible; dialogs
+    /// and overlays are kept apart from them.
     /// </summary>
     public class Gui : MonoBehaviour
     {
-        private readonly List<MonoBehaviour> _screens = new List<MonoBehaviour>();
+        private class Entry
+        {
+            public MonoBehaviour Component;
+            public GuiScreenType Type;
+            public bool AddToHistory;
+        }
+
+        private readonly List<Entry> _entries = new List<Entry>();
+        private CanvasGroupFader _popUpBackgroundInstance;
 
         public event Action<GameObject, ScreenEvent> OnScreenEvent = delegate { };
 
-        public MonoBehaviour TopScreen => _screens.Count > 0 ? _screens[_screens.Count - 1] : null;
+        public event Action<Component, Component> OnChangeScreen = delegate { };
+
+        public bool IsLoading { get; set; }
+
+        public MonoBehaviour TopScreen => Top(GuiScreenType.Screen);
+
+        public MonoBehaviour TopOverlay => Top(GuiScreenType.Overlay);
+
+        public MonoBehaviour TopDialog => Top(GuiScreenType.Dialog);
+
+        public bool AnyVisibleDialog => TopDialog != null;
+
+        public Canvas Canvas => GetComponent<Canvas>() ?? gameObject.AddComponent<Canvas>();
+
+        /// <summary>
+        /// The shared background behind pop-ups, made from its prefab on first use.
+        /// </summary>
+        public CanvasGroupFader PopUpBackgroundInstance
+        {
+            get
+            {
+                if (_popUpBackgroundInstance == null)
+                {
+                    _popUpBackgroundInstance = Instantiate(Resources.Load<CanvasGroupFader>(nameof(CanvasGroupFader)), Canvas.transform);
+                }
+                return _popUpBackgroundInstance;
+            }
+        }
+
+        public T Show<T>(string prefab) where T : MonoBehaviour
+        {
+            return Show<T>(prefab, GuiScreenType.Screen, true);
+        }
 
         public T Show<T>(GuiScreenType type = GuiScreenType.Screen, bool addToHistory = true) where T : MonoBehaviour
         {
-            var screen = Instantiate(Resources.Load<GameObject>(typeof(T).Name), transform);
-            screen.name = typeof(T).Name;
-            var component = screen.GetComponent<T>();
-            _screens.Add(component);
-            OnScreenEvent(screen, ScreenEvent.DidShow);
-            OnScreenEvent(screen, ScreenEvent.OpenFinish);
-            return component;
+            return Show<T>(typeof(T).Name, type, addToHistory);
         }
 
+        /// <summary>
+        /// A hidden screen of the type is shown again rather than made anew. A new screen hides the
+        /// one on top of it until it closes.
+        /// </summary>
+        private T Show<T>(string prefab, GuiScreenType type, bool addToHistory) where T : MonoBehaviour
+        {
+            _entries.RemoveAll(e => e.Component == null);
+            var old = type == GuiScreenType.Screen ? TopScreen : null;
+            var entry = _entries.Find(e => e.Type == type && e.Component is T);
+            if (entry == null)
+            {
+                var screen = Instantiate(Resources.Load<GameObject>(prefab), Canvas.transform);
+                screen.name = typeof(T).Name;
+                entry = new Entry { Component = screen.GetComponent<T>(), Type = type };
+            }
+            _entries.Remove(entry);
+            _entries.Add(entry);
+            entry.AddToHistory = addToHistory;
+            if (old != null && old != entry.Component)
+            {
+                old.gameObject.SetActive(false);
+            }
+            entry.Component.gameObject.SetActive(true);
+            OnScreenEvent(entry.Component.gameObject, ScreenEvent.DidShow);
+            OnScreenEvent(entry.Component.gameObject, ScreenEvent.OpenFinish);
+            if (type == GuiScreenType.Screen && old != entry.Component)
+            {
+                OnChangeScreen(old, entry.Component);
+            }
+            return (T)entry.Component;
+        }
+
+        public T Get<T>() where T : MonoBehaviour
+        {
+            var entry = _entries.Find(e => e.Component is T);
+            return entry == null ? null : (T)entry.Component;
+        }
+
+        /// <summary>
+        /// Closing the top screen shows the one under it again.
+        /// </summary>
         public void Close(GameObject screen)
         {
+            var entry = _entries.Find(e => e.Component != null && e.Component.gameObject == screen);
+            var wasTop = entry != null && entry.Type == GuiScreenType.Screen && entry.Component == TopScreen;
             OnScreenEvent(screen, ScreenEvent.WillClose);
-            _screens.RemoveAll(s => s.gameObject == screen);
+            _entries.Remove(entry);
+            if (wasTop)
+            {
+                var under = _entries.FindLast(e => e.Type == GuiScreenType.Screen);
+                if (under != null)
+                {
+                    under.Component.gameObject.SetActive(true);
+                }
+                OnChangeScreen(entry.Component, under == null ? null : under.Component);
+            }
             Destroy(screen);
             OnScreenEvent(screen, ScreenEvent.DidClose);
         }
 
         /// <summary>
-        /// Closes the open screens of type T.
+        /// Hides the open screens of type T; they stay open and show again with Show.
         /// </summary>
         public void Hide<T>(bool addToHistory = true) where T : MonoBehaviour
         {
-            foreach (var screen in _screens.FindAll(s => s is T))
+            foreach (var entry in _entries.FindAll(e => e.Component is T))
             {
-                Close(screen.gameObject);
+                entry.Component.gameObject.SetActive(false);
             }
         }
 
@@ -51,15 +138,26 @@ namespace DraviBex.UI
         /// </summary>
         public string GetPreviousScreen()
         {
-            return _screens.Count > 1 ? _screens[_screens.Count - 2].name : "";
+            var screens = _entries.FindAll(e => e.Type == GuiScreenType.Screen);
+            return screens.Count > 1 ? screens[screens.Count - 2].Component.name : "";
         }
 
+        /// <summary>
+        /// Closes the top screen if it was opened into the history.
+        /// </summary>
         public void GoBack()
         {
-            if (TopScreen != null)
+            var top = _entries.FindLast(e => e.Type == GuiScreenType.Screen);
+            if (top != null && top.AddToHistory)
             {
-                Close(TopScreen.gameObject);
+                Close(top.Component.gameObject);
             }
+        }
+
+        private MonoBehaviour Top(GuiScreenType type)
+        {
+            var entry = _entries.FindLast(e => e.Type == type && e.Component != null && e.Component.gameObject.activeSelf);
+            return entry == null ? null : entry.Component;
         }
     }
 }

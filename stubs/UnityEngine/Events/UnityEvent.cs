@@ -74,3 +74,36 @@ namespace UnityEngine.Events
         }
     }
 }
+
+namespace UnityEngine.Events
+{
+    [Serializable]
+    public class UnityEvent<T0>
+    {
+        [NonSerialized]
+        private List<UnityAction<T0>> _listeners = new List<UnityAction<T0>>();
+
+        public void AddListener(UnityAction<T0> call)
+        {
+            _listeners.Add(call);
+        }
+
+        public void RemoveListener(UnityAction<T0> call)
+        {
+            _listeners.Remove(call);
+        }
+
+        public void RemoveAllListeners()
+        {
+            _listeners.Clear();
+        }
+
+        public void Invoke(T0 arg0)
+        {
+            foreach (UnityAction<T0> listener in _listeners.ToArray())
+            {
+                listener(arg0);
+            }
+        }
+    }
+}

@@ -26,6 +26,12 @@ namespace UnityEngine.UI
     public class Text : MaskableGraphic
     {
         public string text { get; set; } = "";
+        public int fontSize { get; set; } = 14;
+        // No fonts here: every character is taken as half the font size wide.
+        public float preferredWidth
+        {
+            get { return text.Length * fontSize / 2f; }
+        }
         public bool resizeTextForBestFit { get; set; }
         public int resizeTextMinSize { get; set; }
         public int resizeTextMaxSize { get; set; }

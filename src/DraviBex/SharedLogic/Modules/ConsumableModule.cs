@@ -5,6 +5,11 @@ namespace DraviBex.SharedLogic.Modules
 {
     public class ConsumableModule : Module<ConsumableModuleState>
     {
+        /// <summary>
+        /// Raised with the id of a module that could not be added because its storage is full.
+        /// </summary>
+        public readonly ModuleEvent<string> OnModuleStorageCapReached = new ModuleEvent<string>();
+
         public ConsumableModuleDef GetDef(string id)
         {
             return ContainerHolder.Container.Resolve<Definitions>().ConsumableModuleDefDict[id];

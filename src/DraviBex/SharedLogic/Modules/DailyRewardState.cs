@@ -1,3 +1,5 @@
+using System;
+
 namespace DraviBex.SharedLogic.Modules
 {
     public class DailyRewardState
@@ -6,5 +8,6 @@ namespace DraviBex.SharedLogic.Modules
         /// 0 until the first day is claimed.
         /// </summary>
         public int LastClaimedDay;
+        public DateTime LastClaimTime;
     }
 }

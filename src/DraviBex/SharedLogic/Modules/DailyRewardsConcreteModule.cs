@@ -1,8 +1,6 @@
-using DraviBex.SharedLogicBase;
-
 namespace DraviBex.SharedLogic.Modules
 {
-    public class DailyRewardsConcreteModule : Module<DailyRewardState>
+    public class DailyRewardsConcreteModule : DailyRewardModule
     {
         public int LastClaimedDay => State.LastClaimedDay;
     }

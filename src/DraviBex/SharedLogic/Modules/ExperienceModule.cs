@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using DraviBex.ServerClientUtils;
 using DraviBex.SharedLogicBase;
 using UnityDI;
 
@@ -5,6 +8,13 @@ namespace DraviBex.SharedLogic.Modules
 {
     public class ExperienceModule : Module<ExperienceModuleState>
     {
+        public readonly ModuleEvent OnExperienceChanged = new ModuleEvent();
+
+        /// <summary>
+        /// Raised with the time and the level reached, once for each level gained.
+        /// </summary>
+        public readonly ModuleEvent<DateTime, int> OnLevelUp = new ModuleEvent<DateTime, int>();
+
         public int Exp => State.Experience;
 
         public int Level => State.Level;
@@ -19,6 +29,57 @@ namespace DraviBex.SharedLogic.Modules
             {
                 var levels = ContainerHolder.Container.Resolve<Definitions>().LevelExperience;
                 return Level < levels.Count ? levels[Level] : Exp;
+            }
+        }
+
+        public float LevelUpProgress => (float)Exp / NextLevelExp;
+
+        /// <summary>
+        /// The levels above the first that were reached and whose reward is not claimed yet.
+        /// </summary>
+        public List<int> GetLevelsToClaim
+        {
+            get
+            {
+                var levels = new List<int>();
+                for (var level = 2; level <= Level; level++)
+                {
+                    if (!State.ClaimedLevels.Contains(level))
+                    {
+                        levels.Add(level);
+                    }
+                }
+                return levels;
+            }
+        }
+
+        /// <summary>
+        /// The box given for reaching the level, or null if the level gives none.
+        /// </summary>
+        public PirateBoxChestDef GetLevelUpBoxId(int level)
+        {
+            var definitions = ContainerHolder.Container.Resolve<Definitions>();
+            var box = definitions.LevelUpBoxes.Find(x => x.Level == level);
+            return box == null ? null : definitions.PirateBoxChestDefs.Find(x => x.Id == box.BoxId);
+        }
+
+        public void AddExperience(int delta)
+        {
+            var levels = ContainerHolder.Container.Resolve<Definitions>().LevelExperience;
+            State.Experience += delta;
+            while (State.Level < levels.Count && State.Experience >= levels[State.Level])
+            {
+                State.Level++;
+                OnLevelUp.Invoke(ContainerHolder.Container.Resolve<SharedTime>().Now, State.Level);
+            }
+            OnExperienceChanged.Invoke();
+        }
+
+        public void LevelClaimed(int level)
+        {
+            if (!State.ClaimedLevels.Contains(level))
+            {
+                State.ClaimedLevels.Add(level);
             }
         }
     }

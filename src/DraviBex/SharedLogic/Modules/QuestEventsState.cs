@@ -2,5 +2,9 @@ namespace DraviBex.SharedLogic.Modules
 {
     public class QuestEventsState
     {
+        /// <summary>
+        /// The week of the event last seen; -1 until the first.
+        /// </summary>
+        public int SavedWeekIndex = -1;
     }
 }

@@ -2,5 +2,6 @@ namespace DraviBex.SharedLogic.Modules
 {
     public class SpecialOfferState
     {
+        public string OfferId;
     }
 }

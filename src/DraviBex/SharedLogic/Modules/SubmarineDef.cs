@@ -5,5 +5,9 @@ namespace DraviBex.SharedLogic.Modules
         public string Id;
         public int Tier;
         public SubmarineFaction Faction;
+        /// <summary>
+        /// The key of the submarine's price in PriceDefDict.
+        /// </summary>
+        public string PriceId;
     }
 }

@@ -1,6 +1,6 @@
 namespace DraviBex.SharedLogic.Modules
 {
-    public class SubmarineQuestEvents
+    public class SubmarineQuestEvents : QuestEventsModule
     {
     }
 }

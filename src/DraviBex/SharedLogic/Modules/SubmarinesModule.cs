@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using DraviBex.SharedLogicBase;
 using S;
+using UnityDI;
 
 namespace DraviBex.SharedLogic.Modules
 {
@@ -33,6 +34,19 @@ namespace DraviBex.SharedLogic.Modules
         public int SubmarineLevel(SubmarineItem item)
         {
             return item.Level;
+        }
+
+        /// <summary>
+        /// A new profile holds the start submarines, one a slot, the first one selected.
+        /// </summary>
+        protected internal override void InitNewState()
+        {
+            foreach (var id in ContainerHolder.Container.Resolve<Definitions>().StartSubmarines)
+            {
+                var item = new SubmarineItem { SerialId = ++State.LastSerialId, ItemId = id };
+                State.Submarines.Add(item);
+                State.Slots.Add(item.SerialId);
+            }
         }
     }
 }

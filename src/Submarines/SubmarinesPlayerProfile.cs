@@ -1,0 +1,6 @@
+namespace Submarines
+{
+    public class SubmarinesPlayerProfile
+    {
+    }
+}
