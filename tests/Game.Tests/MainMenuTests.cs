@@ -252,6 +252,7 @@ namespace Game.Tests
                 Assert.Equal(3, result.Season);
                 var quests = ContainerHolder.Container.Resolve<QuestModule>();
                 Assert.True(quests.AnyCompletedQuests);
+                Assert.All(GameRun.Field<QuestModuleState>(quests, "State").Quests, q => Assert.Equal(1, q.Progress));
                 var attention = Attention();
                 attention.gameObject.SetActive(false);
                 attention.gameObject.SetActive(true);
