@@ -18,3 +18,6 @@ namespace DraviBex.Serialization { }
 namespace DraviBex.SharedLogicClient.Clients { }
 namespace DraviBex.SharedLogicClient.Submarine.Submarines { }
 namespace ServerClientCommon { }
+namespace GameLib.Time { }
+namespace DG.Tweening.Core { }
+namespace UnityEngine.UI.Extensions { }

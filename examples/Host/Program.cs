@@ -18,7 +18,7 @@ public static class Program
     // The prefabs each scene would hold, the fewest that the jobs need.
     private static readonly Dictionary<string, string[]> ScenePrefabs = new Dictionary<string, string[]>
     {
-        { "hangar", new[] { "LoadingScreen", "TutorialStarter", "SubmarineNotificationGui", "UiPlayerPanel", "UIMainMenuButtonsAttention" } }
+        { "hangar", new[] { "LoadingScreen", "TutorialStarter", "SubmarineNotificationGui", "UiPlayerPanel", "UIMainMenuButtonsAttention", "UiBoatInfoPanel" } }
     };
 
     private const int FramesPerStep = 60;
@@ -31,7 +31,10 @@ public static class Program
         Initializer.OnInitComplete += () =>
         {
             Console.WriteLine("Startup complete");
-            Object.FindObjectOfType<Gui>().Show<UiMainScreenController>(GuiScreenType.Overlay);
+            // The main screen over the boat menu, as the main screen restores it when no screen is left.
+            var gui = Object.FindObjectOfType<Gui>();
+            gui.Show<UiMainScreenController>(GuiScreenType.Overlay);
+            gui.Show<UiBoatMenuController>(GuiScreenType.Screen, false);
         };
         SceneManager.sceneLoaded += (scene, mode) => CreateSceneObjects(scene.name);
         EngineLoop.SetActiveScene("hangar");

@@ -11,6 +11,10 @@ namespace PlanetCommander
 	[RequireComponent(typeof(ParticleSystemRenderer))]
 	public partial class ParticleShipMeshAndMaterialSetter : MonoBehaviour
 	{
+		private ParticleSystemRenderer _particleSystemRenderer;
+		private Material _material;
+		private float _dissloveValue;
+
 		void Awake()
 		{
 			_particleSystemRenderer = GetComponent<ParticleSystemRenderer>();

@@ -4,6 +4,9 @@ namespace PlanetCommander
 {
 	public partial class WaterSwitcher : MonoBehaviour
 	{
+		[SerializeField]
+		private GameObject[] targets;
+
 		private void Start()
 		{
 			// Only the first target is switched on. The others keep their scene state.

@@ -6,6 +6,7 @@ namespace S
     {
         public string ItemId;
         public int Level;
+        public int FatigueLevel;
         public List<ConsumableModuleItem> Modules = new List<ConsumableModuleItem>();
     }
 }

@@ -1,4 +1,4 @@
-// Shells of the screens that the main menu opens, till their own files join the build.
+// Shells of the screens and parts that the menus use, till their own files join the build.
 using DraviBex.SharedLogic.Modules;
 using DraviBex.UI;
 using S;
@@ -6,10 +6,6 @@ using UnityEngine;
 
 namespace Submarines
 {
-    public class UiBoatMenuController : UiMenuBaseController
-    {
-    }
-
     public class UiPremiumShopMenu : UiPremiumShop
     {
     }
@@ -76,5 +72,48 @@ namespace Submarines
         public void SetColorAndFont(bool isPlayer, Color color)
         {
         }
+    }
+
+    public class UIPriceItem : MonoBehaviour
+    {
+        private PriceDef _priceDef;
+
+        public PriceDef GetDef => _priceDef;
+
+        public void SetDef(PriceDef price)
+        {
+            _priceDef = price;
+        }
+
+        public void SetActiveView(bool active)
+        {
+        }
+    }
+
+    public class UiPerksPanel : MonoBehaviour
+    {
+        public void UpdatePerks()
+        {
+        }
+    }
+
+    public class UiSpecialOfferBasePanel : UiMenuBaseController
+    {
+        public void SetView(SpecialOfferState offer)
+        {
+        }
+    }
+
+    public class UiRouletteScreen : MonoBehaviour
+    {
+    }
+
+    public class UiLeaderboardScreenController : MonoBehaviour
+    {
+    }
+
+    public class UIColorButton : MonoBehaviour
+    {
+        public ButtonColor ColorButton { get; set; }
     }
 }

@@ -1,3 +1,6 @@
+using System;
+using DraviBex.Localization;
+using DraviBex.SharedLogic.Modules;
 using DraviBex.UI;
 using UnityDI;
 
@@ -27,6 +30,23 @@ namespace Submarines
             }
             view.UpdateView();
             return view;
+        }
+
+        /// <summary>
+        /// Tells what is missing for the price; with a retry, a second button tries again.
+        /// </summary>
+        public static MessageBoxView ShowNotEnoughMoney(PriceDef price, Action retry = null)
+        {
+            var localization = ContainerHolder.Container.Resolve<ILocalization>();
+            return Show(new MessageBoxDef
+            {
+                Caption = localization.Get("NotEnoughMoney"),
+                Description = string.Format(localization.Get("NotEnoughMoneyDescription"), price.CurrencyAmount, localization.Get(price.CurrencyType.ToString())),
+                ButtonALabel = localization.Get("OK"),
+                ButtonAAction = () => { },
+                ButtonBLabel = retry == null ? "" : localization.Get("Retry"),
+                ButtonBAction = retry ?? (() => { }),
+            });
         }
 
         private static void Press(Gui gui, MessageBoxView view, MessageBoxDef def, System.Action action)

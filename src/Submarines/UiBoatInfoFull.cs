@@ -14,6 +14,23 @@ namespace Submarines
 	/// </summary>
 	public class UiBoatInfoFull : UiBoatInfoSelect
 	{
+		[SerializeField]
+		private TMPro.TextMeshProUGUI _descriptionBoatText;
+		[SerializeField]
+		private UnityEngine.UI.Image _ultIcon;
+		[SerializeField]
+		private TMPro.TextMeshProUGUI _ultTitle;
+		[SerializeField]
+		private TMPro.TextMeshProUGUI _ultDesc;
+		[SerializeField]
+		private TMPro.TextMeshProUGUI _boatLengthText;
+		[SerializeField]
+		private TMPro.TextMeshProUGUI _boatCrewText;
+		[SerializeField]
+		private TMPro.TextMeshProUGUI _boatMassText;
+		[SerializeField]
+		private TMPro.TextMeshProUGUI _boatYearText;
+
 		protected override void Awake()
 		{
 			base.Awake();

@@ -9,6 +9,11 @@ namespace Submarines
 	/// </summary>
 	public class UiBoatInfoModules : UiBoatInfoBase
 	{
+		[UnityEngine.SerializeField]
+		private TMPro.TextMeshProUGUI _verticalSpeedText;
+		[UnityEngine.SerializeField]
+		private TMPro.TextMeshProUGUI _turnSpeedText;
+
 		public override void ShowDefaultInfoBoat(string itemId)
 		{
 			base.ShowDefaultInfoBoat(itemId);

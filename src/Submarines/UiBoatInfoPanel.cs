@@ -15,6 +15,27 @@ namespace Submarines
     //Класс отображения информации о выбраном корабле в подменю - информация(боевой путь режим)
     public partial class UiBoatInfoPanel : MonoBehaviour
     {
+        [Dependency]
+        private SubmarinesModule _submarineModule;
+        [Dependency]
+        private SubmarineSpecialOffersModule _offersModule;
+        [Dependency]
+        private Gui _gui;
+        [Dependency]
+        private SubmarineCustomizationBehaviour _customizationBehaviour;
+        [SerializeField]
+        private Button _leftButton;
+        [SerializeField]
+        private Button _rightButton;
+        [SerializeField]
+        private Button _offerButton;
+        [SerializeField]
+        private UiBoatInfoBase _boatInfoPanel;
+        [SerializeField]
+        private UiBoatMainBase _boatMainPanel;
+        [SerializeField]
+        private UiPerksPanel _perksPanel;
+
         private void Start()
         {
             // Injection must run before anything below, since the module, buttons' handlers and

@@ -7,6 +7,19 @@ namespace Submarines
 {
 	public partial class UiBoatInfoSelect : UiBoatInfoModules
 	{
+		[UnityDI.Dependency]
+		protected DraviBex.Localization.LocalizationData _localization;
+		[SerializeField]
+		private List<SubmarineFactionSprites> fractionIconSprites;
+		[SerializeField]
+		private List<SubmarineFactionSprites> fractionFlagSprites;
+		[SerializeField]
+		private UnityEngine.UI.Image _flagImage;
+		[SerializeField]
+		private UnityEngine.UI.Image _fractionImage;
+		[SerializeField]
+		private TMPro.TextMeshProUGUI _classBoatText;
+
 		/// <summary>
 		/// Lists start empty so lookups find nothing instead of throwing when none are assigned.
 		/// </summary>

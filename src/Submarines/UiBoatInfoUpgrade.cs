@@ -8,6 +8,31 @@ namespace Submarines
 {
 	public partial class UiBoatInfoUpgrade : UiBoatInfoModules
 	{
+		[SerializeField]
+		private Color defaultColor;
+		[SerializeField]
+		private Color changeColor;
+		[SerializeField]
+		private TextMeshProUGUI _sonarRadiusText;
+		[SerializeField]
+		private TextMeshProUGUI _reloadSpeedText;
+		[SerializeField]
+		private TextMeshProUGUI _mainWeaponText;
+		[SerializeField]
+		private TextMeshProUGUI _secondWeaponText;
+		[SerializeField]
+		private TextMeshProUGUI _healthText;
+		[SerializeField]
+		private TextMeshProUGUI _speedText;
+		[SerializeField]
+		private GameObject _mainWeaponPanel;
+		[SerializeField]
+		private GameObject _secondWeaponPanel;
+		[SerializeField]
+		private GameObject _healthPanel;
+		[SerializeField]
+		private GameObject _speedPanel;
+
 		/// <summary>
 		/// White is the resting text color; green marks stats changed by a previewed upgrade.
 		/// </summary>

@@ -10,6 +10,43 @@ namespace Submarines
 {
 	public partial class UiBoatMainBase : MonoBehaviour
 	{
+		[Dependency]
+		private DraviBex.SharedLogic.Definitions _definitions;
+		[Dependency]
+		private SubmarinesModule _submarinesModule;
+		[Dependency]
+		private DraviBex.UI.SpritesDatabase _spritesDatabase;
+		[Dependency]
+		private DraviBex.Localization.ILocalization _localization;
+		[SerializeField]
+		private Color _blueColor;
+		[SerializeField]
+		private Color _redColor;
+		[SerializeField]
+		private Color _premiumColor;
+		[SerializeField]
+		private Image _boatImage;
+		[SerializeField]
+		private Image _boatLevelImage;
+		[SerializeField]
+		private Image _boatTitlePanel;
+		[SerializeField]
+		private Image _boatTitleLine;
+		[SerializeField]
+		private Image _hasImage;
+		[SerializeField]
+		private Image _noImage;
+		[SerializeField]
+		private TextMeshProUGUI _boatName;
+		[SerializeField]
+		private TextMeshProUGUI _boatLevel;
+		[SerializeField]
+		private TextMeshProUGUI _boatTypeText;
+		[SerializeField]
+		private ShaderValueInterpolator _interpolator;
+		private SubmarineDef def;
+		private SubmarineStats stats;
+
 		protected virtual void Awake()
 		{
 			// Injects fields from the DI container; subclasses must call base.Awake before using

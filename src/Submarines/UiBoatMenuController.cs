@@ -16,6 +16,52 @@ namespace Submarines
     //Класс отображения общего меню
     public partial class UiBoatMenuController : UiMenuBaseController
     {
+        [Dependency]
+        private new DraviBex.Localization.LocalizationData _localization;
+        [Dependency]
+        private SubmarineSpecialOffersModule _offersModule;
+        [SerializeField]
+        private Toggle _hide;
+        [SerializeField]
+        private Image _icon;
+        [SerializeField]
+        private Sprite _onSprite;
+        [SerializeField]
+        private Sprite _offSprite;
+        [SerializeField]
+        private RectTransform _boatinfo;
+        [SerializeField]
+        private RectTransform _rightPanel;
+        [SerializeField]
+        private RectTransform _menuPanel;
+        [SerializeField]
+        private RectTransform _consumablePanel;
+        [SerializeField]
+        private RectTransform _buttonPrev;
+        [SerializeField]
+        private RectTransform _buttonShop;
+        [SerializeField]
+        private RectTransform _buttonNext;
+        [SerializeField]
+        private Button _allBoatsBtn;
+        [SerializeField]
+        private Button _workshopButton;
+        [SerializeField]
+        private Button _missionsButton;
+        [SerializeField]
+        private Button _treeButton;
+        [SerializeField]
+        private Button _LeaguesButton;
+        [SerializeField]
+        private UiSpecialOfferBasePanel _specialOfferPanel;
+        private Vector3 boatPanelLocal;
+        private Vector3 rightPanelLocal;
+        private Vector3 menuPanelLocal;
+        private Vector3 consumablePanelLocal;
+        private Vector3 buttonPrevLocal;
+        private Vector3 buttonShopLocal;
+        private Vector3 buttonNextLocal;
+
         protected void Awake()
         {
             ContainerHolder.Container.BuildUp(this);

@@ -13,6 +13,59 @@ namespace Submarines
 {
 	public partial class UiBuySubmarineMenuController : UiMenuBaseController, IScreen
 	{
+		[Dependency]
+		private SubmarinesModule _submarinesModule;
+		[Dependency]
+		private SubmarineSpecialOffersModule _offersModule;
+		[Dependency]
+		private MoneyModule _moneyModule;
+		[Dependency]
+		private LockerModule _lockerModule;
+		[Dependency]
+		private DraviBex.SharedLogic.Definitions _definitions;
+		[Dependency]
+		private DraviBex.PremiumShop.Purchaser _purchaser;
+		[Dependency]
+		private SubmarineCustomizationBehaviour _customizationBehaviour;
+		[SerializeField]
+		private List<Sprite> btnImages;
+		[SerializeField]
+		private List<Material> btnMaterials;
+		[SerializeField]
+		private UiFullBoatInfo _fullBoatInfo;
+		[SerializeField]
+		private RectTransform _premBoatInfo;
+		[SerializeField]
+		private UIPriceItem _priceItem;
+		[SerializeField]
+		private UIColorButton _buyButtonColor;
+		[SerializeField]
+		private Button _buyButton;
+		[SerializeField]
+		private Button _backHangarButton;
+		[SerializeField]
+		private Button _offersButton;
+		[SerializeField]
+		private TextMeshProUGUI _priceText;
+		[SerializeField]
+		private TextMeshProUGUI _priceOfferText;
+		[SerializeField]
+		private TextMeshProUGUI _buyButtonNameText;
+		[SerializeField]
+		private TextMeshProUGUI _buyButtonLockText;
+		[SerializeField]
+		private Image _buyButtonLockImage;
+		[SerializeField]
+		private GameObject _requirementsPanel;
+		[SerializeField]
+		private TextMeshProUGUI _requirementsText;
+		[SerializeField]
+		private TextMeshProUGUI _requirementsLvlInfo;
+		public Action OnBuySubmarineAction;
+		private string _itemId;
+		private SubmarineStoreState _state;
+		private int _slotIndex;
+
 		/// <summary>
 		/// Constructor only installs defaults: an empty purchase callback and empty sprite and
 		/// material lists, so later code never meets null here.

@@ -6,6 +6,18 @@ namespace Submarines
 {
     public partial class UiFractionButton : MonoBehaviour
     {
+        [SerializeField]
+        private Image _iconImage;
+        [SerializeField]
+        private Image _shadowImage;
+        [SerializeField]
+        private System.Collections.Generic.List<SubmarineFactionSprites> fractionFlagSprites = new System.Collections.Generic.List<SubmarineFactionSprites>();
+        [SerializeField]
+        private System.Collections.Generic.List<SubmarineFactionSprites> fractionIconSprites = new System.Collections.Generic.List<SubmarineFactionSprites>();
+        private Image _flagImage;
+        private SubmarineFaction _fraction;
+        private bool _isSelected;
+
         public Image FlagImage { get { return _flagImage; } }
         public Image IconImage { get { return _iconImage; } }
 

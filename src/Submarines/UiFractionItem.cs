@@ -5,6 +5,11 @@ namespace Submarines
 {
     public partial class UiFractionItem : MonoBehaviour
     {
+        [SerializeField]
+        private Image _imageFlag;
+        [SerializeField]
+        private Image _imageIcon;
+
         /// <summary>
         /// A null image reference is ignored, so the item works without a flag or icon image
         /// assigned.

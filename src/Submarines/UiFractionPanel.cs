@@ -8,6 +8,16 @@ namespace Submarines
 {
     public partial class UiFractionPanel : MonoBehaviour
     {
+        [Dependency]
+        private DraviBex.SharedLogic.Definitions _definitions;
+        [SerializeField]
+        private UiFractionButton _fractionButtonWest;
+        [SerializeField]
+        private UiFractionButton _fractionButtonEast;
+        private System.Collections.Generic.Dictionary<SubmarineFaction, Color> _fractions = new System.Collections.Generic.Dictionary<SubmarineFaction, Color>();
+        private System.Collections.Generic.List<UiFractionButton> _fractionButtons = new System.Collections.Generic.List<UiFractionButton>();
+        private UiFractionButton _selectedBtn;
+
         public UiFractionButton SelectedBtn { get { return _selectedBtn; } }
         public Action<SubmarineFaction> OnSelectFractionCallback { get; set; }
 

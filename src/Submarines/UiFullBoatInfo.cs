@@ -12,6 +12,10 @@ namespace Submarines
 {
     public partial class UiFullBoatInfo : MonoBehaviour
     {
+        [SerializeField]
+        private UiBoatInfoFull _boatInfoPanel;
+        [SerializeField]
+        private UiBoatMainBase _boatMainPanel;
 
         /// <summary>
         /// Each panel is optional; a missing one is skipped.

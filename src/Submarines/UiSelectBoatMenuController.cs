@@ -14,6 +14,37 @@ namespace Submarines
 {
     public partial class UiSelectBoatMenuController : UiMenuBaseController
     {
+        [Dependency]
+        private SubmarinesModule _submarinesModule;
+        [Dependency]
+        private SubmarineSpecialOffersModule _offerModule;
+        [Dependency]
+        private Definitions _definitions;
+        [Dependency]
+        private MoneyModule _moneyModule;
+        [Dependency]
+        private LockerModule _lockerModule;
+        [SerializeField]
+        private UiSlotItem _slotPrefab;
+        [SerializeField]
+        private UiSlotOffer _slotOfferPrefab;
+        [SerializeField]
+        private UiSlotEmpty _slotEmptyPrefab;
+        [SerializeField]
+        private Transform _boatsPanel;
+        [SerializeField]
+        private int countAllSlots;
+        [SerializeField]
+        private UiFullBoatInfo _fullBoatInfo;
+        [SerializeField]
+        private Button _saleButton;
+        [SerializeField]
+        private Button _upgrageButton;
+        [SerializeField]
+        private GameObject _newBoatsAttention;
+        private UiSlotOffer _offerSlot;
+        private UiSlotItem _selectedSlot;
+
         [SerializeField] private Scrollbar _scrollVertical;
         private List<UiSlotItem> _slots = new List<UiSlotItem>();
         private List<UiSlotEmpty> _slotsEmpty = new List<UiSlotEmpty>();

@@ -13,6 +13,10 @@ namespace Submarines
 {
     public partial class UiSlotEmpty : MonoBehaviour
     {
+        [SerializeField]
+        private Image _lvlLock;
+        [SerializeField]
+        private TextMeshProUGUI _lvlLockText;
 
         /// <summary>
         /// A level of 0 or below hides the lock badge; a positive value shows it with that level as

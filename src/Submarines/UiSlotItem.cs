@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using DraviBex.SharedLogic;
 using DraviBex.SharedLogic.Modules;
-using DraviBex.SharedLogicClient.SharedLogicCommand;
+using DraviBex.SharedLogicClient;
 using Submarines;
 using UnityDI;
 using UnityEngine;
@@ -14,6 +14,74 @@ namespace Submarines
 {
 public partial class UiSlotItem : MonoBehaviour
 {
+    public enum State
+    {
+        Loaded,
+        Empty,
+        BuySlot,
+        Occupied = Loaded
+    }
+
+    [Dependency]
+    private SubmarinesModule _submarinesModule;
+    [Dependency]
+    private Definitions _definitions;
+    [Dependency]
+    private DraviBex.Localization.ILocalization _localization;
+    [Dependency]
+    private DraviBex.UI.SpritesDatabase _spritesDatabase;
+    [SerializeField]
+    private GameObject _stateLoadedContainer;
+    [SerializeField]
+    private GameObject _stateEmptyContainer;
+    [SerializeField]
+    private GameObject _stateBuySlotContainer;
+    [SerializeField]
+    private GameObject _unlocksOnLevel;
+    [SerializeField]
+    private TextMeshProUGUI _unlocksOnLevelText;
+    [SerializeField]
+    private Image _unlocksOnImage;
+    [SerializeField]
+    private Sprite _silverSprite;
+    [SerializeField]
+    private Sprite _goldSprite;
+    [SerializeField]
+    private UIPriceItem _priceItem;
+    [SerializeField]
+    private Image _activeImage;
+    [SerializeField]
+    private Image _selectImage;
+    [SerializeField]
+    private TextMeshProUGUI _boatTitleText;
+    [SerializeField]
+    private TextMeshProUGUI _LvlText;
+    [SerializeField]
+    private Image _LvlImage;
+    [SerializeField]
+    private TextMeshProUGUI _fatigueText;
+    [SerializeField]
+    private Image _boatImage;
+    [SerializeField]
+    private Image _countryImage;
+    [SerializeField]
+    private Image _flagImage;
+    [SerializeField]
+    private Image _classIcon;
+    [SerializeField]
+    private Color _fatigueColor;
+    [SerializeField]
+    private Color _defoultColor;
+    [SerializeField]
+    private Color _activeBoatColor;
+    [SerializeField]
+    private System.Collections.Generic.List<SubmarineFactionSprites> flagSprites = new System.Collections.Generic.List<SubmarineFactionSprites>();
+    [SerializeField]
+    private System.Collections.Generic.List<SubmarineTypeSprite> classSprites = new System.Collections.Generic.List<SubmarineTypeSprite>();
+    private int _currentIndex;
+    private bool _selected;
+    private bool _isActive;
+    private State _currentState;
 
     public int Index { get { return _currentIndex; } }
 
@@ -67,7 +135,7 @@ public partial class UiSlotItem : MonoBehaviour
                     SubmarineItem submarineItem = _submarinesModule.GetSubmarine(_currentIndex);
                     // Fatigue is recalculated before the slot is drawn, so a loaded slot never
                     // shows a stale value.
-                    SubmarinesModule.RecalcFatigue(_currentIndex);
+                    SharedLogicCommand.SubmarinesModule.RecalcFatigue(_currentIndex);
                     SetStateBoatSlot(submarineItem);
 
                     _stateLoadedContainer.SetActive(true);

@@ -10,6 +10,37 @@ namespace Submarines
 {
 public partial class UiSlotOffer : MonoBehaviour
 {
+    [UnityDI.Dependency]
+    private DraviBex.SharedLogic.Definitions _definitions;
+    [UnityDI.Dependency]
+    private SubmarineSpecialOffersModule _offerModule;
+    [UnityDI.Dependency]
+    private SubmarinesModule _submarinesModule;
+    [UnityDI.Dependency]
+    private DraviBex.Localization.ILocalization _localization;
+    [UnityDI.Dependency]
+    private DraviBex.UI.SpritesDatabase _spritesDatabase;
+    [UnityDI.Dependency]
+    private DraviBex.PremiumShop.Purchaser _purchaser;
+    [SerializeField]
+    private Button _button;
+    [SerializeField]
+    private TextMeshProUGUI _priceText;
+    [SerializeField]
+    private TextMeshProUGUI _boatTitleText;
+    [SerializeField]
+    private Image _boatImage;
+    [SerializeField]
+    private Image _countryImage;
+    [SerializeField]
+    private Image _flagImage;
+    [SerializeField]
+    private Image _classIcon;
+    [SerializeField]
+    private System.Collections.Generic.List<SubmarineFactionSprites> flagSprites = new System.Collections.Generic.List<SubmarineFactionSprites>();
+    [SerializeField]
+    private System.Collections.Generic.List<SubmarineTypeSprite> classSprites = new System.Collections.Generic.List<SubmarineTypeSprite>();
+
     public event Action OnClick;
 
     public void SetOfferSlot(SpecialOfferState offer)

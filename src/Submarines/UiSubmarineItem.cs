@@ -10,6 +10,68 @@ namespace Submarines
 {
     public partial class UiSubmarineItem : MonoBehaviour
     {
+        [Dependency]
+        private DraviBex.SharedLogic.Definitions _definitions;
+        [Dependency]
+        private DraviBex.Localization.ILocalization _localization;
+        [Dependency]
+        private DraviBex.UI.SpritesDatabase _spritesDatabase;
+        [Dependency]
+        private LockerModule _lockerModule;
+        [Dependency]
+        private SubmarinesModule _submarinesModule;
+        [Dependency]
+        private SubmarineSpecialOffersModule _offersModule;
+        [Dependency]
+        private DraviBex.PremiumShop.Purchaser _purchaser;
+        [SerializeField]
+        private string _defId;
+        [SerializeField]
+        private GameObject _newItem;
+        [SerializeField]
+        private UIPriceItem _priceItem;
+        [SerializeField]
+        private TextMeshProUGUI _priceText;
+        [SerializeField]
+        private TextMeshProUGUI _titleText;
+        [SerializeField]
+        private Image _specialOffer;
+        [SerializeField]
+        private Image _statusImage;
+        [SerializeField]
+        private Image _hideImage;
+        [SerializeField]
+        private Image _classBoatIcon;
+        [SerializeField]
+        private Image _fractionFlagImage;
+        [SerializeField]
+        private Image _frameImage;
+        [SerializeField]
+        private Image _haveImage;
+        [SerializeField]
+        private Image _submarineIcon;
+        [SerializeField]
+        private Image _flagIcon;
+        [SerializeField]
+        private Image _bkgImage;
+        [SerializeField]
+        internal Image _arrow;
+        [SerializeField]
+        private Material _inactiveMaterial;
+        [SerializeField]
+        private System.Collections.Generic.List<SubmarineStateColor> _colorStateItem = new System.Collections.Generic.List<SubmarineStateColor>();
+        [SerializeField]
+        private System.Collections.Generic.List<SubmarineFactionColor> _colorFactionItem = new System.Collections.Generic.List<SubmarineFactionColor>();
+        [SerializeField]
+        private System.Collections.Generic.List<SubmarineTypeSprite> classBoatSprites = new System.Collections.Generic.List<SubmarineTypeSprite>();
+        private RectTransform _rectTransform;
+        private Button _button;
+        private Image _borderImage;
+        private SubmarineDef _def;
+        private SubmarineStoreState _currentState;
+        private Color _currentColor;
+        private bool isPremiumShop;
+
         public event Action<SubmarineDef> OnDefSetted;
 
         public RectTransform Rect

@@ -9,6 +9,13 @@ namespace Submarines
 {
 	public partial class UiSubmarineItemView : MonoBehaviour
 	{
+		[SerializeField]
+		private Image _icon;
+		[SerializeField]
+		private TextMeshProUGUI _name;
+		[SerializeField]
+		private TextMeshProUGUI _level;
+
 		public void SetData(SubmarineDef def, int level)
 		{
 			// Dependencies are resolved per call instead of injected, and each is null-checked

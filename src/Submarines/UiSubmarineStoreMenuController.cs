@@ -12,6 +12,43 @@ namespace Submarines
 {
     public partial class UiSubmarineStoreMenuController : UiMenuBaseController
     {
+        [Dependency]
+        private DraviBex.SharedLogic.Definitions _definitions;
+        [Dependency]
+        private SubmarinesModule _submarinesModule;
+        [Dependency]
+        private LockerModule _lockerModule;
+        [Dependency]
+        private SubmarineCustomizationBehaviour _customizationBehaviour;
+        [SerializeField]
+        private UiTierGroupItem _tierPrefab;
+        [SerializeField]
+        private Transform _content;
+        [SerializeField]
+        private UiFractionItem _fractionItem;
+        [SerializeField]
+        private UiFractionPanel _fractionPanel;
+        [SerializeField]
+        private UiSubmarineItem _submarineItem;
+        [SerializeField]
+        private GameObject _submarineItemEmpty;
+        [SerializeField]
+        private Image _linkHorizontal;
+        [SerializeField]
+        private Image _linkVertical;
+        [SerializeField]
+        private Image _linkDiagonal;
+        [SerializeField]
+        private Sprite _linkActive;
+        [SerializeField]
+        private Sprite _linkInactive;
+        private Queue<UiSubmarineItem> _pool = new Queue<UiSubmarineItem>();
+        private List<UiTierGroupItem> _tierContentList = new List<UiTierGroupItem>();
+        private Dictionary<string, UiSubmarineItem> _activeItems = new Dictionary<string, UiSubmarineItem>();
+        private List<Image> _links = new List<Image>();
+        private int _slotIndex;
+        public event Action<string> SubmarineShown;
+
         private void Start()
         {
             ContainerHolder.Container.BuildUp(this);

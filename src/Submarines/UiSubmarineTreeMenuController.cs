@@ -13,6 +13,27 @@ namespace Submarines
 {
 	public partial class UiSubmarineTreeMenuController : UiMenuBaseController
 	{
+		[Dependency]
+		private Definitions _definitions;
+		[Dependency]
+		private LockerModule _lockerModule;
+		[Dependency]
+		private SubmarineCustomizationBehaviour _customizationBehaviour;
+		[SerializeField]
+		private Transform _content;
+		[SerializeField]
+		private Image _linkHorizontal;
+		[SerializeField]
+		private Image _linkVertical;
+		[SerializeField]
+		private Image _linkDiagonal;
+		[SerializeField]
+		private Sprite _linkActive;
+		[SerializeField]
+		private Sprite _linkInactive;
+		private int _slotIndex;
+		public event Action<string> SubmarineShown;
+
 		/// <summary>
 		/// Keyed by submarine def id; Start throws on a duplicate id among child items.
 		/// </summary>
@@ -81,11 +102,11 @@ namespace Submarines
 			// below.
 			foreach (KeyValuePair<string, UiSubmarineItem> activeItem in _activeItems)
 			{
-				activeItem.Value.SetActiveView(val: false);
+				activeItem.Value.SetActiveView(active: false);
 			}
 			foreach (UiSubmarineItem item in list)
 			{
-				_activeItems[item.Def.Id].SetActiveView(val: true);
+				_activeItems[item.Def.Id].SetActiveView(active: true);
 			}
 		}
 

@@ -8,6 +8,17 @@ namespace Submarines
 {
 	public partial class UiTierGroupItem : MonoBehaviour
 	{
+		[Dependency]
+		private ILocalization _localiztion;
+		[SerializeField]
+		private RectTransform _premiumBlock;
+		[SerializeField]
+		private RectTransform _baseBlock;
+		[SerializeField]
+		private RectTransform _bkgPanel;
+		[SerializeField]
+		private Text _tierNumber;
+
 		public RectTransform PremiumBlock
 		{
 			get

@@ -8,6 +8,20 @@ namespace Submarines
 {
 	public partial class UiTreeLockerItem : MonoBehaviour
 	{
+		[Dependency]
+		private DraviBex.SharedLogic.Definitions _definitions;
+		[SerializeField]
+		private string _lockerId;
+		[SerializeField]
+		private System.Collections.Generic.List<Image> _lockersImage = new System.Collections.Generic.List<Image>();
+		[SerializeField]
+		private Color _lockerColor;
+		[SerializeField]
+		private Color _hasColor;
+		[SerializeField]
+		private Color _defoultColor;
+		private LockerDef _def;
+
 		public LockerDef Def
 		{
 			get

@@ -7,6 +7,12 @@ namespace Submarines
 {
 	public partial class UiTreeToggle : MonoBehaviour
 	{
+		[SerializeField]
+		private UiSubmarineTreeMenuController _tree;
+		[SerializeField]
+		private string _filter;
+		private Toggle _toggle;
+
 		public event Action OnSelected;
 		public event Action OnUnselect;
 

@@ -9,6 +9,19 @@ namespace Submarines
 {
     public partial class UiUltItem: MonoBehaviour
     {
+        [Dependency]
+        private DraviBex.Localization.ILocalization _localization;
+        [Dependency]
+        private DraviBex.UI.SpritesDatabase _spritesDatabase;
+        [Dependency]
+        private Definitions _definitionsOld;
+        [SerializeField]
+        private Button _button;
+        [SerializeField]
+        private Image _ultIcon;
+        private string title;
+        private string description;
+
         protected virtual void Awake()
         {
             ContainerHolder.Container.BuildUp(this);

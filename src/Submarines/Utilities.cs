@@ -20,6 +20,14 @@ namespace Submarines
             return !name.Contains("hangar") && !name.Contains("initScene");
         }
 
+        /// <summary>
+        /// The weapon's damage multiplier.
+        /// </summary>
+        public static float CalculateShipFirepowerForItem(string weaponId)
+        {
+            return ContainerHolder.Container.Resolve<DraviBex.SharedLogic.Definitions>().WeaponDefDict[weaponId].DamageMultiplier;
+        }
+
         public static int GetPlayerLevel()
         {
             return ContainerHolder.Container.Resolve<ExperienceModule>().Level;

@@ -1,6 +1,7 @@
 // Stands in for DOTween's tweens: a value moves linearly over its duration, one step a frame.
 using System;
 using System.Collections.Generic;
+using DG.Tweening.Core;
 using UnityEngine;
 
 namespace DG.Tweening
@@ -36,6 +37,22 @@ namespace DG.Tweening
             return TweenRunner.Add(new Tweener(), duration, t => target.localScale = Vector3.Lerp(start, endValue, t));
         }
 
+        public static Tweener DOScale(this Transform target, float endValue, float duration)
+        {
+            return target.DOScale(new Vector3(endValue, endValue, endValue), duration);
+        }
+
+        public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false)
+        {
+            float start = target.localPosition.x;
+            return TweenRunner.Add(new Tweener(), duration, t =>
+            {
+                Vector3 position = target.localPosition;
+                position.x = Mathf.Lerp(start, endValue, t);
+                target.localPosition = position;
+            });
+        }
+
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
         {
             float start = target.localPosition.y;
@@ -45,6 +62,32 @@ namespace DG.Tweening
                 position.y = Mathf.Lerp(start, endValue, t);
                 target.localPosition = position;
             });
+        }
+    }
+
+    // The UI shortcuts.
+    public static class ShortcutExtensions46
+    {
+        public static Tweener DOAnchorPosX(this RectTransform target, float endValue, float duration, bool snapping = false)
+        {
+            float start = target.anchoredPosition.x;
+            return TweenRunner.Add(new Tweener(), duration, t => target.anchoredPosition = new Vector2(Mathf.Lerp(start, endValue, t), target.anchoredPosition.y));
+        }
+
+        public static Tweener DOAnchorPosY(this RectTransform target, float endValue, float duration, bool snapping = false)
+        {
+            float start = target.anchoredPosition.y;
+            return TweenRunner.Add(new Tweener(), duration, t => target.anchoredPosition = new Vector2(target.anchoredPosition.x, Mathf.Lerp(start, endValue, t)));
+        }
+    }
+
+    public static class DOTween
+    {
+        // Tweens any float through its getter and setter; the start is read when the tween is made.
+        public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
+        {
+            float start = getter();
+            return TweenRunner.Add(new Tweener(), duration, t => setter(Mathf.Lerp(start, endValue, t)));
         }
     }
 
@@ -60,6 +103,8 @@ namespace DG.Tweening
         {
             if (_instance == null)
             {
+                // A runner gone means the engine was reset: the tweens of the old objects go with it.
+                _tweens.Clear();
                 _instance = new GameObject("[DOTween]").AddComponent<TweenRunner>();
                 DontDestroyOnLoad(_instance.gameObject);
             }
@@ -87,4 +132,11 @@ namespace DG.Tweening
             }
         }
     }
+}
+
+namespace DG.Tweening.Core
+{
+    public delegate T DOGetter<out T>();
+
+    public delegate void DOSetter<in T>(T pNewValue);
 }

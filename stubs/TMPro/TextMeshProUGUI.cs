@@ -3,9 +3,17 @@ using UnityEngine.UI;
 
 namespace TMPro
 {
+    [System.Flags]
+    public enum FontStyles
+    {
+        Normal = 0,
+        Bold = 1
+    }
+
     public class TMP_Text : MaskableGraphic
     {
         public string text { get; set; } = "";
+        public FontStyles fontStyle { get; set; }
 
         public void SetText(System.Text.StringBuilder text)
         {

@@ -121,5 +121,10 @@ namespace UnityDI
                 }
             }
         }
+
+        public void BuildUp<T>(T target)
+        {
+            BuildUp((object)target);
+        }
     }
 }

@@ -15,7 +15,7 @@ namespace UnityEngine
     {
     }
 
-    public class Material : Object
+    public class Mesh : Object
     {
     }
 

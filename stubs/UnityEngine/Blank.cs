@@ -90,7 +90,7 @@ namespace UnityEngine
                 {
                     var so = (ScriptableObject)Cloner.New(type);
                     so.name = type.Name;
-                    Fill(so, null, building);
+                    Fill(so, null, building, null);
                     if (json != null)
                     {
                         Complete(so, json, null, null);
@@ -99,7 +99,7 @@ namespace UnityEngine
                 }
                 GameObject go = Child(type.Name, null);
                 Component root = go.AddComponent(type);
-                Fill(root, go, building);
+                Fill(root, go, building, root);
                 if (json != null)
                 {
                     Complete(root, json, root, go);
@@ -123,19 +123,30 @@ namespace UnityEngine
             return go;
         }
 
+        // The types being built, so that no blank holds itself: the root's type and those of the objects above.
+        private static HashSet<Type> Building(Component root, params Type[] more)
+        {
+            var building = new HashSet<Type>(more);
+            if (root != null)
+            {
+                building.Add(root.GetType());
+            }
+            return building;
+        }
+
         // Fills the game's serialized fields that are still null.
-        private static void Fill(object target, GameObject owner, HashSet<Type> building)
+        private static void Fill(object target, GameObject owner, HashSet<Type> building, Component root)
         {
             foreach (FieldInfo f in Cloner.SerializedFields(target.GetType()))
             {
                 if (f.DeclaringType.Assembly != typeof(Object).Assembly && f.GetValue(target) == null)
                 {
-                    f.SetValue(target, Value(f.FieldType, f.Name, owner, building));
+                    f.SetValue(target, Value(f.FieldType, f.Name, owner, building, root));
                 }
             }
         }
 
-        private static object Value(Type t, string name, GameObject owner, HashSet<Type> building)
+        private static object Value(Type t, string name, GameObject owner, HashSet<Type> building, Component root)
         {
             if (t == typeof(string))
             {
@@ -148,25 +159,31 @@ namespace UnityEngine
             }
             if (typeof(Object).IsAssignableFrom(t))
             {
-                return Make(t, name, owner, building);
+                return Make(t, name, owner, building, root);
             }
             if (t.IsClass && !t.IsAbstract && Cloner.Serializable(t) && building.Add(t))
             {
                 object plain = Cloner.New(t);
-                Fill(plain, owner, building);
+                Fill(plain, owner, building, root);
                 building.Remove(t);
                 return plain;
             }
             return null;
         }
 
-        private static Object Make(Type t, string name, GameObject owner, HashSet<Type> building)
+        // A blank of the type on a child object named after the field; a field of a type being built holds the root
+        // where the root is of that type (an item pointing back at its panel), else null.
+        private static Object Make(Type t, string name, GameObject owner, HashSet<Type> building, Component root)
         {
             if (t == typeof(GameObject))
             {
                 return Child(name, owner);
             }
             Type r = Resolve(t);
+            if (r != null && building.Contains(r))
+            {
+                return t.IsInstanceOfType(root) ? root : null;
+            }
             if (r == null || !building.Add(r))
             {
                 return null;
@@ -177,12 +194,12 @@ namespace UnityEngine
                 {
                     GameObject child = Child(name, owner);
                     Component c = child.AddComponent(r);
-                    Fill(c, child, building);
+                    Fill(c, child, building, root);
                     return c;
                 }
                 var asset = (Object)Cloner.New(r);
                 asset.name = name;
-                Fill(asset, owner, building);
+                Fill(asset, owner, building, root);
                 return asset;
             }
             finally
@@ -191,41 +208,184 @@ namespace UnityEngine
             }
         }
 
-        // Sets what the JSON names: fields and properties, "active", and a button's "onClick" method of the root component.
+        // Sets what the JSON names, in its order: "active"; "components" to add beside the object's own; a button's
+        // "onClick" method of the root component; fields and properties of the object, or else of the other components on
+        // its object; else a child object of that name, completed the same way.
         private static void Complete(object target, JObject json, Component root, GameObject owner)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
             foreach (JProperty p in json.Properties())
             {
-                if (p.Name == "active")
+                if (p.Name == "$type")
+                {
+                    continue;
+                }
+                if (p.Name == "active" && go != null)
                 {
                     go.SetActive((bool)p.Value);
                     continue;
                 }
-                if (p.Name == "onClick" && p.Value.Type == JTokenType.String)
+                if (p.Name == "components" && go != null && p.Value is JArray names)
                 {
-                    (target as Button ?? go.GetComponent<Button>() ?? go.AddComponent<Button>()).onClick.AddPersistent(root, (string)p.Value);
+                    AddComponents(go, names, root);
                     continue;
                 }
+                if (p.Name == "onClick" && go != null && p.Value.Type == JTokenType.String)
+                {
+                    Wire(target as Button ?? go.GetComponent<Button>() ?? go.AddComponent<Button>(), (string)p.Value, root);
+                    continue;
+                }
+                object holder = target;
                 MemberInfo m = Member(target.GetType(), p.Name);
+                if (m == null && go != null)
+                {
+                    foreach (Component c in go.Components())
+                    {
+                        if (c != target && (m = Member(c.GetType(), p.Name)) != null)
+                        {
+                            holder = c;
+                            break;
+                        }
+                    }
+                }
                 if (m == null)
                 {
-                    Debug.LogWarning("No member " + p.Name + " on " + target.GetType().Name);
+                    if (go != null && p.Value is JObject childJson)
+                    {
+                        GameObject child = go.transform.Find(p.Name)?.gameObject ?? Child(p.Name, go);
+                        Complete(child, childJson, root, child);
+                    }
+                    else
+                    {
+                        Debug.LogWarning("No member " + p.Name + " on " + target.GetType().Name);
+                    }
                     continue;
                 }
                 Type type = m is FieldInfo f ? f.FieldType : ((PropertyInfo)m).PropertyType;
+                GameObject at = (holder as Component)?.gameObject ?? owner;
                 object value;
-                if (p.Value is JObject sub && !typeof(System.Collections.IDictionary).IsAssignableFrom(type))
+                if (p.Value is JObject sub && !typeof(IDictionary).IsAssignableFrom(type))
                 {
-                    value = Get(m, target) ?? Value(type, p.Name, go ?? owner, new HashSet<Type>()) ?? Cloner.New(type);
-                    Complete(value, sub, root, (value as GameObject ?? (value as Component)?.gameObject) ?? go ?? owner);
+                    value = Completed(type, Get(m, holder), sub, p.Name, at, root);
                 }
                 else
                 {
-                    value = Convert(p.Value, type, p.Name, go ?? owner, root);
+                    value = Convert(p.Value, type, p.Name, at, root);
                 }
-                Set(m, target, value);
+                Set(m, holder, value);
             }
+        }
+
+        // "components": ["<Type>", ...]: components by simple name from the game or the stand-ins, each filled like a
+        // blank; a type the object already has is not added twice.
+        private static void AddComponents(GameObject go, JArray names, Component root)
+        {
+            foreach (JToken name in names)
+            {
+                Type t = ComponentNamed((string)name);
+                if (t == null)
+                {
+                    Debug.LogWarning("No component type " + name);
+                    continue;
+                }
+                if (go._components.Any(c => c.GetType() == t))
+                {
+                    continue;
+                }
+                Component added = go.AddComponent(t);
+                if (added != null)
+                {
+                    Fill(added, go, Building(root, t), root);
+                }
+            }
+        }
+
+        // The button calls the root component's method of that name: without parameters, or with one that gets the
+        // button's own component of that type (see PersistentCall).
+        private static void Wire(Button button, string method, Component root)
+        {
+            if (root == null || (Lifecycle.Find(root.GetType(), method) ?? Lifecycle.Find(root.GetType(), method, 1)) == null)
+            {
+                Debug.LogWarning("No method " + method + " on " + (root == null ? "an asset" : root.GetType().Name));
+                return;
+            }
+            button.onClick.AddPersistent(root, method, button);
+        }
+
+        // The value of a "{ ... }" for a field: { "prefab": "<Name>" } gives the blank prefab of that name; else the object
+        // there (or one of the type that "$type" names), completed by the keys.
+        private static object Completed(Type type, object current, JObject sub, string name, GameObject owner, Component root)
+        {
+            if (sub["prefab"] is JValue path && path.Type == JTokenType.String && typeof(Object).IsAssignableFrom(type) && Member(type, "prefab") == null)
+            {
+                if (sub.Count > 1)
+                {
+                    Debug.LogWarning("Only the prefab is taken for " + name);
+                }
+                Object prefab = Resources.Load((string)path, type);
+                if (prefab == null)
+                {
+                    Debug.LogWarning("No prefab " + path + " of type " + type.Name + " for " + name);
+                }
+                return prefab;
+            }
+            if (sub["$type"] is JValue typeName)
+            {
+                Type chosen = TypeNamed((string)typeName, type);
+                if (chosen == null)
+                {
+                    Debug.LogWarning("No type " + typeName + " for " + name);
+                }
+                else if (!chosen.IsInstanceOfType(current))
+                {
+                    Discard(current, owner);
+                    current = null;
+                    type = chosen;
+                }
+            }
+            object value = current ?? Value(type, name, owner, Building(root), root) ?? (type.IsAbstract || type.IsInterface ? null : Cloner.New(type));
+            if (value == null)
+            {
+                Debug.LogWarning("No blank of " + type.Name + " for " + name);
+                return null;
+            }
+            Complete(value, sub, root, (value as GameObject ?? (value as Component)?.gameObject) ?? owner);
+            return value;
+        }
+
+        // Drops the blank that a field held before "$type" chose another type for it.
+        private static void Discard(object blank, GameObject owner)
+        {
+            GameObject go = blank as GameObject ?? (blank as Component)?.gameObject;
+            if (go != null && go._template && owner != null && go.transform.parent == owner.transform)
+            {
+                Engine.Destroy(go);
+            }
+        }
+
+        private static readonly Dictionary<(string, Type), Type> _typed = new Dictionary<(string, Type), Type>();
+
+        // The concrete type of that simple name that a field of the given type can hold.
+        private static Type TypeNamed(string name, Type of)
+        {
+            if (!_typed.TryGetValue((name, of), out Type found))
+            {
+                found = AllTypes().FirstOrDefault(x => x.Name == name && of.IsAssignableFrom(x) && !x.IsAbstract && !x.IsInterface);
+                _typed[(name, of)] = found;
+            }
+            return found;
+        }
+
+        // The component type of that simple name itself (the game's one subclass where it is abstract).
+        private static Type ComponentNamed(string name)
+        {
+            Type t = TypeNamed(name, typeof(Component));
+            if (t == null)
+            {
+                Type a = AllTypes().FirstOrDefault(x => x.Name == name && typeof(Component).IsAssignableFrom(x));
+                t = a == null ? null : Resolve(a);
+            }
+            return t;
         }
 
         private static MemberInfo Member(Type type, string name)
@@ -264,28 +424,19 @@ namespace UnityEngine
             if (element != null)
             {
                 var items = new List<object>();
-                if (v.Type == JTokenType.Integer && typeof(Object).IsAssignableFrom(element))
+                if (v.Type == JTokenType.Integer && !element.IsValueType && element != typeof(string))
                 {
+                    // A count of blanks.
                     for (int i = 0; i < (int)v; i++)
                     {
-                        items.Add(Make(element, name, owner, new HashSet<Type>()));
+                        items.Add(Value(element, name, owner, Building(root), root) ?? (element.IsAbstract || element.IsInterface ? null : Cloner.New(element)));
                     }
                 }
                 else
                 {
                     foreach (JToken item in v)
                     {
-                        object value = item;
-                        if (item is JObject sub)
-                        {
-                            value = Value(element, name, owner, new HashSet<Type>()) ?? Cloner.New(element);
-                            Complete(value, sub, root, (value as Component)?.gameObject ?? owner);
-                        }
-                        else
-                        {
-                            value = Convert(item, element, name, owner, root);
-                        }
-                        items.Add(value);
+                        items.Add(item is JObject sub ? Completed(element, null, sub, name, owner, root) : Convert(item, element, name, owner, root));
                     }
                 }
                 IList list = t.IsArray ? Array.CreateInstance(element, items.Count) : (IList)Activator.CreateInstance(t);
@@ -308,7 +459,7 @@ namespace UnityEngine
             }
             if (typeof(Object).IsAssignableFrom(t) && v.Type == JTokenType.String)
             {
-                return Make(t, (string)v, owner, new HashSet<Type>());
+                return Make(t, (string)v, owner, Building(root), root);
             }
             if (v is JArray parts && t.IsValueType)
             {

@@ -19,6 +19,11 @@ namespace UnityEngine
             this.height = height;
         }
 
+        public Vector2 position
+        {
+            get { return new Vector2(x, y); }
+        }
+
         public Vector2 size
         {
             get { return new Vector2(width, height); }

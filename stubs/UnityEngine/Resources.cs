@@ -10,6 +10,7 @@ namespace UnityEngine
     public static class Resources
     {
         private static readonly Dictionary<string, Object> _loaded = new Dictionary<string, Object>();
+        private static readonly HashSet<string> _making = new HashSet<string>();
 
         internal static string Root
         {
@@ -30,7 +31,20 @@ namespace UnityEngine
         {
             if (!_loaded.TryGetValue(path, out Object asset))
             {
-                asset = Make(path);
+                // A prefab that names itself through its fields' prefabs gets null there.
+                if (!_making.Add(path))
+                {
+                    Debug.LogWarning("The prefab " + path + " holds itself");
+                    return null;
+                }
+                try
+                {
+                    asset = Make(path);
+                }
+                finally
+                {
+                    _making.Remove(path);
+                }
                 _loaded[path] = asset;
             }
             if (asset is GameObject go && typeof(Component).IsAssignableFrom(systemTypeInstance))
@@ -43,6 +57,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             _loaded.Clear();
+            _making.Clear();
         }
 
         private static Object Make(string path)

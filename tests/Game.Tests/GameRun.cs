@@ -19,7 +19,11 @@ namespace Game.Tests
 
         static GameRun()
         {
-            Initializer.OnInitComplete += () => Object.FindObjectOfType<Gui>().Show<UiMainScreenController>(GuiScreenType.Overlay);
+            Initializer.OnInitComplete += () =>
+            {
+                Gui.Show<UiMainScreenController>(GuiScreenType.Overlay);
+                Gui.Show<UiBoatMenuController>(GuiScreenType.Screen, false);
+            };
         }
 
         public GameRun()

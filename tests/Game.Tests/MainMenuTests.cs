@@ -114,19 +114,20 @@ namespace Game.Tests
                 var main = run.StartToMainMenu();
                 var back = GameRun.Field<GameObject>(main, "_backObject");
 
+                var boats = Assert.IsType<UiBoatMenuController>(GameRun.Top);
+                Assert.False(back.activeSelf);
+                GameRun.Gui.Close(boats.gameObject);
+                Assert.IsType<UiBoatMenuController>(GameRun.Top);
+                Assert.NotSame(boats, GameRun.Top);
+
                 Tap(main, "_settingsButton");
                 Assert.IsType<UISettings>(GameRun.Top);
                 Assert.True(GameRun.Field<Image>(main, "_settingsGlow").gameObject.activeSelf);
-                Assert.False(back.activeSelf);
+                Assert.True(back.activeSelf);
 
                 Escape();
                 Assert.IsType<UiBoatMenuController>(GameRun.Top);
                 Assert.False(GameRun.Field<Image>(main, "_settingsGlow").gameObject.activeSelf);
-
-                Tap(main, "_settingsButton");
-                Assert.True(back.activeSelf);
-                Tap(main, "_backButton");
-                Assert.IsType<UiBoatMenuController>(GameRun.Top);
                 Assert.False(back.activeSelf);
 
                 Tap(main, "_backButton");

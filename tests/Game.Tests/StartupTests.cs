@@ -35,7 +35,7 @@ namespace Game.Tests
                 Assert.Equal(1, PlayerPrefs.GetInt("agreed_key", 0));
 
                 var secondScreen = run.Start();
-                Assert.Null(GameRun.Top);
+                Assert.IsType<UiBoatMenuController>(GameRun.Top);
                 Assert.Equal(playerId, GameRun.Field<TextMeshProUGUI>(secondScreen, "_playerIDText").text);
             }
         }

@@ -22,6 +22,8 @@ namespace DraviBex.PremiumShop
 
         private IStoreController _controller;
 
+        public event Action<string> OnPurchaseSuccessfull = delegate { };
+
         protected virtual void Start()
         {
             ContainerHolder.Container.BuildUp(this);
@@ -103,6 +105,7 @@ namespace DraviBex.PremiumShop
             if (IsReceiptSigned(e.purchasedProduct.receipt))
             {
                 AddPurchasedItemById(e.purchasedProduct.definition.id, e);
+                OnPurchaseSuccessfull(e.purchasedProduct.definition.id);
             }
             else
             {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using DraviBex.SharedLogic.Defs;
 using DraviBex.SharedLogic.Modules;
 using S;
 
@@ -22,7 +23,17 @@ namespace DraviBex.SharedLogic
         public Dictionary<string, QuestDef> QuestDefDict = new Dictionary<string, QuestDef>();
         public List<SubmarineDef> SubmarineDefs = new List<SubmarineDef>();
         public Dictionary<string, SubmarineDef> SubmarineDefDict = new Dictionary<string, SubmarineDef>();
+        public List<SubmarineSlotDef> SubmarineSlotDefs = new List<SubmarineSlotDef>();
+        public List<SubmarineFatigueDef> SubmarinesFatigueDefs = new List<SubmarineFatigueDef>();
+        public List<LockerDef> LockerDefs = new List<LockerDef>();
+        public List<ShipDef> ShipDefs = new List<ShipDef>();
+        public Dictionary<string, ShipDef> ShipDefDict = new Dictionary<string, ShipDef>();
+        public List<WeaponDef> WeaponDefs = new List<WeaponDef>();
+        public Dictionary<string, WeaponDef> WeaponDefDict = new Dictionary<string, WeaponDef>();
+        public List<ConsumableModuleDef> ConsumableModuleDefs = new List<ConsumableModuleDef>();
         public Dictionary<string, ConsumableModuleDef> ConsumableModuleDefDict = new Dictionary<string, ConsumableModuleDef>();
+        public List<ConsumableModuleBuffDef> ConsumableModuleBuffDefs = new List<ConsumableModuleBuffDef>();
+        public List<PriceDef> PriceDefs = new List<PriceDef>();
         public Dictionary<string, PriceDef> PriceDefDict = new Dictionary<string, PriceDef>();
         /// <summary>
         /// Keyed by the upgrade level as text.
@@ -44,6 +55,19 @@ namespace DraviBex.SharedLogic
         public float PremiumExpKoef;
         public float PremiumMoneyKoef;
         public float PremiumLeagueKoef;
+        /// <summary>
+        /// The share of a submarine's price paid back when it is sold.
+        /// </summary>
+        public float RepaymentRate;
+
+        /// <summary>
+        /// The ship def of the submarine, or null for an unknown id.
+        /// </summary>
+        public ShipDef GetShipDef(string id)
+        {
+            ShipDef def;
+            return ShipDefDict.TryGetValue(id, out def) ? def : null;
+        }
 
         /// <summary>
         /// The tables read as lists are also keyed by id.
@@ -58,6 +82,22 @@ namespace DraviBex.SharedLogic
             foreach (var def in SubmarineDefs)
             {
                 SubmarineDefDict[def.Id] = def;
+            }
+            foreach (var def in ShipDefs)
+            {
+                ShipDefDict[def.Id] = def;
+            }
+            foreach (var def in WeaponDefs)
+            {
+                WeaponDefDict[def.Id] = def;
+            }
+            foreach (var def in ConsumableModuleDefs)
+            {
+                ConsumableModuleDefDict[def.Id] = def;
+            }
+            foreach (var def in PriceDefs)
+            {
+                PriceDefDict[def.Id] = def;
             }
         }
     }

@@ -86,6 +86,7 @@ namespace DraviBex.UI
             }
             entry.Component.gameObject.SetActive(true);
             OnScreenEvent(entry.Component.gameObject, ScreenEvent.DidShow);
+            (entry.Component as IScreen)?.OnScreenEvent(ScreenEvent.DidShow);
             OnScreenEvent(entry.Component.gameObject, ScreenEvent.OpenFinish);
             if (type == GuiScreenType.Screen && old != entry.Component)
             {
@@ -117,6 +118,10 @@ namespace DraviBex.UI
                     under.Component.gameObject.SetActive(true);
                 }
                 OnChangeScreen(entry.Component, under == null ? null : under.Component);
+            }
+            foreach (var closing in screen.GetComponents<IScreen>())
+            {
+                closing.OnScreenEvent(ScreenEvent.DidClose);
             }
             Destroy(screen);
             OnScreenEvent(screen, ScreenEvent.DidClose);

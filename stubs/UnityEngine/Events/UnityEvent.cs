@@ -34,9 +34,10 @@ namespace UnityEngine.Events
             _listeners.Clear();
         }
 
-        internal void AddPersistent(Object target, string method)
+        // The sender is the object that raises the event; a method with one parameter gets the sender's own component of that type.
+        internal void AddPersistent(Object target, string method, Object sender)
         {
-            _persistent.Add(new PersistentCall { Target = target, Method = method });
+            _persistent.Add(new PersistentCall { Target = target, Method = method, Sender = sender });
         }
 
         public void Invoke()
@@ -52,11 +53,14 @@ namespace UnityEngine.Events
         }
     }
 
+    // A copy keeps the target where the target lies outside what was copied (a panel that instantiates its item prefab),
+    // and the sender becomes the copy's own.
     [Serializable]
     internal class PersistentCall
     {
         public Object Target;
         public string Method;
+        public Object Sender;
 
         internal void Invoke()
         {
@@ -64,13 +68,38 @@ namespace UnityEngine.Events
             {
                 return;
             }
-            MethodInfo m = Lifecycle.Find(Target.GetType(), Method);
+            MethodInfo m = Lifecycle.Find(Target.GetType(), Method) ?? Lifecycle.Find(Target.GetType(), Method, 1);
             if (m == null)
             {
                 Debug.LogError("No method " + Method + " on " + Target.GetType().Name);
                 return;
             }
-            Lifecycle.Run(Target, m, null);
+            ParameterInfo[] parameters = m.GetParameters();
+            Lifecycle.Run(Target, m, parameters.Length == 0 ? null : new[] { Argument(parameters[0].ParameterType) });
+        }
+
+        // The sender's object itself, or its component of that type, else the nearest one above it.
+        private object Argument(Type type)
+        {
+            GameObject go = Sender as GameObject ?? (Sender as Component)?.gameObject;
+            if (go == null)
+            {
+                return null;
+            }
+            if (type.IsInstanceOfType(go))
+            {
+                return go;
+            }
+            for (Transform t = go.transform; t != null; t = t.parent)
+            {
+                Component c = t.gameObject.GetComponent(type);
+                if (c != null)
+                {
+                    return c;
+                }
+            }
+            Debug.LogError("No " + type.Name + " on " + go.name + " for " + Method);
+            return null;
         }
     }
 }

@@ -5,6 +5,8 @@ namespace UnityEngine.UI
     public class Graphic : EventSystems.UIBehaviour
     {
         public Color color { get; set; } = Color.white;
+        // The material set on the graphic; null where none is (the engine would give its default).
+        public Material material { get; set; }
 
         public RectTransform rectTransform
         {

@@ -4,5 +4,10 @@ namespace DraviBex.SharedLogic.Modules
     {
         public string Id;
         public ConsumableModuleType Type;
+        public string MechanicTag;
+        /// <summary>
+        /// How long the module acts, in seconds.
+        /// </summary>
+        public float Time;
     }
 }

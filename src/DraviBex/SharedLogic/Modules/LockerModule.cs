@@ -1,16 +1,57 @@
+using DraviBex.ConcreteSharedLogic.Modules.LockerModule;
+using DraviBex.SharedLogicBase;
 using UnityDI;
 
 namespace DraviBex.SharedLogic.Modules
 {
-    public class LockerModule
+    public class LockerModule : Module<LockerModuleState>
     {
         /// <summary>
-        /// Whether some submarine on sale is not owned yet.
+        /// Locked until the player owns the LockDefId submarine at level LockValue or higher.
+        /// </summary>
+        public bool IsLocked(LockerDef def)
+        {
+            var owned = ContainerHolder.Container.Resolve<SubmarinesModule>().GetAllSubmarines();
+            return !owned.Exists(x => x.ItemId == def.LockDefId && x.Level >= def.LockValue);
+        }
+
+        /// <summary>
+        /// Whether any locker def of the tag is locked; a tag without locker defs is not.
+        /// </summary>
+        public bool IsLocked(string tag)
+        {
+            return ContainerHolder.Container.Resolve<Definitions>().LockerDefs.Exists(x => x.Tag == tag && IsLocked(x));
+        }
+
+        /// <summary>
+        /// Whether the submarine has locker defs, all of them open, and has not been shown yet.
+        /// </summary>
+        public bool IsUnlockedSubmarine(string submarineId)
+        {
+            var definitions = ContainerHolder.Container.Resolve<Definitions>();
+            SubmarineDef def;
+            if (!definitions.SubmarineDefDict.TryGetValue(submarineId, out def))
+            {
+                return false;
+            }
+            return definitions.LockerDefs.Exists(x => x.Tag == def.LockerTagId) && !IsLocked(def.LockerTagId)
+                && !State.ShownSubmarines.Contains(submarineId);
+        }
+
+        /// <summary>
+        /// Whether some submarine is newly unlocked and not shown yet.
         /// </summary>
         public bool UnlockedSubmarines()
         {
-            var owned = ContainerHolder.Container.Resolve<SubmarinesModule>().GetAllSubmarines();
-            return ContainerHolder.Container.Resolve<Definitions>().SubmarineDefs.Exists(def => !owned.Exists(x => x.ItemId == def.Id));
+            return ContainerHolder.Container.Resolve<Definitions>().SubmarineDefs.Exists(def => IsUnlockedSubmarine(def.Id));
+        }
+
+        public void OnSubmarineShown(string submarineId)
+        {
+            if (!State.ShownSubmarines.Contains(submarineId))
+            {
+                State.ShownSubmarines.Add(submarineId);
+            }
         }
     }
 }

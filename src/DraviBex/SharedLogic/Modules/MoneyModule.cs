@@ -18,6 +18,47 @@ namespace DraviBex.SharedLogic.Modules
             return State.Amounts.TryGetValue(type, out amount) ? amount : 0;
         }
 
+        public bool EnoughMoney(PriceDef price)
+        {
+            return EnoughMoney(price.CurrencyType, price.CurrencyAmount);
+        }
+
+        public bool EnoughMoney(MoneyType type, int amount)
+        {
+            return GetAmount(type) >= amount;
+        }
+
+        /// <summary>
+        /// The share of a submarine's price paid back when it is sold.
+        /// </summary>
+        public float GetRepaymentRate()
+        {
+            return ContainerHolder.Container.Resolve<Definitions>().RepaymentRate;
+        }
+
+        /// <summary>
+        /// Takes the price if the player holds it; returns whether it was taken.
+        /// </summary>
+        public bool Spend(PriceDef price)
+        {
+            if (!EnoughMoney(price))
+            {
+                return false;
+            }
+            Add(price.CurrencyType, -price.CurrencyAmount);
+            return true;
+        }
+
+        public void Add(MoneyType type, int amount)
+        {
+            if (amount == 0)
+            {
+                return;
+            }
+            State.Amounts[type] = GetAmount(type) + amount;
+            OnChangeAmount.Invoke(type, State.Amounts[type]);
+        }
+
         protected internal override void InitNewState()
         {
             State.Amounts = new Dictionary<MoneyType, int>(ContainerHolder.Container.Resolve<Definitions>().StartMoney);

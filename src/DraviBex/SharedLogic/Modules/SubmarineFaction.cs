@@ -5,6 +5,12 @@ namespace DraviBex.SharedLogic.Modules
         neutral,
         west,
         east,
-        Eastern = east
+        Eastern = east,
+        West = west,
+        East = east,
+        Enemy2,
+        Barons,
+        Companions,
+        Emperial
     }
 }

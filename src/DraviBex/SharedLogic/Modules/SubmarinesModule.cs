@@ -2,12 +2,48 @@ using System.Collections.Generic;
 using DraviBex.SharedLogicBase;
 using S;
 using UnityDI;
+using UnityEngine;
 
 namespace DraviBex.SharedLogic.Modules
 {
     public class SubmarinesModule : Module<SubmarinesModuleState>
     {
         public readonly ModuleEvent<int> OnChangeSelectedSubmarineIndex = new ModuleEvent<int>();
+
+        public readonly ModuleEvent OnBuyNextSlot = new ModuleEvent();
+
+        public readonly ModuleEvent OnSaleSubmarine = new ModuleEvent();
+
+        /// <summary>
+        /// Raised with the serial id of the submarine bought and the slot it was put in.
+        /// </summary>
+        public readonly ModuleEvent<int, int> OnBuySubmarine = new ModuleEvent<int, int>();
+
+        private static Definitions Definitions
+        {
+            get { return ContainerHolder.Container.Resolve<Definitions>(); }
+        }
+
+        /// <summary>
+        /// The number of slots that can be owned.
+        /// </summary>
+        public int MaxSlots
+        {
+            get { return Definitions.SubmarineSlotDefs.Count; }
+        }
+
+        /// <summary>
+        /// The number of slots owned, empty ones included.
+        /// </summary>
+        public int SlotsCount
+        {
+            get { return State.Slots.Count; }
+        }
+
+        public int ActiveSubmarineIndex
+        {
+            get { return State.SelectedSlot; }
+        }
 
         public List<SubmarineItem> GetAllSubmarines()
         {
@@ -31,9 +67,219 @@ namespace DraviBex.SharedLogic.Modules
             return GetSubmarine(State.SelectedSlot);
         }
 
+        public SubmarineDef GetSubmarineDef(string submarineDefId)
+        {
+            return Definitions.SubmarineDefDict[submarineDefId];
+        }
+
+        public bool HasSubmarine(string submarineDefId)
+        {
+            return State.Submarines.Exists(x => x.ItemId == submarineDefId);
+        }
+
         public int SubmarineLevel(SubmarineItem item)
         {
             return item.Level;
+        }
+
+        public bool SlotIsEmpty(int slotIndex)
+        {
+            return GetSubmarine(slotIndex) == null;
+        }
+
+        /// <summary>
+        /// The next slot to buy, or null when every slot is owned.
+        /// </summary>
+        public SubmarineSlotDef GetNextSlot()
+        {
+            return SlotsCount < MaxSlots ? Definitions.SubmarineSlotDefs[SlotsCount] : null;
+        }
+
+        public bool SlotAvailableToBuy()
+        {
+            return GetNextSlot() != null;
+        }
+
+        /// <summary>
+        /// The first owned slot without a submarine, or -1.
+        /// </summary>
+        public int GetEmptySlot()
+        {
+            for (var i = 0; i < State.Slots.Count; i++)
+            {
+                if (SlotIsEmpty(i))
+                {
+                    return i;
+                }
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// The nearest slot after slotIndex that holds a submarine, or -1.
+        /// </summary>
+        public int GetNextLoadedSlot(int slotIndex)
+        {
+            for (var i = slotIndex + 1; i < State.Slots.Count; i++)
+            {
+                if (!SlotIsEmpty(i))
+                {
+                    return i;
+                }
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// The nearest slot before slotIndex that holds a submarine, or -1.
+        /// </summary>
+        public int GetPrevLoadedSlot(int slotIndex)
+        {
+            for (var i = Mathf.Min(slotIndex, State.Slots.Count) - 1; i >= 0; i--)
+            {
+                if (!SlotIsEmpty(i))
+                {
+                    return i;
+                }
+            }
+            return -1;
+        }
+
+        public float GetRewardCoeff(SubmarineItem item)
+        {
+            return 1f;
+        }
+
+        public bool HasSubmarineDailyBonus(SubmarineItem item)
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// The submarine's figures from its def; the weapon multipliers are 1.
+        /// </summary>
+        public SubmarineStats GetStats(SubmarineItem item)
+        {
+            var def = Definitions.SubmarineDefDict[item.ItemId];
+            return new SubmarineStats
+            {
+                Health = def.Health,
+                Speed = def.Speed,
+                VerticalSpeed = def.VerticalSpeed,
+                TurnSpeed = def.TurnSpeed,
+                SonarRadius = def.SonarRadius,
+                TorpedoReloadSpeed = def.TorpedoReloadSpeed,
+                MainWeapon = 1f,
+                SecondWeapon = 1f
+            };
+        }
+
+        /// <summary>
+        /// Pays the submarine's price and puts a new one in the owned empty slot. Nothing happens
+        /// for an unknown submarine, a slot not owned or taken, or too little money.
+        /// </summary>
+        public void BuyAndEquipSubmarine(string submarineDefId, int slotIndex)
+        {
+            SubmarineDef def;
+            if (!Definitions.SubmarineDefDict.TryGetValue(submarineDefId, out def)
+                || slotIndex < 0 || slotIndex >= State.Slots.Count || !SlotIsEmpty(slotIndex)
+                || !ContainerHolder.Container.Resolve<MoneyModule>().Spend(Definitions.PriceDefDict[def.PriceId]))
+            {
+                return;
+            }
+            var item = NewSubmarine(submarineDefId);
+            State.Slots[slotIndex] = item.SerialId;
+            OnBuySubmarine.Invoke(item.SerialId, slotIndex);
+        }
+
+        /// <summary>
+        /// Selects the slot that holds the submarine; a submarine in no slot is not selected.
+        /// </summary>
+        public void SetActiveSubmarine(int serialId)
+        {
+            var slotIndex = State.Slots.IndexOf(serialId);
+            if (serialId == 0 || slotIndex == -1)
+            {
+                return;
+            }
+            SelectSlot(slotIndex);
+        }
+
+        public void NextSubmarine()
+        {
+            var slotIndex = GetNextLoadedSlot(State.SelectedSlot);
+            if (slotIndex != -1)
+            {
+                SelectSlot(slotIndex);
+            }
+        }
+
+        public void PrevSubmarine()
+        {
+            var slotIndex = GetPrevLoadedSlot(State.SelectedSlot);
+            if (slotIndex != -1)
+            {
+                SelectSlot(slotIndex);
+            }
+        }
+
+        /// <summary>
+        /// Pays the next slot's price and adds it, empty.
+        /// </summary>
+        public void BuyNextSlot()
+        {
+            var slot = GetNextSlot();
+            if (slot == null || !ContainerHolder.Container.Resolve<MoneyModule>().Spend(Definitions.PriceDefDict[slot.PriceId]))
+            {
+                return;
+            }
+            State.Slots.Add(0);
+            OnBuyNextSlot.Invoke();
+        }
+
+        /// <summary>
+        /// Removes the submarine, frees its slot and pays back its price times the repayment rate.
+        /// The selected submarine is not sold.
+        /// </summary>
+        public void SaleSubmarine(int serialId)
+        {
+            var item = State.Submarines.Find(x => x.SerialId == serialId);
+            if (item == null || (GetActiveSubmarine() != null && GetActiveSubmarine().SerialId == serialId))
+            {
+                return;
+            }
+            var slotIndex = State.Slots.IndexOf(serialId);
+            if (slotIndex != -1)
+            {
+                State.Slots[slotIndex] = 0;
+            }
+            State.Submarines.Remove(item);
+            var money = ContainerHolder.Container.Resolve<MoneyModule>();
+            var price = Definitions.PriceDefDict[Definitions.SubmarineDefDict[item.ItemId].PriceId];
+            money.Add(price.CurrencyType, Mathf.RoundToInt(price.CurrencyAmount * money.GetRepaymentRate()));
+            OnSaleSubmarine.Invoke();
+        }
+
+        /// <summary>
+        /// Keeps the fatigue of the slot's submarine between 0 and the top fatigue level defined
+        /// for it.
+        /// </summary>
+        public void RecalcFatigue(int slotIndex)
+        {
+            var item = GetSubmarine(slotIndex);
+            if (item == null)
+            {
+                return;
+            }
+            var maxLevel = 0;
+            foreach (var def in Definitions.SubmarinesFatigueDefs)
+            {
+                if (def.SubmarineId == item.ItemId)
+                {
+                    maxLevel = Mathf.Max(maxLevel, def.FatigueLvl);
+                }
+            }
+            item.FatigueLevel = Mathf.Clamp(item.FatigueLevel, 0, maxLevel);
         }
 
         /// <summary>
@@ -41,12 +287,26 @@ namespace DraviBex.SharedLogic.Modules
         /// </summary>
         protected internal override void InitNewState()
         {
-            foreach (var id in ContainerHolder.Container.Resolve<Definitions>().StartSubmarines)
+            foreach (var id in Definitions.StartSubmarines)
             {
-                var item = new SubmarineItem { SerialId = ++State.LastSerialId, ItemId = id };
-                State.Submarines.Add(item);
-                State.Slots.Add(item.SerialId);
+                State.Slots.Add(NewSubmarine(id).SerialId);
             }
+        }
+
+        /// <summary>
+        /// A submarine starts at level 1.
+        /// </summary>
+        private SubmarineItem NewSubmarine(string submarineDefId)
+        {
+            var item = new SubmarineItem { SerialId = ++State.LastSerialId, ItemId = submarineDefId, Level = 1 };
+            State.Submarines.Add(item);
+            return item;
+        }
+
+        private void SelectSlot(int slotIndex)
+        {
+            State.SelectedSlot = slotIndex;
+            OnChangeSelectedSubmarineIndex.Invoke(slotIndex);
         }
     }
 }

@@ -1,0 +1,10 @@
+namespace DraviBex.SharedLogic.Defs
+{
+    public enum SubSystemControlType
+    {
+    }
+
+    public enum WeaponShootHandleType
+    {
+    }
+}

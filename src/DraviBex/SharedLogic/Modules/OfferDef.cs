@@ -1,0 +1,6 @@
+namespace DraviBex.SharedLogic.Modules
+{
+    public class OfferDef
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace DraviBex.SharedLogic.Modules
+{
+    public enum SubmarineType
+    {
+        Attack,
+        Heavy,
+        Light
+    }
+}

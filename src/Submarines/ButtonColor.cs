@@ -1,0 +1,10 @@
+namespace Submarines
+{
+    public enum ButtonColor
+    {
+        Red,
+        Green,
+        Blue,
+        Yellow
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Submarines
+{
+    public class UiWorkshopMenuController : MonoBehaviour
+    {
+    }
+}
