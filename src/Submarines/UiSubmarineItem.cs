@@ -121,6 +121,7 @@ namespace Submarines
         /// </summary>
         public void SetDef(SubmarineDef def)
         {
+            _def = def;
             SetSize(260f, 130f);
 
             SetNameText(_localization.Get("Ships/" + def.Id));

@@ -39,7 +39,7 @@ namespace Game.Tests
             EngineLoop.SetActiveScene("hangar");
             Initializer.InitOnLevelLoad();
             var loadingScreen = ((GameObject)Object.Instantiate(Resources.Load("LoadingScreen"))).GetComponent<LoadingScreen>();
-            foreach (var prefab in new[] { "SubmarineNotificationGui", "UiPlayerPanel", "UIMainMenuButtonsAttention" })
+            foreach (var prefab in new[] { "SubmarineNotificationGui", "UiPlayerPanel", "UIMainMenuButtonsAttention", "UiBoatInfoPanel" })
             {
                 Object.Instantiate(Resources.Load(prefab));
             }
@@ -86,6 +86,58 @@ namespace Game.Tests
             }
             Steps(60);
             return Object.FindObjectOfType<UiMainScreenController>();
+        }
+
+        /// <summary>
+        /// The object at a path of field names, list indexes and child names, as the host reads
+        /// a tap.
+        /// </summary>
+        public static GameObject At(object root, string path)
+        {
+            object target = root;
+            foreach (var name in path.Split('.'))
+            {
+                int index;
+                var transform = (target as GameObject)?.transform ?? (target as Component)?.transform;
+                if (target == null)
+                {
+                    return null;
+                }
+                if (target is System.Collections.IList list && int.TryParse(name, out index))
+                {
+                    target = list[index];
+                }
+                else if (Field<object>(target, name) is object value)
+                {
+                    target = value;
+                }
+                else
+                {
+                    target = transform?.Find(name)?.gameObject;
+                }
+            }
+            return (target as GameObject) ?? (target as Component)?.gameObject;
+        }
+
+        /// <summary>
+        /// Taps the button or toggle at the path if it is active and interactable, then lets two
+        /// seconds pass; false if it takes no tap.
+        /// </summary>
+        public static bool Tap(object root, string path)
+        {
+            var target = At(root, path);
+            var selectable = target == null ? null : target.GetComponent<UnityEngine.UI.Selectable>();
+            if (selectable == null || !target.activeInHierarchy || !selectable.interactable)
+            {
+                return false;
+            }
+            if (selectable is UnityEngine.UI.Toggle toggle)
+            {
+                toggle.isOn = !toggle.isOn;
+            }
+            (selectable as UnityEngine.UI.Button)?.onClick.Invoke();
+            Steps(60);
+            return true;
         }
 
         public static void Set(object target, string name, object value)

@@ -22,8 +22,7 @@ namespace Game.Tests
     {
         private static void Tap(object screen, string button)
         {
-            GameRun.Field<Button>(screen, button).onClick.Invoke();
-            GameRun.Steps(60);
+            Assert.True(GameRun.Tap(screen, button));
         }
 
         private static void Escape()
