@@ -21,3 +21,7 @@ namespace ServerClientCommon { }
 namespace GameLib.Time { }
 namespace DG.Tweening.Core { }
 namespace UnityEngine.UI.Extensions { }
+namespace CommonShared { }
+namespace DraviBex.SDK.ProductAdapter { }
+namespace SpriteGlow { }
+namespace UniRx { }

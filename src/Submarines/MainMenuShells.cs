@@ -6,9 +6,6 @@ using UnityEngine;
 
 namespace Submarines
 {
-    public class UiPremiumShopMenu : UiPremiumShop
-    {
-    }
 
     public class UIPlayerProfileScreen : MonoBehaviour
     {
@@ -45,13 +42,6 @@ namespace Submarines
         public void SetData(SeasonEndInfo seasonEndInfo)
         {
             _seasonEndInfo = seasonEndInfo;
-        }
-    }
-
-    public class UiPremiumDescriptionScreen : MonoBehaviour
-    {
-        public void SetData(float expKoeff, float moneyKoeff, float ptsKoeff, int days)
-        {
         }
     }
 
@@ -97,13 +87,6 @@ namespace Submarines
         }
     }
 
-    public class UiSpecialOfferBasePanel : UiMenuBaseController
-    {
-        public void SetView(SpecialOfferState offer)
-        {
-        }
-    }
-
     public class UiRouletteScreen : MonoBehaviour
     {
     }
@@ -115,5 +98,16 @@ namespace Submarines
     public class UIColorButton : MonoBehaviour
     {
         public ButtonColor ColorButton { get; set; }
+    }
+
+    public class UiBlueprintsItem : MonoBehaviour
+    {
+        public void SetTierBlueprint(int tier)
+        {
+        }
+
+        public void SetBlueprintText(int count)
+        {
+        }
     }
 }

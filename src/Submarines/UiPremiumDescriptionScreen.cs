@@ -11,6 +11,27 @@ namespace Submarines
 {
     public partial class UiPremiumDescriptionScreen : MonoBehaviour
     {
+        [Dependency]
+        private Gui _gui;
+        [SerializeField]
+        private Coffee.UIExtensions.UIEffectCapturedImage _capture;
+        [SerializeField]
+        private Animator _captureAnim;
+        [SerializeField]
+        private RectTransform _content;
+        [SerializeField]
+        private TextMeshProUGUI _expValue;
+        [SerializeField]
+        private TextMeshProUGUI _moneyValue;
+        [SerializeField]
+        private TextMeshProUGUI _ptsValue;
+        [SerializeField]
+        private TextMeshProUGUI _daysValue;
+        [SerializeField]
+        private Button _buyButton;
+        [SerializeField]
+        private Button _okButton;
+
         /// <summary>
         /// Values are shown as multipliers, e.g. 1.5 becomes "X1.5". Listeners are added on every
         /// call and removed only in OnClose, so calling this twice without closing would fire each

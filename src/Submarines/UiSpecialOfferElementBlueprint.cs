@@ -9,6 +9,9 @@ namespace Submarines
 {
     public partial class UiSpecialOfferElementBlueprint : UiSpecialOfferElementBase
     {
+        [SerializeField]
+        private UiBlueprintsItem _blueprintItem;
+
         protected override void OnEnable()
         {
             base.OnEnable();

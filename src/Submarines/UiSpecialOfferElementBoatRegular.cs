@@ -9,6 +9,9 @@ namespace Submarines
 {
     public partial class UiSpecialOfferElementBoatRegular : UiSpecialOfferElementBase
     {
+        [SerializeField]
+        private Image _flag;
+
         protected override void OnEnable()
         {
             base.OnEnable();

@@ -10,6 +10,10 @@ namespace Submarines
 {
     public partial class UiSpecialOfferElementEmblem : UiSpecialOfferElementBase
     {
+        [SerializeField]
+        private Image _icon;
+        [SerializeField]
+        private TextMeshProUGUI _countText;
         [SerializeField] private List<SpecialOffersIcon> _typeIcon = new List<SpecialOffersIcon>();
 
         protected override void OnEnable()

@@ -9,6 +9,11 @@ namespace Submarines
 {
     public partial class UiSpecialOfferElementRegular : UiSpecialOfferElementBase
     {
+        [SerializeField]
+        private TextMeshProUGUI _regularText;
+        [SerializeField]
+        private Image _regularImage;
+
         public override void SetView(SpecialOfferState offer)
         {
             ContainerHolder.Container.BuildUp(this);

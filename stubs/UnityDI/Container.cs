@@ -74,7 +74,10 @@ namespace UnityDI
             _factories[typeof(T)] = () => instance ?? (instance = Resources.Load<T>(typeof(T).Name));
         }
 
-        public T Resolve<T>()
+        /// <summary>
+        /// Registrations are kept by type alone, so the name picks nothing.
+        /// </summary>
+        public T Resolve<T>(string name = null)
         {
             return (T)Resolve(typeof(T));
         }

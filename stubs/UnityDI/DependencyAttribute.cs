@@ -12,4 +12,12 @@ namespace UnityDI
     public class InjectAttribute : Attribute
     {
     }
+
+    /// <summary>
+    /// A component reference that the prefab holds, filled as a serialized field is.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
+    public class InjectComponentAttribute : Attribute
+    {
+    }
 }

@@ -1,4 +1,5 @@
 // Stands in for the app store behind Unity IAP: unpaid, so a purchase fails unless Paid is set.
+using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
 
@@ -20,6 +21,12 @@ namespace UnityEngine.Purchasing
         /// </summary>
         public static bool Paid;
 
+        /// <summary>
+        /// The currency code the products' metadata carries; none by default.
+        /// </summary>
+        public static string CurrencyCode = "";
+
+        private static readonly Dictionary<string, decimal> _prices = new Dictionary<string, decimal>();
         private static int _transactions;
         private readonly IStoreListener _listener;
 
@@ -30,6 +37,19 @@ namespace UnityEngine.Purchasing
         }
 
         public ProductCollection products { get; }
+
+        /// <summary>
+        /// The product's price in the store's catalogue; a product without one has blank metadata.
+        /// </summary>
+        public static void SetPrice(string productId, decimal price)
+        {
+            _prices[productId] = price;
+        }
+
+        internal static bool TryGetPrice(string productId, out decimal price)
+        {
+            return _prices.TryGetValue(productId ?? "", out price);
+        }
 
         public void InitiatePurchase(string productId)
         {
@@ -49,7 +69,10 @@ namespace UnityEngine.Purchasing
                 return;
             }
             product.transactionID = "fake-" + ++_transactions;
-            product.receipt = JsonConvert.SerializeObject(new { Store = "fake", TransactionID = product.transactionID, Payload = "" });
+            // The purchase data as the store hands it over, unsigned: the stand-in has no store key to sign with.
+            string purchase = JsonConvert.SerializeObject(new { orderId = product.transactionID, productId = product.definition.id, purchaseState = 0 });
+            string payload = JsonConvert.SerializeObject(new { json = purchase, signature = "" });
+            product.receipt = JsonConvert.SerializeObject(new { Store = "fake", TransactionID = product.transactionID, Payload = payload });
             _listener.ProcessPurchase(new PurchaseEventArgs(product));
         }
     }

@@ -22,15 +22,39 @@ namespace UnityEngine.Purchasing
     }
 
     /// <summary>
-    /// The store stand-in has no catalogue of prices: every field stays blank.
+    /// Read from the store stand-in's prices (FakeStore.SetPrice); blank for a product without one.
     /// </summary>
     public class ProductMetadata
     {
-        public decimal localizedPrice { get; }
+        private readonly string _id;
 
-        public string isoCurrencyCode { get; } = "";
+        internal ProductMetadata(string id)
+        {
+            _id = id;
+        }
 
-        public string localizedPriceString { get; } = "";
+        public decimal localizedPrice
+        {
+            get { return FakeStore.TryGetPrice(_id, out decimal price) ? price : 0m; }
+        }
+
+        public string isoCurrencyCode
+        {
+            get { return FakeStore.TryGetPrice(_id, out _) ? FakeStore.CurrencyCode ?? "" : ""; }
+        }
+
+        public string localizedPriceString
+        {
+            get
+            {
+                if (!FakeStore.TryGetPrice(_id, out decimal price))
+                {
+                    return "";
+                }
+                string text = price.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
+                return string.IsNullOrEmpty(FakeStore.CurrencyCode) ? text : text + " " + FakeStore.CurrencyCode;
+            }
+        }
     }
 
     public class Product
@@ -38,11 +62,12 @@ namespace UnityEngine.Purchasing
         internal Product(ProductDefinition definition)
         {
             this.definition = definition;
+            metadata = new ProductMetadata(definition.id);
         }
 
         public ProductDefinition definition { get; }
 
-        public ProductMetadata metadata { get; } = new ProductMetadata();
+        public ProductMetadata metadata { get; }
 
         public bool availableToPurchase
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Security.Cryptography;
 using System.Text;
 using DraviBex.SharedLogic;
@@ -20,9 +21,14 @@ namespace DraviBex.PremiumShop
         [Dependency]
         protected AbTesting _abTesting;
 
+        [Dependency]
+        private Definitions _shopDefinitions;
+
         private IStoreController _controller;
 
         public event Action<string> OnPurchaseSuccessfull = delegate { };
+
+        public event Action OnProductsLoaded = delegate { };
 
         protected virtual void Start()
         {
@@ -48,10 +54,25 @@ namespace DraviBex.PremiumShop
             return true;
         }
 
+        public bool IsInitialized()
+        {
+            return _controller != null;
+        }
+
+        /// <summary>
+        /// The store price times the multiplier with two decimals, then the currency code; "" for a
+        /// product the store has no price for.
+        /// </summary>
         public string GetPriceString(string skuId, decimal multiplier = 1)
         {
             var product = _controller == null ? null : _controller.products.WithID(skuId);
-            return product == null ? "" : (product.metadata.localizedPrice * multiplier).ToString("0.##") + " " + product.metadata.isoCurrencyCode;
+            if (product == null || string.IsNullOrEmpty(product.metadata.localizedPriceString))
+            {
+                return "";
+            }
+            string price = (product.metadata.localizedPrice * multiplier).ToString("0.00", CultureInfo.InvariantCulture);
+            string code = product.metadata.isoCurrencyCode;
+            return string.IsNullOrEmpty(code) ? price : price + " " + code;
         }
 
         protected virtual void AddPurchasedItemById(string skuId, PurchaseEventArgs args)
@@ -64,8 +85,23 @@ namespace DraviBex.PremiumShop
             return "";
         }
 
+        /// <summary>
+        /// Registers the SKU of every premium shop item that has one, as a consumable.
+        /// </summary>
         protected virtual void AddAllProductsFromGameDefinitions(ConfigurationBuilder builder)
         {
+            if (_shopDefinitions == null)
+            {
+                Debug.LogWarning("No definitions, the store sells nothing");
+                return;
+            }
+            foreach (PremiumShopItemDef def in _shopDefinitions.PremiumShopItemDefs)
+            {
+                if (!string.IsNullOrEmpty(def.SkuId))
+                {
+                    builder.AddProduct(def.SkuId, ProductType.Consumable);
+                }
+            }
         }
 
         /// <summary>
@@ -93,6 +129,7 @@ namespace DraviBex.PremiumShop
         public void OnInitialized(IStoreController controller, IExtensionProvider extensions)
         {
             _controller = controller;
+            OnProductsLoaded();
         }
 
         public void OnInitializeFailed(InitializationFailureReason error)

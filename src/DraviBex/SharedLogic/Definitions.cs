@@ -19,6 +19,8 @@ namespace DraviBex.SharedLogic
         public List<PremiumShopItemDef> PremiumShopItemDefs = new List<PremiumShopItemDef>();
         public Dictionary<string, PremiumShopItemDef> PremiumShopItemDefDict = new Dictionary<string, PremiumShopItemDef>();
         public List<PremiumShopClaimDef> PremiumShopClaimDefs = new List<PremiumShopClaimDef>();
+        public List<OfferDef> OfferDefs = new List<OfferDef>();
+        public Dictionary<string, OfferDef> OfferDefDict = new Dictionary<string, OfferDef>();
         public List<QuestDef> QuestDefs = new List<QuestDef>();
         public Dictionary<string, QuestDef> QuestDefDict = new Dictionary<string, QuestDef>();
         public List<SubmarineDef> SubmarineDefs = new List<SubmarineDef>();
@@ -63,7 +65,7 @@ namespace DraviBex.SharedLogic
         /// <summary>
         /// The ship def of the submarine, or null for an unknown id.
         /// </summary>
-        public ShipDef GetShipDef(string id)
+        public override ShipDef GetShipDef(string id)
         {
             ShipDef def;
             return ShipDefDict.TryGetValue(id, out def) ? def : null;
@@ -75,6 +77,18 @@ namespace DraviBex.SharedLogic
         [OnDeserialized]
         private void FillDictionaries(StreamingContext context)
         {
+            foreach (var def in ChestsRewardDefs)
+            {
+                ChestsRewardDefDict[def.Id] = def;
+            }
+            foreach (var def in PremiumShopItemDefs)
+            {
+                PremiumShopItemDefDict[def.Id] = def;
+            }
+            foreach (var def in OfferDefs)
+            {
+                OfferDefDict[def.Id] = def;
+            }
             foreach (var def in QuestDefs)
             {
                 QuestDefDict[def.Id] = def;

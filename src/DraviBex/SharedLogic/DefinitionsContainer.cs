@@ -1,4 +1,6 @@
+using DraviBex.SharedLogic.Defs;
 using GoogleSpreadsheet;
+using UnityDI;
 using UnityEngine;
 
 namespace DraviBex.SharedLogic
@@ -9,10 +11,25 @@ namespace DraviBex.SharedLogic
     /// </summary>
     public class DefinitionsContainer : MonoBehaviour
     {
+        private readonly PseudoDefinitions _defs = new CurrentDefinitions();
+
         public Definitions SharedLogicDefs { get; set; } = new Definitions();
 
         public LocalizationDefContainer LocalizationDefContainer { get; } = new LocalizationDefContainer();
 
-        public PseudoDefinitions Defs => SharedLogicDefs;
+        /// <summary>
+        /// Reads the definitions registered when it is asked, so a reference taken before the
+        /// config is loaded still sees the loaded tables.
+        /// </summary>
+        public PseudoDefinitions Defs => _defs;
+
+        private class CurrentDefinitions : PseudoDefinitions
+        {
+            public override ShipDef GetShipDef(string id)
+            {
+                var definitions = ContainerHolder.Container.Resolve<Definitions>();
+                return definitions == null ? null : definitions.GetShipDef(id);
+            }
+        }
     }
 }

@@ -13,6 +13,11 @@ namespace DraviBex.SharedLogic.Modules
             return item == null ? 0 : item.Amount;
         }
 
+        public int GetSubmarineBlueprintsAmount(SubmarineBlueprintType blueprintType, int tier)
+        {
+            return GetAmount(blueprintType, tier);
+        }
+
         public void AddSubmarineHullBlueprints(int tier, int amount, string source, string itemId)
         {
             AddSubmarineBlueprints(SubmarineBlueprintType.Hull, tier, amount, source, itemId);

@@ -1,4 +1,5 @@
 using System;
+using DraviBex.ServerClientUtils;
 using DraviBex.SharedLogicBase;
 using UnityDI;
 
@@ -28,6 +29,16 @@ namespace DraviBex.SharedLogic.Modules
         public TimeSpan TimeToFinish(DateTime now)
         {
             return IsPremiumActive(now) ? State.PremiumEndTime - now : TimeSpan.Zero;
+        }
+
+        /// <summary>
+        /// Lengthens running premium by the days, or starts it now for them.
+        /// </summary>
+        public void AddPremiumDays(int days)
+        {
+            var now = ContainerHolder.Container.Resolve<SharedTime>().Now;
+            State.PremiumEndTime = (IsPremiumActive(now) ? State.PremiumEndTime : now).AddDays(days);
+            OnBuyPremium.Invoke();
         }
     }
 }

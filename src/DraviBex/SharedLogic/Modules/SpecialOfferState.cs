@@ -1,7 +1,13 @@
+using System;
+
 namespace DraviBex.SharedLogic.Modules
 {
-    public class SpecialOfferState
+    /// <summary>
+    /// An offer the player was given; the default value stands for no offer.
+    /// </summary>
+    public struct SpecialOfferState
     {
         public string OfferId;
+        public DateTime StartTime;
     }
 }

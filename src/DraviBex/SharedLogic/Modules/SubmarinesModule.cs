@@ -193,6 +193,22 @@ namespace DraviBex.SharedLogic.Modules
         }
 
         /// <summary>
+        /// Gives a new submarine, put in the first empty slot; with no empty slot it is owned in
+        /// no slot and no event is raised.
+        /// </summary>
+        public void AddSubmarine(string submarineDefId)
+        {
+            var item = NewSubmarine(submarineDefId);
+            var slotIndex = GetEmptySlot();
+            if (slotIndex == -1)
+            {
+                return;
+            }
+            State.Slots[slotIndex] = item.SerialId;
+            OnBuySubmarine.Invoke(item.SerialId, slotIndex);
+        }
+
+        /// <summary>
         /// Selects the slot that holds the submarine; a submarine in no slot is not selected.
         /// </summary>
         public void SetActiveSubmarine(int serialId)

@@ -1,7 +1,7 @@
 using DraviBex.SharedLogic;
 using UnityEngine;
 
-namespace DraviBex.PremiumShop
+namespace Submarines
 {
     public class PremiumShopItemVisualData
     {

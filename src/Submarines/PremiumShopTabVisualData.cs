@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace DraviBex.PremiumShop
+namespace Submarines
 {
     public class PremiumShopTabVisualData
     {
