@@ -64,11 +64,6 @@ namespace DraviBex.SharedLogic.Modules
             {
                 return;
             }
-            var submarines = ContainerHolder.Container.Resolve<SubmarinesModule>();
-            if (GetRewards(def.Id).Exists(x => x.ItemType == "submarine") && submarines.GetEmptySlot() == -1)
-            {
-                return;
-            }
             if (!ContainerHolder.Container.Resolve<MoneyModule>().Spend(price))
             {
                 return;
