@@ -25,3 +25,6 @@ namespace CommonShared { }
 namespace DraviBex.SDK.ProductAdapter { }
 namespace SpriteGlow { }
 namespace UniRx { }
+namespace VelbedexGames.Audio { }
+namespace VelbedexGames.Localization { }
+namespace RPC { }

@@ -20,4 +20,18 @@ public class ShipBase : MonoBehaviour
     {
         get { return GetComponent<Fireable>(); }
     }
+
+    /// <summary>
+    /// Shows the module's emblem on the ship; the stand-in draws nothing.
+    /// </summary>
+    public void SetShipEmblem(string moduleId)
+    {
+    }
+
+    /// <summary>
+    /// Puts back the emblem the ship had before SetShipEmblem.
+    /// </summary>
+    public void RestoreEmblem()
+    {
+    }
 }

@@ -18,7 +18,7 @@ public static class Program
     // The prefabs each scene would hold, the fewest that the jobs need.
     private static readonly Dictionary<string, string[]> ScenePrefabs = new Dictionary<string, string[]>
     {
-        { "hangar", new[] { "LoadingScreen", "TutorialStarter", "SubmarineNotificationGui", "UiPlayerPanel", "UIMainMenuButtonsAttention", "UiBoatInfoPanel" } }
+        { "hangar", new[] { "LoadingScreen", "TutorialStarter", "SubmarineNotificationGui", "UiPlayerPanel", "UIMainMenuButtonsAttention", "UiBoatInfoPanel", "UiConsumablesPanel", "UIEnergy" } }
     };
 
     private const int FramesPerStep = 60;
@@ -142,10 +142,7 @@ public static class Program
             {
                 continue;
             }
-            foreach (var handler in gameObject.GetComponents<MonoBehaviour>().OfType<IPointerClickHandler>())
-            {
-                handler.OnPointerClick(new PointerEventData());
-            }
+            PointerEvents(gameObject);
             var toggle = gameObject.GetComponent<Toggle>();
             if (toggle != null)
             {
@@ -155,6 +152,35 @@ public static class Program
             return;
         }
         Console.WriteLine("No button at " + path);
+    }
+
+    /// <summary>
+    /// What a finger's touch sends the object's components: enter, down, up, click, exit.
+    /// </summary>
+    private static void PointerEvents(GameObject target)
+    {
+        var data = new PointerEventData();
+        var behaviours = target.GetComponents<MonoBehaviour>();
+        foreach (var handler in behaviours.OfType<IPointerEnterHandler>())
+        {
+            handler.OnPointerEnter(data);
+        }
+        foreach (var handler in behaviours.OfType<IPointerDownHandler>())
+        {
+            handler.OnPointerDown(data);
+        }
+        foreach (var handler in behaviours.OfType<IPointerUpHandler>())
+        {
+            handler.OnPointerUp(data);
+        }
+        foreach (var handler in behaviours.OfType<IPointerClickHandler>())
+        {
+            handler.OnPointerClick(data);
+        }
+        foreach (var handler in behaviours.OfType<IPointerExitHandler>())
+        {
+            handler.OnPointerExit(data);
+        }
     }
 
     private static object Part(object target, string name)
@@ -170,6 +196,10 @@ public static class Program
             return field.GetValue(target);
         }
         var transform = (target as GameObject)?.transform ?? (target as Component)?.transform;
+        if (transform != null && int.TryParse(name, out index))
+        {
+            return index < transform.childCount ? transform.GetChild(index).gameObject : null;
+        }
         return transform == null ? null : transform.Find(name)?.gameObject;
     }
 

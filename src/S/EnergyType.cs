@@ -2,5 +2,6 @@ namespace S
 {
     public enum EnergyType
     {
+        Boat
     }
 }

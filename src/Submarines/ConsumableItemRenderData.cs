@@ -8,6 +8,7 @@ namespace Submarines
 	/// </summary>
 	public class ConsumableItemRenderData
 	{
+		public System.Action<UiConsumableItem> SelectAction { get; set; }
 		public string ItemId { get; set; }
 		public int Amount { get; set; }
 		public int Tier { get; set; }

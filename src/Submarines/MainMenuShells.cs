@@ -64,29 +64,6 @@ namespace Submarines
         }
     }
 
-    public class UIPriceItem : MonoBehaviour
-    {
-        private PriceDef _priceDef;
-
-        public PriceDef GetDef => _priceDef;
-
-        public void SetDef(PriceDef price)
-        {
-            _priceDef = price;
-        }
-
-        public void SetActiveView(bool active)
-        {
-        }
-    }
-
-    public class UiPerksPanel : MonoBehaviour
-    {
-        public void UpdatePerks()
-        {
-        }
-    }
-
     public class UiRouletteScreen : MonoBehaviour
     {
     }
@@ -95,19 +72,4 @@ namespace Submarines
     {
     }
 
-    public class UIColorButton : MonoBehaviour
-    {
-        public ButtonColor ColorButton { get; set; }
-    }
-
-    public class UiBlueprintsItem : MonoBehaviour
-    {
-        public void SetTierBlueprint(int tier)
-        {
-        }
-
-        public void SetBlueprintText(int count)
-        {
-        }
-    }
 }

@@ -12,6 +12,26 @@ namespace Submarines
 	[RequireComponent(typeof(Button))]
 	public partial class UIColorButton : UiButton
 	{
+		[SerializeField]
+		private List<ButtonColorType> buttonColorType;
+		[SerializeField]
+		private ButtonColor color;
+		[SerializeField]
+		private Image _bg;
+		[SerializeField]
+		private Coffee.UIExtensions.UIGradient _gradient;
+		[SerializeField]
+		private TextMeshProUGUI _name;
+		[SerializeField]
+		private LocalizeTextmeshProUGUI _keyLocalize;
+		[Dependency]
+		private LocalizationData _localizationData;
+		private ButtonColor _color;
+		private ButtonState _state;
+		private string _nameNotLocalized;
+		private string _iconIndex;
+		private bool _isPointerInside;
+
 		public UIColorButton()
 		{
 			buttonColorType = new List<ButtonColorType>();
@@ -224,6 +244,12 @@ namespace Submarines
 		[Serializable]
 		private partial class ButtonColorType
 		{
+			public ButtonColor colorName;
+			public Sprite bg;
+			public Color color1;
+			public Color color2;
+			public Color color3;
+			public Color color4;
 		}
 	}
 }

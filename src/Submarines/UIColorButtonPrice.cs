@@ -9,6 +9,13 @@ namespace Submarines
 {
 	public partial class UIColorButtonPrice : UIColorButton
 	{
+		[SerializeField]
+		private List<ButtonColorPrice> buttonColorPrice;
+		[SerializeField]
+		private Image _backPrice;
+		[SerializeField]
+		private UIPriceItem _price;
+
 		public UIColorButtonPrice()
 		{
 			buttonColorPrice = new List<ButtonColorPrice>();
@@ -53,6 +60,8 @@ namespace Submarines
 		[Serializable]
 		private partial class ButtonColorPrice
 		{
+			public ButtonColor colorName;
+			public Color color1;
 		}
 	}
 }

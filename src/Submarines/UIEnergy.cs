@@ -11,6 +11,32 @@ namespace Submarines
 {
     public partial class UIEnergy : MonoBehaviour
     {
+        [Dependency]
+        private DraviBex.Localization.ILocalization _localization;
+        [Dependency]
+        private EnergyModule _energyModule;
+        [Dependency]
+        private MoneyModule _moneyModule;
+        [Dependency]
+        private DraviBex.ServerClientUtils.SharedTime _sharedTime;
+        [SerializeField]
+        private S.EnergyType _energyType;
+        [SerializeField]
+        private Button _boatRestoreButton;
+        [SerializeField]
+        private TextMeshProUGUI _EnergyCountText;
+        [SerializeField]
+        private TextMeshProUGUI _timeToRestoreNextEnergyText;
+        [SerializeField]
+        private Image _timeIcon;
+        [SerializeField]
+        private Color defaultColor;
+        [SerializeField]
+        private Color changeColor;
+        private int currEnergy;
+        private int maxEnergy;
+        private TimeSpan timeRepair;
+
         /// <summary>
         /// Listeners are cleared before adding so a repeated Awake cannot add duplicate click
         /// handlers.

@@ -10,6 +10,27 @@ namespace Submarines
 {
     public partial class UiBlueprintsItem : MonoBehaviour
     {
+        [UnityDI.Dependency]
+        private BlueprintModule _blueprintModule;
+        [UnityDI.Dependency]
+        private SpritesDatabase _spritesDatabase;
+        [SerializeField]
+        private System.Collections.Generic.List<BluprientIconType> _blueprintsIcon = new System.Collections.Generic.List<BluprientIconType>();
+        [SerializeField]
+        private System.Collections.Generic.List<Color> _tierColor = new System.Collections.Generic.List<Color>();
+        [SerializeField]
+        private Image _tierImage;
+        [SerializeField]
+        private Image _bgImage;
+        [SerializeField]
+        private Image _blueprintIcon;
+        [SerializeField]
+        private TextMeshProUGUI _blueprintCount;
+        [SerializeField]
+        private Button _descriptionButton;
+        private SubmarineBlueprintType _type;
+        private int tier;
+
         [System.Serializable]
         class BluprientIconType
         {

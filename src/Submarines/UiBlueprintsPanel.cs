@@ -9,6 +9,20 @@ namespace Submarines
 {
     public partial class UiBlueprintsPanel : MonoBehaviour
     {
+        [UnityDI.Dependency]
+        private BlueprintModule _blueprintModule;
+        [UnityDI.Dependency]
+        private SubmarinesModule _submarinesModule;
+        [UnityDI.Dependency]
+        private DraviBex.SharedLogic.Definitions _definitions;
+        [SerializeField]
+        private UiBlueprintsItem _blueprintPrefub;
+        [SerializeField]
+        private Transform _content;
+        private System.Collections.Generic.List<UiBlueprintsItem> _blueprints = new System.Collections.Generic.List<UiBlueprintsItem>();
+        private int countBlueprintType;
+        private SubmarineBlueprintType _type;
+
         /// <summary>
         /// One item is made per tier, up to the highest tier among all submarine definitions; with
         /// no definitions there are no items.

@@ -11,6 +11,28 @@ namespace Submarines
 {
     public partial class UiChoosePerkPanel : MonoBehaviour
     {
+        [Dependency]
+        private Gui _gui;
+        [Dependency]
+        private DraviBex.Localization.ILocalization _localization;
+        [Dependency]
+        private Definitions _definitions;
+        [Dependency]
+        private DraviBex.SharedLogic.Modules.SubmarinesModule _submarinesModule;
+        [SerializeField]
+        private TMPro.TextMeshProUGUI _titleText;
+        [SerializeField]
+        private TMPro.TextMeshProUGUI _descriptionText;
+        [SerializeField]
+        private TMPro.TextMeshProUGUI _levelText;
+        [SerializeField]
+        private UiPerkItem _perkItemPrefab;
+        [SerializeField]
+        private Transform _perksTransform;
+        [SerializeField]
+        private Coffee.UIExtensions.UIEffectCapturedImage _capture;
+        private int _serialId;
+
         /// <summary>
         /// DI runs here rather than in Awake, so SetData must be called before any injected field
         /// is used.

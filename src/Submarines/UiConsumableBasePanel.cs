@@ -1,6 +1,7 @@
 using DraviBex.Localization;
 using System.Linq;
 using DraviBex.UI;
+using S;
 using UnityDI;
 using UnityEngine;
 
@@ -8,6 +9,35 @@ namespace Submarines
 {
     public partial class UiConsumableBasePanel : MonoBehaviour
     {
+        [Dependency]
+        protected DraviBex.SharedLogic.Modules.ConsumableModule _consumableModule;
+        [Dependency]
+        protected DraviBex.SharedLogic.Modules.StorageModule _storageModule;
+        [Dependency]
+        protected DraviBex.SharedLogic.Modules.SubmarinesModule _submarinesModule;
+        [Dependency]
+        private DraviBex.SharedLogic.Definitions _definitions;
+        [Dependency]
+        private ILocalization _localization;
+        [Dependency]
+        private SpritesDatabase _spritesDatabase;
+        [SerializeField]
+        private Transform _content;
+        [SerializeField]
+        private UiConsumableItem _itemPrefab;
+        [SerializeField]
+        private UiUltItem _ultPrefab;
+        [SerializeField]
+        private GameObject _separatorPrefab;
+        public System.Action<UiConsumableItem, int> OnSelectItem;
+        protected System.Collections.Generic.List<UiConsumableItem> _activeItems = new System.Collections.Generic.List<UiConsumableItem>();
+        protected SubmarineItem _submarineItem;
+        private DraviBex.SharedLogic.Modules.SubmarineDef _submarineDef;
+        private UiUltItem ultItem;
+        private int _emblemSlotLimit;
+        private int _moduleSlotLimit;
+        private int _torpedoSlotLimit;
+
         protected virtual void Awake()
         {
             ContainerHolder.Container.BuildUp(this);

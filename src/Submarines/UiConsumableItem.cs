@@ -13,6 +13,42 @@ namespace Submarines
 {
 	public partial class UiConsumableItem : MonoBehaviour
 	{
+		[Dependency]
+		private DraviBex.UI.SpritesDatabase _spritesDatabase;
+		[SerializeField]
+		private Image _selectImage;
+		[SerializeField]
+		private Image _icon;
+		[SerializeField]
+		private Image _typeImage;
+		[SerializeField]
+		private Image _tierImage;
+		[SerializeField]
+		private Image _typeBack;
+		[SerializeField]
+		private Image _factionBack;
+		[SerializeField]
+		private Image _rarityBack;
+		[SerializeField]
+		private TextMeshProUGUI _amountText;
+		[SerializeField]
+		private List<Sprite> _typeSlotImageStates;
+		[SerializeField]
+		private List<Sprite> _typeSlotImage;
+		[SerializeField]
+		private List<Sprite> _factionImageStates;
+		[SerializeField]
+		private Color _uncommonColor;
+		[SerializeField]
+		private Color _rareColor;
+		[SerializeField]
+		private Color _mythicColor;
+		private Button _button;
+		private ConsumableItemRenderData _renderData;
+		private Action<UiConsumableItem> _selectAction;
+		private ConsumableItemState _currentState;
+		private bool _selected;
+
 		public ConsumableItemState State
 		{
 			get { return _currentState; }

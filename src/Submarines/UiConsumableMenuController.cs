@@ -10,6 +10,20 @@ namespace Submarines
 {
 	public partial class UiConsumableMenuController : UiMenuBaseController
 	{
+		[Dependency]
+		private SubmarinesModule _submarinesModule;
+		[Dependency]
+		private DraviBex.SharedLogic.Definitions _definitions;
+		[SerializeField]
+		private UiSelectConsumablePanel _selectConsumablePanel;
+		[SerializeField]
+		private UiConsumableStoragePanel _consumableStoragePanel;
+		[SerializeField]
+		private UiFullBoatInfo _fullBoatInfo;
+		private SubmarineItem _submarineItem;
+		private int _selectedSlotIndex;
+		private UiConsumableItem _selectedConsumableItem;
+
 		/// <summary>
 		/// Injected fields must be filled before anything below touches them, so BuildUp comes
 		/// first.

@@ -12,6 +12,50 @@ namespace Submarines
 {
 	public partial class UiConsumableStoragePanel : MonoBehaviour
 	{
+		public enum InstallButtonState
+		{
+			Install,
+			TakeOff,
+			Using,
+			RepeatMechanic,
+			Uncompatible
+		}
+
+		[Dependency]
+		private ConsumableModule _consumableModule;
+		[Dependency]
+		private StorageModule _storageModule;
+		[Dependency]
+		private SubmarinesModule _submarinesModule;
+		[Dependency]
+		private DraviBex.SharedLogic.Definitions _definitions;
+		[Dependency]
+		private DraviBex.UI.SpritesDatabase _spritesDatabase;
+		[SerializeField]
+		private Toggle _toggleShowCompatible;
+		[SerializeField]
+		private UIColorButton _buttonInstall;
+		[SerializeField]
+		private UiModuleInfoPanel _moduleInfoPanel;
+		[SerializeField]
+		private Transform _content;
+		[SerializeField]
+		private UiConsumableItem _itemPrefab;
+		[SerializeField]
+		private GameObject _emptyPrefab;
+		[SerializeField]
+		private int sizePool;
+		[SerializeField]
+		private int sizeEmptyPool;
+		private System.Collections.Generic.Queue<UiConsumableItem> _pool = new System.Collections.Generic.Queue<UiConsumableItem>();
+		private System.Collections.Generic.Queue<GameObject> _poolEmpty = new System.Collections.Generic.Queue<GameObject>();
+		private System.Collections.Generic.List<UiConsumableItem> _activeItems = new System.Collections.Generic.List<UiConsumableItem>();
+		private System.Collections.Generic.List<GameObject> _activeEmptyItems = new System.Collections.Generic.List<GameObject>();
+		private UiConsumableItem _selectedConsumableItem;
+		private string _selectedConsumableId;
+		private SubmarineItem _submarineItem;
+		private SubmarineDef _submarineDef;
+
 		public InstallButtonState ButtonState { get; set; }
 
 		public string SelectedConsumableId

@@ -11,6 +11,9 @@ namespace Submarines
 {
     public partial class UiConsumablesPanel : UiConsumableBasePanel
     {
+        [Dependency]
+        private Gui _gui;
+
         protected override void Awake()
         {
             // The base Awake injects the fields and builds the slots, so it must run before

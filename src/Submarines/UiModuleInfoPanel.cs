@@ -9,6 +9,27 @@ namespace Submarines
 {
 	public partial class UiModuleInfoPanel : MonoBehaviour
 	{
+		[Dependency]
+		private Definitions _definitions;
+		[Dependency]
+		private DraviBex.Localization.ILocalization _localization;
+		[Dependency]
+		private DraviBex.UI.SpritesDatabase _spritesDatabase;
+		[SerializeField]
+		private Image _tierImage;
+		[SerializeField]
+		private Image _image;
+		[SerializeField]
+		private Image _backImage;
+		[SerializeField]
+		private Sprite[] _backStateImage;
+		[SerializeField]
+		private TextMeshProUGUI _noText;
+		[SerializeField]
+		private TextMeshProUGUI _descriptionText;
+		[SerializeField]
+		private TextMeshProUGUI _nameText;
+
 		/// <summary>
 		/// Buff values are fractions, so this turns them into whole percents.
 		/// </summary>

@@ -8,6 +8,19 @@ namespace Submarines
 {
     public partial class UiPerkItem : MonoBehaviour
     {
+        [UnityDI.Dependency]
+        private ILocalization _localization;
+        [UnityDI.Dependency]
+        private SpritesDatabase _spritesDatabase;
+        [SerializeField]
+        private UnityEngine.UI.Button _button;
+        [SerializeField]
+        private UnityEngine.UI.Image _icon;
+        [SerializeField]
+        private TextMeshProUGUI _descriptionText;
+        private string _perkId;
+        private System.Collections.Generic.List<string> _description = new System.Collections.Generic.List<string>();
+
         public string PerkId => _perkId;
 
         void Awake()

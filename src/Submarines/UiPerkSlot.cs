@@ -7,6 +7,23 @@ namespace Submarines
 {
     public partial class UiPerkSlot : MonoBehaviour
     {
+        [SerializeField]
+        private TextMeshProUGUI _levelValue;
+        [SerializeField]
+        private TextMeshProUGUI _levelLabel;
+        [SerializeField]
+        private Image _levelImage;
+        [SerializeField]
+        private Color _colorActiveImage;
+        [SerializeField]
+        private Color _colorActiveText;
+        [SerializeField]
+        private Color _colorDisactiveImage;
+        [SerializeField]
+        private Color _colorDisactiveLabel;
+        [SerializeField]
+        private Color _colorDisactiveValue;
+
         public void SetLevelValueText(int lvlPerk)
         {
             if (_levelValue)

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using S;
 using UnityEngine;
 using DraviBex.SharedLogic.Modules;
 
@@ -6,6 +7,25 @@ namespace Submarines
 {
     public partial class UiPerksPanel : MonoBehaviour
     {
+        [UnityDI.Dependency]
+        private DraviBex.SharedLogic.Definitions _definitions;
+        [UnityDI.Dependency]
+        private SubmarinesModule _submarinesModule;
+        [SerializeField]
+        private UiPerkItem _perkItemPrefab;
+        [SerializeField]
+        private UiPerkSlot _perkSlotPrefab;
+        [SerializeField]
+        private Transform _content;
+        [SerializeField]
+        private Transform _contentSlots;
+        [SerializeField]
+        private ShaderValueInterpolator _interpolator;
+        private List<UiPerkItem> _pool = new List<UiPerkItem>();
+        private List<UiPerkItem> _perks = new List<UiPerkItem>();
+        private List<UiPerkSlot> _poolSlot = new List<UiPerkSlot>();
+        private int maxCountPerk;
+
         void Awake()
         {
             UnityDI.ContainerHolder.Container.BuildUp(this);

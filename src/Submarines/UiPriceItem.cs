@@ -11,6 +11,11 @@ namespace Submarines
 {
 	public partial class UIPriceItem : MonoBehaviour
 	{
+		[Dependency]
+		private SpritesDatabase _spritesDatabase;
+		[Dependency]
+		private DraviBex.Localization.ILocalization _localization;
+		private PriceDef _priceDef;
 		[SerializeField] protected Image _priceTypeIcon;
 		[SerializeField] protected TextMeshProUGUI _priceText;
 		[SerializeField] protected TextMeshProUGUI _priceLabel;
@@ -72,6 +77,8 @@ namespace Submarines
 		[Serializable]
 		private partial class ColorMoneyType
 		{
+			public S.MoneyType type;
+			public Color color;
 		}
 		public string GetPriceId  => _priceDef.Id;
 		

@@ -11,6 +11,55 @@ namespace Submarines
 {
     public partial class UiUpgradeButton : MonoBehaviour
     {
+        [UnityDI.Dependency]
+        private BlueprintModule _blueprintModule;
+        [UnityDI.Dependency]
+        private MoneyModule _moneyModule;
+        [UnityDI.Dependency]
+        private SubmarinesModule _submarinesModule;
+        [UnityDI.Dependency]
+        private SubmarineUpgradesModule _submarineUpgradesModule;
+        [UnityDI.Dependency]
+        private DraviBex.SharedLogic.Definitions _definitions;
+        [UnityDI.Dependency]
+        private SpritesDatabase _spritesDatabase;
+        [SerializeField]
+        private UIColorButton _button;
+        [SerializeField]
+        private GameObject _priceContainer;
+        [SerializeField]
+        private GameObject _blueprintPrice;
+        [SerializeField]
+        private GameObject _lineImage;
+        [SerializeField]
+        private Image _factionIcon;
+        [SerializeField]
+        private Image _tierImage;
+        [SerializeField]
+        private Image _blueprintFrameIcon;
+        [SerializeField]
+        private Image _blueprintPriceIcon;
+        [SerializeField]
+        private UIPriceItem _moneyPriceItem;
+        [SerializeField]
+        private TextMeshProUGUI _blueprintPriceText;
+        [SerializeField]
+        private TextMeshProUGUI _moneyPriceText;
+        [SerializeField]
+        private ShaderValueInterpolator _interpolator;
+        [SerializeField]
+        private System.Collections.Generic.List<SubmarineFactionSprites> fractionIconSprites = new System.Collections.Generic.List<SubmarineFactionSprites>();
+        [SerializeField]
+        private System.Collections.Generic.List<UpgradIconType> iconsType = new System.Collections.Generic.List<UpgradIconType>();
+        [SerializeField]
+        private System.Collections.Generic.List<Color> _tierColor = new System.Collections.Generic.List<Color>();
+        [SerializeField]
+        private Color haveColor;
+        [SerializeField]
+        private Color notHaveColor;
+        private SubmarineBlueprintType _selectedType;
+        private SubmarineDef _submarineDef;
+
         [System.Serializable]
         class UpgradIconType
         {

@@ -20,11 +20,93 @@ namespace Submarines
 {
     public partial class UiUpgradeChancePanel : MonoBehaviour
     {
+        private const string REFUND_ID_TEMPLATE = "blueprint_refund_{0}";
+        [Dependency]
+        private Gui Gui;
+        [Dependency]
+        private DraviBex.SharedLogic.PseudoDefinitions definitions;
+        [Dependency]
+        private DraviBex.SharedLogic.Definitions _definitions;
+        [Dependency]
+        private MoneyModule _moneyModule;
+        [Dependency]
+        private SubmarinesModule _submarinesModule;
+        [Dependency]
+        private SubmarineUpgradesModule _submarineUpgradesModule;
+        [Dependency]
+        private DraviBex.Localization.ILocalization _localization;
+        [SerializeField]
+        private RectTransform _content;
+        [SerializeField]
+        private ShaderValueInterpolator _interpolator;
+        [SerializeField]
+        private Animator _animatorRing;
+        [SerializeField]
+        private Button _okButton;
+        [SerializeField]
+        private Button _cancelButton;
+        [SerializeField]
+        private TextMeshProUGUI _okButtonLabel;
+        [SerializeField]
+        private TextMeshProUGUI _cancelButtonLabel;
+        [SerializeField]
+        private TextMeshProUGUI _progressText;
+        [SerializeField]
+        private TextMeshProUGUI _descriptionText;
+        [SerializeField]
+        private TextMeshProUGUI _chanceValue;
+        [SerializeField]
+        private TextMeshProUGUI _chanceLabel;
+        [SerializeField]
+        private TextMeshProUGUI _propertyValue;
+        [SerializeField]
+        private TextMeshProUGUI _propertyLabel;
+        [SerializeField]
+        private Image _bigRingFill;
+        [SerializeField]
+        private Image _bigRingFillNext;
+        [SerializeField]
+        private Image _smallRingFill;
+        [SerializeField]
+        private Image _smallRingFillNext;
+        [SerializeField]
+        private Image _statusImage;
+        [SerializeField]
+        private Image _statusRing;
+        [SerializeField]
+        private Image _propertyIcon;
+        [SerializeField]
+        private Sprite _successSprite;
+        [SerializeField]
+        private Sprite _failSprite;
+        [SerializeField]
+        private Color _successColor;
+        [SerializeField]
+        private Color _failColor;
+        [SerializeField]
+        private List<UpgradeViewData> _propertyData = new List<UpgradeViewData>();
+        private bool _isSuccess;
+        private bool isClose = true;
+        private S.SubmarineBlueprintType _type;
+        private S.SubmarineItem _submarineItem;
+        private SubmarineUpgradesDef _upgradeDef;
+        private SubmarineDef _submarineDef;
+        private PriceDef _priceDef;
+        private float _upgradeChanceAdd;
+        private float chanceUpgrade;
+        private int _level;
+        private int needBlueprints;
+        private Action _onPressA;
+        private Action _onPressB;
+
         public event Action<UiUpgradeChancePanel> OnHide;
 
         [Serializable]
         private partial class UpgradeViewData
         {
+            public S.SubmarineBlueprintType type;
+            public Sprite icon;
+            public string keyName;
 
 
         }
@@ -358,6 +440,13 @@ namespace Submarines
                 }
                 OnClose();
             });
+        }
+        private void OnClose()
+        {
+            if (OnHide != null)
+            {
+                OnHide(this);
+            }
         }
         public void PlayHideAnim(Action callback)
         {

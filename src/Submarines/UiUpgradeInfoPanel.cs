@@ -11,9 +11,41 @@ namespace Submarines
 {
     public partial class UiUpgradeInfoPanel : MonoBehaviour
     {
+        [Dependency]
+        private SubmarinesModule _submarinesModule;
+        [Dependency]
+        private SubmarineUpgradesModule _submarineUpgradesModule;
+        [Dependency]
+        private DraviBex.SharedLogic.PseudoDefinitions definitions;
+        [Dependency]
+        private DraviBex.Localization.ILocalization _localization;
+        [SerializeField]
+        private GameObject _upgradeInfo;
+        [SerializeField]
+        private TextMeshProUGUI _upgradeInfoText;
+        [SerializeField]
+        private TextMeshProUGUI _upgradeLevelInfo;
+        [SerializeField]
+        private TextMeshProUGUI _upgradeLevelInfo2;
+        [SerializeField]
+        private TextMeshProUGUI _сhanceInfoText;
+        [SerializeField]
+        private Image _upgradeInfoIcon;
+        [SerializeField]
+        private LocalizeTextmeshProUGUI _upgradeNameInfo;
+        [SerializeField]
+        private LocalizeTextmeshProUGUI _propertyInfoText;
+        [SerializeField]
+        private System.Collections.Generic.List<UpgradeViewData> _bluprintsviewData = new System.Collections.Generic.List<UpgradeViewData>();
+        private S.SubmarineBlueprintType _selectedType;
+
         [Serializable]
         private partial class UpgradeViewData
         {
+            public S.SubmarineBlueprintType type;
+            public Sprite icon;
+            public string keyProperty;
+            public string keyName;
         }
 
         private void Awake()

@@ -7,6 +7,14 @@ namespace Submarines
 {
     public partial class UiUpgradeItem : MonoBehaviour
     {
+        [SerializeField]
+        private Image _lineImage;
+        [SerializeField]
+        private Image _levelImage;
+        [SerializeField]
+        private TextMeshProUGUI _levelText;
+        public S.SubmarineBlueprintType BlueprintType;
+
         public void Select(Color color)
         {
             if (_lineImage != null)

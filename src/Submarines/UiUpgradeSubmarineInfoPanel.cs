@@ -10,6 +10,18 @@ namespace Submarines
 {
     public partial class UiUpgradeSubmarineInfoPanel : MonoBehaviour
     {
+        [Dependency]
+        private SubmarinesModule _submarinesModule;
+        [Dependency]
+        private SubmarineUpgradesModule _submarineUpgradesModule;
+        [SerializeField]
+        private UiBoatMainBase _boatMainPanel;
+        [SerializeField]
+        private UiBoatInfoUpgrade _boatInfoPanel;
+        private S.SubmarineBlueprintType _selectedType;
+        private S.SubmarineItem activeSubmarine;
+        private SubmarineStats _stats;
+
         private void Awake()
         {
             ContainerHolder.Container.BuildUp(this);

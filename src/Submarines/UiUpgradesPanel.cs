@@ -7,6 +7,19 @@ namespace Submarines
 {
     public partial class UiUpgradesPanel : MonoBehaviour
     {
+        [Dependency]
+        private SubmarinesModule _submarinesModule;
+        [Dependency]
+        private SubmarineUpgradesModule _submarineUpgradesModule;
+        [SerializeField]
+        private System.Collections.Generic.List<UiUpgradeItem> _items = new System.Collections.Generic.List<UiUpgradeItem>();
+        [SerializeField]
+        private Color _availableColor;
+        [SerializeField]
+        private Color _defaultColor;
+        [SerializeField]
+        private float _inactiveColorAlpha;
+
         private void Awake()
         {
             ContainerHolder.Container.BuildUp(this);

@@ -1,4 +1,4 @@
-// Stands in for the UIEffect package's captured-image component.
+// Stands in for the UIEffect package's captured-image and gradient components.
 namespace Coffee.UIExtensions
 {
     public class UIEffectCapturedImage : UnityEngine.MonoBehaviour
@@ -7,5 +7,13 @@ namespace Coffee.UIExtensions
         public void Capture()
         {
         }
+    }
+
+    public class UIGradient : UnityEngine.MonoBehaviour
+    {
+        public UnityEngine.Color color1 { get; set; } = UnityEngine.Color.white;
+        public UnityEngine.Color color2 { get; set; } = UnityEngine.Color.white;
+        public UnityEngine.Color color3 { get; set; } = UnityEngine.Color.white;
+        public UnityEngine.Color color4 { get; set; } = UnityEngine.Color.white;
     }
 }

@@ -9,6 +9,11 @@ namespace UnityEngine
         {
             get { return 1f; }
         }
+
+        public float length
+        {
+            get { return 0f; }
+        }
     }
 
     public class Animator : Behaviour

@@ -300,10 +300,20 @@ namespace UnityEngine
             }
         }
 
-        // The button calls the root component's method of that name: without parameters, or with one that gets the
-        // button's own component of that type (see PersistentCall).
+        // The button calls the method of that name of the nearest component above it that has one, else of the root
+        // component: without parameters, or with one that gets the button's own component of that type (see
+        // PersistentCall).
         private static void Wire(Button button, string method, Component root)
         {
+            for (Transform t = button.transform.parent; t != null; t = t.parent)
+            {
+                Component owner = t.gameObject.GetComponents<MonoBehaviour>().FirstOrDefault(c => (Lifecycle.Find(c.GetType(), method) ?? Lifecycle.Find(c.GetType(), method, 1)) != null);
+                if (owner != null)
+                {
+                    root = owner;
+                    break;
+                }
+            }
             if (root == null || (Lifecycle.Find(root.GetType(), method) ?? Lifecycle.Find(root.GetType(), method, 1)) == null)
             {
                 Debug.LogWarning("No method " + method + " on " + (root == null ? "an asset" : root.GetType().Name));

@@ -9,4 +9,24 @@ namespace UnityEngine.EventSystems
     {
         void OnPointerClick(PointerEventData eventData);
     }
+
+    public interface IPointerDownHandler
+    {
+        void OnPointerDown(PointerEventData eventData);
+    }
+
+    public interface IPointerUpHandler
+    {
+        void OnPointerUp(PointerEventData eventData);
+    }
+
+    public interface IPointerEnterHandler
+    {
+        void OnPointerEnter(PointerEventData eventData);
+    }
+
+    public interface IPointerExitHandler
+    {
+        void OnPointerExit(PointerEventData eventData);
+    }
 }

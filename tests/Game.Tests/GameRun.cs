@@ -39,7 +39,7 @@ namespace Game.Tests
             EngineLoop.SetActiveScene("hangar");
             Initializer.InitOnLevelLoad();
             var loadingScreen = ((GameObject)Object.Instantiate(Resources.Load("LoadingScreen"))).GetComponent<LoadingScreen>();
-            foreach (var prefab in new[] { "TutorialStarter", "SubmarineNotificationGui", "UiPlayerPanel", "UIMainMenuButtonsAttention", "UiBoatInfoPanel" })
+            foreach (var prefab in new[] { "TutorialStarter", "SubmarineNotificationGui", "UiPlayerPanel", "UIMainMenuButtonsAttention", "UiBoatInfoPanel", "UiConsumablesPanel", "UIEnergy" })
             {
                 Object.Instantiate(Resources.Load(prefab));
             }
@@ -111,6 +111,10 @@ namespace Game.Tests
                 {
                     target = value;
                 }
+                else if (transform != null && int.TryParse(name, out index))
+                {
+                    target = transform.GetChild(index).gameObject;
+                }
                 else
                 {
                     target = transform?.Find(name)?.gameObject;
@@ -130,6 +134,15 @@ namespace Game.Tests
             if (selectable == null || !target.activeInHierarchy || !selectable.interactable)
             {
                 return false;
+            }
+            var data = new UnityEngine.EventSystems.PointerEventData();
+            foreach (var behaviour in target.GetComponents<MonoBehaviour>())
+            {
+                (behaviour as UnityEngine.EventSystems.IPointerEnterHandler)?.OnPointerEnter(data);
+                (behaviour as UnityEngine.EventSystems.IPointerDownHandler)?.OnPointerDown(data);
+                (behaviour as UnityEngine.EventSystems.IPointerUpHandler)?.OnPointerUp(data);
+                (behaviour as UnityEngine.EventSystems.IPointerClickHandler)?.OnPointerClick(data);
+                (behaviour as UnityEngine.EventSystems.IPointerExitHandler)?.OnPointerExit(data);
             }
             if (selectable is UnityEngine.UI.Toggle toggle)
             {

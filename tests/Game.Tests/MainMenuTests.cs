@@ -231,6 +231,8 @@ namespace Game.Tests
                 run.StartToMainMenu();
                 var attention = Attention();
                 var badge = GameRun.Field<GameObject>(attention, "_upgradesAttention");
+                Assert.True(badge.activeSelf);
+                SharedLogicCommand.SubmarineUpgradesModule.TryUpgrade(SubmarineBlueprintType.Hull, 0, 30);
                 Assert.False(badge.activeSelf);
 
                 SharedLogicCommand.BlueprintModule.AddSubmarineHullBlueprints(1, 10, "test", "");

@@ -35,6 +35,15 @@ namespace DraviBex.SharedLogic
         public List<ConsumableModuleDef> ConsumableModuleDefs = new List<ConsumableModuleDef>();
         public Dictionary<string, ConsumableModuleDef> ConsumableModuleDefDict = new Dictionary<string, ConsumableModuleDef>();
         public List<ConsumableModuleBuffDef> ConsumableModuleBuffDefs = new List<ConsumableModuleBuffDef>();
+        public List<ProjectileDef> ProjectileDefs = new List<ProjectileDef>();
+        public Dictionary<string, ProjectileDef> ProjectileDefDict = new Dictionary<string, ProjectileDef>();
+        /// <summary>
+        /// In the order of the submarine levels they open at.
+        /// </summary>
+        public List<PerkTriggerDef> PerkTriggerDefs = new List<PerkTriggerDef>();
+        public List<PerkDefShort> PerkDefShorts = new List<PerkDefShort>();
+        public Dictionary<string, PerkDefShort> PerkDefShortDict = new Dictionary<string, PerkDefShort>();
+        public List<EnergyDef> EnergyDefs = new List<EnergyDef>();
         public List<PriceDef> PriceDefs = new List<PriceDef>();
         public Dictionary<string, PriceDef> PriceDefDict = new Dictionary<string, PriceDef>();
         /// <summary>
@@ -54,6 +63,11 @@ namespace DraviBex.SharedLogic
         /// </summary>
         public Dictionary<MoneyType, int> StartMoney = new Dictionary<MoneyType, int>();
         public List<string> StartSubmarines = new List<string>();
+        public List<SubmarineBlueprintItem> StartBlueprints = new List<SubmarineBlueprintItem>();
+        /// <summary>
+        /// The copies of each module a new profile holds in storage.
+        /// </summary>
+        public Dictionary<string, int> StartConsumableModules = new Dictionary<string, int>();
         public float PremiumExpKoef;
         public float PremiumMoneyKoef;
         public float PremiumLeagueKoef;
@@ -69,6 +83,15 @@ namespace DraviBex.SharedLogic
         {
             ShipDef def;
             return ShipDefDict.TryGetValue(id, out def) ? def : null;
+        }
+
+        /// <summary>
+        /// The projectile def of the id, or null for an unknown id.
+        /// </summary>
+        public override ProjectileDef GetProjectileDef(string id)
+        {
+            ProjectileDef def;
+            return ProjectileDefDict.TryGetValue(id, out def) ? def : null;
         }
 
         /// <summary>
@@ -112,6 +135,14 @@ namespace DraviBex.SharedLogic
             foreach (var def in PriceDefs)
             {
                 PriceDefDict[def.Id] = def;
+            }
+            foreach (var def in ProjectileDefs)
+            {
+                ProjectileDefDict[def.Id] = def;
+            }
+            foreach (var def in PerkDefShorts)
+            {
+                PerkDefShortDict[def.Id] = def;
             }
         }
     }

@@ -30,6 +30,12 @@ namespace DraviBex.SharedLogic
                 var definitions = ContainerHolder.Container.Resolve<Definitions>();
                 return definitions == null ? null : definitions.GetShipDef(id);
             }
+
+            public override ProjectileDef GetProjectileDef(string id)
+            {
+                var definitions = ContainerHolder.Container.Resolve<Definitions>();
+                return definitions == null ? null : definitions.GetProjectileDef(id);
+            }
         }
     }
 }

@@ -11,5 +11,13 @@ namespace DraviBex.SharedLogic
         {
             return null;
         }
+
+        /// <summary>
+        /// The projectile def of the id, or null for an unknown id.
+        /// </summary>
+        public virtual ProjectileDef GetProjectileDef(string id)
+        {
+            return null;
+        }
     }
 }

@@ -8,8 +8,11 @@ namespace DraviBex.SharedLogic
         public PseudoSharedLogic(object profile, PseudoDefinitions definitions)
         {
             PseudoContext = new PseudoContext();
+            Defs = definitions;
         }
 
         public PseudoContext PseudoContext { get; }
+
+        public PseudoDefinitions Defs { get; }
     }
 }

@@ -1,11 +1,17 @@
 using DraviBex.SharedLogicBase;
 using S;
+using UnityDI;
 
 namespace DraviBex.SharedLogic.Modules
 {
     public class BlueprintModule : Module<BlueprintModuleState>
     {
         public readonly ModuleEvent AmountChanged = new ModuleEvent();
+
+        /// <summary>
+        /// Raised with the type and the change in amount (negative when blueprints are spent).
+        /// </summary>
+        public readonly ModuleEvent<SubmarineBlueprintType, int> OnBlueprintAdded = new ModuleEvent<SubmarineBlueprintType, int>();
 
         public int GetAmount(SubmarineBlueprintType blueprintType, int tier)
         {
@@ -18,12 +24,43 @@ namespace DraviBex.SharedLogic.Modules
             return GetAmount(blueprintType, tier);
         }
 
+        public bool SubmarineEnough(SubmarineBlueprintType blueprintType, int tier, int amount)
+        {
+            return GetAmount(blueprintType, tier) >= amount;
+        }
+
         public void AddSubmarineHullBlueprints(int tier, int amount, string source, string itemId)
         {
             AddSubmarineBlueprints(SubmarineBlueprintType.Hull, tier, amount, source, itemId);
         }
 
         public void AddSubmarineBlueprints(SubmarineBlueprintType blueprintType, int tier, int amount, string source, string itemId)
+        {
+            Change(blueprintType, tier, amount);
+        }
+
+        /// <summary>
+        /// Takes the blueprints if the player holds them; returns whether they were taken.
+        /// </summary>
+        public bool SpendSubmarineBlueprints(SubmarineBlueprintType blueprintType, int tier, int amount)
+        {
+            if (!SubmarineEnough(blueprintType, tier, amount))
+            {
+                return false;
+            }
+            Change(blueprintType, tier, -amount);
+            return true;
+        }
+
+        protected internal override void InitNewState()
+        {
+            foreach (var item in ContainerHolder.Container.Resolve<Definitions>().StartBlueprints)
+            {
+                State.Blueprints.Add(new SubmarineBlueprintItem { BlueprintType = item.BlueprintType, Tier = item.Tier, Amount = item.Amount });
+            }
+        }
+
+        private void Change(SubmarineBlueprintType blueprintType, int tier, int amount)
         {
             var item = Find(blueprintType, tier);
             if (item == null)
@@ -33,6 +70,7 @@ namespace DraviBex.SharedLogic.Modules
             }
             item.Amount += amount;
             AmountChanged.Invoke();
+            OnBlueprintAdded.Invoke(blueprintType, amount);
         }
 
         private SubmarineBlueprintItem Find(SubmarineBlueprintType blueprintType, int tier)

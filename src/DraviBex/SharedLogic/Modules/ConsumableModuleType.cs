@@ -2,6 +2,7 @@ namespace DraviBex.SharedLogic.Modules
 {
     public enum ConsumableModuleType
     {
-        Torpedo
+        Torpedo,
+        None
     }
 }

@@ -29,6 +29,14 @@ namespace DraviBex.SharedLogic.Modules
         }
 
         /// <summary>
+        /// The price in coins: the amount of a coin price, 0 for a price in another currency.
+        /// </summary>
+        public int GetIngamePrice(PriceDef price)
+        {
+            return price.CurrencyType == MoneyType.Soft ? price.CurrencyAmount : 0;
+        }
+
+        /// <summary>
         /// The share of a submarine's price paid back when it is sold.
         /// </summary>
         public float GetRepaymentRate()

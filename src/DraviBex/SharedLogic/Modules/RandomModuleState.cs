@@ -2,5 +2,6 @@ namespace DraviBex.SharedLogic.Modules
 {
     public class RandomModuleState
     {
+        public int Seed;
     }
 }

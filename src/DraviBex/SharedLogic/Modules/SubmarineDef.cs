@@ -35,5 +35,10 @@ namespace DraviBex.SharedLogic.Modules
         public float TurnSpeed;
         public float SonarRadius;
         public float TorpedoReloadSpeed;
+        /// <summary>
+        /// The submarine levels at which its second and third consumable slots open.
+        /// </summary>
+        public int AddConsSlot2AtLevel;
+        public int AddConsSlot3AtLevel;
     }
 }

@@ -11,6 +11,13 @@ namespace DraviBex.SharedLogic.Modules
         Enemy2,
         Barons,
         Companions,
-        Emperial
+        Emperial,
+        /// <summary>
+        /// On a module: fits every faction; in a query: no faction asked for.
+        /// </summary>
+        None,
+        League,
+        Axis,
+        Allies
     }
 }

@@ -4,6 +4,10 @@ namespace DraviBex.SharedLogic.Modules
     {
         Attack,
         Heavy,
-        Light
+        Light,
+        /// <summary>
+        /// On a module: fits every boat type; in a query: no boat type asked for.
+        /// </summary>
+        None
     }
 }

@@ -156,21 +156,23 @@ namespace DraviBex.SharedLogic.Modules
         }
 
         /// <summary>
-        /// The submarine's figures from its def; the weapon multipliers are 1.
+        /// The submarine's figures from its def plus what its upgrades add: the hull to Health, the
+        /// engine to Speed, the weapons to their multipliers, which are 1 without upgrades.
         /// </summary>
         public SubmarineStats GetStats(SubmarineItem item)
         {
             var def = Definitions.SubmarineDefDict[item.ItemId];
+            var upgrades = ContainerHolder.Container.Resolve<SubmarineUpgradesModule>();
             return new SubmarineStats
             {
-                Health = def.Health,
-                Speed = def.Speed,
+                Health = def.Health + upgrades.GetUpgradeGain(SubmarineBlueprintType.Hull, item),
+                Speed = def.Speed + upgrades.GetUpgradeGain(SubmarineBlueprintType.Engine, item),
                 VerticalSpeed = def.VerticalSpeed,
                 TurnSpeed = def.TurnSpeed,
                 SonarRadius = def.SonarRadius,
                 TorpedoReloadSpeed = def.TorpedoReloadSpeed,
-                MainWeapon = 1f,
-                SecondWeapon = 1f
+                MainWeapon = 1f + upgrades.GetUpgradeGain(SubmarineBlueprintType.MainWeapon, item),
+                SecondWeapon = 1f + upgrades.GetUpgradeGain(SubmarineBlueprintType.SecondWeapon, item)
             };
         }
 
@@ -310,11 +312,17 @@ namespace DraviBex.SharedLogic.Modules
         }
 
         /// <summary>
-        /// A submarine starts at level 1.
+        /// A submarine starts at level 1, with every module slot free.
         /// </summary>
         private SubmarineItem NewSubmarine(string submarineDefId)
         {
-            var item = new SubmarineItem { SerialId = ++State.LastSerialId, ItemId = submarineDefId, Level = 1 };
+            var item = new SubmarineItem
+            {
+                SerialId = ++State.LastSerialId,
+                ItemId = submarineDefId,
+                Level = 1,
+                ModuleSlots = new string[ContainerHolder.Container.Resolve<ConsumableModule>().SlotsCount]
+            };
             State.Submarines.Add(item);
             return item;
         }

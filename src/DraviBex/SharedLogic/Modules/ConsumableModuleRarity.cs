@@ -1,0 +1,10 @@
+namespace DraviBex.SharedLogic.Modules
+{
+    public enum ConsumableModuleRarity
+    {
+        Common,
+        Uncommon,
+        Rare,
+        Mythic
+    }
+}

@@ -1,0 +1,11 @@
+namespace DraviBex.SharedLogic.Modules
+{
+    public enum ModuleSlotType
+    {
+        Emblem,
+        Consumable,
+        Torpedo,
+        None,
+        Module = Consumable
+    }
+}

@@ -1,0 +1,10 @@
+namespace Submarines
+{
+    public enum ButtonState
+    {
+        Normal,
+        Pressed,
+        Active,
+        Disabled
+    }
+}

@@ -1,0 +1,12 @@
+namespace Submarines
+{
+    public enum ConsumableItemState
+    {
+        Empty,
+        Lock,
+        Module,
+        Torpedo,
+        Emblem,
+        NoSelected
+    }
+}
