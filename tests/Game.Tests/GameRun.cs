@@ -95,7 +95,7 @@ namespace Game.Tests
         public static GameObject At(object root, string path)
         {
             object target = root;
-            foreach (var name in path.Split('.'))
+            foreach (var name in path.Split('.', StringSplitOptions.RemoveEmptyEntries))
             {
                 int index;
                 var transform = (target as GameObject)?.transform ?? (target as Component)?.transform;
