@@ -28,3 +28,16 @@ namespace UniRx { }
 namespace VelbedexGames.Audio { }
 namespace VelbedexGames.Localization { }
 namespace RPC { }
+namespace Content.Source.Forge { }
+namespace Cysharp.Threading.Tasks { }
+namespace DraviBex.Ads { }
+namespace DraviBex.CdnModules { }
+namespace DraviBex.ConfigsHolder { }
+namespace DraviBex.Logging { }
+namespace DraviBex.ServerCommands { }
+namespace DraviBex.SharedLogic.Adapters { }
+namespace DraviBex.SharedLogic.Configs { }
+namespace DraviBex.SharedLogic.Module { }
+namespace GameActions { }
+namespace ListDesign { }
+namespace UICore { }

@@ -19,6 +19,24 @@ namespace PlanetCommander
 {
 	public partial class UiChestPanel : MonoBehaviour
 	{
+		[Dependency]
+		private Gui _gui;
+		[Dependency]
+		private DraviBex.Localization.LocalizationData _localization;
+		[Dependency]
+		private RouletteEventsModule _rouletteEventsModule;
+		[Dependency]
+		private DraviBex.ServerClientUtils.SharedTime _sharedTime;
+		[Dependency]
+		private AdsManager _adsManager;
+		[SerializeField]
+		private Button _buttonChest;
+		[SerializeField]
+		private Image _markerAds;
+		[SerializeField]
+		private TextMeshProUGUI _textLabel;
+		private bool isUpdate;
+
 		/// <summary>
 		/// Builds up injected fields before anything reads _localization, so the locale
 		/// subscription below needs this call to run first.

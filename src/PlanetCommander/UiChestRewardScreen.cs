@@ -15,6 +15,15 @@ namespace PlanetCommander
 {
 	public partial class UiChestRewardScreen : MonoBehaviour
 	{
+		[Dependency]
+		private Gui _gui;
+		[Dependency]
+		private ChestsRewardVisualizer _rewardVisualizer;
+		[SerializeField]
+		private string _style;
+		[SerializeField]
+		private RectTransform _rewardContainer;
+
 		void Awake()
 		{
 			ContainerHolder.Container.BuildUp(this);

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace S
@@ -5,5 +6,9 @@ namespace S
     public class QuestModuleState
     {
         public List<QuestState> Quests = new List<QuestState>();
+        /// <summary>
+        /// When a quest was last rerolled; one reroll a UTC day.
+        /// </summary>
+        public DateTime LastRerollTime;
     }
 }

@@ -21,18 +21,6 @@ namespace Submarines
         }
     }
 
-    public class UiLevelUpScreen : MonoBehaviour
-    {
-        private int _levelToClaim;
-        private PirateBoxChestDef _box;
-
-        public void SetData(int level, PirateBoxChestDef box)
-        {
-            _levelToClaim = level;
-            _box = box;
-        }
-    }
-
     public class UiLeagueResultMenu : MonoBehaviour
     {
         private SeasonEndInfo _seasonEndInfo;
@@ -62,10 +50,6 @@ namespace Submarines
         public void SetColorAndFont(bool isPlayer, Color color)
         {
         }
-    }
-
-    public class UiRouletteScreen : MonoBehaviour
-    {
     }
 
     public class UiLeaderboardScreenController : MonoBehaviour

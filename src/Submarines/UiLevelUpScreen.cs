@@ -20,6 +20,43 @@ namespace Submarines
 {
     public partial class UiLevelUpScreen : MonoBehaviour
     {
+        [Dependency]
+        private Gui _gui;
+        [Dependency]
+        private NotificationGui _notificationGui;
+        [Dependency]
+        private DraviBex.Localization.ILocalization _localizationData;
+        [Dependency]
+        private SpritesDatabase _spritesDatabase;
+        [Dependency]
+        private AdsManager _adsManager;
+        [SerializeField]
+        private Button _takeButton;
+        [SerializeField]
+        private UiSubmarineRouletteMechanic _roulette;
+        [SerializeField]
+        private Transform _rouletteContainer;
+        [SerializeField]
+        private TextMeshProUGUI _titlePanelText;
+        [SerializeField]
+        private TextMeshProUGUI _titlePanelTextBig;
+        [SerializeField]
+        private TextMeshProUGUI _levelText;
+        [SerializeField]
+        private TextMeshProUGUI _levelOld;
+        [SerializeField]
+        private Image _rankIcon;
+        [SerializeField]
+        private Image _rankOld;
+        [SerializeField]
+        private Coffee.UIExtensions.UIEffectCapturedImage _capture;
+        [SerializeField]
+        private GameObject _levelUpPanel;
+        private PirateBoxChestDef _box;
+        private int _levelToClaim;
+        private bool _isAdsShow;
+        private bool _isRewardClaimed;
+
         private void Awake()
         {
             ContainerHolder.Container.BuildUp(this);

@@ -9,6 +9,46 @@ namespace Submarines
 {
     public partial class UiQuestsScreenButtonsController : MonoBehaviour
     {
+        [Dependency]
+        private DraviBex.SharedLogic.Modules.QuestModule _questModule;
+        [SerializeField]
+        private Button _dialyButton;
+        [SerializeField]
+        private Button _careerButton;
+        [SerializeField]
+        private Button _missionsButton;
+        [SerializeField]
+        private Button _rewardButton;
+        [SerializeField]
+        private UiQuestScreen _dialyScreen;
+        [SerializeField]
+        private UiQuestScreen _careerScreen;
+        [SerializeField]
+        private UiQuestEventScreen _missionsScreen;
+        [SerializeField]
+        private UiQuestRewardScreen _rewardScreen;
+        [SerializeField]
+        private Image _dialyLineImage;
+        [SerializeField]
+        private Image _careerLineImage;
+        [SerializeField]
+        private Image _missionsLineImage;
+        [SerializeField]
+        private Image _rewardLineImage;
+        [SerializeField]
+        private Image _dialyAttention;
+        [SerializeField]
+        private Image _careerAttention;
+        [SerializeField]
+        private Image _missionsAttention;
+        [SerializeField]
+        private Image _rewardAttention;
+        [SerializeField]
+        private Color _activeColor;
+        [SerializeField]
+        private Color _inactiveColor;
+        private System.Collections.Generic.List<QuestButtonScreen> buttonsWithScreen = new System.Collections.Generic.List<QuestButtonScreen>();
+
         /// <summary>
         /// Wires the four quest tabs. The class string given to each entry is the key that OpenTab,
         /// SetActive and SetAttenton look it up by, so the strings in the click handlers and
@@ -215,6 +255,12 @@ namespace Submarines
 
         private partial class QuestButtonScreen
         {
+            private string questClass;
+            private Button questButton;
+            private QuestsScreen questScreen;
+            private Image questLineImage;
+            private Image attentionImage;
+
             public string QuestClass { get { return questClass; } }
             public Button QuestButton { get { return questButton; } }
             public QuestsScreen QuestScreen { get { return questScreen; } }

@@ -15,6 +15,29 @@ namespace Submarines
 {
     public partial class UiRouletteBoxItem : MonoBehaviour
     {
+        [Dependency]
+        private SpritesDatabase _spritesDatabase;
+        [Dependency]
+        private RouletteEventsModule _rouletteEventsModule;
+        [Dependency]
+        private DraviBex.ServerClientUtils.SharedTime _sharedTime;
+        [SerializeField]
+        private Button _descriptionButton;
+        [SerializeField]
+        private Image _boxItem;
+        [SerializeField]
+        private UIColorButtonPrice _uiButton;
+        [SerializeField]
+        private UIColorButton _freeButton;
+        [SerializeField]
+        private GameObject _enabledButtonState;
+        [SerializeField]
+        private TextMeshProUGUI _name;
+        private PirateBoxChestDef _box;
+        private bool _adsReady;
+        public event Action<PirateBoxChestDef> BoxBuyClicked;
+        public event Action<PirateBoxChestDef> BoxForFreeClicked;
+
         public PirateBoxChestDef Box { get { return _box; } }
 
         /// <summary>

@@ -12,6 +12,37 @@ namespace Submarines
 {
     public partial class UiRouletteButton : MonoBehaviour
     {
+        [SerializeField]
+        private Sprite _chestSprite;
+        [SerializeField]
+        private Sprite _lockSprite;
+        [SerializeField]
+        private Sprite _greenSprite;
+        [SerializeField]
+        private Sprite _redSprite;
+        [SerializeField]
+        private Image _iconButton;
+        [SerializeField]
+        private Image _backImageButton;
+        [SerializeField]
+        private Image _backButton;
+        [SerializeField]
+        private Image _gradient;
+        [SerializeField]
+        private Material _greenMaterial;
+        [SerializeField]
+        private Material _redMaterial;
+        [SerializeField]
+        private Color _greenColor;
+        [SerializeField]
+        private Color _redColor;
+        [SerializeField]
+        private bool _isChestShop;
+        [SerializeField]
+        private LocalizeTextmeshProUGUI _text;
+        [SerializeField]
+        private TextMeshProUGUI _costText;
+
         /// <summary>
         /// Clears earlier listeners so each call leaves exactly one click action. The action is
         /// picked when this is called, so a later change in key count needs another call.

@@ -15,6 +15,15 @@ namespace Submarines
 {
     public partial class UiRoulettePackResultScreen : MonoBehaviour
     {
+        [SerializeField]
+        private string _drawStyle;
+        [SerializeField]
+        private Transform _container;
+        [SerializeField]
+        private UIPriceItem _bonusSoftText;
+        [SerializeField]
+        private UIColorButtonPrice _uiButton;
+
         public void OnEnable()
         {
             MasterAudio.PlaySound("reward_01");

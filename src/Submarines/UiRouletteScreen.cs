@@ -19,6 +19,40 @@ namespace Submarines
 {
     public partial class UiRouletteScreen : MonoBehaviour
     {
+        private const int PACK_OF_BOXES_AMOUNT = 10;
+        [Dependency]
+        private Gui _gui;
+        [Dependency]
+        private SubmarineRouletteModule _concreteRouletteModule;
+        [Dependency]
+        private RouletteEventsModule _rouletteEventsModule;
+        [Dependency]
+        private SubmarinePremiumShopModule _premiumShop;
+        [Dependency]
+        private Definitions _definitions;
+        [Dependency]
+        private AdsManager _adsManager;
+        [Dependency]
+        private DraviBex.Localization.ILocalization _localization;
+        [SerializeField]
+        private DraviBex.Chests.UiRouletteMechanic _roulette;
+        [SerializeField]
+        private Transform _rouletteContainer;
+        [SerializeField]
+        private GameObject _pirateBoxItem;
+        [SerializeField]
+        private Transform _chestContainer;
+        [SerializeField]
+        private RectTransform _shop;
+        [SerializeField]
+        private UIColorButtonPrice _keys;
+        private RouletteModule _rouletteModule;
+        private List<UiRouletteBoxItem> allBox = new List<UiRouletteBoxItem>();
+        private PirateBoxChestDef _lastBox;
+        private ChestShopState _currentState;
+        private bool _isRewardClaimed;
+        private bool _continue;
+
         private void Awake()
         {
             ContainerHolder.Container.BuildUp(this);

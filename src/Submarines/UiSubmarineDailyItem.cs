@@ -12,6 +12,81 @@ namespace Submarines
 {
     public partial class UiSubmarineDailyItem : MonoBehaviour
     {
+        [Dependency]
+        private DraviBex.UI.SpritesDatabase _spritesDatabase;
+        [Dependency]
+        private DraviBex.Localization.ILocalization _localizationData;
+        [SerializeField]
+        private TextMeshProUGUI _txtDay;
+        [SerializeField]
+        private TextMeshProUGUI _txtLabel;
+        [SerializeField]
+        private UIGradient _bgGradient;
+        [SerializeField]
+        private Color _topDefault;
+        [SerializeField]
+        private Color _bottomDefault;
+        [SerializeField]
+        private Color _topAvailable;
+        [SerializeField]
+        private Color _bottomAvailable;
+        [SerializeField]
+        private Color _topClaimed;
+        [SerializeField]
+        private Color _bottomClaimed;
+        [SerializeField]
+        private Color _cliamedColorText;
+        [SerializeField]
+        private Color _defoultColor;
+        [SerializeField]
+        private Color _claimedColorPrem;
+        [SerializeField]
+        private Image _bgImagePrem;
+        [SerializeField]
+        private Sprite _defaultSpritePrem;
+        [SerializeField]
+        private Sprite _availableSpritePrem;
+        [SerializeField]
+        private Sprite _claimedSpritePrem;
+        [SerializeField]
+        private Image _claimedImage;
+        [SerializeField]
+        private Image _lockImagePrem;
+        [SerializeField]
+        private RectTransform _defaultContainer;
+        [SerializeField]
+        private RectTransform _manyRewardContainer;
+        [SerializeField]
+        private RectTransform _singleRewardContainer;
+        [SerializeField]
+        private TextMeshProUGUI _manyRewardAmount;
+        [SerializeField]
+        private TextMeshProUGUI _manyRewardLabel;
+        [SerializeField]
+        private Image _manyReardIcon;
+        [SerializeField]
+        private TextMeshProUGUI _singleRewardAmount;
+        [SerializeField]
+        private TextMeshProUGUI _singleRewardLabel;
+        [SerializeField]
+        private Image _singleRewardIcon;
+        [SerializeField]
+        private RectTransform _manyRewardContainerPrem;
+        [SerializeField]
+        private RectTransform _singleRewardContainerPrem;
+        [SerializeField]
+        private TextMeshProUGUI _manyRewardAmountPrem;
+        [SerializeField]
+        private TextMeshProUGUI _manyRewardLabelPrem;
+        [SerializeField]
+        private Image _manyReardIconPrem;
+        [SerializeField]
+        private TextMeshProUGUI _singleRewardAmountPrem;
+        [SerializeField]
+        private TextMeshProUGUI _singleRewardLabelPrem;
+        [SerializeField]
+        private Image _singleRewardIconPrem;
+
         /// <summary>
         /// Every call first resets all visuals to the default state, then applies available,
         /// claimed and premium states in that order, so claimed wins over available.

@@ -10,6 +10,19 @@ namespace Submarines
 {
     public partial class UiSubmarinesChestRewardScreen : MonoBehaviour
     {
+        [Dependency]
+        private DraviBex.UI.Gui _gui;
+        [Dependency]
+        private ChestsRewardVisualizer _rewardVisualizer;
+        [SerializeField]
+        private Button _close;
+        [SerializeField]
+        private string _style;
+        [SerializeField]
+        private RectTransform _rewardContainer;
+        [SerializeField]
+        private Coffee.UIExtensions.UIEffectCapturedImage _capture;
+
         /// <summary>
         /// The close listener is added once here, while the reward views are cleared on every
         /// OnEnable, so a reused screen starts empty each time it opens.

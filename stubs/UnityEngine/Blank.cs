@@ -195,6 +195,12 @@ namespace UnityEngine
                     GameObject child = Child(name, owner);
                     Component c = child.AddComponent(r);
                     Fill(c, child, building, root);
+                    // A blank of a type with its own prefab data is completed from it, as a nested prefab.
+                    string json = System.IO.Path.Combine(Resources.Root, r.Name + ".json");
+                    if (System.IO.File.Exists(json))
+                    {
+                        Complete(c, JObject.Parse(System.IO.File.ReadAllText(json)), root, child);
+                    }
                     return c;
                 }
                 var asset = (Object)Cloner.New(r);

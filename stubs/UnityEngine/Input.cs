@@ -8,7 +8,8 @@ namespace UnityEngine
         None,
         Escape,
         Return,
-        Space
+        Space,
+        Mouse0
     }
 
     public static class Input
@@ -23,6 +24,12 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key)
         {
             return _held.Contains(key);
+        }
+
+        // The primary button is down while the key Mouse0 is pressed.
+        public static bool GetMouseButtonDown(int button)
+        {
+            return button == 0 && _held.Contains(KeyCode.Mouse0);
         }
 
         // Not in the engine: holds the key down through the next frame.

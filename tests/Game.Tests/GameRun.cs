@@ -153,6 +153,16 @@ namespace Game.Tests
             return true;
         }
 
+        /// <summary>
+        /// Takes the day's reward of the daily pop-up that a new profile shows first, and closes it.
+        /// </summary>
+        public static void TakeDailyReward()
+        {
+            var daily = Object.FindObjectOfType<DraviBex.SharedLogic.Modules.UiDailyRewards>();
+            Tap(daily, "_takeButton");
+            Tap(daily, "_onClose");
+        }
+
         public static void Set(object target, string name, object value)
         {
             for (var type = target.GetType(); type != null; type = type.BaseType)

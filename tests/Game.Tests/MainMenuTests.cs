@@ -51,7 +51,7 @@ namespace Game.Tests
 
                 var main = Assert.IsType<UiMainScreenController>(GameRun.Gui.TopOverlay);
                 Assert.False(GameRun.Field<GameObject>(main, "_backObject").activeSelf);
-                Assert.Null(Object.FindObjectOfType<UiDailyRewards>());
+                GameRun.TakeDailyReward();
                 var popUp = Object.FindObjectOfType<UiEventScreen>();
                 Assert.True(popUp.gameObject.activeSelf);
                 Assert.StartsWith("Ends in ", GameRun.Field<TextMeshProUGUI>(popUp, "_timeEvent").text);
@@ -95,12 +95,13 @@ namespace Game.Tests
             using (var run = new GameRun())
             {
                 run.StartToMainMenu(beforeAccept: () => ContainerHolder.Container.Resolve<Definitions>().PirateBoxChestDefs.Clear());
+                GameRun.TakeDailyReward();
                 var popUp = Object.FindObjectOfType<UiEventScreen>();
                 Assert.Equal("", GameRun.Field<TextMeshProUGUI>(popUp, "_rewardEvent").text);
 
                 Tap(popUp, "_goButton");
 
-                Assert.IsType<QuestsTabsScreen>(GameRun.Top);
+                Assert.IsAssignableFrom<QuestsTabsScreen>(GameRun.Top);
                 Assert.Null(Object.FindObjectOfType<UiEventScreen>());
             }
         }
@@ -254,7 +255,7 @@ namespace Game.Tests
                 Assert.Equal(3, result.Season);
                 var quests = ContainerHolder.Container.Resolve<QuestModule>();
                 Assert.True(quests.AnyCompletedQuests);
-                Assert.All(GameRun.Field<QuestModuleState>(quests, "State").Quests, q => Assert.Equal(1, q.Progress));
+                Assert.All(GameRun.Field<QuestModuleState>(quests, "State").Quests.Where(q => q.Id.StartsWith("reach_league")), q => Assert.Equal(1, q.Progress));
                 var attention = Attention();
                 attention.gameObject.SetActive(false);
                 attention.gameObject.SetActive(true);

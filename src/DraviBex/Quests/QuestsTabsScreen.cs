@@ -1,3 +1,5 @@
+using Submarines;
+using UnityDI;
 using UnityEngine;
 
 namespace DraviBex.Quests
@@ -7,8 +9,20 @@ namespace DraviBex.Quests
     /// </summary>
     public class QuestsTabsScreen : MonoBehaviour
     {
+        [SerializeField]
+        protected UiQuestsScreenButtonsController _tabs;
+
+        protected virtual void Start()
+        {
+            ContainerHolder.Container.BuildUp(this);
+        }
+
         public virtual void SelectTab(string tab)
         {
+            if (_tabs != null)
+            {
+                _tabs.OpenTab(tab);
+            }
         }
     }
 }

@@ -128,6 +128,18 @@ namespace DraviBex.UI
         }
 
         /// <summary>
+        /// Closes the open screen of type T, if there is one.
+        /// </summary>
+        public void Close<T>() where T : MonoBehaviour
+        {
+            var entry = _entries.Find(e => e.Component != null && e.Component is T);
+            if (entry != null)
+            {
+                Close(entry.Component.gameObject);
+            }
+        }
+
+        /// <summary>
         /// Hides the open screens of type T; they stay open and show again with Show.
         /// </summary>
         public void Hide<T>(bool addToHistory = true) where T : MonoBehaviour

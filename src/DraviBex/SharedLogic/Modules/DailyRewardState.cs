@@ -1,5 +1,3 @@
-using System;
-
 namespace DraviBex.SharedLogic.Modules
 {
     public class DailyRewardState
@@ -8,6 +6,13 @@ namespace DraviBex.SharedLogic.Modules
         /// 0 until the first day is claimed.
         /// </summary>
         public int LastClaimedDay;
-        public DateTime LastClaimTime;
+        /// <summary>
+        /// The last day whose premium reward was claimed.
+        /// </summary>
+        public int LastClaimedPremDay;
+        /// <summary>
+        /// The time of the last claim in ticks (UTC); 0 until the first.
+        /// </summary>
+        public long LastClaimedTime;
     }
 }

@@ -10,6 +10,11 @@ namespace DraviBex.SharedLogic.Modules
     /// </summary>
     public abstract class PremiumShopModule : Module<PremiumShopModuleState>
     {
+        /// <summary>
+        /// Raised after an item is given, bought in the store or for in-game money.
+        /// </summary>
+        public readonly ModuleEvent OnPurchase = new ModuleEvent();
+
         public void SetDeveloperPayload(string developerPayload)
         {
             State.DeveloperPayload = developerPayload;
@@ -37,6 +42,7 @@ namespace DraviBex.SharedLogic.Modules
                 State.ClaimedTransactions.Add(transaction);
             }
             GiveItem(def);
+            OnPurchase.Invoke();
         }
 
         /// <summary>

@@ -20,7 +20,7 @@ namespace DraviBex.SharedLogic.Modules
             return (int)Math.Floor((now - FirstMonday).TotalDays / 7);
         }
 
-        public void UpdateEvent()
+        public virtual void UpdateEvent()
         {
             State.SavedWeekIndex = GetWeekIndex(ContainerHolder.Container.Resolve<SharedTime>().Now);
         }

@@ -6,5 +6,9 @@ namespace DraviBex.SharedLogic.Modules
         /// The week of the event last seen; -1 until the first.
         /// </summary>
         public int SavedWeekIndex = -1;
+        /// <summary>
+        /// Whether this week's event box has been opened.
+        /// </summary>
+        public bool RewardClaimed;
     }
 }

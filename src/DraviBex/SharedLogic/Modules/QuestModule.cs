@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using DraviBex.ServerClientUtils;
 using DraviBex.SharedLogicBase;
 using S;
 using UnityDI;
@@ -8,13 +11,54 @@ namespace DraviBex.SharedLogic.Modules
     {
         public bool AnyCompletedQuests => State.Quests.Exists(x => x.CompleteRegistred);
 
+        private static Definitions Definitions => ContainerHolder.Container.Resolve<Definitions>();
+
+        public QuestState[] QuestStates()
+        {
+            return State.Quests.ToArray();
+        }
+
+        /// <summary>
+        /// Whether a quest of the class is completed and its reward not yet taken.
+        /// </summary>
+        public bool CompletedQuestsForClass(string questClass)
+        {
+            var defs = Definitions.QuestDefDict;
+            return State.Quests.Exists(x => x.CompleteRegistred && !x.RevenueUsed && IsOfClass(defs, x, questClass));
+        }
+
+        /// <summary>
+        /// Whether a quest of the class can be rerolled now: one unfinished quest a UTC day.
+        /// </summary>
+        public bool HasQuestsToReroll(DateTime now, string questClass)
+        {
+            var defs = Definitions.QuestDefDict;
+            return State.LastRerollTime.Date < now.Date && State.Quests.Exists(x => !x.CompleteRegistred && IsOfClass(defs, x, questClass));
+        }
+
+        /// <summary>
+        /// The time to the next UTC day, when the reroll comes back.
+        /// </summary>
+        public TimeSpan GetTimeToNextReroll(DateTime now)
+        {
+            return now.Date.AddDays(1) - now;
+        }
+
+        /// <summary>
+        /// Doubling a quest reward for an ad has no cooldown.
+        /// </summary>
+        public TimeSpan GetAdsRevenueX2Cooldown(DateTime now)
+        {
+            return TimeSpan.Zero;
+        }
+
         /// <summary>
         /// Adds to the progress of every unfinished quest of the type; a quest whose progress
         /// reaches its target is completed.
         /// </summary>
         public void IncrementQuestByTypeSL(string questType, int increment)
         {
-            var defs = ContainerHolder.Container.Resolve<Definitions>().QuestDefDict;
+            var defs = Definitions.QuestDefDict;
             foreach (var quest in State.Quests)
             {
                 QuestDef def;
@@ -22,17 +66,94 @@ namespace DraviBex.SharedLogic.Modules
                 {
                     continue;
                 }
-                quest.Progress += increment;
-                quest.CompleteRegistred = quest.Progress >= def.Target;
+                Increment(quest, def, increment);
+            }
+        }
+
+        public void IncrementQuestById(string questId, int delta)
+        {
+            var quest = State.Quests.Find(x => x.Id == questId);
+            QuestDef def;
+            if (quest != null && !quest.CompleteRegistred && Definitions.QuestDefDict.TryGetValue(questId, out def))
+            {
+                Increment(quest, def, delta);
+            }
+        }
+
+        /// <summary>
+        /// Gives the reward of a completed quest once (twice its reward when doubled).
+        /// </summary>
+        public void GiveQuestRevenue(string questId, bool doubleRevenue)
+        {
+            var quest = State.Quests.Find(x => x.Id == questId);
+            if (quest == null || !quest.CompleteRegistred || quest.RevenueUsed)
+            {
+                return;
+            }
+            quest.RevenueUsed = true;
+            QuestDef def;
+            ChestsRewardDef reward;
+            if (!Definitions.QuestDefDict.TryGetValue(questId, out def) || def.RewardId == null || !Definitions.ChestsRewardDefDict.TryGetValue(def.RewardId, out reward))
+            {
+                return;
+            }
+            var rewards = ContainerHolder.Container.Resolve<RewardsModule>();
+            for (var i = doubleRevenue ? 2 : 1; i > 0; i--)
+            {
+                rewards.GiveReward(reward, "quest", questId);
+            }
+        }
+
+        /// <summary>
+        /// Starts an unfinished quest over; allowed once a UTC day.
+        /// </summary>
+        public void RerollQuest(string questId)
+        {
+            var quest = State.Quests.Find(x => x.Id == questId);
+            var now = ContainerHolder.Container.Resolve<SharedTime>().Now;
+            if (quest == null || quest.CompleteRegistred || State.LastRerollTime.Date >= now.Date)
+            {
+                return;
+            }
+            quest.Progress = 0;
+            State.LastRerollTime = now;
+        }
+
+        /// <summary>
+        /// Starts the quests of the class over, their rewards not taken.
+        /// </summary>
+        public void ResetQuestsOfClass(string questClass)
+        {
+            var defs = Definitions.QuestDefDict;
+            foreach (var quest in State.Quests)
+            {
+                if (IsOfClass(defs, quest, questClass))
+                {
+                    quest.Progress = 0;
+                    quest.CompleteRegistred = false;
+                    quest.RevenueUsed = false;
+                }
             }
         }
 
         protected internal override void InitNewState()
         {
-            foreach (var def in ContainerHolder.Container.Resolve<Definitions>().QuestDefs)
+            foreach (var def in Definitions.QuestDefs)
             {
                 State.Quests.Add(new QuestState { Id = def.Id });
             }
+        }
+
+        private static void Increment(QuestState quest, QuestDef def, int increment)
+        {
+            quest.Progress += increment;
+            quest.CompleteRegistred = quest.Progress >= def.Target;
+        }
+
+        private static bool IsOfClass(Dictionary<string, QuestDef> defs, QuestState quest, string questClass)
+        {
+            QuestDef def;
+            return defs.TryGetValue(quest.Id, out def) && def.QuestClass == questClass;
         }
     }
 }

@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using S;
 using UnityDI;
 
 namespace DraviBex.SharedLogic.Modules
@@ -69,6 +67,7 @@ namespace DraviBex.SharedLogic.Modules
                 return;
             }
             GiveItem(def);
+            OnPurchase.Invoke();
         }
 
         /// <summary>
@@ -77,33 +76,10 @@ namespace DraviBex.SharedLogic.Modules
         protected override void GiveItem(PremiumShopItemDef def)
         {
             var container = ContainerHolder.Container;
+            var rewards = container.Resolve<RewardsModule>();
             foreach (var reward in GetRewards(def.Id))
             {
-                switch (reward.ItemType)
-                {
-                    case "soft_currency":
-                        container.Resolve<MoneyModule>().Add(MoneyType.Soft, reward.Amount);
-                        break;
-                    case "hard_currency":
-                        container.Resolve<MoneyModule>().Add(MoneyType.Hard, reward.Amount);
-                        break;
-                    case "key_currency":
-                        container.Resolve<MoneyModule>().Add(MoneyType.Keys, reward.Amount);
-                        break;
-                    case "premium":
-                        container.Resolve<PremiumModule>().AddPremiumDays(reward.Amount);
-                        break;
-                    case "submarine":
-                        container.Resolve<SubmarinesModule>().AddSubmarine(reward.ItemId);
-                        break;
-                    case "bp":
-                        SubmarineBlueprintType blueprintType;
-                        if (Enum.TryParse(reward.ItemId, out blueprintType))
-                        {
-                            container.Resolve<BlueprintModule>().AddSubmarineBlueprints(blueprintType, reward.Tier, reward.Amount, "premium_shop", def.Id);
-                        }
-                        break;
-                }
+                rewards.GiveReward(reward, "premium_shop", def.Id);
             }
             container.Resolve<SubmarineSpecialOffersModule>().BuyOffersOfItem(def.Id);
         }

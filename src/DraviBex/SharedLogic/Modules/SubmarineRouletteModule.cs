@@ -1,6 +1,6 @@
 namespace DraviBex.SharedLogic.Modules
 {
-    public class SubmarineRouletteModule
+    public class SubmarineRouletteModule : RouletteModule
     {
     }
 }

@@ -1,0 +1,6 @@
+namespace Submarines
+{
+    public enum RewardsType
+    {
+    }
+}

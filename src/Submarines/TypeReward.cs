@@ -1,0 +1,8 @@
+namespace Submarines
+{
+    public enum TypeReward
+    {
+        Money,
+        Emblem
+    }
+}
