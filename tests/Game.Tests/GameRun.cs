@@ -39,7 +39,7 @@ namespace Game.Tests
             EngineLoop.SetActiveScene("hangar");
             Initializer.InitOnLevelLoad();
             var loadingScreen = ((GameObject)Object.Instantiate(Resources.Load("LoadingScreen"))).GetComponent<LoadingScreen>();
-            foreach (var prefab in new[] { "TutorialStarter", "SubmarineNotificationGui", "UiPlayerPanel", "UIMainMenuButtonsAttention", "UiBoatInfoPanel", "UiConsumablesPanel", "UIEnergy" })
+            foreach (var prefab in new[] { "TutorialStarter", "SubmarineNotificationGui", "UiPlayerPanel", "UIMainMenuButtonsAttention", "UiBoatInfoPanel", "UiConsumablesPanel", "UIEnergy", "UiChestPanel" })
             {
                 Object.Instantiate(Resources.Load(prefab));
             }
