@@ -11,13 +11,17 @@ namespace Submarines
     [RequireComponent(typeof(Button))]
     public class UiButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
     {
+        [SerializeField]
         protected Button _button;
 
         public UnityAction OnClickEvent;
 
         protected virtual void Awake()
         {
-            _button = GetComponent<Button>();
+            if (_button == null)
+            {
+                _button = GetComponent<Button>();
+            }
         }
 
         public virtual void OnPointerDown(PointerEventData eventData)

@@ -135,13 +135,15 @@ namespace UnityEngine
         }
 
         // Fills the game's serialized fields that are still null.
+        // A field of a type that the component requires on its own object holds that object's component.
         private static void Fill(object target, GameObject owner, HashSet<Type> building, Component root)
         {
             foreach (FieldInfo f in Cloner.SerializedFields(target.GetType()))
             {
                 if (f.DeclaringType.Assembly != typeof(Object).Assembly && f.GetValue(target) == null)
                 {
-                    f.SetValue(target, Value(f.FieldType, f.Name, owner, building, root));
+                    bool required = owner != null && target is Component && target.GetType().GetCustomAttributes<RequireComponent>(true).Any(a => a.Types.Contains(f.FieldType));
+                    f.SetValue(target, required ? owner.GetComponent(f.FieldType) : Value(f.FieldType, f.Name, owner, building, root));
                 }
             }
         }

@@ -69,8 +69,10 @@ namespace DraviBex.UI
         private T Show<T>(string prefab, GuiScreenType type, bool addToHistory) where T : MonoBehaviour
         {
             _entries.RemoveAll(e => e.Component == null);
+            // An open T is shown again where it stands, whatever type it is asked for as.
+            var entry = _entries.Find(e => e.Component is T);
+            type = entry == null ? type : entry.Type;
             var old = type == GuiScreenType.Screen ? TopScreen : null;
-            var entry = _entries.Find(e => e.Type == type && e.Component is T);
             if (entry == null)
             {
                 var screen = Instantiate(Resources.Load<GameObject>(prefab), Canvas.transform);
