@@ -28,11 +28,17 @@ public static class Program
 
     public static int Main()
     {
+        Servers.ChatServer.Start(Resources.Load<PlanetCommanderConfig>(nameof(PlanetCommanderConfig)).ChatServerPort);
         Initializer.OnInitComplete += () =>
         {
             Console.WriteLine("Startup complete");
-            // The main screen over the boat menu, as the main screen restores it when no screen is left.
             var gui = Object.FindObjectOfType<Gui>();
+            // The hangar's chat window, kept by Gui for Gui.Get and hidden till shown, under the main screen.
+            var chatWindow = typeof(Gui).GetMethod(nameof(Gui.Show), new[] { typeof(GuiScreenType), typeof(bool) })
+                .MakeGenericMethod(typeof(Initializer).Assembly.GetType("Submarines.UiSubmarineChatWindow"))
+                .Invoke(gui, new object[] { GuiScreenType.Overlay, false });
+            SceneScreens.Add((MonoBehaviour)chatWindow);
+            // The main screen over the boat menu, as the main screen restores it when no screen is left.
             gui.Show<UiMainScreenController>(GuiScreenType.Overlay);
             gui.Show<UiBoatMenuController>(GuiScreenType.Screen, false);
         };
@@ -52,7 +58,12 @@ public static class Program
             }
             Console.WriteLine("> " + line);
             KeyCode key;
-            if (Enum.TryParse(line.Trim(), out key))
+            var typed = line.IndexOf('=');
+            if (typed > 0)
+            {
+                TypeText(line.Substring(0, typed).Trim(), line.Substring(typed + 1));
+            }
+            else if (Enum.TryParse(line.Trim(), out key))
             {
                 Input.Press(key);
             }
@@ -63,6 +74,7 @@ public static class Program
             Step();
         }
         Step();
+        Servers.ChatServer.Stop();
         return 0;
     }
 
@@ -129,6 +141,41 @@ public static class Program
     /// </summary>
     private static void Tap(string path)
     {
+        var gameObject = Find(path, g => g.GetComponent<Selectable>() == null || g.GetComponent<Selectable>().interactable);
+        if (gameObject == null)
+        {
+            Console.WriteLine("No button at " + path);
+            return;
+        }
+        PointerEvents(gameObject);
+        var toggle = gameObject.GetComponent<Toggle>();
+        if (toggle != null)
+        {
+            toggle.isOn = !toggle.isOn;
+        }
+        gameObject.GetComponent<Button>()?.onClick.Invoke();
+    }
+
+    /// <summary>
+    /// Types the text into the input field at the path and ends the edit.
+    /// </summary>
+    private static void TypeText(string path, string text)
+    {
+        var inputField = Find(path, g => g.GetComponent<InputField>() != null && g.GetComponent<InputField>().interactable)?.GetComponent<InputField>();
+        if (inputField == null)
+        {
+            Console.WriteLine("No input field at " + path);
+            return;
+        }
+        inputField.text = text;
+        inputField.onEndEdit.Invoke(inputField.text);
+    }
+
+    /// <summary>
+    /// The first active object at the path, sought screen by screen, that can take the input.
+    /// </summary>
+    private static GameObject Find(string path, Func<GameObject, bool> takesInput)
+    {
         foreach (var screen in Screens())
         {
             object target = screen;
@@ -137,21 +184,12 @@ public static class Program
                 target = Part(target, name);
             }
             var gameObject = (target as GameObject) ?? (target as Component)?.gameObject;
-            var selectable = gameObject?.GetComponent<Selectable>();
-            if (gameObject == null || !gameObject.activeInHierarchy || (selectable != null && !selectable.interactable))
+            if (gameObject != null && gameObject.activeInHierarchy && takesInput(gameObject))
             {
-                continue;
+                return gameObject;
             }
-            PointerEvents(gameObject);
-            var toggle = gameObject.GetComponent<Toggle>();
-            if (toggle != null)
-            {
-                toggle.isOn = !toggle.isOn;
-            }
-            gameObject.GetComponent<Button>()?.onClick.Invoke();
-            return;
         }
-        Console.WriteLine("No button at " + path);
+        return null;
     }
 
     /// <summary>

@@ -5,6 +5,9 @@ namespace Submarines
         Red,
         Green,
         Blue,
-        Yellow
+        Yellow,
+        GREEN,
+        RED,
+        DISABLED
     }
 }

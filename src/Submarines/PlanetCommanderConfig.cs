@@ -30,5 +30,6 @@ namespace Submarines
         public string ChatServerAddress = "192.168.88.58";
         public int ChatServerPort = 8001;
         public string ChatChannel = "main";
+        public int ChatMessageCount = 20;
     }
 }

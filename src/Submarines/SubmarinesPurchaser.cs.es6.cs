@@ -5,7 +5,6 @@ using DraviBex.SharedLogic;
 using DraviBex.SharedLogic.Modules;
 using UnityDI;
 using UnityEngine.Purchasing;
-using Utils;
 
 namespace Submarines
 {

@@ -9,6 +9,38 @@ namespace Submarines
 {
 	public partial class UIChangeNamePopupScreen : MonoBehaviour
 	{
+		[Dependency]
+		private DraviBex.UI.Gui _gui;
+		[Dependency]
+		private PlayerIdentity _playerIdentityModule;
+		[Dependency]
+		private PlayerTitlesModule _titlesModule;
+		[Dependency]
+		private DraviBex.Localization.ILocalization _localization;
+		[Dependency]
+		private BadWordFilter.IBadWordFilter _badWordFilter;
+		[SerializeField]
+		private UnityEngine.UI.Button _applyChangeNameButton;
+		[SerializeField]
+		private UnityEngine.UI.Button _closeButton;
+		[SerializeField]
+		private UnityEngine.UI.InputField _inputField;
+		[SerializeField]
+		private CanvasGroup _canvasGroup;
+		[SerializeField]
+		private CanvasGroup _applyChangeNameCG;
+		[SerializeField]
+		private Coffee.UIExtensions.UIEffectCapturedImage _capture;
+		[SerializeField]
+		private UISelectableElementsGrid _uiSelectableElementsGrid;
+		[SerializeField]
+		private UIColorButtonPrice _uiColorButtonPrice;
+		[SerializeField]
+		private TMPro.TextMeshProUGUI _textFreeFirstTime;
+		[SerializeField]
+		private TMPro.TextMeshProUGUI _textInputHelper;
+		private bool paid;
+
 		void Awake()
 		{
 			ContainerHolder.Container.BuildUp(this);

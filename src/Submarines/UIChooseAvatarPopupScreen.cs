@@ -9,6 +9,19 @@ namespace Submarines
 {
 	public partial class UIChooseAvatarPopupScreen : MonoBehaviour
 	{
+		[Dependency]
+		private DraviBex.UI.Gui _gui;
+		[Dependency]
+		private DraviBex.SharedLogic.Modules.PlayerIdentity _playerIdentity;
+		[SerializeField]
+		private Button _closeButton;
+		[SerializeField]
+		private CanvasGroup _canvasGroup;
+		[SerializeField]
+		private Coffee.UIExtensions.UIEffectCapturedImage _capture;
+		[SerializeField]
+		private UISelectableElementsGrid _uiSelectableElementsGrid;
+
 		void Awake()
 		{
 			ContainerHolder.Container.BuildUp(this);

@@ -8,6 +8,24 @@ namespace Submarines
 {
 	public partial class UIChooseMedalPopupScreen : MonoBehaviour
 	{
+		[Dependency]
+		private DraviBex.UI.Gui _gui;
+		[Dependency]
+		private AchievementsModule _achievementsModule;
+		[Dependency]
+		private DraviBex.SharedLogic.Definitions _definitions;
+		[SerializeField]
+		private UnityEngine.UI.Button _closeButton;
+		[SerializeField]
+		private CanvasGroup _canvasGroup;
+		[SerializeField]
+		private Coffee.UIExtensions.UIEffectCapturedImage _capture;
+		[SerializeField]
+		private UISelectableElementsGrid _uiSelectableElementsGrid;
+		private int _currentSlot;
+		private bool _isEmpty;
+		private string _currentMedalDefId;
+
 		void Awake()
 		{
 			ContainerHolder.Container.BuildUp(this);

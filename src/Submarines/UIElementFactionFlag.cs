@@ -7,6 +7,17 @@ namespace Submarines
 {
 	public partial class UIElementFactionFlag : MonoBehaviour
 	{
+		[SerializeField]
+		private Image _flagImage;
+		[SerializeField]
+		private Image _fractionImage;
+		[SerializeField]
+		private Image _overlayImage;
+		[SerializeField]
+		private System.Collections.Generic.List<SubmarineFactionSprites> _fractionFlagSprites = new System.Collections.Generic.List<SubmarineFactionSprites>();
+		[SerializeField]
+		private System.Collections.Generic.List<SubmarineFactionSprites> _fractionIconSprites = new System.Collections.Generic.List<SubmarineFactionSprites>();
+
 		/// <summary>
 		/// Only "west" and "east" map to a faction, compared case-insensitively under the current
 		/// culture; null or any other name falls back to neutral.

@@ -6,6 +6,21 @@ namespace Submarines
 {
 	public partial class UIElementFavBoat : MonoBehaviour
 	{
+		[Dependency]
+		private DraviBex.Localization.ILocalization _localization;
+		[Dependency]
+		private DraviBex.UI.SpritesDatabase _spritesDatabase;
+		[SerializeField]
+		private TMPro.TextMeshProUGUI _titleText;
+		[SerializeField]
+		private UnityEngine.UI.Image _submarineIcon;
+		[SerializeField]
+		private UnityEngine.UI.Image _flagIcon;
+		[SerializeField]
+		private UnityEngine.UI.Image _frameImage;
+		[SerializeField]
+		private UnityEngine.UI.Image _overlayImage;
+
 		private void Awake()
 		{
 			ContainerHolder.Container.BuildUp(this);

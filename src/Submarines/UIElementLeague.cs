@@ -6,6 +6,19 @@ namespace Submarines
 {
 	public partial class UIElementLeague : MonoBehaviour
 	{
+		[Dependency]
+		private DraviBex.UI.SpritesDatabase _spritesDatabase;
+		[Dependency]
+		private DraviBex.SharedLogic.Definitions _definitions;
+		[SerializeField]
+		private TMPro.TextMeshProUGUI _leagueTypeText;
+		[SerializeField]
+		private TMPro.TextMeshProUGUI _leagueScoreText;
+		[SerializeField]
+		private UiLeaderboardNameItem _leagueNameText;
+		[SerializeField]
+		private UnityEngine.UI.Image _iconImage;
+
 		private void Awake()
 		{
 			ContainerHolder.Container.BuildUp(this);

@@ -9,6 +9,28 @@ namespace Submarines
 {
 	public partial class UIElementMedal : MonoBehaviour
 	{
+		[Dependency]
+		private DraviBex.SharedLogic.Definitions _definitions;
+		[Dependency]
+		private SpritesDatabase _spritesDatabase;
+		[Dependency]
+		private DraviBex.SharedLogic.Modules.AchievementsModule _achievementsModule;
+		[Dependency]
+		private Gui _gui;
+		[SerializeField]
+		private UnityEngine.UI.Button _button;
+		[SerializeField]
+		private UnityEngine.UI.Image _buttonEquip;
+		[SerializeField]
+		private UnityEngine.UI.Image _buttonChange;
+		[SerializeField]
+		private UnityEngine.UI.Image _imageIcon;
+		[SerializeField]
+		private UnityEngine.UI.Image _imageIconDisabled;
+		private int _slotNum;
+		private Achievement _currentAchievement;
+		private bool _isSetted;
+
 		private void Awake()
 		{
 			ContainerHolder.Container.BuildUp(this);

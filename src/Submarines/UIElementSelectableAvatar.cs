@@ -7,6 +7,17 @@ namespace Submarines
 {
 	public partial class UIElementSelectableAvatar : MonoBehaviour, ISelectableElement
 	{
+		[Dependency]
+		private DraviBex.UI.SpritesDatabase _spritesDatabase;
+		[SerializeField]
+		private UnityEngine.UI.Button _button;
+		[SerializeField]
+		private UnityEngine.UI.Image _imageIcon;
+		[SerializeField]
+		private UnityEngine.UI.Image _imageSelected;
+		private Action<ISelectableElement> _clickAction;
+		private PlayerAvatarDef _avatarDef;
+
 		public string DefId => _avatarDef.Id;
 		public bool IsSelected { get; private set; }
 

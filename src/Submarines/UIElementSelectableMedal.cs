@@ -1,5 +1,4 @@
 using System;
-using Gui;
 using DraviBex.SharedLogic.Modules;
 using UnityDI;
 using UnityEngine;
@@ -8,6 +7,19 @@ namespace Submarines
 {
 	public partial class UIElementSelectableMedal : MonoBehaviour, ISelectableElement
 	{
+		[Dependency]
+		private DraviBex.UI.SpritesDatabase _spritesDatabase;
+		[SerializeField]
+		private UnityEngine.UI.Button _button;
+		[SerializeField]
+		private UnityEngine.UI.Image _imageIcon;
+		[SerializeField]
+		private UnityEngine.UI.Image _imageIconEmpty;
+		[SerializeField]
+		private UnityEngine.UI.Image _imageSelected;
+		private Action<ISelectableElement> _clickAction;
+		private AchievementDef _achievementDef;
+
 		/// <summary>
 		/// An empty slot reports an empty id, which stands for removing the medal.
 		/// </summary>

@@ -8,6 +8,22 @@ namespace Submarines
 {
 	public partial class UIElementSelectableTitle : MonoBehaviour, ISelectableElement
 	{
+		[Dependency]
+		private DraviBex.Localization.ILocalization _localization;
+		[SerializeField]
+		private UnityEngine.UI.Button _button;
+		[SerializeField]
+		private TMPro.TextMeshProUGUI _textTitleName;
+		[SerializeField]
+		private UnityEngine.UI.Image _imageSelected;
+		[SerializeField]
+		private UnityEngine.UI.Image _imageUnSelected;
+		[SerializeField]
+		private UnityEngine.UI.Image _bgWide;
+		private Action<ISelectableElement> _clickAction;
+		private PlayerTitleDef _playerTitileDef;
+		private bool _isLocked;
+
 		public bool IsSelected { get; private set; }
 		public string DefId { get { return _playerTitileDef.Id; } }
 

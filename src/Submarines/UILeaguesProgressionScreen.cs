@@ -36,6 +36,7 @@ namespace Submarines
             }
         }
 
-        private readonly List<Image> _selectedImage = new List<Image>();
+        [SerializeField]
+        private List<Image> _selectedImage = new List<Image>();
     }
 }

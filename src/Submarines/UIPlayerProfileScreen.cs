@@ -7,6 +7,18 @@ namespace Submarines
 {
 	public partial class UIPlayerProfileScreen : MonoBehaviour
 	{
+		[Dependency]
+		private Gui _gui;
+		[Dependency]
+		private DraviBex.ServerClientUtils.RequestQueue _requestQueue;
+		[SerializeField]
+		private UnityEngine.UI.Button _buttonBack;
+		[SerializeField]
+		private UnityEngine.UI.Toggle _uiPlayerProfileTabToggle;
+		[SerializeField]
+		private UIPlayerProfileTab _uiPlayerProfileTab;
+		private bool isShowing;
+
 		private void Awake()
 		{
 			isShowing = false;

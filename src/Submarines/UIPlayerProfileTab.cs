@@ -18,6 +18,66 @@ namespace Submarines
 {
 	public partial class UIPlayerProfileTab : MonoBehaviour
 	{
+		[Dependency]
+		private ExperienceModule _experienceModule;
+		[Dependency]
+		private Gui _gui;
+		[Dependency]
+		private DraviBex.ServerClientUtils.RequestQueue _requestQueue;
+		[Dependency]
+		private DraviBex.Localization.ILocalization _localization;
+		[Dependency]
+		private Definitions _definitions;
+		[Dependency]
+		private SubmarinesModule _submarinesModule;
+		[Dependency]
+		private SubmarinesPlayerProfileClient _playerProfileClient;
+		[Dependency]
+		private SpritesDatabase _spritesDatabase;
+		[SerializeField]
+		private Button _buttonEditPlayerName;
+		[SerializeField]
+		private Button _buttonEditAvatar;
+		[SerializeField]
+		private TMPro.TextMeshProUGUI _playerNameText;
+		[SerializeField]
+		private TMPro.TextMeshProUGUI _playerTitleText;
+		[SerializeField]
+		private TMPro.TextMeshProUGUI _playerClanText;
+		[SerializeField]
+		private TMPro.TextMeshProUGUI _ctpBattlesWon;
+		[SerializeField]
+		private TMPro.TextMeshProUGUI _tdmBattlesWon;
+		[SerializeField]
+		private TMPro.TextMeshProUGUI _expText;
+		[SerializeField]
+		private UiRankView _uiRankView;
+		[SerializeField]
+		private UIElementLeague _uiElementCurrentLeague;
+		[SerializeField]
+		private UIElementLeague _uiElementMaxLeague;
+		[SerializeField]
+		private UIElementFavBoat _uiElementFavBoat;
+		[SerializeField]
+		private UIElementFactionFlag _uiElementFavFactionFlag;
+		[SerializeField]
+		private CanvasGroup _profileCanvasGroup;
+		[SerializeField]
+		private CanvasGroup _premiumStatusCanvasGroup;
+		[SerializeField]
+		private Color _colorPremium;
+		[SerializeField]
+		private Color _defaultColor;
+		[SerializeField]
+		private UIElementMedal[] _medalSlots;
+		[SerializeField]
+		private Image _expProgressBarImg;
+		[SerializeField]
+		private Image _playerAvatarImg;
+		private Guid currentPlayerGuid;
+		private bool wasInitilized;
+		private bool isShowing;
+
 		public object CommandHelper { get; private set; }
 
 		public void RequestPlayerProfile(Guid playerId)

@@ -8,6 +8,14 @@ namespace Submarines
 {
 	public partial class UIProfileViewScreen : MonoBehaviour
 	{
+		[Dependency]
+		private Gui _gui;
+		[SerializeField]
+		private UnityEngine.UI.Button _buttonBack;
+		[SerializeField]
+		private UIPlayerProfileTab _uiPlayerProfileTab;
+		private bool isShowing;
+
 		private void Awake()
 		{
 			isShowing = false;

@@ -21,6 +21,21 @@ namespace Submarines
 {
 	public partial class UiLeaderboard : UiMenuBaseController
 	{
+		[Dependency]
+		private DraviBex.Leagues.LeaguesClient _leaguesClient;
+		[SerializeField]
+		private UiLeaderboardDivisionScreen _divisionTop;
+		[SerializeField]
+		private UiLeaderboardScreen _leagueTop;
+		[SerializeField]
+		private UiLeaderboardScreen _globalTop;
+		[SerializeField]
+		private UILeaguesProgressionScreen _leaguesProgression;
+		private Guid _playerId;
+		private string _playerName;
+		private string _facebookId;
+		private int _pendingOps;
+
 		void Start()
 		{
 			ContainerHolder.Container.BuildUp(this);

@@ -13,6 +13,46 @@ namespace Submarines
 {
     public partial class UiLeaderboardDivisionScreen : UiLeaderboardScreen
     {
+        [Dependency]
+        private LeaguesModule _leaguesModule;
+        [Dependency]
+        private DraviBex.ServerClientUtils.SharedTime _sharedTime;
+        [Dependency]
+        private DraviBex.SharedLogic.Definitions _definitions;
+        [Dependency]
+        private DraviBex.UI.SpritesDatabase _spritesDatabase;
+        [SerializeField]
+        private Image _topImage;
+        [SerializeField]
+        private Image _downImage;
+        [SerializeField]
+        private Image _allImage;
+        [SerializeField]
+        private Image _nextImage;
+        [SerializeField]
+        private Image _previousImage;
+        [SerializeField]
+        private RectTransform _TopItemTransform;
+        [SerializeField]
+        private RectTransform _DownItemTransform;
+        [SerializeField]
+        private RectTransform _AllItemTransform;
+        [SerializeField]
+        private RectTransform _parent;
+        [SerializeField]
+        private GameObject _TopItemContainer;
+        [SerializeField]
+        private GameObject _DownItemContainer;
+        [SerializeField]
+        private GameObject _rewardContainer;
+        [SerializeField]
+        private UiLeaderboardRewardItem _rewardPrefab;
+        [SerializeField]
+        private TextMeshProUGUI _time;
+        private Coroutine _timerCoroutine;
+        private int endLeagueTime;
+        private Transform parentContainer;
+
         private readonly Color _colorActive = Color.white;
         private readonly Color _colorInactive = Color.gray;
         private readonly Color _colorTimeWarning = Color.yellow;

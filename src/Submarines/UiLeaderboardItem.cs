@@ -10,6 +10,31 @@ namespace Submarines
 {
     public partial class UiLeaderboardItem : MonoBehaviour
     {
+        [SerializeField]
+        private Button _button;
+        [SerializeField]
+        private TextMeshProUGUI _rank;
+        [SerializeField]
+        private TextMeshProUGUI _score;
+        [SerializeField]
+        private UiPlayerInfoItem _name;
+        [SerializeField]
+        private UiLeaderboardNameItem _nameLeague;
+        [SerializeField]
+        private Image _bkgImage;
+        [SerializeField]
+        private Image _selectedImage;
+        [SerializeField]
+        private Color _colorBkg1;
+        [SerializeField]
+        private Color _colorBkg2;
+        [SerializeField]
+        private Color _colorBkgSelect;
+        [SerializeField]
+        private Color _colorSelect;
+        private Color _defaultColorBkg;
+        private Action _callback;
+
         private void Awake()
         {
             Init();

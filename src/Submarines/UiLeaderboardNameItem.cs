@@ -8,6 +8,25 @@ namespace Submarines
 {
     public partial class UiLeaderboardNameItem : MonoBehaviour
     {
+        [Dependency]
+        private DraviBex.Leagues.LeaguesExampleGameInterface _api;
+        [Dependency]
+        private DraviBex.Localization.ILocalization _localization;
+        [Dependency]
+        private DraviBex.SharedLogic.Definitions _definitions;
+        [Dependency]
+        private DraviBex.UI.SpritesDatabase _spritesDatabase;
+        [SerializeField]
+        private Image _icon;
+        [SerializeField]
+        private TextMeshProUGUI _name;
+        [SerializeField]
+        private TextMeshProUGUI _point;
+        [SerializeField]
+        private System.Collections.Generic.List<Color> _colorLeague = new System.Collections.Generic.List<Color>();
+        private Color color;
+        private bool initialized;
+
         private void Awake()
         {
             Init();

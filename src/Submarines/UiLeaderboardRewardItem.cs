@@ -8,6 +8,23 @@ namespace Submarines
 {
     public partial class UiLeaderboardRewardItem : MonoBehaviour
     {
+        [Dependency]
+        private DraviBex.SharedLogic.Definitions _definitions;
+        [Dependency]
+        private DraviBex.UI.SpritesDatabase _spritesDatabase;
+        [Dependency]
+        private DraviBex.Localization.ILocalization _localization;
+        [SerializeField]
+        private UnityEngine.UI.Image _rewardTypeIcon;
+        [SerializeField]
+        private UnityEngine.UI.Image _chestIcon;
+        [SerializeField]
+        private TextMeshProUGUI _rewardText;
+        [SerializeField]
+        private TextMeshProUGUI _rewardLabel;
+        [SerializeField]
+        private TextMeshProUGUI _chestText;
+
         private void Awake()
         {
             ContainerHolder.Container.BuildUp(this);

@@ -12,6 +12,35 @@ namespace Submarines
 {
     public partial class UiLeaderboardScreen : MonoBehaviour
     {
+        [Dependency]
+        protected DraviBex.ServerClientUtils.RequestQueue _requestQueue;
+        [Dependency]
+        private SubmarinesPlayerProfileClient _playerProfileClient;
+        [Dependency]
+        private Gui _gui;
+        [SerializeField]
+        private UiLeaderboardNameItem _topName;
+        [SerializeField]
+        private TextMeshProUGUI _topLabel;
+        [SerializeField]
+        protected GameObject _itemContainer;
+        [SerializeField]
+        protected UiLeaderboardItem _itemPrefab;
+        [SerializeField]
+        private GameObject _separatorPrefab;
+        [SerializeField]
+        private UnityEngine.UI.Slider _contentSlider;
+        [SerializeField]
+        protected bool _isGlobalTop;
+        [SerializeField]
+        protected bool _showMyRank;
+        protected readonly object _sync = new object();
+        protected UiLeaderboardScreenData _data;
+        protected string _playerName;
+        protected long _score;
+        protected int _leagueLevel;
+        private bool _isShowing;
+
         // Start of the current season
         public DateTime SeasonStart { get; set; }
         // Ending the current season

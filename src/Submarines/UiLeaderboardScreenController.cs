@@ -10,6 +10,13 @@ namespace Submarines
 {
     public partial class UiLeaderboardScreenController : UiLeaderboard
     {
+        [Dependency]
+        private DraviBex.SharedLogic.Modules.PlayerIdentity _identityModule;
+        [Dependency]
+        private NotificationGui _notificationGui;
+        private ISharedLogic _sharedLogic;
+        private bool _loggedIn;
+
         private void Awake()
         {
             ContainerHolder.Container.BuildUp(this);

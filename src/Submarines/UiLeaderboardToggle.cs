@@ -6,6 +6,17 @@ namespace Submarines
 {
     public partial class UiLeaderboardToggle : MonoBehaviour
     {
+        [SerializeField]
+        private Toggle _toggle;
+        [SerializeField]
+        private Image _lineImage;
+        [SerializeField]
+        private GameObject _screen;
+        [SerializeField]
+        private Color _selectColor;
+        [SerializeField]
+        private Color _unselectColor;
+
         public event Action OnSelected;
         public event Action OnUnselect;
 

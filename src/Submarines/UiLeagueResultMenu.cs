@@ -22,6 +22,25 @@ namespace Submarines
 {
     public partial class UiLeagueResultMenu : MonoBehaviour
     {
+        [Dependency]
+        private NotificationGui _notificationGui;
+        [Dependency]
+        private Gui _gui;
+        [Dependency]
+        private LeaguesModule _leaguesModule;
+        [SerializeField]
+        private UiSubmarineRouletteMechanic _roulette;
+        [SerializeField]
+        private Transform _rouletteContainer;
+        [SerializeField]
+        private Button _startRouletteButton;
+        [SerializeField]
+        private UiLeagueRewardMenu _rewardsPanel;
+        [SerializeField]
+        private Coffee.UIExtensions.UIEffectCapturedImage _capture;
+        private SeasonEndInfo _seasonEndInfo;
+        private bool _isRewardClaimed;
+
         /// <summary>
         /// Returns 0 until SetData has supplied a season.
         /// </summary>

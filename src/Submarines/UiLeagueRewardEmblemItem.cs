@@ -12,6 +12,13 @@ namespace Submarines
 {
     public partial class UiLeagueRewardEmblemItem : MonoBehaviour
     {
+        [SerializeField]
+        private Transform _content;
+        [SerializeField]
+        private UiConsumableItem _emblemPrefub;
+        [SerializeField]
+        private TMPro.TextMeshProUGUI _titleText;
+
         /// <summary>
         /// Clears old emblems, then shows only rewards whose ItemType is "emblem"; other types are
         /// ignored.

@@ -6,6 +6,17 @@ namespace Submarines
 {
     public partial class UiLeagueRewardItem : MonoBehaviour
     {
+        [SerializeField]
+        private UnityEngine.UI.Image _leagueIcon;
+        [SerializeField]
+        private TextMeshProUGUI _leagueNameText;
+        [SerializeField]
+        private TextMeshProUGUI _leagueRankText;
+        [SerializeField]
+        private TextMeshProUGUI _placeText;
+        [SerializeField]
+        private TextMeshProUGUI _pointsText;
+
         public void SetLeagueIcon(Sprite icon)
         {
             if (_leagueIcon != null)

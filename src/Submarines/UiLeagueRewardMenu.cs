@@ -17,6 +17,25 @@ namespace Submarines
 {
     public partial class UiLeagueRewardMenu : MonoBehaviour
     {
+        [Dependency]
+        private LeaguesModule _leaguesModule;
+        [Dependency]
+        private DraviBex.Localization.ILocalization _localization;
+        [Dependency]
+        private DraviBex.UI.SpritesDatabase _spritesDatabase;
+        [Dependency]
+        private Definitions _definitions;
+        [SerializeField]
+        private UiLeagueRewardItem _oldLeague;
+        [SerializeField]
+        private UiLeagueRewardItem _newLeague;
+        [SerializeField]
+        private Image _upImage;
+        [SerializeField]
+        private Image _downImage;
+        [SerializeField]
+        private UiLeaderboardRewardItem _rewardItemPrefab;
+
         private void Awake()
         {
             ContainerHolder.Container.BuildUp(this);

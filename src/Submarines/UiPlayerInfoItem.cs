@@ -15,6 +15,28 @@ namespace Submarines
 {
 	public partial class UiPlayerInfoItem:MonoBehaviour
 	{
+		[Dependency]
+		private PlayerIdentity _playerIdentityModule;
+		[Dependency]
+		private ExperienceModule _experienceModule;
+		[Dependency]
+		private PlayerTitlesModule _playerTitlesModule;
+		[Dependency]
+		private DraviBex.Localization.ILocalization _localization;
+		[Dependency]
+		private Definitions _definitions;
+		[Dependency]
+		private DraviBex.UI.SpritesDatabase _spritesDatabase;
+		[SerializeField]
+		private UiRankPlayerStatItem _rank;
+		[SerializeField]
+		private TextMeshProUGUI _playerTitle;
+		[SerializeField]
+		private TextMeshProUGUI _namePlayer;
+		[SerializeField]
+		private List<Image> _medals = new List<Image>();
+		private bool initialized;
+
 		/// <summary>
 		/// Init runs first so the injected identity module exists before the name-change
 		/// subscription.
@@ -71,9 +93,9 @@ namespace Submarines
 		/// </summary>
 		public void SetData([CanBeNull]bool isSimpleRank=false) {
 			SetData(_playerIdentityModule.PlayerName,
-				_playerIdentityModule.Avatar.Id,
+				_playerIdentityModule.Avatar?.Id,
 				_experienceModule.Level,
-				_playerTitlesModule.Title.Id,
+				_playerTitlesModule.Title?.Id,
 				new List<Achievement>(0),
 				isSimpleRank:isSimpleRank);
 		}

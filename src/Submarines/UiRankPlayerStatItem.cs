@@ -10,6 +10,13 @@ namespace Submarines
 {
 	public partial class UiRankPlayerStatItem : MonoBehaviour
 	{
+		[SerializeField]
+		private Image _avatar;
+		[SerializeField]
+		private Sprite _defoultAvatar;
+		[SerializeField]
+		private UiRankView _rank;
+
 		public void SetData(string avatar, int rank, bool isPlayer = true, bool isSimpleRank = false)
 		{
 			var sprite = ContainerHolder.Container.Resolve<SpritesDatabase>();

@@ -8,6 +8,22 @@ namespace Submarines
 {
     public partial class UiRankView : MonoBehaviour
     {
+        [SerializeField]
+        private TextMeshProUGUI _levelText;
+        [SerializeField]
+        private Image _rankIcon;
+        [SerializeField]
+        private GameObject _expPBgameObject;
+        [SerializeField]
+        private Image _bgImage;
+        [SerializeField]
+        private Sprite _treangleBG;
+        [SerializeField]
+        private Sprite _defaultBG;
+        [SerializeField]
+        private System.Collections.Generic.List<int> treanglesRank = new System.Collections.Generic.List<int>();
+        private SpritesDatabase _spritesDatabase;
+
         /// <summary>
         /// The rank icon is looked up by name, e.g. level 7 uses "Rank7". In simple mode the
         /// background and the icon inset are left untouched. Ranks in treanglesRank get a triangle

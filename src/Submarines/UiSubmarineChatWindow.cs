@@ -15,6 +15,39 @@ namespace Submarines
 {
     partial class UiSubmarineChatWindow : MonoBehaviour
     {
+        [Dependency]
+        private SubmarinesChatClient _chat;
+        [Dependency]
+        private DraviBex.UI.Gui _gui;
+        [Dependency]
+        private DraviBex.Localization.LocalizationData _localizationData;
+        [Dependency]
+        private PlanetCommanderConfig _settings;
+        [SerializeField]
+        private InputField _inputField;
+        [SerializeField]
+        private UIColorButton _sendButton;
+        [SerializeField]
+        private Image _connectionImage;
+        [SerializeField]
+        private ScrollRect _scroll;
+        [SerializeField]
+        private GameObject _content;
+        [SerializeField]
+        private Transform _contentMsg;
+        [SerializeField]
+        private ShaderValueInterpolator _interpolator;
+        [SerializeField]
+        private UiMsgChatView _msgPrefab;
+        [SerializeField]
+        private TMPro.TextMeshProUGUI _infoChat;
+        private List<UiMsgChatView> _pool = new List<UiMsgChatView>();
+        private UiMainScreenController _mainScreenController;
+        private bool _isShow;
+        private bool _isFirstInit;
+        private int _connectCount;
+        private float _lastReconnectAttempt;
+
         private bool isTouch = false;
 
         private Coroutine coroutine;

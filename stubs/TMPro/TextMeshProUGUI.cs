@@ -15,6 +15,13 @@ namespace TMPro
         public string text { get; set; } = "";
         public FontStyles fontStyle { get; set; }
 
+        // The colour's alpha.
+        public float alpha
+        {
+            get { return color.a; }
+            set { color = new UnityEngine.Color(color.r, color.g, color.b, value); }
+        }
+
         public void SetText(System.Text.StringBuilder text)
         {
             this.text = text.ToString();

@@ -33,6 +33,11 @@ namespace UnityEngine
             get { return RuntimePlatform.Android; }
         }
 
+        public static bool isMobilePlatform
+        {
+            get { return true; }
+        }
+
         public static string version
         {
             get { return "1.0"; }

@@ -32,6 +32,12 @@ namespace UnityEngine
             return button == 0 && _held.Contains(KeyCode.Mouse0);
         }
 
+        // A finger is down while the key Mouse0 is pressed.
+        public static int touchCount
+        {
+            get { return _held.Contains(KeyCode.Mouse0) ? 1 : 0; }
+        }
+
         // Not in the engine: holds the key down through the next frame.
         public static void Press(KeyCode key)
         {

@@ -21,6 +21,9 @@ namespace Game.Tests
         {
             Initializer.OnInitComplete += () =>
             {
+                typeof(Gui).GetMethod(nameof(Gui.Show), new[] { typeof(GuiScreenType), typeof(bool) })
+                    .MakeGenericMethod(typeof(Initializer).Assembly.GetType("Submarines.UiSubmarineChatWindow"))
+                    .Invoke(Gui, new object[] { GuiScreenType.Overlay, false });
                 Gui.Show<UiMainScreenController>(GuiScreenType.Overlay);
                 Gui.Show<UiBoatMenuController>(GuiScreenType.Screen, false);
             };
@@ -35,6 +38,7 @@ namespace Game.Tests
         public LoadingScreen Start(Action prepare = null)
         {
             EngineLoop.Reset();
+            Servers.ChatServer.Start(Resources.Load<PlanetCommanderConfig>(nameof(PlanetCommanderConfig)).ChatServerPort);
             prepare?.Invoke();
             EngineLoop.SetActiveScene("hangar");
             Initializer.InitOnLevelLoad();
@@ -181,7 +185,7 @@ namespace Game.Tests
         public void Dispose()
         {
             EngineLoop.Reset();
-            Servers.LeagueServer.Reset();
+            Servers.GameServer.Reset();
             Servers.ChatServer.Reset();
             Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
             try

@@ -155,12 +155,14 @@ namespace Game.Tests
                 var marker = GameRun.Field<Image>(main, "_chatMarker").gameObject;
 
                 ChatServer.Send("Bob", "hello");
+                GameRun.Steps(1);
                 Assert.False(marker.activeSelf);
                 GameRun.Steps(120);
                 ChatServer.Send("Bob", "again");
+                GameRun.Steps(1);
                 Assert.True(marker.activeSelf);
                 Tap(main, "_chatButton");
-                Assert.True(marker.activeSelf);
+                Assert.False(marker.activeSelf);
 
                 Tap(main, "_shopButton");
                 Assert.IsType<UiPremiumShopMenu>(GameRun.Top);

@@ -58,6 +58,22 @@ namespace DraviBex.SharedLogic
         public List<QuestEventDef> QuestEventDefs = new List<QuestEventDef>();
         public List<PirateBoxChestDef> PirateBoxChestDefs = new List<PirateBoxChestDef>();
         public List<LeagueRewardDef> LeagueRewardDefs = new List<LeagueRewardDef>();
+        public List<LeagueDef> LeagueDefs = new List<LeagueDef>();
+        public List<PlayerAvatarDef> PlayerAvatarDefs = new List<PlayerAvatarDef>();
+        public Dictionary<string, PlayerAvatarDef> PlayerAvatarDefDict = new Dictionary<string, PlayerAvatarDef>();
+        public List<PlayerTitleDef> PlayerTitleDefs = new List<PlayerTitleDef>();
+        public Dictionary<string, PlayerTitleDef> PlayerTitleDefDict = new Dictionary<string, PlayerTitleDef>();
+        public List<AchievementDef> AchievementDefs = new List<AchievementDef>();
+        public Dictionary<string, AchievementDef> AchievementDefDict = new Dictionary<string, AchievementDef>();
+        /// <summary>
+        /// The medal slots of a profile.
+        /// </summary>
+        public int AchievementSlots;
+        /// <summary>
+        /// The keys in PriceDefDict of the first rename and of every later one.
+        /// </summary>
+        public string FirstChangeNamePriceId;
+        public string ChangeNamePriceId;
         /// <summary>
         /// What a new profile starts with.
         /// </summary>
@@ -143,6 +159,18 @@ namespace DraviBex.SharedLogic
             foreach (var def in PerkDefShorts)
             {
                 PerkDefShortDict[def.Id] = def;
+            }
+            foreach (var def in PlayerAvatarDefs)
+            {
+                PlayerAvatarDefDict[def.Id] = def;
+            }
+            foreach (var def in PlayerTitleDefs)
+            {
+                PlayerTitleDefDict[def.Id] = def;
+            }
+            foreach (var def in AchievementDefs)
+            {
+                AchievementDefDict[def.Id] = def;
             }
         }
     }

@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Text;
 using DraviBex.SharedLogicBase;
 using DraviBex.UniversalSerializer;
+using PlayerProfile.Sources;
 using S;
 using UnityDI;
 using UnityEngine;
@@ -21,6 +22,11 @@ namespace DraviBex.SharedLogicClient
     {
         private static Dictionary<int, KeyValuePair<MethodInfo, string>> _commands;
 
+        /// <summary>
+        /// Raised with the message of a command that threw.
+        /// </summary>
+        public event Action<string> SharedLogicException;
+
         public T ExecuteCommand<T>(byte[] cmdBytes)
         {
             var container = Serializer.Deserialize<CommandContainer>(cmdBytes);
@@ -35,8 +41,28 @@ namespace DraviBex.SharedLogicClient
             var payload = Serializer.Deserialize(payloadType, container.CommandData);
             var args = method.GetParameters().Select(p => payloadType.GetField(p.Name).GetValue(payload)).ToArray();
             var logic = (LocalSharedLogic)ContainerHolder.Container.Resolve<ISharedLogic>();
-            var result = method.Invoke(logic.GetModule(method.ReflectedType), args);
+            object result;
+            try
+            {
+                result = method.Invoke(logic.GetModule(method.ReflectedType), args);
+            }
+            catch (TargetInvocationException e)
+            {
+                // A throwing command is not saved; the game is told and shows it.
+                var error = e.InnerException ?? e;
+                Debug.LogException(error);
+                if (SharedLogicException != null)
+                {
+                    SharedLogicException(error.Message);
+                }
+                return default(T);
+            }
             logic.Save();
+            var storage = ContainerHolder.Container.Resolve<IProfileStorageCallback>();
+            if (storage != null)
+            {
+                storage.OnProfileSaved();
+            }
             return result == null ? default(T) : (T)result;
         }
 

@@ -111,6 +111,7 @@ namespace DraviBex.UI
             var entry = _entries.Find(e => e.Component != null && e.Component.gameObject == screen);
             var wasTop = entry != null && entry.Type == GuiScreenType.Screen && entry.Component == TopScreen;
             OnScreenEvent(screen, ScreenEvent.WillClose);
+            OnScreenEvent(screen, ScreenEvent.Closing);
             _entries.Remove(entry);
             if (wasTop)
             {

@@ -1,6 +1,10 @@
 namespace ServerShared.PlayerProfile
 {
+    /// <summary>
+    /// The title shown in a public profile.
+    /// </summary>
     public class PlayerTitle
     {
+        public string DefId;
     }
 }

@@ -11,5 +11,10 @@ namespace UnityEngine.UI
     public class Selectable : EventSystems.UIBehaviour
     {
         public bool interactable { get; set; } = true;
+
+        // No event system keeps a selection here: selecting changes nothing.
+        public virtual void Select()
+        {
+        }
     }
 }

@@ -1,8 +1,19 @@
+using System.Collections.Generic;
+
 namespace DraviBex.SharedLogic.Modules
 {
     public class PlayerIdentityState
     {
         public string Secret;
         public string PlayerName;
+        /// <summary>
+        /// The id of the equipped avatar; null until one is equipped.
+        /// </summary>
+        public string Avatar;
+        public List<string> UnlockedAvatars = new List<string>();
+        /// <summary>
+        /// The renames done; the first one is free.
+        /// </summary>
+        public int NameChanges;
     }
 }

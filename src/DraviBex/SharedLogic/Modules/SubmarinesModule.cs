@@ -72,6 +72,14 @@ namespace DraviBex.SharedLogic.Modules
             return Definitions.SubmarineDefDict[submarineDefId];
         }
 
+        /// <summary>
+        /// The def of the first submarine a new profile holds, or null with none.
+        /// </summary>
+        public SubmarineDef GetFirstDefaultSubmarine()
+        {
+            return Definitions.StartSubmarines.Count == 0 ? null : GetSubmarineDef(Definitions.StartSubmarines[0]);
+        }
+
         public bool HasSubmarine(string submarineDefId)
         {
             return State.Submarines.Exists(x => x.ItemId == submarineDefId);

@@ -1,0 +1,11 @@
+using System;
+
+namespace DraviBex.ChatClient
+{
+    public class ChatMessage
+    {
+        public string Message;
+        public DateTime Time;
+        public string FromName;
+    }
+}

@@ -1,0 +1,8 @@
+namespace DraviBex.ChatCommon
+{
+    public enum BanReason
+    {
+        BadWords,
+        Flood
+    }
+}

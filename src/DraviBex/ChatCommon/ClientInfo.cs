@@ -1,0 +1,7 @@
+namespace DraviBex.ChatCommon
+{
+    public class ClientInfo
+    {
+        public string Name;
+    }
+}
