@@ -283,6 +283,7 @@ namespace Servers
             public string Nick;
             public int League;
             public long LeagueScore;
+            public object[] Achievements = new object[0];
         }
     }
 }
