@@ -8,6 +8,17 @@ using UnityEngine.UI;
 
 public partial class Carousel : MonoBehaviour
 {
+	private CarouselScrollRect scrollRect;
+	private GridLayoutGroup grid;
+	private Action<GameObject, int> _callback;
+	private GameObject _prefab;
+	private List<GameObject> listItems = new List<GameObject>();
+	private int numElements;
+	private int minYElements;
+	private int positionIndex;
+	private bool initialized;
+	private Vector2 lastPosition;
+
 	public bool Initialized { get { return initialized; } }
 
 	/// <summary>

@@ -2,6 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public partial class CarouselTest : MonoBehaviour {
+	public GameObject prefab;
+
 	private void Start()
 	{
 		// A single element leaves a pool of one. Each item is labelled by its index.

@@ -18,7 +18,7 @@ public static class Program
     // The prefabs each scene would hold, the fewest that the jobs need.
     private static readonly Dictionary<string, string[]> ScenePrefabs = new Dictionary<string, string[]>
     {
-        { "hangar", new[] { "LoadingScreen", "TutorialStarter", "SubmarineNotificationGui", "UiPlayerPanel", "UIMainMenuButtonsAttention", "UiBoatInfoPanel", "UiConsumablesPanel", "UIEnergy", "UiChestPanel" } }
+        { "hangar", new[] { "LoadingScreen", "TutorialStarter", "SubmarineNotificationGui", "UiPlayerPanel", "UIMainMenuButtonsAttention", "UiBoatInfoPanel", "UiConsumablesPanel", "UIEnergy", "UiChestPanel", "GooglePlayLoginIntegration" } }
     };
 
     private const int FramesPerStep = 60;

@@ -5,6 +5,8 @@ namespace I2
 {
 	public partial class CoroutineManager : MonoBehaviour
 	{
+		private static CoroutineManager mInstance;
+
 		/// <summary>
 		/// Lazily creates a hidden host that is never saved. It survives scene loads only in play
 		/// mode.

@@ -7,6 +7,13 @@ namespace PlanetCommander
 {
 	public partial class VerticalThrottleControl : MonoBehaviour
 	{
+		[SerializeField]
+		private RectTransform _detector;
+
+		public UnityEvent OnStartDrag = new UnityEvent();
+
+		private int _fingerId = -1;
+
 		public RectTransform Detector => _detector;
 
 		private void Update()

@@ -1,4 +1,4 @@
-// Stands in for the Flurry analytics plugin: it records what it is sent.
+// Stands in for the Flurry analytics plugin: it records what it is sent and prints each event.
 using System.Collections.Generic;
 
 namespace Analytics
@@ -23,11 +23,13 @@ namespace Analytics
         public void LogEvent(string eventName)
         {
             Events.Add((eventName, null));
+            UnityEngine.Debug.Log("Flurry event: " + eventName);
         }
 
         public void LogEvent(string eventName, Dictionary<string, string> parameters)
         {
             Events.Add((eventName, new Dictionary<string, string>(parameters)));
+            UnityEngine.Debug.Log("Flurry event: " + eventName);
         }
 
         public void LogPayment(string productName, string productId, int quantity, double price, string currency, string transactionId)

@@ -1,4 +1,4 @@
-// Stand-in for the game server: sessions, leagues and public profiles behind the client's request queue.
+// Stand-in for the game server: sessions, leagues, public profiles and social-id bindings behind the client's request queue.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,8 +11,8 @@ namespace Servers
     /// <summary>
     /// Answers the client's requests, whose bodies and answers are MessagePack maps, from what it
     /// was sent: one session a player (a newer one makes the older wrong), the leagues of the
-    /// players who logged in (<see cref="LeagueServer"/>) and the public profiles they sent. Test
-    /// calls make it unreachable, silent or failing as the real one can.
+    /// players who logged in (<see cref="LeagueServer"/>), the public profiles they sent and the
+    /// social ids they bound. Test calls make it unreachable, silent or failing as the real one can.
     /// </summary>
     public static class GameServer
     {
@@ -23,6 +23,8 @@ namespace Servers
         public const string LeagueGlobalTopRequest = "LeagueGlobalTop";
         public const string StoreProfileRequest = "StoreProfile";
         public const string GetProfilesRequest = "GetProfiles";
+        public const string SetFacebookIdRequest = "SetFacebookId";
+        public const string GetProfileByFacebookIdRequest = "GetProfileByFacebookId";
 
         /// <summary>
         /// When set, no request reaches the server.
@@ -53,6 +55,8 @@ namespace Servers
 
         private static readonly Dictionary<Guid, Guid> Sessions = new Dictionary<Guid, Guid>();
         private static readonly Dictionary<Guid, byte[]> Profiles = new Dictionary<Guid, byte[]>();
+        private static readonly Dictionary<string, Guid> SocialOwners = new Dictionary<string, Guid>();
+        private static readonly Dictionary<Guid, byte[]> UserProfiles = new Dictionary<Guid, byte[]>();
 
         private static readonly Dictionary<string, Func<Guid, byte[], object>> Handlers = new Dictionary<string, Func<Guid, byte[], object>>
         {
@@ -61,7 +65,9 @@ namespace Servers
             { LeagueTopRequest, (player, body) => LeagueServer.LeagueTop(player, Read<LeagueServer.RanksRequest>(body).Count) },
             { LeagueGlobalTopRequest, (player, body) => LeagueServer.GlobalTop(player, Read<LeagueServer.RanksRequest>(body).Count) },
             { StoreProfileRequest, StoreProfile },
-            { GetProfilesRequest, (player, body) => GetProfiles(Read<ProfilesRequest>(body)) }
+            { GetProfilesRequest, (player, body) => GetProfiles(Read<ProfilesRequest>(body)) },
+            { SetFacebookIdRequest, (player, body) => SetFacebookId(player, Read<SocialRequest>(body).SetFacebookIdRequest) },
+            { GetProfileByFacebookIdRequest, (player, body) => GetProfileByFacebookId(Read<SocialRequest>(body).GetProfileByFacebookIdRequest) }
         };
 
         /// <summary>
@@ -98,6 +104,32 @@ namespace Servers
         }
 
         /// <summary>
+        /// Binds a social id to the player as if that player's client had sent it.
+        /// </summary>
+        public static void BindSocialId(string socialId, Guid playerId)
+        {
+            SocialOwners[socialId] = playerId;
+        }
+
+        /// <summary>
+        /// The player the social id is bound to; null for an id nobody bound.
+        /// </summary>
+        public static Guid? SocialIdOwner(string socialId)
+        {
+            Guid owner;
+            return socialId != null && SocialOwners.TryGetValue(socialId, out owner) ? owner : (Guid?)null;
+        }
+
+        /// <summary>
+        /// Keeps the player's whole profile (any object whose public members are the game's
+        /// UserProfile's), which a lookup by social id answers with.
+        /// </summary>
+        public static void SetUserProfile(Guid playerId, object profile)
+        {
+            UserProfiles[playerId] = Write(profile);
+        }
+
+        /// <summary>
         /// Clears the sessions, the profiles, the leagues and every test setting.
         /// </summary>
         public static void Reset()
@@ -110,6 +142,8 @@ namespace Servers
             DefinitionsVersion = 0;
             Sessions.Clear();
             Profiles.Clear();
+            SocialOwners.Clear();
+            UserProfiles.Clear();
             LeagueServer.Reset();
         }
 
@@ -204,6 +238,40 @@ namespace Servers
             return reply;
         }
 
+        /// <summary>
+        /// Binds the id to the player if nobody holds it, the player does or the bind is forced;
+        /// else refuses with the holder's id.
+        /// </summary>
+        private static SocialBindReply SetFacebookId(Guid playerId, SocialBind request)
+        {
+            if (request == null || string.IsNullOrEmpty(request.FacebookId))
+            {
+                throw new InvalidDataException("No social id sent");
+            }
+            Guid owner;
+            if (SocialOwners.TryGetValue(request.FacebookId, out owner) && owner != playerId && !request.Forced)
+            {
+                return new SocialBindReply { Success = false, NewPlayerId = owner.ToString() };
+            }
+            SocialOwners[request.FacebookId] = playerId;
+            return new SocialBindReply { Success = true };
+        }
+
+        /// <summary>
+        /// The whole profile of the player the id is bound to; not found for an unbound id or a
+        /// holder whose profile the server lacks.
+        /// </summary>
+        private static SocialProfileReply GetProfileByFacebookId(SocialLookup request)
+        {
+            Guid owner;
+            byte[] profile;
+            if (request == null || request.FacebookId == null || !SocialOwners.TryGetValue(request.FacebookId, out owner) || !UserProfiles.TryGetValue(owner, out profile))
+            {
+                return new SocialProfileReply { ResultCode = SocialProfileCode.UserNotFound };
+            }
+            return new SocialProfileReply { ResultCode = SocialProfileCode.Success, Profile = profile };
+        }
+
         private static int CompareVersions(string a, string b)
         {
             Version va, vb;
@@ -275,6 +343,50 @@ namespace Servers
             /// Each profile's MessagePack map, in the order asked.
             /// </summary>
             public List<byte[]> Profiles;
+        }
+
+        /// <summary>
+        /// The body of the social-id requests: the one request it carries.
+        /// </summary>
+        public class SocialRequest
+        {
+            public SocialBind SetFacebookIdRequest;
+            public SocialLookup GetProfileByFacebookIdRequest;
+        }
+
+        public class SocialBind
+        {
+            public string FacebookId;
+            public bool Forced;
+        }
+
+        public class SocialLookup
+        {
+            public string FacebookId;
+        }
+
+        public class SocialBindReply
+        {
+            public bool Success;
+            /// <summary>
+            /// The holder of the id when the bind is refused.
+            /// </summary>
+            public string NewPlayerId;
+        }
+
+        public enum SocialProfileCode
+        {
+            Success,
+            UserNotFound
+        }
+
+        public class SocialProfileReply
+        {
+            public SocialProfileCode ResultCode;
+            /// <summary>
+            /// The holder's whole profile as a MessagePack map.
+            /// </summary>
+            public byte[] Profile;
         }
 
         public class LeagueProfile

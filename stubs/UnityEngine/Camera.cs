@@ -15,12 +15,4 @@ namespace UnityEngine
             return new Vector3((0.5f + p.x / w) * Screen.width, (0.5f + p.y / h) * Screen.height, p.z);
         }
     }
-
-    public static class RectTransformUtility
-    {
-        public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint)
-        {
-            return cam == null ? worldPoint : cam.WorldToScreenPoint(worldPoint);
-        }
-    }
 }

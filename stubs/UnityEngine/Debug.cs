@@ -10,6 +10,8 @@ namespace UnityEngine
             get { return false; }
         }
 
+        public static ILogger unityLogger { get; } = new Logger();
+
         public static void Log(object message)
         {
             Console.WriteLine(message);

@@ -22,5 +22,15 @@ namespace UnityEngine
         {
             get { return "device-0001"; }
         }
+
+        public static string operatingSystem
+        {
+            get { return "Android OS 9 / API-28"; }
+        }
+
+        public static int graphicsShaderLevel
+        {
+            get { return 50; }
+        }
     }
 }

@@ -7,6 +7,12 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
+    public enum SendMessageOptions
+    {
+        RequireReceiver,
+        DontRequireReceiver
+    }
+
     public sealed class GameObject : Object
     {
         internal readonly List<Component> _components = new List<Component>();
@@ -194,15 +200,32 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value = null)
         {
+            Send(methodName, value);
+        }
+
+        // Without a receiver the engine logs an error, unless none is required.
+        public void SendMessage(string methodName, SendMessageOptions options)
+        {
+            if (!Send(methodName, null) && options == SendMessageOptions.RequireReceiver)
+            {
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+            }
+        }
+
+        private bool Send(string methodName, object value)
+        {
+            bool received = false;
             foreach (Component c in Components())
             {
                 MethodInfo m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                     .FirstOrDefault(x => x.Name == methodName && x.GetParameters().Length <= 1);
                 if (m != null)
                 {
+                    received = true;
                     Lifecycle.Run(c, m, m.GetParameters().Length == 0 ? null : new[] { value });
                 }
             }
+            return received;
         }
 
         public static GameObject Find(string name)

@@ -5,12 +5,29 @@ using System.Linq;
 
 namespace UnityEngine
 {
+    [Flags]
+    public enum HideFlags
+    {
+        None = 0,
+        HideInHierarchy = 1,
+        HideInInspector = 2,
+        DontSaveInEditor = 4,
+        NotEditable = 8,
+        DontSaveInBuild = 16,
+        DontUnloadUnusedAsset = 32,
+        DontSave = 52,
+        HideAndDontSave = 61
+    }
+
     public class Object
     {
         private static int _nextId;
         private int _id;
         private string _name;
         internal bool _destroyed;
+
+        // Kept as set; nothing is shown or saved either way.
+        public HideFlags hideFlags { get; set; }
 
         // A component shares its object's name.
         public string name

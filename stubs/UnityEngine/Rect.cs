@@ -28,5 +28,15 @@ namespace UnityEngine
         {
             get { return new Vector2(width, height); }
         }
+
+        public Vector2 center
+        {
+            get { return new Vector2(x + width / 2f, y + height / 2f); }
+        }
+
+        public bool Contains(Vector2 point)
+        {
+            return point.x >= x && point.x < x + width && point.y >= y && point.y < y + height;
+        }
     }
 }

@@ -38,12 +38,13 @@ namespace Game.Tests
         public LoadingScreen Start(Action prepare = null)
         {
             EngineLoop.Reset();
+            GooglePlayGames.PlayGamesPlatform.Restart();
             Servers.ChatServer.Start(Resources.Load<PlanetCommanderConfig>(nameof(PlanetCommanderConfig)).ChatServerPort);
             prepare?.Invoke();
             EngineLoop.SetActiveScene("hangar");
             Initializer.InitOnLevelLoad();
             var loadingScreen = ((GameObject)Object.Instantiate(Resources.Load("LoadingScreen"))).GetComponent<LoadingScreen>();
-            foreach (var prefab in new[] { "TutorialStarter", "SubmarineNotificationGui", "UiPlayerPanel", "UIMainMenuButtonsAttention", "UiBoatInfoPanel", "UiConsumablesPanel", "UIEnergy", "UiChestPanel" })
+            foreach (var prefab in new[] { "TutorialStarter", "SubmarineNotificationGui", "UiPlayerPanel", "UIMainMenuButtonsAttention", "UiBoatInfoPanel", "UiConsumablesPanel", "UIEnergy", "UiChestPanel", "GooglePlayLoginIntegration" })
             {
                 Object.Instantiate(Resources.Load(prefab));
             }
@@ -78,7 +79,8 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Starts the game and accepts the agreement where it asks, up to the main menu.
+        /// Starts the game and accepts the agreement where it asks, up to the main menu; the box of
+        /// a failed sign-in (the device has no account unless the test gives one) is closed.
         /// </summary>
         public UiMainScreenController StartToMainMenu(Action prepare = null, Action beforeAccept = null)
         {
@@ -89,6 +91,10 @@ namespace Game.Tests
                 Field<UnityEngine.UI.Button>(Top, "_acceptButton").onClick.Invoke();
             }
             Steps(60);
+            if (Top is MessageBoxView && Field<TMPro.TextMeshProUGUI>(Top, "_captionTMP").text == "Google Play")
+            {
+                Tap(Top, "_buttonA");
+            }
             return Object.FindObjectOfType<UiMainScreenController>();
         }
 
@@ -187,6 +193,7 @@ namespace Game.Tests
             EngineLoop.Reset();
             Servers.GameServer.Reset();
             Servers.ChatServer.Reset();
+            GooglePlayGames.PlayGamesPlatform.Reset();
             Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
             try
             {

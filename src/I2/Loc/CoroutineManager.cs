@@ -4,6 +4,8 @@ namespace I2.Loc
 {
 	public partial class CoroutineManager : MonoBehaviour
 	{
+		private static CoroutineManager mInstance;
+
 		/// <summary>
 		/// Creates the same hidden host if none exists, but does not mark it to survive scene
 		/// loads.

@@ -4,6 +4,8 @@ namespace I2.Loc
 {
 	public partial class Example_LocalizedString : MonoBehaviour
 	{
+		public LocalizedString _MyLocalizedString;
+
 		/// <summary>
 		/// The first log passes the object itself, the second casts it to string.
 		/// </summary>

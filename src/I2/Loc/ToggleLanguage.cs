@@ -20,6 +20,7 @@ namespace I2.Loc
 			int pos = languages.IndexOf(LocalizationManager.CurrentLanguage);
 			if (pos < 0) pos = 0;
 			else pos = (pos + 1) % languages.Count;
+			LocalizationManager.CurrentLanguage = languages[pos];
 
 
 			Invoke(nameof(test), 3.0f);

@@ -4,6 +4,8 @@ namespace I2.Loc
 {
 	public partial class dfSetLanguage : MonoBehaviour
 	{
+		public string Language;
+
 		/// <summary>
 		/// An unknown Language value is ignored and the current language stays.
 		/// </summary>

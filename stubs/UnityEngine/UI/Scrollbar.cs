@@ -1,14 +1,21 @@
-// Stand-in for the engine's UI scrolling: Scrollbar and ScrollRect hold their positions, nothing scrolls.
+// Stand-in for the engine's Scrollbar: the handle's size and position, each from 0 to 1.
 namespace UnityEngine.UI
 {
     public class Scrollbar : Selectable
     {
-        public float value { get; set; }
-    }
+        private float _value;
+        private float _size = 0.2f;
 
-    public class ScrollRect : EventSystems.UIBehaviour
-    {
-        public RectTransform content { get; set; }
-        public float verticalNormalizedPosition { get; set; }
+        public float value
+        {
+            get { return _value; }
+            set { _value = Mathf.Clamp01(value); }
+        }
+
+        public float size
+        {
+            get { return _size; }
+            set { _size = Mathf.Clamp01(value); }
+        }
     }
 }

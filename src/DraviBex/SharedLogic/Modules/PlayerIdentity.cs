@@ -84,6 +84,32 @@ namespace DraviBex.SharedLogic.Modules
         }
 
         /// <summary>
+        /// The name of the signed-in social account; null until a sign-in.
+        /// </summary>
+        public string SocialNetworkName => State.SocialNetworkName;
+
+        /// <summary>
+        /// Keeps the name of the social account that signed in.
+        /// </summary>
+        public void SetSocialNetworkNameSL(string name)
+        {
+            State.SocialNetworkName = name;
+        }
+
+        /// <summary>
+        /// Takes the social account's name as the player's name, free of charge.
+        /// </summary>
+        public void ResetUserSocialName(string name)
+        {
+            if (string.IsNullOrEmpty(name))
+            {
+                throw new ArgumentException("The social name is empty");
+            }
+            State.PlayerName = name;
+            OnPlayerNameChanged.Invoke(name);
+        }
+
+        /// <summary>
         /// Equips an unlocked avatar; throws for one that is not unlocked.
         /// </summary>
         public void EquipAvatar(string avatarId)

@@ -15,5 +15,9 @@ namespace DraviBex.SharedLogic.Modules
         /// The renames done; the first one is free.
         /// </summary>
         public int NameChanges;
+        /// <summary>
+        /// The name of the social account that last signed in.
+        /// </summary>
+        public string SocialNetworkName;
     }
 }
