@@ -60,3 +60,4 @@ namespace UnityEngine.Serialization { }
 namespace InspectorGadgets { }
 namespace ArabicSupport { }
 namespace SimpleJSON { }
+namespace UOW { }

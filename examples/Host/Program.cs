@@ -18,7 +18,9 @@ public static class Program
     // The prefabs each scene would hold, the fewest that the jobs need.
     private static readonly Dictionary<string, string[]> ScenePrefabs = new Dictionary<string, string[]>
     {
-        { "hangar", new[] { "LoadingScreen", "TutorialStarter", "SubmarineNotificationGui", "UiPlayerPanel", "UIMainMenuButtonsAttention", "UiBoatInfoPanel", "UiConsumablesPanel", "UIEnergy", "UiChestPanel", "GooglePlayLoginIntegration" } }
+        { "hangar", new[] { "LoadingScreen", "TutorialStarter", "SubmarineNotificationGui", "UiPlayerPanel", "UIMainMenuButtonsAttention", "UiBoatInfoPanel", "UiConsumablesPanel", "UIEnergy", "UiChestPanel", "GooglePlayLoginIntegration" } },
+        // The map screen's level: the match's settings first, the two team panels from their folders.
+        { "capture_bay", new[] { "MultiplayerBehaviour", "CapturePointsController", "RewardTracker", "UIPanelsBehaviour", "UIObserver", "AllyTeam/UITeamPanel", "EnemyTeam/UITeamPanel", "CtpGameMode", "PW_SpawnSystem" } }
     };
 
     private const int FramesPerStep = 60;
@@ -52,8 +54,10 @@ public static class Program
         string line;
         while ((line = Console.ReadLine()) != null)
         {
+            // An empty line lets a step of frames pass.
             if (line.Trim().Length == 0)
             {
+                Step();
                 continue;
             }
             Console.WriteLine("> " + line);
@@ -99,7 +103,7 @@ public static class Program
         foreach (var prefab in prefabs)
         {
             var instance = (GameObject)Object.Instantiate(Resources.Load(prefab));
-            SceneScreens.Add(instance.GetComponents<MonoBehaviour>().First(c => c.GetType().Name == prefab));
+            SceneScreens.Add(instance.GetComponents<MonoBehaviour>().First(c => c.GetType().Name == System.IO.Path.GetFileName(prefab)));
         }
     }
 
@@ -272,10 +276,12 @@ public static class Program
         Visible = visible;
         foreach (var screen in Screens())
         {
-            foreach (var text in screen.GetComponentsInChildren<TextMeshProUGUI>())
+            var texts = screen.GetComponentsInChildren<TextMeshProUGUI>().Select(t => (t.gameObject, t.text))
+                .Concat(screen.GetComponentsInChildren<Text>().Select(t => (t.gameObject, t.text)));
+            foreach (var (textObject, text) in texts)
             {
-                var line = "[" + screen.name + "] " + text.name + ": " + text.text;
-                if (text.gameObject.activeInHierarchy && !string.IsNullOrEmpty(text.text) && Shown.Add(line))
+                var line = "[" + screen.name + "] " + textObject.name + ": " + text;
+                if (textObject.activeInHierarchy && !string.IsNullOrEmpty(text) && Shown.Add(line))
                 {
                     Console.WriteLine(line);
                 }

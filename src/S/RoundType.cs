@@ -5,6 +5,8 @@ namespace S
         Surive,
         PVP,
         TDM,
-        Coop
+        Coop,
+        Tournament,
+        SURVIVE = Surive
     }
 }

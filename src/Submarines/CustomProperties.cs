@@ -8,5 +8,7 @@ namespace Submarines
         public const string KILLS = "kills";
         public const string TOTAL_DAMAGE_DEALT = "totalDamageDealt";
         public const string TOTAL_DAMAGE_TAKEN = "totalDamageTaken";
+        public const string ASSISTS = "assists";
+        public const string DEATHS = "deaths";
     }
 }

@@ -26,6 +26,9 @@ namespace Submarines
         private SharedTime _sharedTime;
         [Dependency]
         private SubmarinePremiumGame _submarinePremiumGame;
+        // Created here so that it waits for the hangar loads that follow matches.
+        [Dependency]
+        private BattleResults _battleResults;
 
         public override void Run()
         {

@@ -12,6 +12,17 @@ namespace Submarines
 {
 	public partial class UiBattleFullStatsMenu : MonoBehaviour
 	{
+		private RoundType _roundType;
+		[SerializeField]
+		private Transform _teamGroupCont;
+		[SerializeField]
+		private TextMeshProUGUI _additionalTitle;
+		[Dependency]
+		private ILocalization _localization;
+		[SerializeField]
+		private UIBattleFullStatsItem _playerPrefab;
+		private UIBattleFullStatsItem _playerItem;
+
 		private void Awake()
 		{
 			ContainerHolder.Container.BuildUp(this);

@@ -9,6 +9,20 @@ namespace Submarines
 {
 	public partial class UiBattleLevelProgress : MonoBehaviour
 	{
+		private ExperienceModule _experienceModule;
+		[SerializeField]
+		private UiRankView _currentLevelText;
+		[SerializeField]
+		private UiRankView _nextLevelText;
+		[SerializeField]
+		private Slider _slider;
+		[SerializeField]
+		private Slider _simpleRewardExp;
+		[SerializeField]
+		private Slider _premiumRewardExp;
+		[SerializeField]
+		private TextMeshProUGUI _expText;
+
 		private void Awake()
 		{
 			ContainerHolder.Container.BuildUp(this);

@@ -11,6 +11,31 @@ namespace Submarines
 {
 	public partial class UiBattleResultMenu : MonoBehaviour
 	{
+		[SerializeField]
+		private TextMeshProUGUI _titlePanelText;
+		[SerializeField]
+		private TextMeshProUGUI _titlePanelTextBig;
+		private ILocalization _localizationData;
+		[SerializeField]
+		private Material _winTextMesh;
+		[SerializeField]
+		private Material _loseTextMesh;
+		[SerializeField]
+		private Color _winColor = Color.white;
+		[SerializeField]
+		private Color _loseColor = Color.white;
+		[SerializeField]
+		private UiBattleRewardsPanel _rewardsPanel;
+		[SerializeField]
+		private UiBattleStatsMenu _resultsPanel;
+		[SerializeField]
+		private Coffee.UIExtensions.UIEffectCapturedImage _capture;
+		private NotificationGui _notificationGui;
+		[SerializeField]
+		private CanvasGroup _rewardsCanvas;
+		[SerializeField]
+		private CanvasGroup _resultsCanvas;
+
 		private void Start()
 		{
 			Init();

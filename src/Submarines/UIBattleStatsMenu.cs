@@ -11,6 +11,34 @@ namespace Submarines
 {
 	public partial class UiBattleStatsMenu : MonoBehaviour
 	{
+		[SerializeField]
+		private Button _rewardsBtn;
+		[SerializeField]
+		private Button _fullStatBtn;
+		[SerializeField]
+		private Button _shortStatsBtn;
+		private BattleResult _battleResult;
+		[SerializeField]
+		private UiBattleFullStatsMenu _fullStatsPanel;
+		[SerializeField]
+		private UiTeamStats _yourTeamStats;
+		[SerializeField]
+		private UiTeamStats _enemyTeamStats;
+		[Dependency]
+		private ILocalization _localizationData;
+		[SerializeField]
+		private CanvasGroup _rewardsCanvas;
+		[SerializeField]
+		private CanvasGroup _resultCanvas;
+		[SerializeField]
+		private CanvasGroup _fullResultsCanvas;
+		[SerializeField]
+		private CanvasGroup _shortResultsCanvas;
+		[SerializeField]
+		private TextMeshProUGUI _locationText;
+		[SerializeField]
+		private TextMeshProUGUI _timeText;
+
 		public void Awake()
 		{
 			if (_rewardsBtn != null)

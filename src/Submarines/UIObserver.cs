@@ -10,6 +10,48 @@ namespace Submarines
 {
     public partial class UIObserver : MonoBehaviour
     {
+        [UnityDI.Dependency]
+        private DraviBex.SharedLogic.Modules.SubmarinesModule _submarinesModule;
+        private MultiplayerBehaviour _multiplayerBehaviour;
+        [SerializeField]
+        private CanvasGroup _killInfoGroup;
+        [SerializeField]
+        private CanvasGroup _endGroup;
+        [SerializeField]
+        private CanvasGroup _observerGroup;
+        [SerializeField]
+        private CanvasGroup _observerOnButton;
+        [SerializeField]
+        private CanvasGroup _respawnTimerGroup;
+        [SerializeField]
+        private CanvasGroup _bgBlack;
+        [SerializeField]
+        private CanvasGroup _respawnButtonGroup;
+        [SerializeField]
+        private CanvasGroup _respawnButtonGroupDesaturated;
+        [SerializeField]
+        private CanvasGroup _livesCountGroup;
+        [SerializeField]
+        private UIDeathInfoDisplay _deathInfoDisplay;
+        [SerializeField]
+        private UIShipLifeIcon[] _shipLifeIcons;
+        [SerializeField]
+        private TextMeshProUGUI _livesCount;
+        [SerializeField]
+        private TextMeshProUGUI _respawnTimerText;
+        [SerializeField]
+        private Image _respawnTimerImage;
+        [SerializeField]
+        private UIPriceItem _respawnPriceItem;
+        [SerializeField]
+        private UIPriceItem _respawnPriceItemDesaturated;
+        private bool _isFirst;
+        private int livesAll;
+        private float _ticksTimer;
+        private float _ticksTimerMax;
+        private float _tickTimerSmooth;
+        private float _tickTimerSmoothRef;
+
         /// <summary>
         /// Raised before the local player exits the match and the scene returns to the hangar, so
         /// listeners still see the match state.

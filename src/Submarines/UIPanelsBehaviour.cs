@@ -5,6 +5,7 @@ namespace Submarines
     /// <summary>
     /// The battle canvas; its children are panels, one open at a time.
     /// </summary>
+    [RequireComponent(typeof(Canvas), typeof(CanvasGroup))]
     public class UIPanelsBehaviour : MonoBehaviour
     {
         public static UIPanelsBehaviour Instance { get; private set; }

@@ -11,6 +11,35 @@ namespace Submarines
 {
 	public partial class UiPlayerBaseStatItem : MonoBehaviour
 	{
+		[Dependency]
+		private SubmarinesPlayerProfileClient _playerProfileClient;
+		[Dependency]
+		private DraviBex.SharedLogic.Definitions definitions;
+		private bool _initialized;
+		private bool _subInitialized;
+		protected int id;
+		[SerializeField]
+		protected UiPlayerInfoItem _playerInfo;
+		[SerializeField]
+		protected UiSubmarineItemView _subView;
+		[SerializeField]
+		protected TextMeshProUGUI _killsText;
+		[SerializeField]
+		protected TextMeshProUGUI _assistsText;
+		[SerializeField]
+		protected TextMeshProUGUI _deathsText;
+		[SerializeField]
+		protected float _activAlpha = 1f;
+		[SerializeField]
+		protected float _inactivAlpha = 0.5f;
+		[SerializeField]
+		protected float _playerAlpha = 1f;
+		[SerializeField]
+		protected Image _panelBkg;
+		[SerializeField]
+		protected Image _rankBkg;
+		public Transform PlayerShadow;
+
 		public bool Initialized => _initialized;
 
 		/// <summary>

@@ -11,6 +11,23 @@ namespace Submarines
 {
     internal partial class UITeamPanel : MonoBehaviour
     {
+        private SpritesDatabase _spriteDatabase;
+        [SerializeField]
+        private bool _myTeam;
+        private readonly Dictionary<PlayerController, UITeammateIcon> _teammates = new Dictionary<PlayerController, UITeammateIcon>();
+        [SerializeField]
+        private GameObject _teammatePrefab;
+        [UnityDI.Dependency]
+        private DraviBex.SharedLogic.Definitions _definitions;
+        [SerializeField]
+        private Color _allyColor = Color.green;
+        [SerializeField]
+        private Color _enemyColor = Color.red;
+        [SerializeField]
+        private Color _deadColor = Color.gray;
+        [SerializeField]
+        private Color _bigColor = Color.white;
+
         private SpritesDatabase SpriteDatabase
         {
             get

@@ -10,6 +10,15 @@ namespace Submarines
 {
 	public partial class UiTeamStats : MonoBehaviour
 	{
+		[SerializeField]
+		private TextMeshProUGUI _teamTitleText;
+		[SerializeField]
+		private Transform _teamGroupCont;
+		[SerializeField]
+		private UiPlayerBaseStatItem _playerPrefab;
+		private UiPlayerBaseStatItem _playerItem;
+		private readonly List<UiPlayerBaseStatItem> _items = new List<UiPlayerBaseStatItem>();
+
 		public void SetStats(string teamTitle, List<PlayerScores> stats, RoundType roundType)
 		{
 			var statsComparer = new PlayerStatsComparer();

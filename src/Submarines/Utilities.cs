@@ -28,6 +28,15 @@ namespace Submarines
             return ContainerHolder.Container.Resolve<DraviBex.SharedLogic.Definitions>().WeaponDefDict[weaponId].DamageMultiplier;
         }
 
+        /// <summary>
+        /// The mode of the battle being played; PVP outside one.
+        /// </summary>
+        public static S.RoundType GetRoundType()
+        {
+            var multiplayer = MultiplayerBehaviour.Instance;
+            return multiplayer != null ? multiplayer.GameMode : S.RoundType.PVP;
+        }
+
         public static int GetPlayerLevel()
         {
             return ContainerHolder.Container.Resolve<ExperienceModule>().Level;

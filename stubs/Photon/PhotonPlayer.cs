@@ -5,5 +5,7 @@ public class PhotonPlayer
 
     public bool IsLocal { get; set; }
 
+    public string NickName { get; set; }
+
     public ExitGames.Client.Photon.Hashtable CustomProperties { get; } = new ExitGames.Client.Photon.Hashtable();
 }

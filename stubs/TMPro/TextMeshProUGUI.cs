@@ -14,6 +14,7 @@ namespace TMPro
     {
         public string text { get; set; } = "";
         public FontStyles fontStyle { get; set; }
+        public UnityEngine.Material fontSharedMaterial { get; set; }
 
         // The colour's alpha.
         public float alpha

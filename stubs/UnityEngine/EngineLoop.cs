@@ -8,7 +8,7 @@ namespace UnityEngine
     // Called by the host and by tests; the engine itself has no such class.
     public static class EngineLoop
     {
-        // One frame: pending async scene loads, Start for new behaviours, Update, due Invoke calls and timed destroys,
+        // One frame: pending scene loads, the network's messages, Start for new behaviours, Update, due Invoke calls and timed destroys,
         // coroutines, LateUpdate, end-of-frame coroutines; keys pressed before it are released after it.
         public static void Step()
         {
@@ -17,6 +17,7 @@ namespace UnityEngine
             {
                 Time.Advance();
                 Engine.RunDeferred();
+                PhotonNetwork.Service();
                 Engine.RunStarts();
                 Engine.Each("Update");
                 Engine.RunTimed();
@@ -252,6 +253,21 @@ namespace UnityEngine
             return all;
         }
 
+        // A message with one argument to every active behaviour that has a method of that name.
+        internal static void SendToAll(string message, object argument)
+        {
+            foreach (GameObject go in Live())
+            {
+                foreach (Component c in go.Components())
+                {
+                    if (c is MonoBehaviour mb && !mb._destroyed && mb.isActiveAndEnabled && Lifecycle.Find(mb.GetType(), message, 1) is System.Reflection.MethodInfo m)
+                    {
+                        Lifecycle.Run(mb, m, new[] { argument });
+                    }
+                }
+            }
+        }
+
         internal static void AtTime(float time, System.Action action)
         {
             _timed.Add((time, action));
@@ -296,6 +312,8 @@ namespace UnityEngine
             PlayerPrefs.Reset();
             Android.Permission.Reset();
             Application.Reset();
+            PhotonNetwork.Reset();
+            DarkTonic.MasterAudio.MasterAudio.Reset();
         }
     }
 }

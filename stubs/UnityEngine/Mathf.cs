@@ -30,5 +30,32 @@ namespace UnityEngine
         {
             return Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
         }
+
+        // The engine's critically damped spring toward the target, its speed capped, never overshooting.
+        public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed = float.PositiveInfinity)
+        {
+            return SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
+        }
+
+        public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
+        {
+            smoothTime = Max(0.0001f, smoothTime);
+            float omega = 2f / smoothTime;
+            float x = omega * deltaTime;
+            float exp = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
+            float originalTo = target;
+            float maxChange = maxSpeed * smoothTime;
+            float change = Clamp(current - target, -maxChange, maxChange);
+            target = current - change;
+            float temp = (currentVelocity + omega * change) * deltaTime;
+            currentVelocity = (currentVelocity - omega * temp) * exp;
+            float output = target + (change + temp) * exp;
+            if (originalTo - current > 0f == output > originalTo)
+            {
+                output = originalTo;
+                currentVelocity = (output - originalTo) / deltaTime;
+            }
+            return output;
+        }
     }
 }

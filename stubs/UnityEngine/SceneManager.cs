@@ -37,14 +37,10 @@ namespace UnityEngine.SceneManagement
             return new Scene(_active);
         }
 
+        // As the engine's, the load happens at the start of the next frame; till then the old scene stays active.
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
         {
-            if (mode == LoadSceneMode.Single)
-            {
-                Engine.DestroyRoots(false);
-                _active = sceneName;
-            }
-            sceneLoaded?.Invoke(new Scene(sceneName), mode);
+            Engine.AtNextFrame(() => Load(sceneName, mode));
         }
 
         // The load happens at the start of the next frame.
@@ -53,10 +49,20 @@ namespace UnityEngine.SceneManagement
             var op = new AsyncOperation();
             Engine.AtNextFrame(() =>
             {
-                LoadScene(sceneName, mode);
+                Load(sceneName, mode);
                 op.isDone = true;
             });
             return op;
+        }
+
+        private static void Load(string sceneName, LoadSceneMode mode)
+        {
+            if (mode == LoadSceneMode.Single)
+            {
+                Engine.DestroyRoots(false);
+                _active = sceneName;
+            }
+            sceneLoaded?.Invoke(new Scene(sceneName), mode);
         }
 
         internal static void SetActive(string name)

@@ -17,6 +17,12 @@ namespace Game.Tests
     {
         public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 
+        /// <summary>
+        /// The map screen's level, and what its scene holds as the host makes it.
+        /// </summary>
+        public const string BattleLevel = "capture_bay";
+        public static readonly string[] BattlePrefabs = { "MultiplayerBehaviour", "CapturePointsController", "RewardTracker", "UIPanelsBehaviour", "UIObserver", "AllyTeam/UITeamPanel", "EnemyTeam/UITeamPanel", "CtpGameMode", "PW_SpawnSystem" };
+
         static GameRun()
         {
             Initializer.OnInitComplete += () =>
@@ -41,6 +47,13 @@ namespace Game.Tests
             GooglePlayGames.PlayGamesPlatform.Restart();
             Servers.ChatServer.Start(Resources.Load<PlanetCommanderConfig>(nameof(PlanetCommanderConfig)).ChatServerPort);
             prepare?.Invoke();
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
+            {
+                foreach (var prefab in scene.name == BattleLevel ? BattlePrefabs : new string[0])
+                {
+                    Object.Instantiate(Resources.Load(prefab));
+                }
+            };
             EngineLoop.SetActiveScene("hangar");
             Initializer.InitOnLevelLoad();
             var loadingScreen = ((GameObject)Object.Instantiate(Resources.Load("LoadingScreen"))).GetComponent<LoadingScreen>();

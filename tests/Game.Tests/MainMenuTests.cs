@@ -182,7 +182,7 @@ namespace Game.Tests
                 Tap(main, "_battleButton");
 
                 var map = Assert.IsType<MapScreen>(GameRun.Top);
-                Assert.True(GameRun.Field<Toggle>(map, "SelectedPlaymode").isOn);
+                Assert.True(GameRun.Field<PlaymodeItem>(map, "SelectedPlaymode").GetComponent<Toggle>().isOn);
                 Assert.Same(main, GameRun.Gui.TopOverlay);
                 Assert.False(GameRun.Field<Button>(main, "_battleButton").interactable);
 

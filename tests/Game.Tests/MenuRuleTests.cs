@@ -229,6 +229,8 @@ namespace Game.Tests
 
                 button.onClick.Invoke();
                 Assert.False(button.interactable);
+                Assert.Empty(loaded);
+                GameRun.Steps(1);
                 SceneManager.sceneLoaded -= onLoaded;
                 Assert.Equal(new[] { "stage1 Additive" }, loaded);
             }

@@ -75,6 +75,10 @@ namespace DraviBex.SharedLogic
         public string FirstChangeNamePriceId;
         public string ChangeNamePriceId;
         /// <summary>
+        /// The key in PriceDefDict of a respawn bought in battle.
+        /// </summary>
+        public string PaidRespawnPriceId;
+        /// <summary>
         /// What a new profile starts with.
         /// </summary>
         public Dictionary<MoneyType, int> StartMoney = new Dictionary<MoneyType, int>();

@@ -35,6 +35,22 @@ namespace DraviBex.SharedLogic.Modules
         public float LevelUpProgress => (float)Exp / NextLevelExp;
 
         /// <summary>
+        /// The progress toward the next level once the prize experience is added, at most 1.
+        /// </summary>
+        public float LevelUpProgressWithPrize(int exp)
+        {
+            return Math.Min(1f, (float)(Exp + exp) / NextLevelExp);
+        }
+
+        /// <summary>
+        /// Whether the level is the last one listed, or beyond it.
+        /// </summary>
+        public bool IsMaxLevel(int level)
+        {
+            return level >= ContainerHolder.Container.Resolve<Definitions>().LevelExperience.Count;
+        }
+
+        /// <summary>
         /// The levels above the first that were reached and whose reward is not claimed yet.
         /// </summary>
         public List<int> GetLevelsToClaim

@@ -8,6 +8,7 @@ namespace DraviBex.SharedLogic.Modules
         /// <summary>
         /// On a module: fits every boat type; in a query: no boat type asked for.
         /// </summary>
-        None
+        None,
+        Sub
     }
 }

@@ -286,6 +286,24 @@ namespace DraviBex.SharedLogic.Modules
             OnSaleSubmarine.Invoke();
         }
 
+        public PriceDef GetPaidRespawnPriceDef()
+        {
+            return Definitions.PriceDefDict[Definitions.PaidRespawnPriceId];
+        }
+
+        public bool GetCanAffordPaidRespawn()
+        {
+            return ContainerHolder.Container.Resolve<MoneyModule>().EnoughMoney(GetPaidRespawnPriceDef());
+        }
+
+        /// <summary>
+        /// Pays a respawn in battle; false, with nothing paid, when the money is short.
+        /// </summary>
+        public bool BuyPaidRespawn()
+        {
+            return ContainerHolder.Container.Resolve<MoneyModule>().Spend(GetPaidRespawnPriceDef());
+        }
+
         /// <summary>
         /// Keeps the fatigue of the slot's submarine between 0 and the top fatigue level defined
         /// for it.

@@ -1,0 +1,6 @@
+namespace DraviBex.SharedLogicClient
+{
+    public interface IServerModule
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Submarines
+{
+    /// <summary>
+    /// The observer overlay's panel about the last death.
+    /// </summary>
+    public class UIDeathInfoDisplay : MonoBehaviour
+    {
+    }
+}
