@@ -5,6 +5,17 @@ using UnityEngine.Events;
 
 public partial class HealthBarEventHandler : MonoBehaviour
 {
+    public UnityEvent OnDeath = new UnityEvent();
+    public UnityEvent OnHealthIncrease = new UnityEvent();
+    public UnityEvent OnHealthDecrease = new UnityEvent();
+    public UnityEvent OnHalthChange = new UnityEvent();
+    public UnityEvent OnHealthRestored = new UnityEvent();
+    private HealthBar healthBar;
+    private float lastHealth;
+    private float curHealth;
+    private bool isDead;
+    private int hitsCount;
+
     void Start()
     {
         healthBar = GetComponent<HealthBar>();

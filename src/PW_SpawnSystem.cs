@@ -87,17 +87,21 @@ public class PW_SpawnSystem : MonoBehaviour
             Debug.LogWarning("No submarine " + submarineId + " for " + member.NickName);
             return;
         }
-        var ship = new GameObject(string.IsNullOrEmpty(member.NickName) ? "Ship " + member.ID : member.NickName);
-        var view = ship.AddComponent<PhotonView>();
+        // The ship prefab holds the ship's parts: its view, hull, player and health bar.
+        var shipBase = Instantiate(Resources.Load<ShipBase>("ShipBase"));
+        var ship = shipBase.gameObject;
+        ship.name = string.IsNullOrEmpty(member.NickName) ? "Ship " + member.ID : member.NickName;
+        var view = ship.GetComponent<PhotonView>();
         view.ownerId = member.ID;
         view.viewID = member.ID * 1000 + 1;
         view.isMine = member.IsLocal || isBot;
-        var shipBase = ship.AddComponent<ShipBase>();
         shipBase.ShipID = def.Id;
         shipBase.ScreenName = def.Name;
         shipBase.ShipDef = definitions.GetShipDef(def.Id);
-        ship.AddComponent<Fireable>().Health = Mathf.RoundToInt(def.Health);
-        var player = ship.AddComponent<PlayerController>();
+        var health = Mathf.RoundToInt(def.Health);
+        ship.GetComponent<Fireable>().Health = health;
+        ship.GetComponent<HealthBar>().SetDefaultHealth(health);
+        var player = ship.GetComponent<PlayerController>();
         player.Ship = shipBase;
         player.LivesCount = _lives;
         shipBase.playerController = player;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Content.Source.Bots;
 using Submarines;
 
 /// <summary>
@@ -22,13 +23,24 @@ public class PlayerController : Photon.MonoBehaviour
 
     public ShipBase Ship;
     public PlayerMovement Movement;
-    public IBotBehaviour CurrentBotBehaviour;
+    /// <summary>
+    /// Every ship has one; it drives a bot, and the local ship in the tutorial.
+    /// </summary>
+    public BotBehaviour CurrentBotBehaviour;
     public int LivesCount;
     public bool _aimMode;
     public bool isHighlighted;
     public bool IsInvulnerable;
     public float AimingSpeedScale = 1f;
     public bool DisconnectedPlayer;
+    /// <summary>
+    /// Whether the enemy sees the ship; nothing hides one unless a test does.
+    /// </summary>
+    public bool IsNoticed = true;
+    /// <summary>
+    /// The auxiliary weapon (hardpoint 1) may fire by itself once the target is locked.
+    /// </summary>
+    public bool AuxWeaponEnabled = true;
     [UnityEngine.SerializeField]
     private string _nickName;
     private int _team;
@@ -37,6 +49,10 @@ public class PlayerController : Photon.MonoBehaviour
     private bool _isBot;
     private int _spawnHealth;
     private bool _down;
+    private PlayerTargetableSearcher _targetableSearcher;
+    private AttackerController _attackerController;
+    private HardpointSystem _hardpointSystem;
+    private int _aimingHardpointId = -1;
 
     public PlayerStatusController PlayerStatusController { get; } = new PlayerStatusController();
 
@@ -52,6 +68,11 @@ public class PlayerController : Photon.MonoBehaviour
     private void Update()
     {
         PlayerStatusController.Update();
+        // A bot's behaviour drives it each frame; in the tutorial the local ship's steers it too.
+        if (CurrentBotBehaviour != null && Ship != null && !IsDead() && (IsBot() || (IsGlobalPlayer() && TutorialManager.NeedTutorial)))
+        {
+            CurrentBotBehaviour.PerformMovement();
+        }
         if (IsGlobalPlayer() && !_down && Ship != null && Ship.Fireable.Health <= 0)
         {
             _down = true;
@@ -214,6 +235,93 @@ public class PlayerController : Photon.MonoBehaviour
     public float GetHealthProcent()
     {
         return (float)Ship.Fireable.Health / Ship.ShipDef.Health;
+    }
+
+    public int GetHealth()
+    {
+        return Ship.Fireable.Health;
+    }
+
+    /// <summary>
+    /// A hit on the ship: its damage, then the status it carries (none for a null id) at the
+    /// hit's chance, as the status rules let it through.
+    /// </summary>
+    public void TakeHit(DamageBase damage, string statusId = null, float statusDuration = 0f, float statusChance = 0f, float statusValue = 0f)
+    {
+        Ship.Fireable.DamageLocally(damage);
+        AttackerController.AddAttacker(damage.SourcePlayerController);
+        if (!string.IsNullOrEmpty(statusId))
+        {
+            PlayerStatusController.TryApplyStatus(statusId, statusDuration, statusChance, statusValue, damage.SourcePlayerController);
+        }
+    }
+
+    public PlayerTargetableSearcher TargetableSearcher
+    {
+        get { return _targetableSearcher ?? (_targetableSearcher = new PlayerTargetableSearcher(this)); }
+    }
+
+    /// <summary>
+    /// Who has hit this ship.
+    /// </summary>
+    public AttackerController AttackerController
+    {
+        get { return _attackerController ?? (_attackerController = new AttackerController()); }
+    }
+
+    public bool IsAttacked
+    {
+        get { return AttackerController.HasAttackers; }
+    }
+
+    public HardpointSystem HardpointSystem
+    {
+        get { return _hardpointSystem ?? (_hardpointSystem = new HardpointSystem(Ship)); }
+    }
+
+    /// <summary>
+    /// Whether this ship sees the other: a living ship that is noticed.
+    /// </summary>
+    public bool CheckPlayerVisibility(PlayerController other)
+    {
+        return other != null && other.Ship != null && !other.IsDead() && other.IsNoticed;
+    }
+
+    /// <summary>
+    /// Takes aim with the subsystem of that hardpoint.
+    /// </summary>
+    public void BeginAiming(int hardpointId)
+    {
+        _aimingHardpointId = hardpointId;
+    }
+
+    /// <summary>
+    /// Ends the aim; with fire, the hardpoint aimed with fires once.
+    /// </summary>
+    public void StopAiming(bool fire)
+    {
+        if (fire && _aimingHardpointId >= 0)
+        {
+            HardpointSystem.GetHardpointById(_aimingHardpointId).Fire();
+        }
+        _aimingHardpointId = -1;
+    }
+
+    /// <summary>
+    /// The local ship's targeting HUD for its main weapon: the guided one for a long-range weapon;
+    /// null for other ships.
+    /// </summary>
+    public UIPlayerTargetingHud GetTargetingHud()
+    {
+        var hud = GetHud();
+        if (hud == null)
+        {
+            return null;
+        }
+        var weapon = Ship != null ? Ship.MainWeapon : null;
+        return weapon != null && weapon.Turret != null && weapon.Turret.SubsystemType == SubSystemType.LONGRANGEWEAPON
+            ? hud.GetGuidedWeaponTargetingHud()
+            : hud.GetDefaultTargetingHud();
     }
 
     public UIPlayerShipHud GetHud()

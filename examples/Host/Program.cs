@@ -20,7 +20,7 @@ public static class Program
     {
         { "hangar", new[] { "LoadingScreen", "TutorialStarter", "SubmarineNotificationGui", "UiPlayerPanel", "UIMainMenuButtonsAttention", "UiBoatInfoPanel", "UiConsumablesPanel", "UIEnergy", "UiChestPanel", "GooglePlayLoginIntegration" } },
         // The map screen's level: the match's settings first, the two team panels from their folders.
-        { "capture_bay", new[] { "MultiplayerBehaviour", "CapturePointsController", "RewardTracker", "UIPanelsBehaviour", "UIObserver", "AllyTeam/UITeamPanel", "EnemyTeam/UITeamPanel", "CtpGameMode", "PW_SpawnSystem" } }
+        { "capture_bay", new[] { "MultiplayerBehaviour", "CapturePointsController", "RewardTracker", "UIPanelsBehaviour", "UIObserver", "AllyTeam/UITeamPanel", "EnemyTeam/UITeamPanel", "GridBase", "PathfindMaster", "CtpGameMode", "PW_SpawnSystem", "CameraControl" } }
     };
 
     private const int FramesPerStep = 60;

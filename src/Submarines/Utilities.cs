@@ -37,6 +37,20 @@ namespace Submarines
             return multiplayer != null ? multiplayer.GameMode : S.RoundType.PVP;
         }
 
+        /// <summary>
+        /// The battle's camera; null where there is none.
+        /// </summary>
+        public static UnityEngine.Camera GetCamera()
+        {
+            var control = CameraControl.Instance;
+            return control != null ? control.Camera : null;
+        }
+
+        public static CameraControl GetCameraControl()
+        {
+            return CameraControl.Instance;
+        }
+
         public static int GetPlayerLevel()
         {
             return ContainerHolder.Container.Resolve<ExperienceModule>().Level;

@@ -21,9 +21,25 @@ namespace DarkTonic.MasterAudio
             _played.Add(soundGroupName);
         }
 
+        private static readonly List<string> _stopped = new List<string>();
+
+        /// <summary>
+        /// The sound groups asked to stop, in order.
+        /// </summary>
+        public static IReadOnlyList<string> Stopped
+        {
+            get { return _stopped; }
+        }
+
+        public static void StopAllOfSound(string soundGroupName)
+        {
+            _stopped.Add(soundGroupName);
+        }
+
         internal static void Reset()
         {
             _played.Clear();
+            _stopped.Clear();
         }
     }
 }

@@ -22,6 +22,14 @@ public class PhotonStream
     {
         return _values.Dequeue();
     }
+
+    /// <summary>
+    /// The values written and not yet read, in order.
+    /// </summary>
+    public object[] ToArray()
+    {
+        return _values.ToArray();
+    }
 }
 
 public struct PhotonMessageInfo

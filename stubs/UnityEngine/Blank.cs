@@ -99,7 +99,14 @@ namespace UnityEngine
                 }
                 GameObject go = Child(type.Name, null);
                 Component root = go.AddComponent(type);
+                // The root's "components" are on its object before any field is filled, so that the fields of that
+                // object's components can point at each other.
+                List<Component> beside = json?["components"] is JArray names ? Add(go, names) : new List<Component>();
                 Fill(root, go, building, root);
+                foreach (Component c in beside)
+                {
+                    Fill(c, go, Building(root, c.GetType()), root);
+                }
                 if (json != null)
                 {
                     Complete(root, json, root, go);
@@ -174,12 +181,21 @@ namespace UnityEngine
         }
 
         // A blank of the type on a child object named after the field; a field of a type being built holds the root
-        // where the root is of that type (an item pointing back at its panel), else null.
+        // where the root is of that type (an item pointing back at its panel), else null. On the root's object, a field
+        // of a type that the object holds points at that component (a ship's parts at each other).
         private static Object Make(Type t, string name, GameObject owner, HashSet<Type> building, Component root)
         {
             if (t == typeof(GameObject))
             {
                 return Child(name, owner);
+            }
+            if (root != null && owner == root.gameObject && typeof(Component).IsAssignableFrom(t) && !typeof(Transform).IsAssignableFrom(t))
+            {
+                Component held = owner.GetComponent(t);
+                if (held != null)
+                {
+                    return held;
+                }
             }
             Type r = Resolve(t);
             if (r != null && building.Contains(r))
@@ -288,6 +304,16 @@ namespace UnityEngine
         // blank; a type the object already has is not added twice.
         private static void AddComponents(GameObject go, JArray names, Component root)
         {
+            foreach (Component added in Add(go, names))
+            {
+                Fill(added, go, Building(root, added.GetType()), root);
+            }
+        }
+
+        // The components named that the object does not have yet, added unfilled.
+        private static List<Component> Add(GameObject go, JArray names)
+        {
+            var added = new List<Component>();
             foreach (JToken name in names)
             {
                 Type t = ComponentNamed((string)name);
@@ -300,12 +326,13 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                Component added = go.AddComponent(t);
-                if (added != null)
+                Component c = go.AddComponent(t);
+                if (c != null)
                 {
-                    Fill(added, go, Building(root, t), root);
+                    added.Add(c);
                 }
             }
+            return added;
         }
 
         // The button calls the method of that name of the nearest component above it that has one, else of the root
@@ -345,6 +372,7 @@ namespace UnityEngine
                 {
                     Debug.LogWarning("No prefab " + path + " of type " + type.Name + " for " + name);
                 }
+                Discard(current, owner);
                 return prefab;
             }
             if (sub["$type"] is JValue typeName)
@@ -371,7 +399,7 @@ namespace UnityEngine
             return value;
         }
 
-        // Drops the blank that a field held before "$type" chose another type for it.
+        // Drops the blank that a field held before "$type" chose another type for it, or a prefab took its place.
         private static void Discard(object blank, GameObject owner)
         {
             GameObject go = blank as GameObject ?? (blank as Component)?.gameObject;
@@ -489,6 +517,23 @@ namespace UnityEngine
                     fields[i].SetValue(value, parts[i].ToObject(fields[i].FieldType));
                 }
                 return value;
+            }
+            if (typeof(IDictionary).IsAssignableFrom(t) && t.IsGenericType && v.Type != JTokenType.Null)
+            {
+                // A dictionary: { "<key>": value } where keys read from their text, else [[key, value], ...]; a value is
+                // completed as a field's is ("$type" for an object-typed one).
+                Type[] types = t.GetGenericArguments();
+                var dictionary = (IDictionary)Activator.CreateInstance(t);
+                IEnumerable<(JToken, JToken)> entries = v is JObject map
+                    ? map.Properties().Select(e => ((JToken)new JValue(e.Name), e.Value))
+                    : v.Select(e => (e[0], e[1]));
+                foreach ((JToken key, JToken item) in entries)
+                {
+                    dictionary[Convert(key, types[0], name, owner, root)] = item is JObject sub
+                        ? Completed(types[1], null, sub, name, owner, root)
+                        : Convert(item, types[1], name, owner, root);
+                }
+                return dictionary;
             }
             return v.ToObject(t);
         }

@@ -14,5 +14,12 @@ namespace UnityEngine
             float w = h * Screen.width / Screen.height;
             return new Vector3((0.5f + p.x / w) * Screen.width, (0.5f + p.y / h) * Screen.height, p.z);
         }
+
+        // The screen point in parts of the screen, 0 to 1 across it.
+        public Vector3 WorldToViewportPoint(Vector3 position)
+        {
+            Vector3 s = WorldToScreenPoint(position);
+            return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
+        }
     }
 }

@@ -37,6 +37,11 @@ namespace UnityEngine
             LogError(message);
         }
 
+        // Lines are drawn in the editor only.
+        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f)
+        {
+        }
+
         public static void LogException(Exception exception)
         {
             Console.WriteLine("Exception: " + exception);

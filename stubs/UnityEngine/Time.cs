@@ -12,6 +12,19 @@ namespace UnityEngine
         public static float deltaTime { get; private set; } = Step;
         public static float unscaledDeltaTime { get; private set; } = Step;
 
+        internal const double FixedStep = 0.02;
+
+        public static float fixedDeltaTime
+        {
+            get { return (float)FixedStep; }
+        }
+
+        // The time of the last fixed step, at or before the frame's time.
+        public static float fixedTime
+        {
+            get { return (float)(System.Math.Floor(_time / FixedStep + 1e-4) * FixedStep); }
+        }
+
         public static float time
         {
             get { return (float)_time; }

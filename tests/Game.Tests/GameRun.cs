@@ -21,7 +21,7 @@ namespace Game.Tests
         /// The map screen's level, and what its scene holds as the host makes it.
         /// </summary>
         public const string BattleLevel = "capture_bay";
-        public static readonly string[] BattlePrefabs = { "MultiplayerBehaviour", "CapturePointsController", "RewardTracker", "UIPanelsBehaviour", "UIObserver", "AllyTeam/UITeamPanel", "EnemyTeam/UITeamPanel", "CtpGameMode", "PW_SpawnSystem" };
+        public static readonly string[] BattlePrefabs = { "MultiplayerBehaviour", "CapturePointsController", "RewardTracker", "UIPanelsBehaviour", "UIObserver", "AllyTeam/UITeamPanel", "EnemyTeam/UITeamPanel", "GridBase", "PathfindMaster", "CtpGameMode", "PW_SpawnSystem", "CameraControl" };
 
         static GameRun()
         {

@@ -18,7 +18,7 @@ namespace Content.Source.Bots
         [SerializeField] private readonly float _becamePusherChance = 0.3f;
         [SerializeField] private int _maxPusherCount = 1;
         private bool pusherAppeared = false;
-
+        private System.Collections.Generic.List<CapturePoint> _capturePoints;
         public override BotMovementType GetMovementType(PlayerController playerController)
         {
             // The type the bot had on its first call is stored once and is used as its default

@@ -1,0 +1,8 @@
+namespace Submarines
+{
+    public enum GameModeType
+    {
+        NoBattle,
+        Battle
+    }
+}
