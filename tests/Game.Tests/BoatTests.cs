@@ -25,11 +25,6 @@ namespace Game.Tests
 
         private static int Soft => ContainerHolder.Container.Resolve<MoneyModule>().GetAmount(MoneyType.Soft);
 
-        private static string Text(Component root, string name)
-        {
-            return root.GetComponentsInChildren<TextMeshProUGUI>(true).First(t => t.name == name).text;
-        }
-
         private static UiSelectBoatMenuController OpenSlots()
         {
             Assert.True(GameRun.Tap(Boats, "_allBoatsBtn"));
@@ -67,22 +62,22 @@ namespace Game.Tests
             {
                 run.StartToMainMenu();
                 var panel = Object.FindObjectOfType<UiBoatInfoPanel>();
-                Assert.Equal("Gato", Text(panel, "_boatName"));
-                Assert.Equal("1", Text(panel, "_boatLevel"));
-                Assert.Equal("<sprite index=3>Attack", Text(panel, "_boatTypeText"));
+                Assert.Equal("Gato", GameRun.Text(panel, "_boatName"));
+                Assert.Equal("1", GameRun.Text(panel, "_boatLevel"));
+                Assert.Equal("<sprite index=3>Attack", GameRun.Text(panel, "_boatTypeText"));
                 Assert.False(GameRun.At(panel, "_leftButton").activeSelf);
                 Assert.False(GameRun.At(panel, "_rightButton").activeSelf);
 
                 var menu = OpenSlots();
                 var slots = Slots(menu);
-                Assert.Equal("Gato", Text(slots[0], "_boatTitleText"));
-                Assert.Equal("1", Text(slots[0], "_LvlText"));
-                Assert.Equal("+0%", Text(slots[0], "_fatigueText"));
+                Assert.Equal("Gato", GameRun.Text(slots[0], "_boatTitleText"));
+                Assert.Equal("1", GameRun.Text(slots[0], "_LvlText"));
+                Assert.Equal("+0%", GameRun.Text(slots[0], "_fatigueText"));
                 Assert.False(GameRun.At(menu, "_saleButton").activeSelf);
                 Assert.Equal(UiSlotItem.State.BuySlot, slots[1].CurrentState);
                 var placeholders = GameRun.Field<List<UiSlotEmpty>>(menu, "_slotsEmpty").Where(s => s.gameObject.activeSelf).ToList();
                 Assert.Equal(6, placeholders.Count);
-                Assert.Equal("5", Text(placeholders[1], "_lvlLockText"));
+                Assert.Equal("5", GameRun.Text(placeholders[1], "_lvlLockText"));
                 Assert.True(GameRun.At(menu, "_newBoatsAttention").activeSelf);
 
                 Assert.True(GameRun.Tap(menu, "_slots.1"));
@@ -128,8 +123,8 @@ namespace Game.Tests
 
                 Assert.True(GameRun.Tap(tree, "west_t2"));
                 var buy = Assert.IsType<UiBuySubmarineMenuController>(GameRun.Top);
-                Assert.Equal("<sprite index=5>Heavy", Text(buy, "_boatTypeText"));
-                Assert.Equal("Takes 25% less damage for 10 seconds.", Text(buy, "_ultDesc"));
+                Assert.Equal("<sprite index=5>Heavy", GameRun.Text(buy, "_boatTypeText"));
+                Assert.Equal("Takes 25% less damage for 10 seconds.", GameRun.Text(buy, "_ultDesc"));
                 Assert.Equal("west_t2", Object.FindObjectOfType<SubmarineCustomizationBehaviour>().GetComponentsInChildren<ShipBase>().Single().name);
 
                 Assert.True(GameRun.Tap(buy, "_buyButton"));
@@ -154,8 +149,8 @@ namespace Game.Tests
 
                 Assert.True(GameRun.Tap(tree, "west_t3"));
                 var buy = GameRun.Top;
-                Assert.Equal("Balao", Text(buy, "_requirementsText"));
-                Assert.Equal("3", Text(buy, "_requirementsLvlInfo"));
+                Assert.Equal("Balao", GameRun.Text(buy, "_requirementsText"));
+                Assert.Equal("3", GameRun.Text(buy, "_requirementsLvlInfo"));
                 Assert.True(GameRun.Tap(buy, "_buyButton"));
 
                 Assert.Same(buy, GameRun.Top);
@@ -171,19 +166,9 @@ namespace Game.Tests
             {
                 var tree = OpenTreeForNewSlot(run);
                 Assert.True(GameRun.Tap(tree, "west_prem"));
-                var output = Console.Out;
-                var log = new StringWriter();
-                Console.SetOut(log);
-                try
-                {
-                    Assert.True(GameRun.Tap(GameRun.Top, "_buyButton"));
-                }
-                finally
-                {
-                    Console.SetOut(output);
-                }
+                var log = GameRun.Logged(() => Assert.True(GameRun.Tap(GameRun.Top, "_buyButton")));
 
-                Assert.Contains("Purchase failed: sub_prem", log.ToString());
+                Assert.Contains("Purchase failed: sub_prem", log);
                 Assert.Equal(2, Submarines.SlotsCount);
                 Assert.True(Submarines.SlotIsEmpty(1));
             }

@@ -77,22 +77,6 @@ namespace Game.Tests
             return frames;
         }
 
-        private static string Logged(Action action)
-        {
-            var output = Console.Out;
-            var log = new StringWriter();
-            Console.SetOut(log);
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Console.SetOut(output);
-            }
-            return log.ToString();
-        }
-
         private static BotBehaviourHolder Holder => Resources.Load<BotBehaviourHolder>(nameof(BotBehaviourHolder));
 
         [Fact]
@@ -256,7 +240,7 @@ namespace Game.Tests
                 GameRun.Steps(2);
                 Player("Bot 3").transform.position = new Vector3(-95, 0, -355);
                 bot.ResetPath();
-                var log = Logged(() => StepUntil(() => GameRun.Field<object>(bot, "_aiPositionUpdateTimer") is float t && t < 1, 1));
+                var log = GameRun.Logged(() => StepUntil(() => GameRun.Field<object>(bot, "_aiPositionUpdateTimer") is float t && t < 1, 1));
                 Assert.Contains("wtf222??", log);
                 GameRun.Steps(2);
                 Assert.Empty(Path(bot));

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using DraviBex.UI;
 using Submarines;
 using UnityEngine;
@@ -184,6 +185,38 @@ namespace Game.Tests
             var daily = Object.FindObjectOfType<DraviBex.SharedLogic.Modules.UiDailyRewards>();
             Tap(daily, "_takeButton");
             Tap(daily, "_onClose");
+        }
+
+        /// <summary>
+        /// The text of the named text object under the root, shown or not.
+        /// </summary>
+        public static string Text(Component root, string name)
+        {
+            return root.GetComponentsInChildren<TMPro.TextMeshProUGUI>(true).First(t => t.name == name).text;
+        }
+
+        public static int Money(S.MoneyType type)
+        {
+            return UnityDI.ContainerHolder.Container.Resolve<DraviBex.SharedLogic.Modules.MoneyModule>().GetAmount(type);
+        }
+
+        /// <summary>
+        /// What the game prints while the action runs.
+        /// </summary>
+        public static string Logged(Action action)
+        {
+            var output = Console.Out;
+            var log = new StringWriter();
+            Console.SetOut(log);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetOut(output);
+            }
+            return log.ToString();
         }
 
         public static void Set(object target, string name, object value)

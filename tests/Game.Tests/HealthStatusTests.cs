@@ -62,22 +62,6 @@ namespace Game.Tests
             target.TakeHit(new DamageBase(damage, by), status, duration, chance, value);
         }
 
-        private static string Logged(Action action)
-        {
-            var output = Console.Out;
-            var log = new StringWriter();
-            Console.SetOut(log);
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Console.SetOut(output);
-            }
-            return log.ToString();
-        }
-
         private static void Seconds(float seconds)
         {
             GameRun.Steps(Mathf.RoundToInt(seconds * 30));
@@ -140,7 +124,7 @@ namespace Game.Tests
                 Assert.Single(MasterAudio.Played, "enemy_spotted");
 
                 // A status without an icon on the bar.
-                Assert.Contains("No icon with name Panel/StatusIcons/Random", Logged(() => Bar(ally).SetPlayerStatusActive(StatusType.Random, true)));
+                Assert.Contains("No icon with name Panel/StatusIcons/Random", GameRun.Logged(() => Bar(ally).SetPlayerStatusActive(StatusType.Random, true)));
             }
         }
 

@@ -25,22 +25,6 @@ namespace Game.Tests
             Localize.MainTranslation = null;
         }
 
-        private static string Logged(Action action)
-        {
-            var output = Console.Out;
-            var log = new StringWriter();
-            Console.SetOut(log);
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Console.SetOut(output);
-            }
-            return log.ToString();
-        }
-
         private static void StepTo(float seconds)
         {
             while (Time.time < seconds)
@@ -95,7 +79,7 @@ namespace Game.Tests
                 Assert.Equal("French", LocalizationManager.CurrentLanguage);
 
                 var alone = new GameObject("Alone").AddComponent<SimpleButton>();
-                var log = Logged(() => alone.OnMouseUp());
+                var log = GameRun.Logged(() => alone.OnMouseUp());
                 Assert.DoesNotContain("Error", log);
                 Assert.DoesNotContain("Exception", log);
                 Assert.Equal("French", LocalizationManager.CurrentLanguage);
@@ -129,7 +113,7 @@ namespace Game.Tests
             using (new GameRun())
             {
                 new GameObject("Example").AddComponent<Example_LocalizedString>();
-                var log = Logged(() => GameRun.Steps(1));
+                var log = GameRun.Logged(() => GameRun.Steps(1));
                 Assert.Equal("Play" + Environment.NewLine + "Quit" + Environment.NewLine, log);
                 Assert.Equal("Quit", (string)(LocalizedString)"Term2");
             }
@@ -433,7 +417,7 @@ namespace Game.Tests
             using (new GameRun())
             {
                 var scene = new ListScene();
-                var log = Logged(() => scene.Carousel.SetElementsCount(5));
+                var log = GameRun.Logged(() => scene.Carousel.SetElementsCount(5));
                 Assert.Contains("Carousel is not initialized, call Init() first.", log);
                 Assert.False(scene.Carousel.Initialized);
                 Assert.Equal(0, scene.Content.childCount);

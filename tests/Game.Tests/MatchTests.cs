@@ -57,22 +57,6 @@ namespace Game.Tests
             return at.GetComponent<TextMeshProUGUI>()?.text ?? at.GetComponent<Text>().text;
         }
 
-        private static string Logged(Action action)
-        {
-            var output = Console.Out;
-            var log = new StringWriter();
-            Console.SetOut(log);
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Console.SetOut(output);
-            }
-            return log.ToString();
-        }
-
         private static void StepUntil(Func<bool> done, int frames = 3000)
         {
             for (var i = 0; i < frames && !done(); i++)
@@ -102,7 +86,7 @@ namespace Game.Tests
                 Assert.Equal(60, BattleServer.MatchTime);
                 Assert.Equal(new[] { 1 }, BattleServer.PointsPerKill);
 
-                Assert.Contains("Loaded players: 1 / 1", Logged(() => GameRun.Steps(1)));
+                Assert.Contains("Loaded players: 1 / 1", GameRun.Logged(() => GameRun.Steps(1)));
                 Assert.Same(box, GameRun.Gui.TopDialog);
 
                 GameRun.Steps(1);

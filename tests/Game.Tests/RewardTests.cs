@@ -19,13 +19,6 @@ namespace Game.Tests
 {
     public class RewardTests
     {
-        private static int Money(MoneyType type) => ContainerHolder.Container.Resolve<MoneyModule>().GetAmount(type);
-
-        private static string Text(Component root, string name)
-        {
-            return root.GetComponentsInChildren<TextMeshProUGUI>(true).First(t => t.name == name).text;
-        }
-
         private static UiSubmarineDailyReward Daily => Object.FindObjectOfType<UiSubmarineDailyReward>();
 
         private static UiRouletteScreen OpenChestShop(GameRun run)
@@ -43,14 +36,14 @@ namespace Game.Tests
             {
                 run.StartToMainMenu();
                 var daily = Daily;
-                var days = daily.GetComponentsInChildren<UiSubmarineDailyItem>().Select(d => Text(d, "_txtDay")).Where(t => t != "");
+                var days = daily.GetComponentsInChildren<UiSubmarineDailyItem>().Select(d => GameRun.Text(d, "_txtDay")).Where(t => t != "");
                 Assert.Equal(Enumerable.Range(1, 7).Select(d => d.ToString()), days);
 
                 Assert.True(GameRun.Tap(daily, "_takeButton"));
-                Assert.Equal(1100, Money(MoneyType.Soft));
+                Assert.Equal(1100, GameRun.Money(MoneyType.Soft));
                 Assert.True(GameRun.At(daily, "_onClose").activeInHierarchy);
                 Assert.True(GameRun.Tap(daily, "_takeButton") || true);
-                Assert.Equal(1100, Money(MoneyType.Soft));
+                Assert.Equal(1100, GameRun.Money(MoneyType.Soft));
 
                 Assert.True(GameRun.Tap(daily, "_onClose"));
                 Assert.Null(Object.FindObjectOfType<UiSubmarineDailyReward>());
@@ -68,12 +61,12 @@ namespace Game.Tests
                 SharedLogicCommand.DailyRewardsConcreteModule.SetDay(3, 1);
                 SharedLogicCommand.DailyRewardsConcreteModule.SetClaimTime(1);
                 SharedLogicCommand.SubmarinePremiumShopModule.BuyPremiumItemForHard("premium_7");
-                var hard = Money(MoneyType.Hard);
+                var hard = GameRun.Money(MoneyType.Hard);
 
                 var rewards = SharedLogicCommand.DailyRewardsConcreteModule.ClaimAllRewards(false);
 
                 Assert.Equal(new[] { "daily_soft_250", "daily_hard_5", "daily_hard_10", "daily_hard_10" }, rewards.Select(r => r.Id));
-                Assert.Equal(hard + 5 + 10 + 10, Money(MoneyType.Hard));
+                Assert.Equal(hard + 5 + 10 + 10, GameRun.Money(MoneyType.Hard));
                 Assert.Equal(0, ContainerHolder.Container.Resolve<DailyRewardsConcreteModule>().Refresh());
             }
         }
@@ -84,13 +77,13 @@ namespace Game.Tests
             using (var run = new GameRun())
             {
                 var shop = OpenChestShop(run);
-                var soft = Money(MoneyType.Soft);
+                var soft = GameRun.Money(MoneyType.Soft);
                 var quests = ContainerHolder.Container.Resolve<QuestModule>();
 
                 Assert.True(GameRun.Tap(shop, "allBox.0._uiButton"));
 
-                Assert.Equal(110, Money(MoneyType.Keys));
-                Assert.True(Money(MoneyType.Soft) >= soft + 20);
+                Assert.Equal(110, GameRun.Money(MoneyType.Keys));
+                Assert.True(GameRun.Money(MoneyType.Soft) >= soft + 20);
                 Assert.Equal(1, quests.QuestStates().First(q => q.Id == "open_chests_regular").Progress);
                 var roulette = GameRun.Field<UiRouletteMechanic>(shop, "_roulette");
                 Assert.Equal(ButtonColor.Yellow, GameRun.Field<UIColorButtonPrice>(roulette, "_rerollButtonView").ColorButton);
@@ -102,7 +95,7 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
-                run.StartToMainMenu(beforeAccept: () => ContainerHolder.Container.Resolve<MoneyModule>().Add(MoneyType.Keys, 10 - Money(MoneyType.Keys)));
+                run.StartToMainMenu(beforeAccept: () => ContainerHolder.Container.Resolve<MoneyModule>().Add(MoneyType.Keys, 10 - GameRun.Money(MoneyType.Keys)));
                 GameRun.TakeDailyReward();
                 Assert.True(GameRun.Tap(Object.FindObjectOfType<PlanetCommander.UiChestPanel>(), "_buttonChest"));
                 var shop = GameRun.Top;
@@ -113,7 +106,7 @@ namespace Game.Tests
                 Assert.True(GameRun.Tap(GameRun.Top, "_buttonA"));
 
                 Assert.IsType<UiPremiumShopMenu>(GameRun.Top);
-                Assert.Equal(10, Money(MoneyType.Keys));
+                Assert.Equal(10, GameRun.Money(MoneyType.Keys));
             }
         }
 
@@ -135,7 +128,7 @@ namespace Game.Tests
                     GameStatistics.OnEvent -= record;
                 }
 
-                Assert.Equal(120, Money(MoneyType.Keys));
+                Assert.Equal(120, GameRun.Money(MoneyType.Keys));
                 Assert.Contains(events, e => e.Contains("VIDEO"));
                 GameRun.Steps(30);
                 var free = GameRun.Field<UIColorButton>(GameRun.Field<List<UiRouletteBoxItem>>(shop, "allBox")[0], "_freeButton");
@@ -162,7 +155,7 @@ namespace Game.Tests
                 Assert.Empty(ContainerHolder.Container.Resolve<ExperienceModule>().GetLevelsToClaim);
                 var roulette = GameRun.Field<UiRouletteMechanic>(levelUp, "_roulette");
                 Assert.True(GameRun.At(roulette, "_adsButton").activeInHierarchy);
-                var soft = Money(MoneyType.Soft);
+                var soft = GameRun.Money(MoneyType.Soft);
                 Assert.True(GameRun.Tap(roulette, "_adsButton"));
                 GameRun.Steps(60);
                 Assert.False(GameRun.At(roulette, "_adsButton").activeInHierarchy);
@@ -211,11 +204,11 @@ namespace Game.Tests
                 Assert.True(GameRun.Tap(shop, "_roulette._rerollPackButtonView"));
                 GameRun.Steps(60);
 
-                Assert.Equal(10, Money(MoneyType.Keys));
+                Assert.Equal(10, GameRun.Money(MoneyType.Keys));
                 var pack = Object.FindObjectOfType<UiRoulettePackResultScreen>();
                 Assert.NotNull(pack);
                 Assert.Equal(ButtonColor.Red, GameRun.Field<UIColorButton>(pack, "_uiButton").ColorButton);
-                Assert.False(GameRun.Tap(pack, "_uiButton") && Money(MoneyType.Keys) != 10);
+                Assert.False(GameRun.Tap(pack, "_uiButton") && GameRun.Money(MoneyType.Keys) != 10);
             }
         }
 
@@ -233,9 +226,9 @@ namespace Game.Tests
 
                 Assert.Null(SharedLogicCommand.RouletteModule.OpenBox("unknown", false));
                 Assert.Null(SharedLogicCommand.RouletteModule.OpenBox("piratebox_advanced", true));
-                ContainerHolder.Container.Resolve<MoneyModule>().Add(MoneyType.Keys, 20 - Money(MoneyType.Keys));
+                ContainerHolder.Container.Resolve<MoneyModule>().Add(MoneyType.Keys, 20 - GameRun.Money(MoneyType.Keys));
                 Assert.Null(SharedLogicCommand.RouletteModule.OpenBox("piratebox_advanced", false));
-                Assert.Equal(20, Money(MoneyType.Keys));
+                Assert.Equal(20, GameRun.Money(MoneyType.Keys));
 
                 var random = ContainerHolder.Container.Resolve<RandomModule>();
                 var first = random.Random();
@@ -258,11 +251,11 @@ namespace Game.Tests
                 GameRun.Steps(60);
                 Assert.True(GameRun.Tap(Object.FindObjectOfType<UiEventScreen>(), "_goButton"));
                 var tabs = Assert.IsAssignableFrom<QuestsTabsScreen>(GameRun.Top);
-                var soft = Money(MoneyType.Soft);
+                var soft = GameRun.Money(MoneyType.Soft);
 
                 Assert.True(GameRun.Tap(tabs, "_tabs._missionsScreen._rewardButton"));
                 Assert.True(ContainerHolder.Container.Resolve<SubmarineQuestEvents>().IsCliamReward);
-                Assert.True(Money(MoneyType.Soft) >= soft + 100);
+                Assert.True(GameRun.Money(MoneyType.Soft) >= soft + 100);
                 Assert.True(GameRun.Tap(tabs, "_tabs._missionsScreen._roulette._closeButton"));
                 Assert.Same(tabs, GameRun.Top);
 

@@ -11,22 +11,6 @@ namespace Game.Tests
 {
     public class SettingsThrottleLoggerTests
     {
-        private static string Logged(Action action)
-        {
-            var output = Console.Out;
-            var log = new StringWriter();
-            Console.SetOut(log);
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Console.SetOut(output);
-            }
-            return log.ToString();
-        }
-
         private static Touch Finger(int id, float x, float y, TouchPhase phase)
         {
             return new Touch { fingerId = id, position = new Vector2(x, y), phase = phase };
@@ -53,7 +37,7 @@ namespace Game.Tests
                 File.WriteAllBytes(Path.Combine(run.DataPath, GameSettings.SettingsFileName), new byte[] { 0xC1 });
                 GameSettingsState settings = null;
 
-                Assert.Contains("Error: ", Logged(() => settings = GameSettings.Settings));
+                Assert.Contains("Error: ", GameRun.Logged(() => settings = GameSettings.Settings));
                 Assert.Equal((true, true, 2), Values(settings));
 
                 Assert.True(settings.MusicEnabled.SetValue(false));
@@ -124,7 +108,7 @@ namespace Game.Tests
             using (new GameRun())
             {
                 var ads = new TypedLogger<object>("Ads");
-                var log = Logged(() =>
+                var log = GameRun.Logged(() =>
                 {
                     new TypedLogger<GameSettingsState>().LogWarning("low");
                     ads.LogFormat(LogType.Log, "{0} of {1}", 2, 5);

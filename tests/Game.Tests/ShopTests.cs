@@ -21,14 +21,7 @@ namespace Game.Tests
 {
     public class ShopTests
     {
-        private static int Money(MoneyType type) => ContainerHolder.Container.Resolve<MoneyModule>().GetAmount(type);
-
         private static SubmarinesModule Submarines => ContainerHolder.Container.Resolve<SubmarinesModule>();
-
-        private static string Text(Component root, string name)
-        {
-            return root.GetComponentsInChildren<TextMeshProUGUI>(true).First(t => t.name == name).text;
-        }
 
         private static UiPremiumShopMenu OpenShop(GameRun run)
         {
@@ -49,21 +42,16 @@ namespace Game.Tests
         /// </summary>
         private static string Logged(Action action, List<string> events)
         {
-            var output = Console.Out;
-            var log = new StringWriter();
             Action<string, Dictionary<string, string>> record = (name, args) => events.Add(name);
-            Console.SetOut(log);
             GameStatistics.OnEvent += record;
             try
             {
-                action();
+                return GameRun.Logged(action);
             }
             finally
             {
                 GameStatistics.OnEvent -= record;
-                Console.SetOut(output);
             }
-            return log.ToString();
         }
 
         [Fact]
@@ -76,17 +64,17 @@ namespace Game.Tests
 
                 var tabs = GameRun.Field<List<Button>>(shop, "_tabButtons");
                 Assert.Equal(new[] { "PremiumSub", "SoftMoney", "HardMoney", "Keys", "Materials", "Boats" }, tabs.Select(t => t.name));
-                Assert.Equal("Premium 7 days", Text(Cards(shop)[0], "_nameTM"));
+                Assert.Equal("Premium 7 days", GameRun.Text(Cards(shop)[0], "_nameTM"));
                 Assert.Equal(new Vector3(1.2f, 1.2f, 1), GameRun.Field<RectTransform>(main, "_premiumButton").localScale);
 
                 Assert.True(GameRun.Tap(shop, "_tabButtons.1"));
                 var soft = Cards(shop);
-                Assert.Equal(new[] { "-10%", "-30%", "-30%" }, soft.Select(c => Text(c, "_discountText")));
+                Assert.Equal(new[] { "-10%", "-30%", "-30%" }, soft.Select(c => GameRun.Text(c, "_discountText")));
                 Assert.Equal(new[] { false, true, false }, soft.Select(c => GameRun.Field<Image>(c, "_bestBuyImage").gameObject.activeSelf));
                 Assert.True(GameRun.Tap(shop, "_tabButtons.3"));
-                Assert.Equal("Get 10 keys", Text(Cards(shop)[0], "_descriptionTM"));
+                Assert.Equal("Get 10 keys", GameRun.Text(Cards(shop)[0], "_descriptionTM"));
                 Assert.True(GameRun.Tap(shop, "_tabButtons.4"));
-                Assert.Equal("15 blueprints", Text(Cards(shop)[0], "_descriptionTM"));
+                Assert.Equal("15 blueprints", GameRun.Text(Cards(shop)[0], "_descriptionTM"));
             }
         }
 
@@ -103,16 +91,16 @@ namespace Game.Tests
                 Assert.Equal(new[] { "ON_SHOP_ITEM_CLICK" }, events);
                 Assert.Equal("Buy 1000 silver for 300 gold?", GameRun.Field<TextMeshProUGUI>(GameRun.Top, "_descriptionTMP").text);
                 Assert.True(GameRun.Tap(GameRun.Top, "_buttonB"));
-                Assert.Equal(500, Money(MoneyType.Hard));
+                Assert.Equal(500, GameRun.Money(MoneyType.Hard));
 
                 Assert.True(GameRun.Tap(shop, "_cards.0._buyButton"));
                 Assert.True(GameRun.Tap(GameRun.Top, "_buttonA"));
-                Assert.Equal(200, Money(MoneyType.Hard));
-                Assert.Equal(2000, Money(MoneyType.Soft));
+                Assert.Equal(200, GameRun.Money(MoneyType.Hard));
+                Assert.Equal(2000, GameRun.Money(MoneyType.Soft));
 
                 Assert.True(GameRun.Tap(shop, "_cards.1._buyButton"));
                 Assert.Equal("Not enough money", Caption());
-                Assert.Equal(200, Money(MoneyType.Hard));
+                Assert.Equal(200, GameRun.Money(MoneyType.Hard));
             }
         }
 
@@ -128,14 +116,14 @@ namespace Game.Tests
 
                 Assert.True(GameRun.Tap(shop, "_cards.0._buyButton"));
                 Assert.True(GameRun.Tap(GameRun.Top, "_buttonA"));
-                Assert.Equal(400, Money(MoneyType.Hard));
+                Assert.Equal(400, GameRun.Money(MoneyType.Hard));
                 Assert.Equal("Premium is on", Caption());
                 Assert.True(GameRun.At(panel, "_premiumDetails").activeSelf);
                 Assert.True(GameRun.Tap(GameRun.Top, "_buttonA"));
 
                 Assert.True(GameRun.Tap(panel, "_premiumDetails"));
                 var details = Assert.IsType<UiPremiumDescriptionScreen>(GameRun.Top);
-                Assert.Equal(new[] { "X1.5", "X2", "X1.2", "6" }, new[] { "_expValue", "_moneyValue", "_ptsValue", "_daysValue" }.Select(n => Text(details, n)));
+                Assert.Equal(new[] { "X1.5", "X2", "X1.2", "6" }, new[] { "_expValue", "_moneyValue", "_ptsValue", "_daysValue" }.Select(n => GameRun.Text(details, n)));
                 GameRun.At(details, "_okButton").GetComponent<Button>().onClick.Invoke();
                 GameRun.Steps(3);
                 Assert.NotNull(GameRun.Gui.TopDialog);
@@ -145,7 +133,7 @@ namespace Game.Tests
                 Assert.True(GameRun.Tap(panel, "_premiumDetails"));
                 Assert.True(GameRun.Tap(GameRun.Top, "_buyButton"));
                 Assert.Same(shop, GameRun.Top);
-                Assert.Equal("Premium 7 days", Text(Cards(shop)[0], "_nameTM"));
+                Assert.Equal("Premium 7 days", GameRun.Text(Cards(shop)[0], "_nameTM"));
             }
         }
 
@@ -158,14 +146,14 @@ namespace Game.Tests
                 SharedLogicCommand.SubmarinesModule.BuyNextSlot();
                 Assert.True(GameRun.Tap(shop, "_tabButtons.5"));
                 var card = Cards(shop)[0];
-                Assert.Equal("1200", Text(card, "_healthText"));
-                Assert.Equal("12.35", Text(card, "_speedText"));
-                Assert.Equal("Tench", Text(card, "_nameTM"));
+                Assert.Equal("1200", GameRun.Text(card, "_healthText"));
+                Assert.Equal("12.35", GameRun.Text(card, "_speedText"));
+                Assert.Equal("Tench", GameRun.Text(card, "_nameTM"));
 
                 Assert.True(GameRun.Tap(card, "_buyButton"));
                 Assert.True(GameRun.Tap(GameRun.Top, "_buttonA"));
 
-                Assert.Equal(100, Money(MoneyType.Hard));
+                Assert.Equal(100, GameRun.Money(MoneyType.Hard));
                 Assert.Equal("west_t3", Submarines.GetSubmarine(1).ItemId);
                 Assert.Equal(1, Submarines.ActiveSubmarineIndex);
             }
@@ -188,7 +176,7 @@ namespace Game.Tests
                 Assert.True(GameRun.Tap(shop, "_cards.0._buyButton"));
 
                 Assert.Equal("All slots are taken", Caption());
-                Assert.Equal(500, Money(MoneyType.Hard));
+                Assert.Equal(500, GameRun.Money(MoneyType.Hard));
             }
         }
 
@@ -200,7 +188,7 @@ namespace Game.Tests
                 FakeStore.SetPrice("hard_500", 4.99m);
                 var shop = OpenShop(run);
                 Assert.True(GameRun.Tap(shop, "_tabButtons.2"));
-                Assert.Equal("4.99", Text(Cards(shop)[0], "_priceTM"));
+                Assert.Equal("4.99", GameRun.Text(Cards(shop)[0], "_priceTM"));
                 var events = new List<string>();
 
                 var log = Logged(() => GameRun.Tap(shop, "_cards.0._buyButton"), events);
@@ -216,7 +204,7 @@ namespace Game.Tests
                     FakeStore.Paid = false;
                 }
                 Assert.Contains("Receipt check failed: hard_500", log);
-                Assert.Equal(500, Money(MoneyType.Hard));
+                Assert.Equal(500, GameRun.Money(MoneyType.Hard));
                 Assert.DoesNotContain("VALIDATED_IN_APP_PURCHASE", events);
                 Assert.DoesNotContain("ON_IN_APP_PURCHASE", events);
             }
@@ -235,14 +223,14 @@ namespace Game.Tests
 
                 var panel = GameRun.Field<UiSpecialOfferBasePanel>(Object.FindObjectOfType<UiBoatMenuController>(), "_specialOfferPanel");
                 var element = Assert.IsType<UiSpecialOfferElementPack>(GameRun.Field<Transform>(panel, "_offerContainer").GetComponentInChildren<UiSpecialOfferElementBase>());
-                Assert.Equal("5.00", Text(element, "_infoOldPrice"));
-                Assert.Equal("4.00", Text(element, "_infoNewPrice"));
-                Assert.StartsWith("01:59:5", Text(element, "_timeText"));
+                Assert.Equal("5.00", GameRun.Text(element, "_infoOldPrice"));
+                Assert.Equal("4.00", GameRun.Text(element, "_infoNewPrice"));
+                Assert.StartsWith("01:59:5", GameRun.Text(element, "_timeText"));
 
                 Assert.True(GameRun.Tap(panel, "_buttonShop"));
                 var shop = Assert.IsType<UiPremiumShopMenu>(GameRun.Top);
                 var card = Cards(shop).Single();
-                Assert.Equal("500 gold\n10 blueprints, tier 3\n", Text(card, "_descriptionTM"));
+                Assert.Equal("500 gold\n10 blueprints, tier 3\n", GameRun.Text(card, "_descriptionTM"));
 
                 var events = new List<string>();
                 var log = Logged(() => GameRun.Tap(card, "_buyButton"), events);
@@ -272,8 +260,8 @@ namespace Game.Tests
                 SharedLogicCommand.SubmarinePremiumShopModule.BuyPremiumItemForHard("hard_500");
                 SharedLogicCommand.SubmarinePremiumShopModule.BuyPremiumItemForHard("unknown");
                 SharedLogicCommand.SubmarinePremiumShopModule.BuyPremiumItemForHard("soft_5000");
-                Assert.Equal(500, Money(MoneyType.Hard));
-                Assert.Equal(1000, Money(MoneyType.Soft));
+                Assert.Equal(500, GameRun.Money(MoneyType.Hard));
+                Assert.Equal(1000, GameRun.Money(MoneyType.Soft));
             }
         }
 
@@ -313,11 +301,11 @@ namespace Game.Tests
                 GameRun.Steps(2);
                 var panel = GameRun.Field<UiSpecialOfferBasePanel>(Object.FindObjectOfType<UiBoatMenuController>(), "_specialOfferPanel");
                 var element = GameRun.Field<Transform>(panel, "_offerContainer").GetComponentInChildren<UiSpecialOfferElementBase>();
-                Assert.Equal("", Text(element, "_infoNewPrice"));
+                Assert.Equal("", GameRun.Text(element, "_infoNewPrice"));
 
                 purchaser.OnInitialized(controller, null);
 
-                Assert.Equal("4.00", Text(element, "_infoNewPrice"));
+                Assert.Equal("4.00", GameRun.Text(element, "_infoNewPrice"));
             }
         }
 

@@ -30,28 +30,12 @@ namespace Game.Tests
         /// <summary>
         /// What the game prints while the action runs.
         /// </summary>
-        private static string Logged(Action action)
-        {
-            var output = Console.Out;
-            var log = new StringWriter();
-            Console.SetOut(log);
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Console.SetOut(output);
-            }
-            return log.ToString();
-        }
-
         [Fact]
         public void TheDeviceAccountSignsInBindsItsIdAndLendsItsName()
         {
             using (var run = new GameRun())
             {
-                var log = Logged(() => run.StartToMainMenu(() => PlayGamesPlatform.SetDeviceAccount("g-100", "Captain")));
+                var log = GameRun.Logged(() => run.StartToMainMenu(() => PlayGamesPlatform.SetDeviceAccount("g-100", "Captain")));
 
                 Assert.Equal("GooglePlayServices", SignIn.gameObject.name);
                 Assert.True(SignIn.LoggedIn);
@@ -93,7 +77,7 @@ namespace Game.Tests
                 run.StartToMainMenu();
                 var result = true;
 
-                var log = Logged(() => result = SignIn.CanResetName());
+                var log = GameRun.Logged(() => result = SignIn.CanResetName());
 
                 Assert.False(result);
                 Assert.Contains("Not logged in", log);
@@ -207,7 +191,7 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
-                var log = Logged(() => StartToConflict(run, 0, cloudProfile: false));
+                var log = GameRun.Logged(() => StartToConflict(run, 0, cloudProfile: false));
 
                 Assert.Contains("User progress not found. Binding local progress to g-100", log);
                 Assert.IsNotType<MessageBoxView>(GameRun.Top);

@@ -16,16 +16,9 @@ namespace Game.Tests
 {
     public class WorkshopTests
     {
-        private static int Money(MoneyType type) => ContainerHolder.Container.Resolve<MoneyModule>().GetAmount(type);
-
         private static int HullBlueprints => ContainerHolder.Container.Resolve<BlueprintModule>().GetAmount(SubmarineBlueprintType.Hull, 1);
 
         private static int HullLevel => ContainerHolder.Container.Resolve<SubmarineUpgradesModule>().GetSubmarineUpgradeLevel(SubmarineBlueprintType.Hull, ContainerHolder.Container.Resolve<SubmarinesModule>().GetActiveSubmarine());
-
-        private static string Text(Component root, string name)
-        {
-            return root.GetComponentsInChildren<TextMeshProUGUI>(true).First(t => t.name == name).text;
-        }
 
         private static UiWorkshopMenuController OpenWorkshop(GameRun run, Action beforeOpen = null)
         {
@@ -42,17 +35,17 @@ namespace Game.Tests
             {
                 var workshop = OpenWorkshop(run);
 
-                Assert.Equal("0", Text(workshop, "_upgradeLevelInfo"));
+                Assert.Equal("0", GameRun.Text(workshop, "_upgradeLevelInfo"));
                 var button = GameRun.Field<UiUpgradeButton>(workshop, "_upgradeButton");
-                Assert.Equal("250", Text(GameRun.Field<Component>(button, "_moneyPriceItem"), "_priceText"));
-                Assert.Equal("10", Text(workshop, "_blueprintPriceText"));
-                Assert.Equal("+100", Text(workshop, "_upgradeInfoText"));
-                Assert.Equal("99%", Text(workshop, "_сhanceInfoText"));
-                Assert.Equal("1000 + 100", Text(workshop, "_healthText"));
-                Assert.Equal(new[] { "30", "0", "0" }, workshop.GetComponentsInChildren<UiBlueprintsItem>().Select(i => Text(i, "_blueprintCount")));
+                Assert.Equal("250", GameRun.Text(GameRun.Field<Component>(button, "_moneyPriceItem"), "_priceText"));
+                Assert.Equal("10", GameRun.Text(workshop, "_blueprintPriceText"));
+                Assert.Equal("+100", GameRun.Text(workshop, "_upgradeInfoText"));
+                Assert.Equal("99%", GameRun.Text(workshop, "_сhanceInfoText"));
+                Assert.Equal("1000 + 100", GameRun.Text(workshop, "_healthText"));
+                Assert.Equal(new[] { "30", "0", "0" }, workshop.GetComponentsInChildren<UiBlueprintsItem>().Select(i => GameRun.Text(i, "_blueprintCount")));
 
                 Assert.True(GameRun.Tap(workshop, "_addBlueprintButton"));
-                Assert.Equal("11", Text(workshop, "_blueprintPriceText"));
+                Assert.Equal("11", GameRun.Text(workshop, "_blueprintPriceText"));
             }
         }
 
@@ -61,12 +54,12 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
-                var workshop = OpenWorkshop(run, () => ContainerHolder.Container.Resolve<MoneyModule>().Add(MoneyType.Soft, 100 - Money(MoneyType.Soft)));
+                var workshop = OpenWorkshop(run, () => ContainerHolder.Container.Resolve<MoneyModule>().Add(MoneyType.Soft, 100 - GameRun.Money(MoneyType.Soft)));
 
                 Assert.Equal(ButtonColor.Red, GameRun.Field<UIColorButton>(GameRun.Field<UiUpgradeButton>(workshop, "_upgradeButton"), "_button").ColorButton);
                 Assert.True(GameRun.Tap(workshop, "_tryUpgradeButton"));
 
-                Assert.Equal(100, Money(MoneyType.Soft));
+                Assert.Equal(100, GameRun.Money(MoneyType.Soft));
                 Assert.Equal(0, HullLevel);
                 Assert.False(GameRun.At(workshop, "_chancePanel").activeSelf);
             }
@@ -81,19 +74,19 @@ namespace Game.Tests
 
                 Assert.True(GameRun.Tap(workshop, "_tryUpgradeButton"));
 
-                Assert.Equal(750, Money(MoneyType.Soft));
+                Assert.Equal(750, GameRun.Money(MoneyType.Soft));
                 Assert.Equal(20, HullBlueprints);
                 Assert.Equal(1, HullLevel);
                 Assert.Equal(2, ContainerHolder.Container.Resolve<SubmarinesModule>().GetActiveSubmarine().Level);
                 var chance = GameRun.Field<UiUpgradeChancePanel>(workshop, "_chancePanel");
                 Assert.True(chance.gameObject.activeSelf);
-                Assert.Equal("Hull is upgraded to level 1. The submarine goes from level 1 to level 2.", Text(chance, "_descriptionText"));
-                Assert.Equal("500", Text(GameRun.Field<Component>(GameRun.Field<UiUpgradeButton>(workshop, "_upgradeButton"), "_moneyPriceItem"), "_priceText"));
+                Assert.Equal("Hull is upgraded to level 1. The submarine goes from level 1 to level 2.", GameRun.Text(chance, "_descriptionText"));
+                Assert.Equal("500", GameRun.Text(GameRun.Field<Component>(GameRun.Field<UiUpgradeButton>(workshop, "_upgradeButton"), "_moneyPriceItem"), "_priceText"));
 
                 Assert.True(GameRun.Tap(workshop, "_chancePanel._okButton"));
                 Assert.False(chance.gameObject.activeSelf);
                 var perks = Assert.IsType<UiChoosePerkPanel>(GameRun.Top);
-                Assert.Equal(new[] { "+15% health", "+10% speed" }, GameRun.Field<Transform>(perks, "_perksTransform").GetComponentsInChildren<UiPerkItem>().Select(p => Text(p, "_descriptionText")));
+                Assert.Equal(new[] { "+15% health", "+10% speed" }, GameRun.Field<Transform>(perks, "_perksTransform").GetComponentsInChildren<UiPerkItem>().Select(p => GameRun.Text(p, "_descriptionText")));
 
                 Assert.True(GameRun.Tap(perks, "_perksTransform.0"));
                 Assert.NotSame(perks, GameRun.Top);
@@ -118,13 +111,13 @@ namespace Game.Tests
                     }
                 });
                 Assert.Equal(2, HullLevel);
-                var soft = Money(MoneyType.Soft);
+                var soft = GameRun.Money(MoneyType.Soft);
 
                 Assert.False(GameRun.At(workshop, "_upgradeButton").activeSelf);
-                Assert.Equal("Top level", Text(workshop, "_сhanceInfoText"));
-                Assert.Equal("+0", Text(workshop, "_upgradeInfoText"));
+                Assert.Equal("Top level", GameRun.Text(workshop, "_сhanceInfoText"));
+                Assert.Equal("+0", GameRun.Text(workshop, "_upgradeInfoText"));
                 GameRun.Field<Button>(workshop, "_tryUpgradeButton").onClick.Invoke();
-                Assert.Equal(soft, Money(MoneyType.Soft));
+                Assert.Equal(soft, GameRun.Money(MoneyType.Soft));
             }
         }
 
@@ -137,16 +130,16 @@ namespace Game.Tests
 
                 Assert.True(GameRun.Tap(workshop, "_tryUpgradeButton"));
 
-                Assert.Equal(250, Money(MoneyType.Soft));
+                Assert.Equal(250, GameRun.Money(MoneyType.Soft));
                 Assert.Equal(10, HullBlueprints);
                 var chance = GameRun.Field<UiUpgradeChancePanel>(workshop, "_chancePanel");
-                Assert.Equal("Next attempt +15%", Text(chance, "_chanceLabel"));
-                Assert.Equal("The upgrade failed. Get the 10 blueprints back for 200 gold?", Text(chance, "_descriptionText"));
+                Assert.Equal("Next attempt +15%", GameRun.Text(chance, "_chanceLabel"));
+                Assert.Equal("The upgrade failed. Get the 10 blueprints back for 200 gold?", GameRun.Text(chance, "_descriptionText"));
 
                 Assert.True(GameRun.Tap(chance, "_okButton"));
-                Assert.Equal(300, Money(MoneyType.Hard));
+                Assert.Equal(300, GameRun.Money(MoneyType.Hard));
                 Assert.Equal(20, HullBlueprints);
-                Assert.Equal("15%", Text(workshop, "_сhanceInfoText"));
+                Assert.Equal("15%", GameRun.Text(workshop, "_сhanceInfoText"));
             }
         }
 
@@ -158,11 +151,11 @@ namespace Game.Tests
                 var workshop = OpenWorkshop(run, () =>
                 {
                     SharedLogicCommand.SubmarineUpgradesModule.TryUpgrade(SubmarineBlueprintType.Hull, 0, 10);
-                    ContainerHolder.Container.Resolve<MoneyModule>().Add(MoneyType.Hard, 100 - Money(MoneyType.Hard));
+                    ContainerHolder.Container.Resolve<MoneyModule>().Add(MoneyType.Hard, 100 - GameRun.Money(MoneyType.Hard));
                 });
                 Assert.True(GameRun.Tap(workshop, "_tryUpgradeButton"));
                 var chance = GameRun.Field<UiUpgradeChancePanel>(workshop, "_chancePanel");
-                Assert.Equal("Buy gold", Text(chance, "_okButtonLabel"));
+                Assert.Equal("Buy gold", GameRun.Text(chance, "_okButtonLabel"));
 
                 Assert.True(GameRun.Tap(chance, "_okButton"));
 
@@ -201,13 +194,13 @@ namespace Game.Tests
                 var menu = Assert.IsType<UiConsumableMenuController>(GameRun.Top);
                 var storage = GameRun.Field<UiConsumableStoragePanel>(menu, "_consumableStoragePanel");
                 Assert.Equal("repair_01", storage.SelectedConsumableId);
-                Assert.Equal("Install", Text(storage, "_name"));
+                Assert.Equal("Install", GameRun.Text(storage, "_name"));
                 var consumables = ContainerHolder.Container.Resolve<ConsumableModule>();
 
                 Assert.True(GameRun.Tap(storage, "_buttonInstall"));
                 Assert.Equal("repair_01", ContainerHolder.Container.Resolve<SubmarinesModule>().GetActiveSubmarine().ModuleSlots[1]);
                 Assert.Equal(0, consumables.GetConsumableAmount("repair_01"));
-                Assert.Equal("Take off", Text(storage, "_name"));
+                Assert.Equal("Take off", GameRun.Text(storage, "_name"));
 
                 Assert.True(GameRun.Tap(storage, "_buttonInstall"));
                 Assert.Equal(3, consumables.GetConsumableAmount("repair_01"));
@@ -221,14 +214,14 @@ namespace Game.Tests
             {
                 run.StartToMainMenu();
                 var energy = Object.FindObjectOfType<UIEnergy>();
-                Assert.Equal("0/5", Text(energy, "_EnergyCountText"));
-                Assert.StartsWith("00:29:", Text(energy, "_timeToRestoreNextEnergyText"));
+                Assert.Equal("0/5", GameRun.Text(energy, "_EnergyCountText"));
+                Assert.StartsWith("00:29:", GameRun.Text(energy, "_timeToRestoreNextEnergyText"));
 
                 Assert.True(GameRun.Tap(energy, "_boatRestoreButton"));
                 Assert.True(GameRun.Tap(GameRun.Top, "_buttonA"));
 
-                Assert.Equal(450, Money(MoneyType.Hard));
-                Assert.Equal("5/5", Text(energy, "_EnergyCountText"));
+                Assert.Equal(450, GameRun.Money(MoneyType.Hard));
+                Assert.Equal("5/5", GameRun.Text(energy, "_EnergyCountText"));
                 Assert.False(GameRun.At(energy, "_timeToRestoreNextEnergyText").activeInHierarchy);
             }
         }
@@ -239,14 +232,14 @@ namespace Game.Tests
             using (var run = new GameRun())
             {
                 run.StartToMainMenu();
-                ContainerHolder.Container.Resolve<MoneyModule>().Add(MoneyType.Hard, 10 - Money(MoneyType.Hard));
+                ContainerHolder.Container.Resolve<MoneyModule>().Add(MoneyType.Hard, 10 - GameRun.Money(MoneyType.Hard));
                 var energy = Object.FindObjectOfType<UIEnergy>();
 
                 Assert.True(GameRun.Tap(energy, "_boatRestoreButton"));
                 Assert.True(GameRun.Tap(GameRun.Top, "_buttonA"));
 
                 Assert.Equal("Not enough money", GameRun.Field<TextMeshProUGUI>(GameRun.Top, "_captionTMP").text);
-                Assert.Equal(10, Money(MoneyType.Hard));
+                Assert.Equal(10, GameRun.Money(MoneyType.Hard));
             }
         }
     }
