@@ -24,9 +24,7 @@ namespace Game.Tests
 
         private static void ToMenu(GameRun run)
         {
-            run.StartToMainMenu();
-            GameRun.TakeDailyReward();
-            GameRun.Tap(Object.FindObjectOfType<UiEventScreen>(), "_closeButton");
+            run.ToHangar();
         }
 
         private static PlayerScores Scores(string name, int team, int kills, int assists, int captures, int rank = 3)

@@ -33,9 +33,7 @@ namespace Game.Tests
         /// </summary>
         private static void Battle(GameRun run)
         {
-            run.StartToMainMenu();
-            GameRun.TakeDailyReward();
-            GameRun.Tap(Object.FindObjectOfType<UiEventScreen>(), "_closeButton");
+            run.ToHangar();
             Assert.True(GameRun.Tap(Object.FindObjectOfType<UiMainScreenController>(), "_battleButton"));
             Assert.True(GameRun.Tap(Assert.IsType<MapScreen>(GameRun.Top), "_playButton"));
             Assert.True(Object.FindObjectOfType<CtpGameMode>().MatchIsStarted);

@@ -178,6 +178,18 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// Starts to the main menu of a new profile and clears the start-up pop-ups: the daily
+        /// reward taken, the weekly event closed.
+        /// </summary>
+        public UiMainScreenController ToHangar()
+        {
+            var main = StartToMainMenu();
+            TakeDailyReward();
+            Tap(Object.FindObjectOfType<UiEventScreen>(), "_closeButton");
+            return main;
+        }
+
+        /// <summary>
         /// Takes the day's reward of the daily pop-up that a new profile shows first, and closes it.
         /// </summary>
         public static void TakeDailyReward()

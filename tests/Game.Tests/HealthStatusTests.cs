@@ -19,9 +19,7 @@ namespace Game.Tests
         /// </summary>
         private static void Begin(GameRun run)
         {
-            run.StartToMainMenu();
-            GameRun.TakeDailyReward();
-            GameRun.Tap(Object.FindObjectOfType<UiEventScreen>(), "_closeButton");
+            run.ToHangar();
             Assert.True(GameRun.Tap(Object.FindObjectOfType<UiMainScreenController>(), "_battleButton"));
             GameRun.At(GameRun.Top, "_playButton").GetComponent<Button>().onClick.Invoke();
             GameRun.Steps(5);

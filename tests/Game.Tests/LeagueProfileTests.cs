@@ -38,9 +38,7 @@ namespace Game.Tests
 
         private static void ToMenu(GameRun run)
         {
-            run.StartToMainMenu();
-            GameRun.TakeDailyReward();
-            GameRun.Tap(Object.FindObjectOfType<UiEventScreen>(), "_closeButton");
+            run.ToHangar();
         }
 
         private static MonoBehaviour OpenLeagues()

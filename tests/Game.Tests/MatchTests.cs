@@ -30,9 +30,7 @@ namespace Game.Tests
         /// </summary>
         private static void Play(GameRun run, Action beforePlay = null)
         {
-            run.StartToMainMenu();
-            GameRun.TakeDailyReward();
-            GameRun.Tap(Object.FindObjectOfType<UiEventScreen>(), "_closeButton");
+            run.ToHangar();
             Assert.True(GameRun.Tap(Object.FindObjectOfType<UiMainScreenController>(), "_battleButton"));
             var map = Assert.IsType<MapScreen>(GameRun.Top);
             beforePlay?.Invoke();

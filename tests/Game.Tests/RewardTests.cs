@@ -142,9 +142,7 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
-                run.StartToMainMenu();
-                GameRun.TakeDailyReward();
-                Assert.True(GameRun.Tap(Object.FindObjectOfType<UiEventScreen>(), "_closeButton"));
+                run.ToHangar();
                 SharedLogicCommand.ExperienceModule.AddExperience(100);
                 GameRun.Steps(30);
                 var levelUp = Object.FindObjectOfType<UiLevelUpScreen>();
