@@ -20,13 +20,6 @@ namespace Game.Tests
 {
     public class BattleResultTests
     {
-        private static T Module<T>() => ContainerHolder.Container.Resolve<T>();
-
-        private static void ToMenu(GameRun run)
-        {
-            run.ToHangar();
-        }
-
         private static PlayerScores Scores(string name, int team, int kills, int assists, int captures, int rank = 3)
         {
             return new PlayerScores { id = name.GetHashCode(), name = name, rank = rank, team = team, kills = kills, assists = assists, cpCapturedCount = captures };
@@ -150,7 +143,7 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
-                ToMenu(run);
+                run.ToHangar();
                 SharedLogicCommand.BattleResultsModule.RegisterResult(Draw());
 
                 var menu = BackToHangar();
@@ -175,7 +168,7 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
-                ToMenu(run);
+                run.ToHangar();
                 // The local player's row shows the player's own profile, as the server has it.
                 SharedLogicCommand.PlayerIdentity.SetPlayerName("Me");
                 SharedLogicCommand.BattleResultsModule.RegisterResult(Draw());
@@ -210,7 +203,7 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
-                ToMenu(run);
+                run.ToHangar();
                 var result = Draw();
                 result.GameMode = (int)RoundType.SURVIVE;
                 SharedLogicCommand.BattleResultsModule.RegisterResult(result);
@@ -229,7 +222,7 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
-                ToMenu(run);
+                run.ToHangar();
                 var known = Guid.NewGuid();
                 GameServer.SetProfile(known, new SubmarinesPlayerProfile { PlayerId = known, Nick = "Nemo", Level = 5, Achievements = new List<Achievement>() });
                 var result = Draw();
@@ -261,8 +254,8 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
-                ToMenu(run);
-                Assert.Null(Module<BattleResultsModule>().Result);
+                run.ToHangar();
+                Assert.Null(GameRun.Module<BattleResultsModule>().Result);
                 Assert.Null(BackToHangar());
 
                 var menu = Object.FindObjectOfType<NotificationGui>().Show<UiBattleResultMenu>();
@@ -282,9 +275,9 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
-                ToMenu(run);
+                run.ToHangar();
                 SharedLogicCommand.ExperienceModule.AddExperience(120);
-                Assert.Equal(2, Module<ExperienceModule>().Level);
+                Assert.Equal(2, GameRun.Module<ExperienceModule>().Level);
                 SharedLogicCommand.BattleResultsModule.RegisterResult(Draw());
                 var menu = BackToHangar();
 
@@ -305,9 +298,9 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
-                ToMenu(run);
+                run.ToHangar();
                 SharedLogicCommand.ExperienceModule.AddExperience(120);
-                Module<PremiumModule>().AddPremiumDays(3);
+                GameRun.Module<PremiumModule>().AddPremiumDays(3);
                 SharedLogicCommand.BattleResultsModule.RegisterResult(Draw());
                 var menu = BackToHangar();
 
@@ -323,9 +316,9 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
-                ToMenu(run);
+                run.ToHangar();
                 SharedLogicCommand.ExperienceModule.AddExperience(700);
-                Assert.True(Module<ExperienceModule>().IsMaxLevel(Module<ExperienceModule>().Level));
+                Assert.True(GameRun.Module<ExperienceModule>().IsMaxLevel(GameRun.Module<ExperienceModule>().Level));
                 SharedLogicCommand.BattleResultsModule.RegisterResult(Draw());
                 var menu = BackToHangar();
 
@@ -340,8 +333,8 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
-                ToMenu(run);
-                GameRun.Set(Module<SpritesDatabase>(), "_sprites", new List<Sprite> { Art("BoatType_Sub"), Art("BoatType_Sub_Big"), Art("BoatType_Attack"), Art("BoatType_Attack_Big") });
+                run.ToHangar();
+                GameRun.Set(GameRun.Module<SpritesDatabase>(), "_sprites", new List<Sprite> { Art("BoatType_Sub"), Art("BoatType_Sub_Big"), Art("BoatType_Attack"), Art("BoatType_Attack_Big") });
                 var allies = TeamPanel(true);
                 var enemies = TeamPanel(false);
 

@@ -207,6 +207,11 @@ namespace Game.Tests
             return root.GetComponentsInChildren<TMPro.TextMeshProUGUI>(true).First(t => t.name == name).text;
         }
 
+        public static T Module<T>()
+        {
+            return UnityDI.ContainerHolder.Container.Resolve<T>();
+        }
+
         public static int Money(S.MoneyType type)
         {
             return UnityDI.ContainerHolder.Container.Resolve<DraviBex.SharedLogic.Modules.MoneyModule>().GetAmount(type);

@@ -20,8 +20,6 @@ namespace Game.Tests
 {
     public class LeagueProfileTests
     {
-        private static T Module<T>() => ContainerHolder.Container.Resolve<T>();
-
         private static string[] Texts(Component root, string name)
         {
             return root.GetComponentsInChildren<TextMeshProUGUI>().Where(t => t.name == name).Select(t => t.text).ToArray();
@@ -34,11 +32,6 @@ namespace Game.Tests
             field.onValueChanged.Invoke(text);
             field.onEndEdit.Invoke(text);
             GameRun.Steps(5);
-        }
-
-        private static void ToMenu(GameRun run)
-        {
-            run.ToHangar();
         }
 
         private static MonoBehaviour OpenLeagues()
@@ -66,7 +59,7 @@ namespace Game.Tests
                 {
                     LeagueServer.AddPlayer("p" + i, 5, 2500 - i * 100);
                 }
-                ToMenu(run);
+                run.ToHangar();
 
                 var board = OpenLeagues();
 
@@ -83,7 +76,7 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
-                ToMenu(run);
+                run.ToHangar();
                 var board = OpenLeagues();
 
                 Assert.True(GameRun.Tap(board, "_divisionTop._TopItemContainer.0._button"));
@@ -101,7 +94,7 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
-                ToMenu(run);
+                run.ToHangar();
                 var profile = OpenProfile();
                 Assert.Contains("0/100", Texts(profile, "_expText"));
 
@@ -110,13 +103,13 @@ namespace Game.Tests
                 Assert.Contains("The first change of name is free", Texts(popup, "_textFreeFirstTime"));
                 Type(popup, "_inputField", "Nemo");
                 Assert.True(GameRun.Tap(popup, "_applyChangeNameButton"));
-                Assert.Equal("Nemo", Module<PlayerIdentity>().PlayerName);
-                Assert.Equal(50, Module<PlayerIdentity>().GetChangeNamePriceDef().CurrencyAmount);
+                Assert.Equal("Nemo", GameRun.Module<PlayerIdentity>().PlayerName);
+                Assert.Equal(50, GameRun.Module<PlayerIdentity>().GetChangeNamePriceDef().CurrencyAmount);
 
                 Assert.True(GameRun.Tap(popup, "_uiSelectableElementsGrid._contentTransform.0._button"));
-                Assert.Equal("title_cadet", Module<PlayerTitlesModule>().Title.Id);
+                Assert.Equal("title_cadet", GameRun.Module<PlayerTitlesModule>().Title.Id);
                 Assert.True(GameRun.Tap(popup, "_uiSelectableElementsGrid._contentTransform.0._button"));
-                Assert.Null(Module<PlayerTitlesModule>().Title);
+                Assert.Null(GameRun.Module<PlayerTitlesModule>().Title);
 
                 Type(popup, "_inputField", new string('x', 20));
                 Assert.False(GameRun.At(popup, "_applyChangeNameButton").GetComponent<Button>().interactable);
@@ -128,18 +121,18 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
-                ToMenu(run);
+                run.ToHangar();
                 var profile = OpenProfile();
 
                 Assert.True(GameRun.Tap(profile, "_uiPlayerProfileTab._buttonEditAvatar"));
                 Assert.True(GameRun.Tap(GameRun.Top, "_uiSelectableElementsGrid._contentTransform.1._button"));
-                Assert.Equal("avatar_navigator", Module<PlayerIdentity>().Avatar.Id);
+                Assert.Equal("avatar_navigator", GameRun.Module<PlayerIdentity>().Avatar.Id);
                 GameRun.Steps(30);
 
                 Assert.True(GameRun.Tap(profile, "_uiPlayerProfileTab._medalSlots.0._button"));
                 var medals = GameRun.Top;
                 Assert.True(GameRun.Tap(medals, "_uiSelectableElementsGrid._contentTransform.1._button"));
-                Assert.NotNull(Module<AchievementsModule>().Equipped[0]);
+                Assert.NotNull(GameRun.Module<AchievementsModule>().Equipped[0]);
             }
         }
 
@@ -148,7 +141,7 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
-                ToMenu(run);
+                run.ToHangar();
                 var board = OpenLeagues();
 
                 Assert.True(GameRun.Tap(board, "FakeResultButton"));
@@ -158,7 +151,7 @@ namespace Game.Tests
 
                 Assert.True(GameRun.Tap(result, "_startRouletteButton"));
                 GameRun.Steps(120);
-                Assert.True(Module<LeaguesModule>().IsClaimed(3));
+                Assert.True(GameRun.Module<LeaguesModule>().IsClaimed(3));
                 Assert.Null(SharedLogicCommand.LeaguesModule.ClaimRewards(new SeasonEndInfo { Season = 3, LeagueLevel = 5, DivisionPlace = 5 }));
             }
         }
@@ -168,7 +161,7 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
-                ToMenu(run);
+                run.ToHangar();
                 GameRun.Steps(60);
                 var main = Object.FindObjectOfType<UiMainScreenController>();
 
@@ -192,7 +185,7 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
-                ToMenu(run);
+                run.ToHangar();
                 SharedLogicCommand.PlayerIdentity.SetPlayerName("Nemo");
                 ContainerHolder.Container.Resolve<MoneyModule>().Add(MoneyType.Hard, -ContainerHolder.Container.Resolve<MoneyModule>().GetAmount(MoneyType.Hard));
 
@@ -200,7 +193,7 @@ namespace Game.Tests
                 GameRun.Steps(5);
 
                 var box = Assert.IsType<MessageBoxView>(GameRun.Top);
-                Assert.Equal("Nemo", Module<PlayerIdentity>().PlayerName);
+                Assert.Equal("Nemo", GameRun.Module<PlayerIdentity>().PlayerName);
                 Assert.Contains(ContainerHolder.Container.Resolve<ISharedLogic>().PlayerId.ToString(), box.GetComponentsInChildren<TextMeshProUGUI>().Select(t => t.text).Aggregate("", (a, b) => a + b));
             }
         }
@@ -210,8 +203,8 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
-                ToMenu(run);
-                GameRun.Field<TutorialState>(Module<TutorialModule>(), "State").Completed.Add("STEP1_SELECT_SHIP");
+                run.ToHangar();
+                GameRun.Field<TutorialState>(GameRun.Module<TutorialModule>(), "State").Completed.Add("STEP1_SELECT_SHIP");
                 GameServer.Offline = true;
                 ContainerHolder.Container.Resolve<PlayerProfileClient>().SendProfile();
                 GameRun.Steps(30);
@@ -233,8 +226,8 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
-                ToMenu(run);
-                var leagues = Module<LeaguesModule>();
+                run.ToHangar();
+                var leagues = GameRun.Module<LeaguesModule>();
                 Assert.Equal("league_box_epic", leagues.GetRewardDef(new SeasonEndInfo { LeagueLevel = 5, DivisionPlace = 1 }).ChestId);
                 Assert.Equal("league_box_advanced", leagues.GetRewardDef(new SeasonEndInfo { LeagueLevel = 5, DivisionPlace = 2 }).ChestId);
                 Assert.Null(leagues.GetRewardDef(new SeasonEndInfo { LeagueLevel = 5, DivisionPlace = 21 }));

@@ -22,8 +22,6 @@ namespace Game.Tests
 {
     public class MatchTests
     {
-        private static T Module<T>() => ContainerHolder.Container.Resolve<T>();
-
         /// <summary>
         /// From the start to the main menu, the map screen, and a press of its play button; no
         /// frame has run since.
@@ -74,7 +72,7 @@ namespace Game.Tests
                 Assert.Equal(GameRun.BattleLevel, SceneManager.GetActiveScene().name);
                 Assert.Equal(GameRun.BattleLevel, PhotonNetwork.room.CustomProperties["level"]);
                 var mode = Object.FindObjectOfType<CtpGameMode>();
-                Assert.Same(mode, Module<GameModeBase>());
+                Assert.Same(mode, GameRun.Module<GameModeBase>());
                 var box = Assert.IsType<MessageBoxView>(GameRun.Gui.TopDialog);
                 Assert.Equal("Waiting for players", Text(box, "_captionTMP"));
                 var hud = UIPanelsBehaviour.Instance.GetComponent<Canvas>();
@@ -143,7 +141,7 @@ namespace Game.Tests
                     Assert.Equal(9, PlayerController.PlayerList.Count);
                     var bots = PlayerController.PlayerList.Where(p => p.IsBot()).ToList();
                     Assert.Equal(8, bots.Count);
-                    Assert.All(bots, b => Assert.Equal(1, Module<DraviBex.SharedLogic.Definitions>().SubmarineDefDict[b.Ship.ShipID].Tier));
+                    Assert.All(bots, b => Assert.Equal(1, GameRun.Module<DraviBex.SharedLogic.Definitions>().SubmarineDefDict[b.Ship.ShipID].Tier));
                     Assert.All(bots, b => Assert.Equal(BattleServer.Bots.Single(m => m.ID == b.photonView.ownerId).CustomProperties["team"], b.GetTeam()));
                     Assert.Equal(5, PlayerController.PlayerList.Count(p => p.GetTeam() == 0));
                     Assert.Equal(4, PlayerController.PlayerList.Count(p => p.GetTeam() == 1));
@@ -214,7 +212,7 @@ namespace Game.Tests
             Assert.Equal(1f, Time.timeScale);
             Assert.False(PhotonNetwork.inRoom);
             Assert.True(mode == null);
-            Assert.Null(Module<GameModeBase>());
+            Assert.Null(GameRun.Module<GameModeBase>());
             return (alpha, rewards);
         }
 
@@ -247,7 +245,7 @@ namespace Game.Tests
                     GameStatistics.OnEvent -= onEvent;
                 }
 
-                var result = Module<BattleResultsModule>().Result;
+                var result = GameRun.Module<BattleResultsModule>().Result;
                 Assert.False(result.Win);
                 Assert.Equal((int)RoundType.PVP, result.GameMode);
                 Assert.Equal(GameRun.BattleLevel, result.MapNameString);
@@ -267,7 +265,7 @@ namespace Game.Tests
             using (var run = new GameRun())
             {
                 var mode = Begun(run);
-                GameRun.Field<TutorialState>(Module<TutorialModule>(), "State").Completed.Add(TutorialType.submarine_battle.ToString());
+                GameRun.Field<TutorialState>(GameRun.Module<TutorialModule>(), "State").Completed.Add(TutorialType.submarine_battle.ToString());
                 var achievements = new List<MiniAchivements>();
                 Action<MiniAchivements> onAchievement = achievements.Add;
                 MiniAchievementsController.OnAchievement += onAchievement;
@@ -293,7 +291,7 @@ namespace Game.Tests
                     MiniAchievementsController.OnAchievement -= onAchievement;
                     GameStatistics.OnEvent -= onEvent;
                 }
-                var result = Module<BattleResultsModule>().Result;
+                var result = GameRun.Module<BattleResultsModule>().Result;
                 Assert.True(result.Win);
                 Assert.Equal(20, result.Experience);
             }
@@ -314,7 +312,7 @@ namespace Game.Tests
                 }
                 using (var run = new GameRun())
                 {
-                    Begun(run, () => GameRun.Field<TutorialState>(Module<TutorialModule>(), "State").Completed.Add(TutorialType.submarine_battle.ToString()));
+                    Begun(run, () => GameRun.Field<TutorialState>(GameRun.Module<TutorialModule>(), "State").Completed.Add(TutorialType.submarine_battle.ToString()));
                     Assert.Single(events, "ON_BATTLE_START");
                 }
             }
@@ -389,7 +387,7 @@ namespace Game.Tests
 
         private static void SetHard(int amount)
         {
-            var money = Module<MoneyModule>();
+            var money = GameRun.Module<MoneyModule>();
             money.Add(MoneyType.Hard, amount - money.GetAmount(MoneyType.Hard));
         }
 
@@ -425,7 +423,7 @@ namespace Game.Tests
                 Assert.Equal("", Text(observer, "_respawnTimerText"));
 
                 Assert.True(GameRun.Tap(observer, "_respawnButtonGroup"));
-                Assert.Equal(50, Module<MoneyModule>().GetAmount(MoneyType.Hard));
+                Assert.Equal(50, GameRun.Module<MoneyModule>().GetAmount(MoneyType.Hard));
                 Assert.False(observer.gameObject.activeSelf);
                 Assert.Equal(1000, (int)local.Ship.Fireable.Health);
                 Assert.False(local.IsDead());
@@ -439,7 +437,7 @@ namespace Game.Tests
                 Assert.Equal(0f, Group(observer, "_respawnButtonGroup").alpha);
                 Assert.Equal(1f, Group(observer, "_respawnButtonGroupDesaturated").alpha);
                 GameRun.Tap(observer, "_respawnButtonGroup");
-                Assert.Equal(20, Module<MoneyModule>().GetAmount(MoneyType.Hard));
+                Assert.Equal(20, GameRun.Module<MoneyModule>().GetAmount(MoneyType.Hard));
                 Assert.True(local.IsDead());
                 Assert.True(observer.gameObject.activeSelf);
             }

@@ -17,9 +17,7 @@ namespace Game.Tests
 {
     public class WorkshopRuleTests
     {
-        private static T Module<T>() => ContainerHolder.Container.Resolve<T>();
-
-        private static SubmarineItem Boat => Module<SubmarinesModule>().GetActiveSubmarine();
+        private static SubmarineItem Boat => GameRun.Module<SubmarinesModule>().GetActiveSubmarine();
 
         [Fact]
         public void UpgradesRefundsAndEnergyAreRefusedWhenShort()
@@ -27,8 +25,8 @@ namespace Game.Tests
             using (var run = new GameRun())
             {
                 run.StartToMainMenu();
-                var money = Module<MoneyModule>();
-                var blueprints = Module<BlueprintModule>();
+                var money = GameRun.Module<MoneyModule>();
+                var blueprints = GameRun.Module<BlueprintModule>();
 
                 money.Add(MoneyType.Soft, 100 - money.GetAmount(MoneyType.Soft));
                 SharedLogicCommand.SubmarineUpgradesModule.TryUpgrade(SubmarineBlueprintType.Hull, 0, 10);
@@ -36,14 +34,14 @@ namespace Game.Tests
                 money.Add(MoneyType.Soft, 900);
                 SharedLogicCommand.SubmarineUpgradesModule.TryUpgrade(SubmarineBlueprintType.Engine, 0, 10);
                 Assert.Equal(1000, money.GetAmount(MoneyType.Soft));
-                Assert.Equal(0, Module<SubmarineUpgradesModule>().GetSubmarineUpgradeLevel(SubmarineBlueprintType.Engine, Boat));
+                Assert.Equal(0, GameRun.Module<SubmarineUpgradesModule>().GetSubmarineUpgradeLevel(SubmarineBlueprintType.Engine, Boat));
 
                 money.Add(MoneyType.Hard, 10 - money.GetAmount(MoneyType.Hard));
                 SharedLogicCommand.SubmarineUpgradesModule.TryRefundBlueprints(MoneyType.Hard, 200, SubmarineBlueprintType.Hull, 1, 10);
                 SharedLogicCommand.EnergyModule.BuyFullEnergy(EnergyType.Boat, DateTime.UtcNow.Ticks);
                 Assert.Equal(30, blueprints.GetAmount(SubmarineBlueprintType.Hull, 1));
                 Assert.Equal(10, money.GetAmount(MoneyType.Hard));
-                Assert.Equal(0, Module<EnergyModule>().GetCurrentAmount(EnergyType.Boat, DateTime.UtcNow));
+                Assert.Equal(0, GameRun.Module<EnergyModule>().GetCurrentAmount(EnergyType.Boat, DateTime.UtcNow));
             }
         }
 
@@ -59,7 +57,7 @@ namespace Game.Tests
                 var chance = GameRun.Field<UiUpgradeChancePanel>(workshop, "_chancePanel");
                 chance.gameObject.SetActive(true);
 
-                chance.SetData(SubmarineBlueprintType.Hull, 0, false, Module<SubmarinesModule>().GetStats(Boat), 100, 0.4f, 5);
+                chance.SetData(SubmarineBlueprintType.Hull, 0, false, GameRun.Module<SubmarinesModule>().GetStats(Boat), 100, 0.4f, 5);
 
                 Assert.Equal(15, (int)GameRun.Field<object>(chance, "needBlueprints"));
                 Assert.Equal(300, GameRun.Field<PriceDef>(chance, "_priceDef").CurrencyAmount);
@@ -74,8 +72,8 @@ namespace Game.Tests
             using (var run = new GameRun())
             {
                 run.StartToMainMenu();
-                var consumables = Module<ConsumableModule>();
-                var def = Module<Definitions>().SubmarineDefDict["west_t01"];
+                var consumables = GameRun.Module<ConsumableModule>();
+                var def = GameRun.Module<Definitions>().SubmarineDefDict["west_t01"];
                 var boat = new SubmarineItem { ItemId = "west_t01" };
 
                 Assert.Equal(new[] { 1, 2, 2, 3 }, new[] { 1, 2, 3, 4 }.Select(level =>
@@ -95,7 +93,7 @@ namespace Game.Tests
                 var now = DateTime.UtcNow;
                 SharedLogicCommand.EnergyModule.AddEnergyState(new EnergyState { Type = EnergyType.Boat, Amount = 0, LastRefillTime = now.AddMinutes(-65).Ticks });
 
-                var energy = Module<EnergyModule>();
+                var energy = GameRun.Module<EnergyModule>();
                 Assert.Equal(2, energy.GetCurrentAmount(EnergyType.Boat, now));
                 Assert.Equal(25, Math.Round(energy.SpanToNextRefill(EnergyType.Boat, now).TotalMinutes));
             }
