@@ -7,6 +7,10 @@ namespace S
     /// </summary>
     public class BattleResult
     {
+        /// <summary>
+        /// The room the match was played in; its reward is paid once under it.
+        /// </summary>
+        public string MatchId;
         public bool Win;
         /// <summary>
         /// The match's <see cref="RoundType"/>.

@@ -2,5 +2,6 @@ namespace S
 {
     public class MatchEnd
     {
+        public string MatchId;
     }
 }

@@ -99,6 +99,7 @@ namespace Submarines
             var room = PhotonNetwork.room;
             return new BattleResult
             {
+                MatchId = ConnectAndJoinRandom.RoomId,
                 Win = win,
                 GameMode = (int)Utilities.GetRoundType(),
                 MapNameString = room == null ? null : room.CustomProperties["level"] as string,

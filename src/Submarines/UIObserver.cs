@@ -182,7 +182,8 @@ namespace Submarines
         }
 
         /// <summary>
-        /// Counts in whole-second steps, so a fractional time ends on the first tick at or past it.
+        /// Counts in whole-second steps, so a fractional time ends on the first tick at or past it;
+        /// at the end the ship comes back while the player has lives left.
         /// </summary>
         private IEnumerator RespawnTimerUpdate(float time)
         {
@@ -194,6 +195,8 @@ namespace Submarines
                 yield return new WaitForSeconds(1f);
                 _ticksTimer += 1f;
             }
+            if(PlayerController.GlobalPlayer != null && PlayerController.GlobalPlayer.LivesCount > 0)
+                PlayerController.GlobalPlayer.ForceRespawn();
         }
 
         /// <summary>

@@ -138,6 +138,43 @@ namespace Game.Tests
             return new Sprite { name = name };
         }
 
+        /// <summary>
+        /// A lost match from the map screen to the result screen that the hangar shows; the hangar
+        /// gets its pop-up queue and top panel back, as the host makes them.
+        /// </summary>
+        private static UiBattleResultMenu PlayToResult(GameRun run, Action beforePlay = null)
+        {
+            MatchTests.Play(run, beforePlay);
+            SceneManager.sceneLoaded += (scene, mode) =>
+            {
+                if (scene.name == "hangar")
+                {
+                    Object.Instantiate(Resources.Load("SubmarineNotificationGui"));
+                    Object.Instantiate(Resources.Load("UiPlayerPanel"));
+                }
+            };
+            MatchTests.StepUntil(() => Object.FindObjectOfType<UiBattleResultMenu>() != null);
+            return Object.FindObjectOfType<UiBattleResultMenu>();
+        }
+
+        private static string[] Reward(UiBattleResultMenu menu, string item)
+        {
+            return new[] { "_title", "_money", "_points", "_experience" }.Select(t => Text(menu, "_rewardsPanel." + item + "." + t)).ToArray();
+        }
+
+        private static long LeagueScore()
+        {
+            return GameRun.Field<LeaguesState>(GameRun.Module<LeaguesModule>(), "State").Score;
+        }
+
+        private static BattleResult Registered(string matchId)
+        {
+            var result = Draw();
+            result.MatchId = matchId;
+            SharedLogicCommand.BattleResultsModule.RegisterResult(result);
+            return result;
+        }
+
         [Fact]
         public void ADrawShowsDefeatAndTheMatchTimeOnTheHangarLoad()
         {
@@ -372,6 +409,119 @@ namespace Game.Tests
                 GameRun.Steps(1);
                 Assert.Empty(Icons(enemies));
                 Assert.Equal(2, Icons(allies).Count);
+            }
+        }
+
+        [Fact]
+        public void TheTakenRewardOfAMatchReachesTheProfileOnceAndStays()
+        {
+            using (var run = new GameRun())
+            {
+                var menu = PlayToResult(run);
+                var panel = Object.FindObjectOfType<UiPlayerPanel>();
+                Assert.Equal(new[] { "Reward", "100", "5", "10" }, Reward(menu, "_rewardItem"));
+                Assert.Equal("1100", Text(panel, "_ingameMoneyText"));
+                Assert.Equal("0/100", Text(panel, "_expText"));
+
+                Assert.True(GameRun.Tap(menu, "_rewardsPanel._rewardItem._takeButton"));
+                Assert.Equal("1200", Text(panel, "_ingameMoneyText"));
+                Assert.Equal("10/100", Text(panel, "_expText"));
+                Assert.Equal(5, LeagueScore());
+                // A second take, or the same match's reward asked again, pays nothing.
+                Assert.True(GameRun.Tap(menu, "_rewardsPanel._rewardItem._takeButton"));
+                SharedLogicCommand.BattleResultsModule.ClaimReward(GameRun.Module<BattleResultsModule>().Result.MatchId);
+                Assert.Equal("1200", Text(panel, "_ingameMoneyText"));
+                Assert.Equal("10/100", Text(panel, "_expText"));
+                Assert.True(GameRun.Tap(menu, "_rewardsPanel._closeButton"));
+
+                run.StartToMainMenu();
+                panel = Object.FindObjectOfType<UiPlayerPanel>();
+                Assert.Equal("1200", Text(panel, "_ingameMoneyText"));
+                Assert.Equal("10/100", Text(panel, "_expText"));
+            }
+        }
+
+        [Fact]
+        public void AMatchThatReachesLevelTwoShowsTheLevelUpInTheHangar()
+        {
+            using (var run = new GameRun())
+            {
+                // The experience of earlier matches.
+                var menu = PlayToResult(run, () => SharedLogicCommand.ExperienceModule.AddExperience(90));
+                Assert.True(GameRun.Tap(menu, "_rewardsPanel._rewardItem._takeButton"));
+                Assert.Equal(2, GameRun.Module<ExperienceModule>().Level);
+                Assert.True(GameRun.Tap(menu, "_rewardsPanel._closeButton"));
+
+                var levelUp = Assert.IsType<UiLevelUpScreen>(ShowingPopUp());
+                Assert.Equal(2, (int)GameRun.Field<object>(levelUp, "_levelToClaim"));
+                Assert.True(GameRun.Tap(levelUp, "_takeButton"));
+                Assert.Empty(GameRun.Module<ExperienceModule>().GetLevelsToClaim);
+            }
+        }
+
+        [Fact]
+        public void PremiumTakesTheDoubledRewardAndWithoutItTheShopIsOffered()
+        {
+            using (var run = new GameRun())
+            {
+                run.ToHangar();
+                GameRun.Module<PremiumModule>().AddPremiumDays(3);
+                Registered("premium");
+                var menu = BackToHangar();
+                var soft = GameRun.Money(MoneyType.Soft);
+
+                Assert.Equal(new[] { "Premium reward", "200", "6", "60" }, Reward(menu, "_premiumRewardItem"));
+                Assert.False(GameRun.At(menu, "_rewardsPanel._rewardItem._takeButton").activeSelf);
+                Assert.False(GameRun.At(menu, "_rewardsPanel._premiumRewardItem._buyPremiumButton").activeSelf);
+                Assert.True(GameRun.Tap(menu, "_rewardsPanel._premiumRewardItem._takeButton"));
+                Assert.Equal(soft + 200, GameRun.Money(MoneyType.Soft));
+                Assert.Equal(60, GameRun.Module<ExperienceModule>().Exp);
+                Assert.Equal(6, LeagueScore());
+            }
+            using (var run = new GameRun())
+            {
+                run.ToHangar();
+                Registered("plain");
+                var menu = BackToHangar();
+                var soft = GameRun.Money(MoneyType.Soft);
+
+                Assert.False(GameRun.At(menu, "_rewardsPanel._premiumRewardItem._takeButton").activeSelf);
+                Assert.True(GameRun.Tap(menu, "_rewardsPanel._premiumRewardItem._buyPremiumButton"));
+                Assert.Null(ShowingPopUp());
+                Assert.IsType<UiPremiumShopMenu>(GameRun.Top);
+                Assert.Equal(soft, GameRun.Money(MoneyType.Soft));
+            }
+        }
+
+        [Fact]
+        public void AClaimedOrClosedMatchPaysNothingAgainAlsoAfterARestart()
+        {
+            using (var run = new GameRun())
+            {
+                run.ToHangar();
+                var claimed = Registered("claimed");
+                var menu = BackToHangar();
+                Assert.True(GameRun.Tap(menu, "_rewardsPanel._rewardItem._takeButton"));
+                var soft = GameRun.Money(MoneyType.Soft);
+                // The second item, once premium is bought, pays nothing.
+                GameRun.Module<PremiumModule>().AddPremiumDays(3);
+                menu.ShowResults();
+                Assert.True(GameRun.Tap(menu, "_rewardsPanel._premiumRewardItem._takeButton"));
+                Assert.Equal(soft, GameRun.Money(MoneyType.Soft));
+
+                run.StartToMainMenu();
+                SharedLogicCommand.BattleResultsModule.RegisterResult(claimed);
+                SharedLogicCommand.BattleResultsModule.GiveRewards("claimed");
+                SharedLogicCommand.BattleResultsModule.ClaimReward("claimed");
+                SharedLogicCommand.BattleResultsModule.MatchEnd(new MatchEnd { MatchId = "closed" });
+                Registered("closed");
+                SharedLogicCommand.BattleResultsModule.ClaimReward("closed");
+                // Only the registered match pays; given, its plain reward though premium is on.
+                Registered("given");
+                SharedLogicCommand.BattleResultsModule.GiveRewards("other");
+                Assert.Equal(soft, GameRun.Money(MoneyType.Soft));
+                SharedLogicCommand.BattleResultsModule.GiveRewards("given");
+                Assert.Equal(soft + 100, GameRun.Money(MoneyType.Soft));
             }
         }
     }

@@ -26,7 +26,7 @@ namespace Game.Tests
         /// From the start to the main menu, the map screen, and a press of its play button; no
         /// frame has run since.
         /// </summary>
-        private static void Play(GameRun run, Action beforePlay = null)
+        internal static void Play(GameRun run, Action beforePlay = null)
         {
             run.ToHangar();
             Assert.True(GameRun.Tap(Object.FindObjectOfType<UiMainScreenController>(), "_battleButton"));
@@ -53,7 +53,7 @@ namespace Game.Tests
             return at.GetComponent<TextMeshProUGUI>()?.text ?? at.GetComponent<Text>().text;
         }
 
-        private static void StepUntil(Func<bool> done, int frames = 3000)
+        internal static void StepUntil(Func<bool> done, int frames = 3000)
         {
             for (var i = 0; i < frames && !done(); i++)
             {
@@ -419,8 +419,6 @@ namespace Game.Tests
                 Assert.Equal("9", Text(observer, "_respawnTimerText"));
                 GameRun.Steps(8 * 30);
                 Assert.Equal("1", Text(observer, "_respawnTimerText"));
-                GameRun.Steps(30);
-                Assert.Equal("", Text(observer, "_respawnTimerText"));
 
                 Assert.True(GameRun.Tap(observer, "_respawnButtonGroup"));
                 Assert.Equal(50, GameRun.Module<MoneyModule>().GetAmount(MoneyType.Hard));
@@ -440,6 +438,32 @@ namespace Game.Tests
                 Assert.Equal(20, GameRun.Module<MoneyModule>().GetAmount(MoneyType.Hard));
                 Assert.True(local.IsDead());
                 Assert.True(observer.gameObject.activeSelf);
+            }
+        }
+
+        [Fact]
+        public void AtTheCountdownsEndTheShipComesBackOnlyWithLivesLeft()
+        {
+            using (var run = new GameRun())
+            {
+                Begun(run);
+                var local = PlayerController.GlobalPlayer;
+                local.Ship.Fireable.Health = 0;
+                GameRun.Steps(2 + 9 * 30);
+                Assert.Equal(2, local.LivesCount);
+                Assert.True(local.IsDead());
+                GameRun.Steps(30);
+                Assert.False(local.IsDead());
+                Assert.Equal(1000, (int)local.Ship.Fireable.Health);
+                Assert.Equal(2, local.LivesCount);
+                Assert.False(Observer().gameObject.activeSelf);
+
+                // The last life lost: the ship stays down after the countdown.
+                local.LivesCount = 1;
+                local.Ship.Fireable.Health = 0;
+                GameRun.Steps(2 + 11 * 30);
+                Assert.Equal(0, local.LivesCount);
+                Assert.True(local.IsDead());
             }
         }
 

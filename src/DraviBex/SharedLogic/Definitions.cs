@@ -79,6 +79,13 @@ namespace DraviBex.SharedLogic
         /// </summary>
         public string PaidRespawnPriceId;
         /// <summary>
+        /// The coins and league points a won and a lost match pay.
+        /// </summary>
+        public int BattleWinMoney;
+        public int BattleLossMoney;
+        public int BattleWinPoints;
+        public int BattleLossPoints;
+        /// <summary>
         /// What a new profile starts with.
         /// </summary>
         public Dictionary<MoneyType, int> StartMoney = new Dictionary<MoneyType, int>();

@@ -101,5 +101,10 @@ namespace DraviBex.SharedLogic.Modules
             }
             return ContainerHolder.Container.Resolve<SubmarineRouletteModule>().OpenBoxTyped(chest.Id, "League");
         }
+
+        public void ScoreSL(long score)
+        {
+            State.Score += score;
+        }
     }
 }

@@ -5,5 +5,9 @@ namespace DraviBex.SharedLogic.Modules
     public class LeaguesState
     {
         public List<int> ClaimedSeasons = new List<int>();
+        /// <summary>
+        /// The league points the player's matches earned.
+        /// </summary>
+        public long Score;
     }
 }
