@@ -23,6 +23,10 @@ public static class Program
         { "capture_bay", new[] { "MultiplayerBehaviour", "CapturePointsController", "RewardTracker", "UIPanelsBehaviour", "UIObserver", "AllyTeam/UITeamPanel", "EnemyTeam/UITeamPanel", "GridBase", "PathfindMaster", "CtpGameMode", "PW_SpawnSystem", "CameraControl" } }
     };
 
+    // The hangar's objects that read the profile as they wake or start: made once it exists, after a
+    // denied permission once it is granted.
+    private static readonly string[] ProfileReaders = { "TutorialStarter", "UiPlayerPanel", "UIMainMenuButtonsAttention", "UiBoatInfoPanel", "UiConsumablesPanel", "UIEnergy", "UiChestPanel" };
+
     private const int FramesPerStep = 60;
     private static readonly List<MonoBehaviour> SceneScreens = new List<MonoBehaviour>();
     private static readonly HashSet<string> Shown = new HashSet<string>();
@@ -52,7 +56,7 @@ public static class Program
         Step();
 
         string line;
-        while ((line = Console.ReadLine()) != null)
+        while (!Application.quitRequested && (line = Console.ReadLine()) != null)
         {
             // An empty line lets a step of frames pass.
             if (line.Trim().Length == 0)
@@ -63,7 +67,12 @@ public static class Program
             Console.WriteLine("> " + line);
             KeyCode key;
             var typed = line.IndexOf('=');
-            if (typed > 0)
+            if (line.StartsWith("Debug/"))
+            {
+                var tab = line.Trim().Substring("Debug/".Length).Split(new[] { '/' }, 2);
+                DebugMenu.DebugMenuController.Instance.Draw(tab[0], tab.Length > 1 ? tab[1] : null);
+            }
+            else if (typed > 0)
             {
                 TypeText(line.Substring(0, typed).Trim(), line.Substring(typed + 1));
             }
@@ -102,14 +111,24 @@ public static class Program
         }
         foreach (var prefab in prefabs)
         {
-            var instance = (GameObject)Object.Instantiate(Resources.Load(prefab));
-            SceneScreens.Add(instance.GetComponents<MonoBehaviour>().First(c => c.GetType().Name == System.IO.Path.GetFileName(prefab)));
+            UnityDI.ContainerHolder.Container.Resolve<DraviBex.Utils.UpdateProvider>().StartCoroutine(Create(prefab));
         }
+    }
+
+    private static System.Collections.IEnumerator Create(string prefab)
+    {
+        while (ProfileReaders.Contains(prefab) && UnityDI.ContainerHolder.Container.Resolve<DraviBex.SharedLogicBase.ISharedLogic>() == null)
+        {
+            yield return null;
+        }
+        var instance = (GameObject)Object.Instantiate(Resources.Load(prefab));
+        SceneScreens.Add(instance.GetComponents<MonoBehaviour>().First(c => c.GetType().Name == System.IO.Path.GetFileName(prefab)));
     }
 
     private static void Step()
     {
-        for (var i = 0; i < FramesPerStep; i++)
+        // The game ends after the frame in which it asks to quit.
+        for (var i = 0; i < FramesPerStep && !Application.quitRequested; i++)
         {
             EngineLoop.Step();
         }

@@ -32,5 +32,26 @@ namespace DebugMenu
         {
             Tabs[name] = onGui;
         }
+
+        // Not in the package: draws the tab as the menu shows it, printing its controls; with a control's
+        // label, clicks that control as the tab draws, then draws the tab again.
+        public void Draw(string tab, string label = null)
+        {
+            Action onGui;
+            if (!Tabs.TryGetValue(tab, out onGui))
+            {
+                Debug.Log("No debug tab " + tab);
+                return;
+            }
+            if (label != null && GUILayout.Draw(onGui, label) == null)
+            {
+                Debug.Log("No control " + label + " in debug tab " + tab);
+                return;
+            }
+            foreach (var control in GUILayout.Draw(onGui))
+            {
+                Debug.Log("[Debug/" + tab + "] " + control);
+            }
+        }
     }
 }

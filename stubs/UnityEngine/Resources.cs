@@ -1,4 +1,4 @@
-// Stand-in for the engine's Resources: blank prefabs and assets named after their type, completed by JSON, and text files.
+// Stand-in for the engine's Resources: blank prefabs and assets named after their type or of the asked type, completed by JSON, and text files.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -29,7 +29,10 @@ namespace UnityEngine
 
         public static Object Load(string path, Type systemTypeInstance)
         {
-            if (!_loaded.TryGetValue(path, out Object asset))
+            // A path that names no type gives an asset of the asked scriptable object type.
+            Type asked = typeof(ScriptableObject).IsAssignableFrom(systemTypeInstance) && Blank.TypeNamed(Path.GetFileName(path)) == null ? Blank.Resolve(systemTypeInstance) : null;
+            string key = asked == null ? path : path + ":" + asked.Name;
+            if (!_loaded.TryGetValue(key, out Object asset))
             {
                 // A prefab that names itself through its fields' prefabs gets null there.
                 if (!_making.Add(path))
@@ -39,13 +42,13 @@ namespace UnityEngine
                 }
                 try
                 {
-                    asset = Make(path);
+                    asset = Make(path, asked);
                 }
                 finally
                 {
                     _making.Remove(path);
                 }
-                _loaded[path] = asset;
+                _loaded[key] = asset;
             }
             if (asset is GameObject go && typeof(Component).IsAssignableFrom(systemTypeInstance))
             {
@@ -60,10 +63,10 @@ namespace UnityEngine
             _making.Clear();
         }
 
-        private static Object Make(string path)
+        private static Object Make(string path, Type asked)
         {
             string file = Path.Combine(Root, path);
-            Type type = Blank.TypeNamed(Path.GetFileName(path));
+            Type type = asked ?? Blank.TypeNamed(Path.GetFileName(path));
             if (type != null)
             {
                 string json = file + ".json";

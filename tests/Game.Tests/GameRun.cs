@@ -60,10 +60,25 @@ namespace Game.Tests
             var loadingScreen = ((GameObject)Object.Instantiate(Resources.Load("LoadingScreen"))).GetComponent<LoadingScreen>();
             foreach (var prefab in new[] { "TutorialStarter", "SubmarineNotificationGui", "UiPlayerPanel", "UIMainMenuButtonsAttention", "UiBoatInfoPanel", "UiConsumablesPanel", "UIEnergy", "UiChestPanel", "GooglePlayLoginIntegration" })
             {
-                Object.Instantiate(Resources.Load(prefab));
+                Module<DraviBex.Utils.UpdateProvider>().StartCoroutine(Create(prefab));
             }
             Steps(60);
             return loadingScreen;
+        }
+
+        /// <summary>
+        /// The hangar's objects that read the profile as they wake or start: made once it exists, after
+        /// a denied permission once it is granted.
+        /// </summary>
+        private static readonly string[] ProfileReaders = { "TutorialStarter", "UiPlayerPanel", "UIMainMenuButtonsAttention", "UiBoatInfoPanel", "UiConsumablesPanel", "UIEnergy", "UiChestPanel" };
+
+        private static System.Collections.IEnumerator Create(string prefab)
+        {
+            while (ProfileReaders.Contains(prefab) && Module<DraviBex.SharedLogicBase.ISharedLogic>() == null)
+            {
+                yield return null;
+            }
+            Object.Instantiate(Resources.Load(prefab));
         }
 
         public static void Steps(int frames)

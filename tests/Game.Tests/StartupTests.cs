@@ -75,7 +75,13 @@ namespace Game.Tests
                     GameRun.Field<GameObject>(denied, "_buttonB").GetComponent<Button>().onClick.Invoke();
                     GameRun.Steps(60);
 
-                    Assert.IsType<AgreementPopup>(GameRun.Top);
+                    var agreement = Assert.IsType<AgreementPopup>(GameRun.Top);
+                    Assert.True(GameRun.Tap(agreement, "_acceptButton"));
+
+                    Assert.True(Initializer.InitCompleted);
+                    var panel = UnityEngine.Object.FindObjectOfType<UiPlayerPanel>();
+                    Assert.Equal("1000", GameRun.Field<TextMeshProUGUI>(panel, "_ingameMoneyText").text);
+                    Assert.Equal("500", GameRun.Field<TextMeshProUGUI>(panel, "_realMoneyText").text);
                 }
                 finally
                 {
