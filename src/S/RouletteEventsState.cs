@@ -8,5 +8,6 @@ namespace S
         /// When the last free box was opened for an ad.
         /// </summary>
         public DateTime AdsTimeStamp;
+        public DateTime SeasonStartTime;
     }
 }

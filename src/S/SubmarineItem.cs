@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace S
@@ -20,5 +21,9 @@ namespace S
         /// The ids of the perks chosen, in the order they were chosen.
         /// </summary>
         public List<string> Perks = new List<string>();
+        /// <summary>
+        /// When the daily bonus was last claimed.
+        /// </summary>
+        public DateTime DailyBonusTime;
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace S
@@ -14,5 +15,9 @@ namespace S
         /// The last serial id given to a submarine; the next one is one more.
         /// </summary>
         public int LastSerialId;
+        /// <summary>
+        /// When the wear was last taken off for an ad.
+        /// </summary>
+        public DateTime AdsTimeStamp;
     }
 }

@@ -6,5 +6,8 @@ namespace S
     {
         public List<string> Completed = new List<string>();
         public bool IsFirstAfterBattleTutorial;
+        public int Step;
+        public int Chapter;
+        public bool FirstBattleFinished;
     }
 }

@@ -70,6 +70,10 @@ namespace DraviBex.SharedLogic
         /// </summary>
         public int AchievementSlots;
         /// <summary>
+        /// The key in ChestsRewardDefDict of a submarine's daily bonus.
+        /// </summary>
+        public string SubmarineDailyBonusRewardId;
+        /// <summary>
         /// The keys in PriceDefDict of the first rename and of every later one.
         /// </summary>
         public string FirstChangeNamePriceId;

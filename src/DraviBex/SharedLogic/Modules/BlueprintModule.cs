@@ -34,6 +34,21 @@ namespace DraviBex.SharedLogic.Modules
             AddSubmarineBlueprints(SubmarineBlueprintType.Hull, tier, amount, source, itemId);
         }
 
+        public void AddSubmarineEngineBlueprints(int tier, int amount, string source, string itemId)
+        {
+            AddSubmarineBlueprints(SubmarineBlueprintType.Engine, tier, amount, source, itemId);
+        }
+
+        public void AddSubmarineMainWeaponBlueprints(int tier, int amount, string source, string itemId)
+        {
+            AddSubmarineBlueprints(SubmarineBlueprintType.MainWeapon, tier, amount, source, itemId);
+        }
+
+        public void AddSubmarineSecondWeaponBlueprints(int tier, int amount, string source, string itemId)
+        {
+            AddSubmarineBlueprints(SubmarineBlueprintType.SecondWeapon, tier, amount, source, itemId);
+        }
+
         public void AddSubmarineBlueprints(SubmarineBlueprintType blueprintType, int tier, int amount, string source, string itemId)
         {
             Change(blueprintType, tier, amount);

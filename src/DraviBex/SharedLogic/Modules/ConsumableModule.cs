@@ -184,9 +184,7 @@ namespace DraviBex.SharedLogic.Modules
             {
                 return;
             }
-            var copies = State.Storage.FindAll(x => x.ItemId == moduleId);
-            State.Storage.RemoveAll(x => x.ItemId == moduleId);
-            item.Modules.AddRange(copies);
+            Load(item, moduleId);
             item.ModuleSlots[slotIndex] = moduleId;
             OnModuleEquiped.Invoke(moduleId, GetSlotType(slotIndex));
         }
@@ -222,6 +220,50 @@ namespace DraviBex.SharedLogic.Modules
         }
 
         /// <summary>
+        /// Uses up one copy of the module the submarine carries. Nothing happens for an unknown
+        /// submarine or one without a copy.
+        /// </summary>
+        public void ConsumeModule(int submarineSerialId, string moduleId)
+        {
+            var item = FindSubmarine(submarineSerialId);
+            var copy = item == null ? null : item.Modules.Find(x => x.ItemId == moduleId);
+            if (copy == null)
+            {
+                return;
+            }
+            item.Modules.Remove(copy);
+            OnModuleConsumed.Invoke(moduleId, GetSlotType(System.Array.IndexOf(item.ModuleSlots, moduleId)));
+        }
+
+        /// <summary>
+        /// Uses up a copy of the module in each emblem slot of the active submarine.
+        /// </summary>
+        public void SpendEmblems()
+        {
+            var item = ContainerHolder.Container.Resolve<SubmarinesModule>().GetActiveSubmarine();
+            for (var i = 0; item != null && item.ModuleSlots != null && i < EmblemSlotsCount; i++)
+            {
+                ConsumeModule(item.SerialId, item.ModuleSlots[i]);
+            }
+        }
+
+        /// <summary>
+        /// Moves to the submarine every copy in storage of the modules fitted to it.
+        /// </summary>
+        public void Refill(int submarineSerialId)
+        {
+            var item = FindSubmarine(submarineSerialId);
+            if (item == null)
+            {
+                return;
+            }
+            foreach (var def in GetDefs(item))
+            {
+                Load(item, def.Id);
+            }
+        }
+
+        /// <summary>
         /// A new profile holds the start modules in storage.
         /// </summary>
         protected internal override void InitNewState()
@@ -246,6 +288,12 @@ namespace DraviBex.SharedLogic.Modules
                 return true;
             }
             return slotIndex - EmblemSlotsCount < ConsumableSlotsCount(item, Definitions.SubmarineDefDict[item.ItemId]);
+        }
+
+        private void Load(SubmarineItem item, string moduleId)
+        {
+            item.Modules.AddRange(State.Storage.FindAll(x => x.ItemId == moduleId));
+            State.Storage.RemoveAll(x => x.ItemId == moduleId);
         }
 
         private static SubmarineItem FindSubmarine(int serialId)

@@ -91,6 +91,17 @@ namespace DraviBex.SharedLogic.Modules
             OnExperienceChanged.Invoke();
         }
 
+        /// <summary>
+        /// Sets the level, within those listed, and the experience that reaches it.
+        /// </summary>
+        public void SetLevel(int level)
+        {
+            var levels = ContainerHolder.Container.Resolve<Definitions>().LevelExperience;
+            State.Level = Math.Min(Math.Max(level, 1), levels.Count);
+            State.Experience = levels[State.Level - 1];
+            OnExperienceChanged.Invoke();
+        }
+
         public void LevelClaimed(int level)
         {
             if (!State.ClaimedLevels.Contains(level))

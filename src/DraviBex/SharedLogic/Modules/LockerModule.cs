@@ -1,4 +1,5 @@
 using DraviBex.ConcreteSharedLogic.Modules.LockerModule;
+using DraviBex.ServerClientUtils;
 using DraviBex.SharedLogicBase;
 using UnityDI;
 
@@ -7,12 +8,13 @@ namespace DraviBex.SharedLogic.Modules
     public class LockerModule : Module<LockerModuleState>
     {
         /// <summary>
-        /// Locked until the player owns the LockDefId submarine at level LockValue or higher.
+        /// Locked until the player owns the LockDefId submarine at level LockValue or higher, or
+        /// unlocks its tag by premium.
         /// </summary>
         public bool IsLocked(LockerDef def)
         {
             var owned = ContainerHolder.Container.Resolve<SubmarinesModule>().GetAllSubmarines();
-            return !owned.Exists(x => x.ItemId == def.LockDefId && x.Level >= def.LockValue);
+            return !owned.Exists(x => x.ItemId == def.LockDefId && x.Level >= def.LockValue) && !State.PremiumUnlocked.Contains(def.Tag);
         }
 
         /// <summary>
@@ -44,6 +46,21 @@ namespace DraviBex.SharedLogic.Modules
         public bool UnlockedSubmarines()
         {
             return ContainerHolder.Container.Resolve<Definitions>().SubmarineDefs.Exists(def => IsUnlockedSubmarine(def.Id));
+        }
+
+        /// <summary>
+        /// Opens the lockers of the tag while premium is active; nothing happens for a tag
+        /// without lockers or without premium.
+        /// </summary>
+        public void UnlockByPremium(string premiumId)
+        {
+            var container = ContainerHolder.Container;
+            if (container.Resolve<Definitions>().LockerDefs.Exists(x => x.Tag == premiumId)
+                && container.Resolve<PremiumModule>().IsPremiumActive(container.Resolve<SharedTime>().Now)
+                && !State.PremiumUnlocked.Contains(premiumId))
+            {
+                State.PremiumUnlocked.Add(premiumId);
+            }
         }
 
         public void OnSubmarineShown(string submarineId)

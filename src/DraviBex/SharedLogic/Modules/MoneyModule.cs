@@ -57,6 +57,21 @@ namespace DraviBex.SharedLogic.Modules
             return true;
         }
 
+        /// <summary>
+        /// Pays the packet's price and gives its reward, both under the packet's id. Nothing
+        /// happens for an unknown packet or too little money.
+        /// </summary>
+        public void BuyMoneyPacket(string packetId)
+        {
+            var definitions = ContainerHolder.Container.Resolve<Definitions>();
+            PriceDef price;
+            ChestsRewardDef reward;
+            if (definitions.PriceDefDict.TryGetValue(packetId, out price) && definitions.ChestsRewardDefDict.TryGetValue(packetId, out reward) && Spend(price))
+            {
+                ContainerHolder.Container.Resolve<RewardsModule>().GiveReward(reward, "money_packet", packetId);
+            }
+        }
+
         public void Add(MoneyType type, int amount)
         {
             if (amount == 0)

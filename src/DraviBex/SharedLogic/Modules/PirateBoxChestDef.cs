@@ -23,5 +23,9 @@ namespace DraviBex.SharedLogic.Modules
         /// The coins given with every opening.
         /// </summary>
         public int BonusSoft;
+        /// <summary>
+        /// From 0, common, up to the rarest.
+        /// </summary>
+        public int Rarity;
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using DraviBex.ServerClientUtils;
 using DraviBex.SharedLogicBase;
 using UnityDI;
 
@@ -56,6 +57,16 @@ namespace DraviBex.SharedLogic.Modules
         {
             var definitions = Definitions;
             return definitions.PriceDefDict[State.NameChanges == 0 ? definitions.FirstChangeNamePriceId : definitions.ChangeNamePriceId];
+        }
+
+        public void SetFirstLoginTime()
+        {
+            State.FirstLoginTime = ContainerHolder.Container.Resolve<SharedTime>().Now;
+        }
+
+        public void SetTimeZone(int timezone)
+        {
+            State.TimeZone = timezone;
         }
 
         public void GenerateSecret()

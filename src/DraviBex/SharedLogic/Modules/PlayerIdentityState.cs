@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace DraviBex.SharedLogic.Modules
@@ -6,6 +7,11 @@ namespace DraviBex.SharedLogic.Modules
     {
         public string Secret;
         public string PlayerName;
+        public DateTime FirstLoginTime;
+        /// <summary>
+        /// The player's time zone, as the client gives it.
+        /// </summary>
+        public int TimeZone;
         /// <summary>
         /// The id of the equipped avatar; null until one is equipped.
         /// </summary>

@@ -2,5 +2,7 @@ namespace DraviBex.SharedLogic.Modules
 {
     public class RateGameState
     {
+        public int RateLaterMatches;
+        public bool NeverRate;
     }
 }

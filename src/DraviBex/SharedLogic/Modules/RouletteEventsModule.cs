@@ -31,6 +31,11 @@ namespace DraviBex.SharedLogic.Modules
             return State.AdsTimeStamp + AdsCooldown - now;
         }
 
+        public void StartSeason()
+        {
+            State.SeasonStartTime = ContainerHolder.Container.Resolve<SharedTime>().Now;
+        }
+
         public void SetAdsTimeStamp()
         {
             State.AdsTimeStamp = ContainerHolder.Container.Resolve<SharedTime>().Now;

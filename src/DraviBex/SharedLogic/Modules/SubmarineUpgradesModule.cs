@@ -141,6 +141,26 @@ namespace DraviBex.SharedLogic.Modules
             }
         }
 
+        public void TryUpgradeHull(int slotIndex, int blueprintsCount)
+        {
+            TryUpgrade(SubmarineBlueprintType.Hull, slotIndex, blueprintsCount);
+        }
+
+        public void TryUpgradeEngine(int slotIndex, int blueprintsCount)
+        {
+            TryUpgrade(SubmarineBlueprintType.Engine, slotIndex, blueprintsCount);
+        }
+
+        public void TryUpgradeMainWeapon(int slotIndex, int blueprintsCount)
+        {
+            TryUpgrade(SubmarineBlueprintType.MainWeapon, slotIndex, blueprintsCount);
+        }
+
+        public void TryUpgradeSecondWeapon(int slotIndex, int blueprintsCount)
+        {
+            TryUpgrade(SubmarineBlueprintType.SecondWeapon, slotIndex, blueprintsCount);
+        }
+
         /// <summary>
         /// Pays the cost and gives the blueprints back; nothing happens with too little money.
         /// </summary>

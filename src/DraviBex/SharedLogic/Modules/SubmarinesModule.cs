@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using DraviBex.ServerClientUtils;
 using DraviBex.SharedLogicBase;
 using S;
 using UnityDI;
@@ -90,6 +91,11 @@ namespace DraviBex.SharedLogic.Modules
             return item.Level;
         }
 
+        public bool IsInSlot(int serialId)
+        {
+            return State.Slots.Contains(serialId);
+        }
+
         public bool SlotIsEmpty(int slotIndex)
         {
             return GetSubmarine(slotIndex) == null;
@@ -158,9 +164,29 @@ namespace DraviBex.SharedLogic.Modules
             return 1f;
         }
 
+        /// <summary>
+        /// Whether the submarine's daily bonus is not claimed yet today.
+        /// </summary>
         public bool HasSubmarineDailyBonus(SubmarineItem item)
         {
-            return false;
+            return item.DailyBonusTime.Date < ContainerHolder.Container.Resolve<SharedTime>().Now.Date;
+        }
+
+        /// <summary>
+        /// Gives the submarine's daily bonus and returns it; null for an unknown submarine or a
+        /// bonus claimed today.
+        /// </summary>
+        public ChestsRewardDef ClaimSubmarineDailyBonus(int serialId)
+        {
+            var item = State.Submarines.Find(x => x.SerialId == serialId);
+            if (item == null || !HasSubmarineDailyBonus(item))
+            {
+                return null;
+            }
+            item.DailyBonusTime = ContainerHolder.Container.Resolve<SharedTime>().Now;
+            var reward = Definitions.ChestsRewardDefDict[Definitions.SubmarineDailyBonusRewardId];
+            ContainerHolder.Container.Resolve<RewardsModule>().GiveReward(reward, "submarine_daily_bonus", item.ItemId);
+            return reward;
         }
 
         /// <summary>
@@ -200,6 +226,33 @@ namespace DraviBex.SharedLogic.Modules
             var item = NewSubmarine(submarineDefId);
             State.Slots[slotIndex] = item.SerialId;
             OnBuySubmarine.Invoke(item.SerialId, slotIndex);
+        }
+
+        /// <summary>
+        /// Pays the submarine's price and gives a new one, in no slot; returns its serial id, or 0
+        /// with nothing bought for an unknown submarine or too little money.
+        /// </summary>
+        public int BuySubmarine(string submarineDefId)
+        {
+            SubmarineDef def;
+            if (!Definitions.SubmarineDefDict.TryGetValue(submarineDefId, out def)
+                || !ContainerHolder.Container.Resolve<MoneyModule>().Spend(Definitions.PriceDefDict[def.PriceId]))
+            {
+                return 0;
+            }
+            return NewSubmarine(submarineDefId).SerialId;
+        }
+
+        /// <summary>
+        /// Puts an owned submarine that is in no slot into the owned empty slot.
+        /// </summary>
+        public void EquipSubmarine(int serialId, int slotIndex)
+        {
+            if (State.Submarines.Exists(x => x.SerialId == serialId) && !IsInSlot(serialId)
+                && slotIndex >= 0 && slotIndex < State.Slots.Count && SlotIsEmpty(slotIndex))
+            {
+                State.Slots[slotIndex] = serialId;
+            }
         }
 
         /// <summary>
@@ -324,6 +377,38 @@ namespace DraviBex.SharedLogic.Modules
                 }
             }
             item.FatigueLevel = Mathf.Clamp(item.FatigueLevel, 0, maxLevel);
+        }
+
+        /// <summary>
+        /// Adds a level of wear to the active submarine, up to its top fatigue level.
+        /// </summary>
+        public void AddFatigue()
+        {
+            var item = GetActiveSubmarine();
+            if (item != null)
+            {
+                item.FatigueLevel++;
+                RecalcFatigue(State.SelectedSlot);
+            }
+        }
+
+        /// <summary>
+        /// Takes the wear off the slot's submarine, for the boat energy's restore price unless
+        /// free. Nothing happens for an empty slot or too little money.
+        /// </summary>
+        public void ResetFatigue(int slotIndex, bool isFree)
+        {
+            var item = GetSubmarine(slotIndex);
+            if (item == null || (!isFree && !ContainerHolder.Container.Resolve<MoneyModule>().Spend(ContainerHolder.Container.Resolve<EnergyModule>().GetRestorePrice(EnergyType.Boat))))
+            {
+                return;
+            }
+            item.FatigueLevel = 0;
+        }
+
+        public void SetAdsTimeStamp()
+        {
+            State.AdsTimeStamp = ContainerHolder.Container.Resolve<SharedTime>().Now;
         }
 
         /// <summary>

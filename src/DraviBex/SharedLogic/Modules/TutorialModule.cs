@@ -16,6 +16,34 @@ namespace DraviBex.SharedLogic.Modules
         {
             State.IsFirstAfterBattleTutorial = value;
         }
+
+        public void SetStep(int stepId)
+        {
+            State.Step = stepId;
+        }
+
+        public void SetChapter(int chapterId)
+        {
+            State.Chapter = chapterId;
+        }
+
+        public void SetFirstBattleFinished()
+        {
+            State.FirstBattleFinished = true;
+        }
+
+        public void CompleteTutorialByIdSL(string tutorialType)
+        {
+            if (!IsTutorialCompleted(tutorialType))
+            {
+                State.Completed.Add(tutorialType);
+            }
+        }
+
+        public void ResetTutorialByIdSL(string tutorialType)
+        {
+            State.Completed.Remove(tutorialType);
+        }
     }
 }
 
