@@ -18,7 +18,7 @@ public static class Program
     // The prefabs each scene would hold, the fewest that the jobs need.
     private static readonly Dictionary<string, string[]> ScenePrefabs = new Dictionary<string, string[]>
     {
-        { "hangar", new[] { "LoadingScreen", "TutorialStarter", "SubmarineNotificationGui", "UiPlayerPanel", "UIMainMenuButtonsAttention", "UiBoatInfoPanel", "UiConsumablesPanel", "UIEnergy", "UiChestPanel", "GooglePlayLoginIntegration" } },
+        { "hangar", new[] { "LoadingScreen", "TutorialStarter", "SubmarineNotificationGui", "UiPlayerPanel", "UIMainMenuButtonsAttention", "UIEnergy", "UiChestPanel", "GooglePlayLoginIntegration" } },
         // The map screen's level: the match's settings first, the two team panels from their folders.
         { "capture_bay", new[] { "MultiplayerBehaviour", "CapturePointsController", "RewardTracker", "UIPanelsBehaviour", "UIObserver", "AllyTeam/UITeamPanel", "EnemyTeam/UITeamPanel", "GridBase", "PathfindMaster", "CtpGameMode", "PW_SpawnSystem", "CameraControl" } }
     };
@@ -238,6 +238,12 @@ public static class Program
             return field.GetValue(target);
         }
         var transform = (target as GameObject)?.transform ?? (target as Component)?.transform;
+        // A field of another component on the object reached, as prefab data names one.
+        var holder = transform?.GetComponents<Component>().FirstOrDefault(c => FindField(c.GetType(), name) != null);
+        if (holder != null)
+        {
+            return FindField(holder.GetType(), name).GetValue(holder);
+        }
         if (transform != null && int.TryParse(name, out index))
         {
             return index < transform.childCount ? transform.GetChild(index).gameObject : null;

@@ -11,6 +11,7 @@ using Submarines;
 using TMPro;
 using UnityDI;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -89,6 +90,42 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheLockedSlotIsSoldOnlyFromItsLevel()
+        {
+            using (var run = new GameRun())
+            {
+                run.StartToMainMenu();
+                var menu = OpenSlots();
+                Assert.True(GameRun.Tap(menu, "_slots.1"));
+                Assert.True(GameRun.Tap(menu, "_slots.2"));
+                Assert.Equal("5", GameRun.Text(Slots(menu)[3], "_unlocksOnLevelText"));
+
+                Assert.True(GameRun.Tap(menu, "_slots.3"));
+                Assert.Equal(800, Soft);
+                Assert.Equal(3, Submarines.SlotsCount);
+
+                SharedLogicCommand.SubmarinesModule.BuyAndEquipSubmarine("east_t01", 1);
+                SharedLogicCommand.SubmarinesModule.BuyAndEquipSubmarine("east_t01", 2);
+                ContainerHolder.Container.Resolve<MoneyModule>().Add(MoneyType.Soft, 300);
+                Assert.True(GameRun.Tap(Boats, "_treeButton"));
+                Assert.True(GameRun.Tap(GameRun.Top, "west_t2"));
+                var buy = GameRun.Top;
+                Assert.True(GameRun.Tap(buy, "_buyButton"));
+                Assert.Equal("No empty slot", GameRun.Field<TextMeshProUGUI>(GameRun.Top, "_captionTMP").text);
+                Assert.True(GameRun.Tap(GameRun.Top, "_buttonA"));
+                Assert.Equal(500, Soft);
+                Assert.Equal(3, Submarines.SlotsCount);
+
+                GameRun.Field<ExperienceModuleState>(GameRun.Module<ExperienceModule>(), "State").Level = 5;
+                Assert.True(GameRun.Tap(buy, "_buyButton"));
+                Assert.True(GameRun.Tap(GameRun.Top, "_buttonA"));
+
+                Assert.Equal(0, Soft);
+                Assert.Equal("west_t2", Submarines.GetSubmarine(3).ItemId);
+            }
+        }
+
+        [Fact]
         public void ASlotDearerThanTheBalanceAsksForMoney()
         {
             using (var run = new GameRun())
@@ -160,15 +197,27 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void APremiumBoatGoesToTheStoreAndStaysUnpaid()
+        public void APremiumBoatGoesToTheStoreAndIsNotGivenWithoutASignedReceipt()
         {
             using (var run = new GameRun())
             {
                 var tree = OpenTreeForNewSlot(run);
                 Assert.True(GameRun.Tap(tree, "west_prem"));
                 var log = GameRun.Logged(() => Assert.True(GameRun.Tap(GameRun.Top, "_buyButton")));
+                Assert.Contains("Purchase failed: sub_prem, PaymentDeclined", log);
 
-                Assert.Contains("Purchase failed: sub_prem", log);
+                FakeStore.Paid = true;
+                try
+                {
+                    log = GameRun.Logged(() => Assert.True(GameRun.Tap(GameRun.Top, "_buyButton")));
+                }
+                finally
+                {
+                    FakeStore.Paid = false;
+                }
+
+                Assert.Contains("Receipt check failed: sub_prem", log);
+                Assert.False(Submarines.HasSubmarine("west_prem"));
                 Assert.Equal(2, Submarines.SlotsCount);
                 Assert.True(Submarines.SlotIsEmpty(1));
             }
@@ -241,6 +290,37 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheHangarPanelsShowTheSaleTheUpgradeAndThePerkOnReturn()
+        {
+            using (var run = new GameRun())
+            {
+                BuyWestT2(run);
+                var menu = OpenSlots();
+                Assert.True(GameRun.Tap(menu, "_saleButton"));
+                Assert.True(GameRun.Tap(GameRun.Top, "_buttonA"));
+                Input.Press(KeyCode.Escape);
+                GameRun.Steps(5);
+
+                Assert.False(GameRun.At(Boats, "_boatinfo._leftButton").activeSelf);
+                Assert.False(GameRun.At(Boats, "_boatinfo._rightButton").activeSelf);
+
+                Assert.True(GameRun.Tap(Boats, "_workshopButton"));
+                var workshop = GameRun.Top;
+                Assert.True(GameRun.Tap(workshop, "_tryUpgradeButton"));
+                Assert.True(GameRun.Tap(workshop, "_chancePanel._okButton"));
+                Assert.True(GameRun.Tap(GameRun.Top, "_perksTransform.0"));
+                Input.Press(KeyCode.Escape);
+                GameRun.Steps(5);
+
+                var panel = Object.FindObjectOfType<UiBoatInfoPanel>();
+                Assert.Equal("2", GameRun.Text(panel, "_boatLevel"));
+                Assert.Equal(new[] { "+15% health" }, panel.GetComponentsInChildren<UiPerkItem>().Select(p => GameRun.Text(p, "_descriptionText")));
+                Assert.True(GameRun.Tap(Object.FindObjectOfType<UiConsumablesPanel>(), "_activeItems.2"));
+                Assert.IsType<UiConsumableMenuController>(GameRun.Top);
+            }
+        }
+
+        [Fact]
         public void TheMenuSlidesAwayAndTheTreeFiltersByFaction()
         {
             using (var run = new GameRun())
@@ -271,7 +351,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheStoreGroupsEachFactionsBoatsByTier()
+        public void TheStoreGroupsEachFactionsBoatsByTierAndTakesTaps()
         {
             using (var run = new GameRun())
             {
@@ -289,10 +369,15 @@ namespace Game.Tests
                 Assert.Equal(new[] { "west_t3" }, Group(3));
                 Assert.Equal(4, GameRun.Field<Dictionary<string, UiSubmarineItem>>(store, "_activeItems").Count);
 
-                GameRun.Field<UiFractionPanel>(store, "_fractionPanel").OnSelectFraction(SubmarineFaction.East);
-
+                Assert.True(GameRun.Tap(store, "_fractionPanel._fractionButtonEast"));
                 Assert.Equal(new[] { "east_t01" }, Group(0));
                 Assert.Empty(Group(2));
+                Assert.True(GameRun.Tap(store, "_fractionPanel._fractionButtonWest"));
+                Assert.Equal(new[] { "west_prem", "west_t2" }, Group(2));
+
+                Assert.True(GameRun.Tap(GameRun.Field<Dictionary<string, UiSubmarineItem>>(store, "_activeItems")["west_t2"], ""));
+                Assert.Equal("Balao", GameRun.Text(Assert.IsType<UiBuySubmarineMenuController>(GameRun.Top), "_boatName"));
+                Assert.Equal("west_t2", Object.FindObjectOfType<SubmarineCustomizationBehaviour>().GetComponentsInChildren<ShipBase>().Single().name);
             }
         }
     }

@@ -138,18 +138,24 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ABoatCardShowsItsFiguresAndBuysIntoTheFreeSlot()
+        public void ABoatCardShowsItsFiguresAndBuysOnlyIntoAFreeSlot()
         {
             using (var run = new GameRun())
             {
                 var shop = OpenShop(run);
-                SharedLogicCommand.SubmarinesModule.BuyNextSlot();
                 Assert.True(GameRun.Tap(shop, "_tabButtons.5"));
                 var card = Cards(shop)[0];
                 Assert.Equal("1200", GameRun.Text(card, "_healthText"));
                 Assert.Equal("12.35", GameRun.Text(card, "_speedText"));
                 Assert.Equal("Tench", GameRun.Text(card, "_nameTM"));
 
+                Assert.True(GameRun.Tap(card, "_buyButton"));
+                Assert.Equal("All slots are taken", Caption());
+                Assert.True(GameRun.Tap(GameRun.Top, "_buttonA"));
+                Assert.Equal(500, GameRun.Money(MoneyType.Hard));
+                Assert.False(Submarines.HasSubmarine("west_t3"));
+
+                SharedLogicCommand.SubmarinesModule.BuyNextSlot();
                 Assert.True(GameRun.Tap(card, "_buyButton"));
                 Assert.True(GameRun.Tap(GameRun.Top, "_buttonA"));
 
@@ -251,7 +257,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BuyingForGoldIsRefusedWithoutAPriceOrTheMoney()
+        public void BuyingForGoldIsRefusedWithoutAPriceTheMoneyOrAnEmptySlotForABoat()
         {
             using (var run = new GameRun())
             {
@@ -260,8 +266,10 @@ namespace Game.Tests
                 SharedLogicCommand.SubmarinePremiumShopModule.BuyPremiumItemForHard("hard_500");
                 SharedLogicCommand.SubmarinePremiumShopModule.BuyPremiumItemForHard("unknown");
                 SharedLogicCommand.SubmarinePremiumShopModule.BuyPremiumItemForHard("soft_5000");
+                SharedLogicCommand.SubmarinePremiumShopModule.BuyPremiumItemForHard("boat_west_t3");
                 Assert.Equal(500, GameRun.Money(MoneyType.Hard));
                 Assert.Equal(1000, GameRun.Money(MoneyType.Soft));
+                Assert.False(Submarines.HasSubmarine("west_t3"));
             }
         }
 

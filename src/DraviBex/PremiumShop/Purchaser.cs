@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using DraviBex.SharedLogic;
@@ -86,7 +87,7 @@ namespace DraviBex.PremiumShop
         }
 
         /// <summary>
-        /// Registers the SKU of every premium shop item that has one, as a consumable.
+        /// Registers the SKU of every premium shop item and submarine that has one, as a consumable.
         /// </summary>
         protected virtual void AddAllProductsFromGameDefinitions(ConfigurationBuilder builder)
         {
@@ -95,11 +96,11 @@ namespace DraviBex.PremiumShop
                 Debug.LogWarning("No definitions, the store sells nothing");
                 return;
             }
-            foreach (PremiumShopItemDef def in _shopDefinitions.PremiumShopItemDefs)
+            foreach (string skuId in _shopDefinitions.PremiumShopItemDefs.Select(d => d.SkuId).Concat(_shopDefinitions.SubmarineDefs.Select(d => d.SkuId)))
             {
-                if (!string.IsNullOrEmpty(def.SkuId))
+                if (!string.IsNullOrEmpty(skuId))
                 {
-                    builder.AddProduct(def.SkuId, ProductType.Consumable);
+                    builder.AddProduct(skuId, ProductType.Consumable);
                 }
             }
         }

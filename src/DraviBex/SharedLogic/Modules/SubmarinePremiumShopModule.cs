@@ -58,7 +58,7 @@ namespace DraviBex.SharedLogic.Modules
                 return;
             }
             var price = GetItemIngamePrice(def);
-            if (price == null)
+            if (price == null || (GetRewards(def.Id).Exists(r => r.ItemType == "submarine") && ContainerHolder.Container.Resolve<SubmarinesModule>().GetEmptySlot() == -1))
             {
                 return;
             }

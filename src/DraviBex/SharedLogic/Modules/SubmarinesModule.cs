@@ -250,12 +250,14 @@ namespace DraviBex.SharedLogic.Modules
         }
 
         /// <summary>
-        /// Pays the next slot's price and adds it, empty.
+        /// Pays the next slot's price and adds it, empty. Nothing happens while the player's level is
+        /// below the slot's unlock level.
         /// </summary>
         public void BuyNextSlot()
         {
             var slot = GetNextSlot();
-            if (slot == null || !ContainerHolder.Container.Resolve<MoneyModule>().Spend(Definitions.PriceDefDict[slot.PriceId]))
+            if (slot == null || ContainerHolder.Container.Resolve<ExperienceModule>().Level < slot.UnlocksOnLevel
+                || !ContainerHolder.Container.Resolve<MoneyModule>().Spend(Definitions.PriceDefDict[slot.PriceId]))
             {
                 return;
             }
