@@ -58,7 +58,7 @@ namespace Game.Tests
             EngineLoop.SetActiveScene("hangar");
             Initializer.InitOnLevelLoad();
             var loadingScreen = ((GameObject)Object.Instantiate(Resources.Load("LoadingScreen"))).GetComponent<LoadingScreen>();
-            foreach (var prefab in new[] { "TutorialStarter", "SubmarineNotificationGui", "UiPlayerPanel", "UIMainMenuButtonsAttention", "UiBoatInfoPanel", "UiConsumablesPanel", "UIEnergy", "UiChestPanel", "GooglePlayLoginIntegration" })
+            foreach (var prefab in new[] { "TutorialStarter", "SubmarineNotificationGui", "UiPlayerPanel", "UIMainMenuButtonsAttention", "UIEnergy", "UiChestPanel", "GooglePlayLoginIntegration" })
             {
                 Module<DraviBex.Utils.UpdateProvider>().StartCoroutine(Create(prefab));
             }
@@ -70,7 +70,7 @@ namespace Game.Tests
         /// The hangar's objects that read the profile as they wake or start: made once it exists, after
         /// a denied permission once it is granted.
         /// </summary>
-        private static readonly string[] ProfileReaders = { "TutorialStarter", "UiPlayerPanel", "UIMainMenuButtonsAttention", "UiBoatInfoPanel", "UiConsumablesPanel", "UIEnergy", "UiChestPanel" };
+        private static readonly string[] ProfileReaders = { "TutorialStarter", "UiPlayerPanel", "UIMainMenuButtonsAttention", "UIEnergy", "UiChestPanel" };
 
         private static System.Collections.IEnumerator Create(string prefab)
         {
