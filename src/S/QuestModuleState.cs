@@ -10,5 +10,13 @@ namespace S
         /// When a quest was last rerolled; one reroll a UTC day.
         /// </summary>
         public DateTime LastRerollTime;
+        /// <summary>
+        /// When a quest reward was last doubled for an ad.
+        /// </summary>
+        public DateTime AdsRevenueX2TimeStamp;
+        /// <summary>
+        /// The quest whose reward an ad was watched to double.
+        /// </summary>
+        public string AdsWatchedQuestId;
     }
 }

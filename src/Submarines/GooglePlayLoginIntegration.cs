@@ -15,6 +15,7 @@ using UnityDI;
 using MessagePack;
 using System;
 using System.Diagnostics;
+using System.IO;
 namespace Submarines
 {
     public partial class GooglePlayLoginIntegration : MonoBehaviour
@@ -29,6 +30,7 @@ namespace Submarines
         public event Action OnStateChanged = delegate { };
         private Guid _facebookConnectedPlayerId;
         private int facebookProgressExp;
+        private byte[] _cloudProfile;
         private Coroutine coroutine;
 
         /// <summary>
@@ -189,6 +191,7 @@ namespace Submarines
                 // This assumes the stored profile contains the experience module entry. If the key
                 // is missing, the dictionary lookup throws.
                 var userProfile = MessagePackSerializer.Deserialize<UserProfile>(result.Profile);
+                _cloudProfile = result.Profile;
                 var module = MessagePackSerializer.Deserialize<ExperienceModuleState>(userProfile.ModulesDict[nameof(ExperienceModule)]);
                 facebookProgressExp = module.Experience;
 
@@ -257,6 +260,7 @@ namespace Submarines
             // The request queue switches to the cloud player id. The process is then ended so the
             // game restarts with that identity.
             _requestQueue.PlayerId = _facebookConnectedPlayerId;
+            File.WriteAllBytes(Path.Combine(Application.persistentDataPath, TaskInitUserProfile.CloudProfileFileName), _cloudProfile);
             MessageBoxScreen.Show(new MessageBoxDef
             {
                 Caption = ScriptLocalization.Get("progress_transfered_caption"),

@@ -164,7 +164,7 @@ namespace Submarines
             // Claiming happens here, before any scroll is shown, so closing mid-spin does not undo
             // the claim.
             var boxResult = SharedLogicCommand.LeaguesModule.ClaimRewards(seasonEndInfo);
-            _roulette.SetBonusSoft(boxResult.BonusSoft);
+            if (boxResult != null) _roulette.SetBonusSoft(boxResult.BonusSoft);
             
             return boxResult;
         }

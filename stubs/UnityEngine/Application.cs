@@ -53,10 +53,10 @@ namespace UnityEngine
         // Set once the game has asked to quit; the host reads it.
         public static bool quitRequested { get; private set; }
 
-        // Read each time: tests point it at their own folder.
+        // Read each time: tests point it at their own folder. It exists, as the engine's does.
         public static string persistentDataPath
         {
-            get { return Environment.GetEnvironmentVariable("GAME_DATA_PATH") ?? Path.Combine(Directory.GetCurrentDirectory(), "data"); }
+            get { return Directory.CreateDirectory(Environment.GetEnvironmentVariable("GAME_DATA_PATH") ?? Path.Combine(Directory.GetCurrentDirectory(), "data")).FullName; }
         }
 
         public static void Quit()

@@ -27,7 +27,7 @@ namespace Game.Tests
             return (state.MusicEnabled.AppliedValue, state.SoundEnabled.AppliedValue, state.GraphicsLevel.AppliedValue);
         }
 
-        // GameSettings loads once a process: this is the one test that reads it.
+        // GameSettings loads once a process: the other test that reads it drops what it loaded.
         [Fact]
         public void ABrokenSettingsFileGivesTheDefaultsAndASaveKeepsWhatIsApplied()
         {
@@ -48,6 +48,28 @@ namespace Game.Tests
                 Assert.Equal(new byte[] { 0x91, 0x93, 0xC2, 0xC3, 0x01 }, bytes);
                 Assert.Equal((false, true, 1), Values(MessagePackSerializer.Deserialize<GameSettingsState>(bytes)));
                 Assert.Equal((false, false, 2), Values(MessagePackSerializer.Deserialize<GameSettingsState>(new byte[] { 0x91, 0x92, 0xC2, 0xC2 })));
+            }
+        }
+
+        [Fact]
+        public void SettingsSaveInANewDataFolderAndAreReadBackOnTheNextRun()
+        {
+            using (var run = new GameRun())
+            {
+                var loaded = typeof(GameSettings).GetField("_Settings", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+                loaded.SetValue(null, null);
+                try
+                {
+                    Assert.True(GameSettings.Settings.SoundEnabled.SetValue(false));
+                    GameSettings.Save();
+                    loaded.SetValue(null, null);
+
+                    Assert.Equal((true, false, 2), Values(GameSettings.Settings));
+                }
+                finally
+                {
+                    loaded.SetValue(null, null);
+                }
             }
         }
 

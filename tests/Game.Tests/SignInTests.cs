@@ -154,6 +154,11 @@ namespace Game.Tests
                 Assert.Equal(PlayerId, GameServer.SocialIdOwner("g-100"));
                 Assert.Equal(PlayerId, ContainerHolder.Container.Resolve<RequestQueue>().PlayerId);
                 Assert.IsNotType<MessageBoxView>(GameRun.Top);
+
+                var device = PlayerId;
+                run.Start();
+                Assert.Equal(device, PlayerId);
+                Assert.Equal(300, GameRun.Module<ExperienceModule>().Exp);
             }
         }
 
@@ -171,6 +176,11 @@ namespace Game.Tests
                 Assert.IsType<MessageBoxView>(GameRun.Top);
                 Assert.Equal("Progress moved", Text("_captionTMP"));
                 Assert.Equal("Restart", Text("_descriptionTMP"));
+
+                run.Start();
+                Assert.Equal(q, PlayerId);
+                Assert.Equal(q, ContainerHolder.Container.Resolve<RequestQueue>().PlayerId);
+                Assert.Equal(1200, GameRun.Module<ExperienceModule>().Exp);
             }
         }
 

@@ -58,6 +58,11 @@ namespace DraviBex.Quests
 
         protected virtual void OnEnable()
         {
+            Refresh();
+        }
+
+        public void Refresh()
+        {
             Rebuild();
             UpdateScreen();
         }

@@ -9,6 +9,8 @@ namespace DraviBex.SharedLogic.Modules
 {
     public class QuestModule : Module<QuestModuleState>
     {
+        private static readonly TimeSpan AdsRevenueX2Cooldown = TimeSpan.FromHours(4);
+
         public bool AnyCompletedQuests => State.Quests.Exists(x => x.CompleteRegistred);
 
         private static Definitions Definitions => ContainerHolder.Container.Resolve<Definitions>();
@@ -45,11 +47,27 @@ namespace DraviBex.SharedLogic.Modules
         }
 
         /// <summary>
-        /// Doubling a quest reward for an ad has no cooldown.
+        /// The time left until a reward can be doubled for an ad again; zero or less when it can.
         /// </summary>
         public TimeSpan GetAdsRevenueX2Cooldown(DateTime now)
         {
-            return TimeSpan.Zero;
+            return State.AdsRevenueX2TimeStamp + AdsRevenueX2Cooldown - now;
+        }
+
+        /// <summary>
+        /// An ad watched for the quest lets its reward be doubled, unless in the cooldown.
+        /// </summary>
+        public void QuestWatchAds(string id)
+        {
+            if (GetAdsRevenueX2Cooldown(ContainerHolder.Container.Resolve<SharedTime>().Now) <= TimeSpan.Zero)
+            {
+                State.AdsWatchedQuestId = id;
+            }
+        }
+
+        public void SetAdsRevenueX2TimeStamp()
+        {
+            State.AdsRevenueX2TimeStamp = ContainerHolder.Container.Resolve<SharedTime>().Now;
         }
 
         /// <summary>
@@ -81,16 +99,18 @@ namespace DraviBex.SharedLogic.Modules
         }
 
         /// <summary>
-        /// Gives the reward of a completed quest once (twice its reward when doubled).
+        /// Gives the reward of a completed quest once (twice its reward when doubled, which takes
+        /// an ad watched for the quest).
         /// </summary>
         public void GiveQuestRevenue(string questId, bool doubleRevenue)
         {
             var quest = State.Quests.Find(x => x.Id == questId);
-            if (quest == null || !quest.CompleteRegistred || quest.RevenueUsed)
+            if (quest == null || !quest.CompleteRegistred || quest.RevenueUsed || doubleRevenue && State.AdsWatchedQuestId != questId)
             {
                 return;
             }
             quest.RevenueUsed = true;
+            State.AdsWatchedQuestId = null;
             QuestDef def;
             ChestsRewardDef reward;
             if (!Definitions.QuestDefDict.TryGetValue(questId, out def) || def.RewardId == null || !Definitions.ChestsRewardDefDict.TryGetValue(def.RewardId, out reward))

@@ -66,13 +66,14 @@ namespace DraviBex.SharedLogic.Modules
         }
 
         /// <summary>
-        /// Starts now each offer of an unlocked type that the player never had.
+        /// Starts now each offer of an unlocked type that the player never had, but the league
+        /// offer, which AddLagueOffer alone gives.
         /// </summary>
         public void UpdateOffers()
         {
             foreach (var def in Definitions.OfferDefs)
             {
-                if (!State.UnlockedTypes.Contains(def.OfferType) || State.Offers.Exists(x => x.OfferId == def.Id))
+                if (!State.UnlockedTypes.Contains(def.OfferType) || State.Offers.Exists(x => x.OfferId == def.Id) || def.Id == LeagueOfferId)
                 {
                     continue;
                 }
