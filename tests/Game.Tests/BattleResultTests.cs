@@ -354,14 +354,14 @@ namespace Game.Tests
             using (var run = new GameRun())
             {
                 run.ToHangar();
-                SharedLogicCommand.ExperienceModule.AddExperience(700);
+                SharedLogicCommand.ExperienceModule.AddExperience(1100);
                 Assert.True(GameRun.Module<ExperienceModule>().IsMaxLevel(GameRun.Module<ExperienceModule>().Level));
                 SharedLogicCommand.BattleResultsModule.RegisterResult(Draw());
                 var menu = BackToHangar();
 
                 var progress = GameRun.At(menu, "_rewardsPanel._levelProgress");
                 Assert.False(GameRun.At(progress, "_nextLevelText").activeSelf);
-                Assert.Equal("4", Text(progress, "_currentLevelText._levelText"));
+                Assert.Equal("5", Text(progress, "_currentLevelText._levelText"));
             }
         }
 

@@ -162,7 +162,7 @@ namespace Game.Tests
                 Assert.Equal(300, GameRun.Module<ExperienceModule>().Exp);
                 Command.ExperienceModule.SetLevel(9);
 
-                Assert.Equal(new[] { 4, 600 }, new[] { Saved<ExperienceModule>(run).Level, Saved<ExperienceModule>(run).Exp });
+                Assert.Equal(new[] { 5, 1000 }, new[] { Saved<ExperienceModule>(run).Level, Saved<ExperienceModule>(run).Exp });
             }
         }
 
