@@ -53,7 +53,7 @@ namespace Game.Tests
                 }
                 Assert.Equal(3, Submarines.SlotsCount);
                 Assert.Equal(1100, Money.GetAmount(MoneyType.Soft));
-                GameRun.Field<ExperienceModuleState>(GameRun.Module<ExperienceModule>(), "State").Level = 5;
+                SharedLogicCommand.ExperienceModule.SetLevel(5);
                 SharedLogicCommand.SubmarinesModule.BuyNextSlot();
                 Assert.Equal(4, Submarines.SlotsCount);
                 Assert.Equal(900, Money.GetAmount(MoneyType.Soft));
@@ -77,7 +77,7 @@ namespace Game.Tests
                 Assert.Equal(600, Money.GetAmount(MoneyType.Soft));
 
                 Money.Add(MoneyType.Soft, 1000);
-                GameRun.Field<ExperienceModuleState>(GameRun.Module<ExperienceModule>(), "State").Level = 5;
+                SharedLogicCommand.ExperienceModule.SetLevel(5);
                 SharedLogicCommand.SubmarinesModule.BuyNextSlot();
                 SharedLogicCommand.SubmarinesModule.BuyNextSlot();
                 SharedLogicCommand.SubmarinesModule.BuyAndEquipSubmarine("east_t01", 2);

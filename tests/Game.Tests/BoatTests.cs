@@ -116,7 +116,7 @@ namespace Game.Tests
                 Assert.Equal(500, Soft);
                 Assert.Equal(3, Submarines.SlotsCount);
 
-                GameRun.Field<ExperienceModuleState>(GameRun.Module<ExperienceModule>(), "State").Level = 5;
+                SharedLogicCommand.ExperienceModule.SetLevel(5);
                 Assert.True(GameRun.Tap(buy, "_buyButton"));
                 Assert.True(GameRun.Tap(GameRun.Top, "_buttonA"));
 
