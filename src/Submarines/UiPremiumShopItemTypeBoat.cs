@@ -117,8 +117,8 @@ namespace Submarines
         protected override void OnClickBuy(PremiumShopItemVisualData item)
         {
             int emptySlotIndex = _submarinesModule.GetEmptySlot();
-            // Buying is allowed only into a free slot (-1 means none).
-            if (emptySlotIndex != -1)
+            // Buying is allowed if a new slot can be bought or a free slot exists (-1 means none).
+            if (_submarinesModule.SlotAvailableToBuy() || emptySlotIndex != -1)
             {
                 OnTryBuy(item);
                 return;

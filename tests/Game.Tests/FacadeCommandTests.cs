@@ -94,6 +94,7 @@ namespace Game.Tests
                 var serialId = Command.SubmarinesModule.BuySubmarine("west_t2");
                 Assert.Equal(0, Command.SubmarinesModule.BuySubmarine("west_t01"));
                 Assert.Equal(0, Command.SubmarinesModule.BuySubmarine("unknown"));
+                Assert.Equal(0, Command.SubmarinesModule.BuySubmarine("west_prem"));
                 Command.SubmarinesModule.BuyNextSlot();
                 Command.SubmarinesModule.EquipSubmarine(serialId, 1);
                 Command.SubmarinesModule.AddFatigue();

@@ -138,7 +138,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ABoatCardShowsItsFiguresAndBuysOnlyIntoAFreeSlot()
+        public void ABoatCardShowsItsFiguresAndBuysIntoTheNextSlotWhileOneIsLeft()
         {
             using (var run = new GameRun())
             {
@@ -150,28 +150,24 @@ namespace Game.Tests
                 Assert.Equal("Tench", GameRun.Text(card, "_nameTM"));
 
                 Assert.True(GameRun.Tap(card, "_buyButton"));
-                Assert.Equal("All slots are taken", Caption());
-                Assert.True(GameRun.Tap(GameRun.Top, "_buttonA"));
-                Assert.Equal(500, GameRun.Money(MoneyType.Hard));
-                Assert.False(Submarines.HasSubmarine("west_t3"));
-
-                SharedLogicCommand.SubmarinesModule.BuyNextSlot();
-                Assert.True(GameRun.Tap(card, "_buyButton"));
                 Assert.True(GameRun.Tap(GameRun.Top, "_buttonA"));
 
                 Assert.Equal(100, GameRun.Money(MoneyType.Hard));
                 Assert.Equal("west_t3", Submarines.GetSubmarine(1).ItemId);
                 Assert.Equal(1, Submarines.ActiveSubmarineIndex);
+                run.StartToMainMenu();
+                Assert.Equal("west_t3", Submarines.GetSubmarine(1).ItemId);
             }
         }
 
         [Fact]
-        public void WithEverySlotFullAndNoneToBuyABoatIsNotSold()
+        public void WithEverySlotFullAndNoneLeftABoatIsNotSoldAndAGivenOneTakesNoSlot()
         {
             using (var run = new GameRun())
             {
                 var shop = OpenShop(run);
                 ContainerHolder.Container.Resolve<MoneyModule>().Add(MoneyType.Soft, 2000);
+                SharedLogicCommand.ExperienceModule.SetLevel(5);
                 for (var slot = 1; slot < 4; slot++)
                 {
                     SharedLogicCommand.SubmarinesModule.BuyNextSlot();
@@ -182,7 +178,11 @@ namespace Game.Tests
                 Assert.True(GameRun.Tap(shop, "_cards.0._buyButton"));
 
                 Assert.Equal("All slots are taken", Caption());
+                SharedLogicCommand.SubmarinePremiumShopModule.BuyPremiumItemForHard("boat_west_t3");
                 Assert.Equal(500, GameRun.Money(MoneyType.Hard));
+                Submarines.AddSubmarine("west_t3");
+                Assert.Equal(4, Submarines.SlotsCount);
+                Assert.False(Submarines.IsInSlot(Submarines.GetAllSubmarines().Last().SerialId));
             }
         }
 
@@ -257,7 +257,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BuyingForGoldIsRefusedWithoutAPriceTheMoneyOrAnEmptySlotForABoat()
+        public void BuyingForGoldIsRefusedWithoutAPriceOrTheMoney()
         {
             using (var run = new GameRun())
             {
@@ -266,10 +266,8 @@ namespace Game.Tests
                 SharedLogicCommand.SubmarinePremiumShopModule.BuyPremiumItemForHard("hard_500");
                 SharedLogicCommand.SubmarinePremiumShopModule.BuyPremiumItemForHard("unknown");
                 SharedLogicCommand.SubmarinePremiumShopModule.BuyPremiumItemForHard("soft_5000");
-                SharedLogicCommand.SubmarinePremiumShopModule.BuyPremiumItemForHard("boat_west_t3");
                 Assert.Equal(500, GameRun.Money(MoneyType.Hard));
                 Assert.Equal(1000, GameRun.Money(MoneyType.Soft));
-                Assert.False(Submarines.HasSubmarine("west_t3"));
             }
         }
 

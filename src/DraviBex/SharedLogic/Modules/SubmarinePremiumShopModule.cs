@@ -48,7 +48,7 @@ namespace DraviBex.SharedLogic.Modules
         /// <summary>
         /// Pays the item's in-game price and gives its rewards. Nothing happens for an unknown
         /// item, an item without an in-game price, too little money, or a submarine with no empty
-        /// slot to take it.
+        /// slot to take it and no slot left to add.
         /// </summary>
         public void BuyPremiumItemForHard(string premiumItemId)
         {
@@ -58,7 +58,8 @@ namespace DraviBex.SharedLogic.Modules
                 return;
             }
             var price = GetItemIngamePrice(def);
-            if (price == null || (GetRewards(def.Id).Exists(r => r.ItemType == "submarine") && ContainerHolder.Container.Resolve<SubmarinesModule>().GetEmptySlot() == -1))
+            var submarines = ContainerHolder.Container.Resolve<SubmarinesModule>();
+            if (price == null || (GetRewards(def.Id).Exists(r => r.ItemType == "submarine") && submarines.GetEmptySlot() == -1 && !submarines.SlotAvailableToBuy()))
             {
                 return;
             }

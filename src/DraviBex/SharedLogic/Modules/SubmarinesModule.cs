@@ -217,7 +217,7 @@ namespace DraviBex.SharedLogic.Modules
         public void BuyAndEquipSubmarine(string submarineDefId, int slotIndex)
         {
             SubmarineDef def;
-            if (!Definitions.SubmarineDefDict.TryGetValue(submarineDefId, out def)
+            if (!Definitions.SubmarineDefDict.TryGetValue(submarineDefId, out def) || def.PriceId == null
                 || slotIndex < 0 || slotIndex >= State.Slots.Count || !SlotIsEmpty(slotIndex)
                 || !ContainerHolder.Container.Resolve<MoneyModule>().Spend(Definitions.PriceDefDict[def.PriceId]))
             {
@@ -235,7 +235,7 @@ namespace DraviBex.SharedLogic.Modules
         public int BuySubmarine(string submarineDefId)
         {
             SubmarineDef def;
-            if (!Definitions.SubmarineDefDict.TryGetValue(submarineDefId, out def)
+            if (!Definitions.SubmarineDefDict.TryGetValue(submarineDefId, out def) || def.PriceId == null
                 || !ContainerHolder.Container.Resolve<MoneyModule>().Spend(Definitions.PriceDefDict[def.PriceId]))
             {
                 return 0;
@@ -256,13 +256,18 @@ namespace DraviBex.SharedLogic.Modules
         }
 
         /// <summary>
-        /// Gives a new submarine, put in the first empty slot; with no empty slot it is owned in
-        /// no slot and no event is raised.
+        /// Gives a new submarine, put in the first empty slot, else in the next slot to buy, added
+        /// with it at no price; with neither it is owned in no slot and no event is raised.
         /// </summary>
         public void AddSubmarine(string submarineDefId)
         {
             var item = NewSubmarine(submarineDefId);
             var slotIndex = GetEmptySlot();
+            if (slotIndex == -1 && SlotAvailableToBuy())
+            {
+                slotIndex = SlotsCount;
+                State.Slots.Add(0);
+            }
             if (slotIndex == -1)
             {
                 return;
