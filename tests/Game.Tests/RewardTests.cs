@@ -211,6 +211,33 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheChestShopOpensAgainAndThePackResultCloses()
+        {
+            using (var run = new GameRun())
+            {
+                OpenChestShop(run);
+                Input.Press(KeyCode.Escape);
+                GameRun.Steps(60);
+                Assert.True(GameRun.Tap(Object.FindObjectOfType<PlanetCommander.UiChestPanel>(), "_buttonChest"));
+                var shop = GameRun.Top;
+                var soft = GameRun.Money(MoneyType.Soft);
+                Assert.NotEmpty(GameRun.Field<List<UiRouletteBoxItem>>(shop, "allBox"));
+
+                Assert.True(GameRun.Tap(shop, "allBox.0._uiButton"));
+                Assert.Equal(110, GameRun.Money(MoneyType.Keys));
+                Assert.True(GameRun.Money(MoneyType.Soft) > soft);
+
+                Assert.True(GameRun.Tap(shop, "_roulette._rerollPackButtonView"));
+                Assert.True(GameRun.Tap(GameRun.Top, "_closeButton"));
+                Assert.Same(shop, GameRun.Top);
+                Assert.True(GameRun.Tap(shop, "_roulette._closeButton"));
+                Input.Press(KeyCode.Escape);
+                GameRun.Steps(60);
+                Assert.IsType<UiBoatMenuController>(GameRun.Top);
+            }
+        }
+
+        [Fact]
         public void RewardRulesHoldAcrossDaysDrawsAndRefusals()
         {
             using (var run = new GameRun())
