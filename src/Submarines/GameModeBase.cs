@@ -80,11 +80,13 @@ namespace Submarines
         }
 
         /// <summary>
-        /// Registers the match's result, then goes back to the hangar.
+        /// Registers the match's result and gives the boat its daily bonus, if not yet given today,
+        /// then goes back to the hangar.
         /// </summary>
         protected void ExitMatch(bool matchFinished, bool win)
         {
             SharedLogicCommand.BattleResultsModule.RegisterResult(GetResult(win));
+            SharedLogicCommand.SubmarinesModule.ClaimSubmarineDailyBonus(ContainerHolder.Container.Resolve<SubmarinesModule>().GetActiveSubmarine().SerialId);
             MultiplayerUtilities.BackToHangar();
         }
 

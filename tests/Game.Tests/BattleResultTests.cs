@@ -420,23 +420,24 @@ namespace Game.Tests
                 var menu = PlayToResult(run);
                 var panel = Object.FindObjectOfType<UiPlayerPanel>();
                 Assert.Equal(new[] { "Reward", "100", "5", "10" }, Reward(menu, "_rewardItem"));
-                Assert.Equal("1100", Text(panel, "_ingameMoneyText"));
+                // The boat's daily bonus, 100, is paid as the result is registered.
+                Assert.Equal("1200", Text(panel, "_ingameMoneyText"));
                 Assert.Equal("0/100", Text(panel, "_expText"));
 
                 Assert.True(GameRun.Tap(menu, "_rewardsPanel._rewardItem._takeButton"));
-                Assert.Equal("1200", Text(panel, "_ingameMoneyText"));
+                Assert.Equal("1300", Text(panel, "_ingameMoneyText"));
                 Assert.Equal("10/100", Text(panel, "_expText"));
                 Assert.Equal(5, LeagueScore());
                 // A second take, or the same match's reward asked again, pays nothing.
                 Assert.True(GameRun.Tap(menu, "_rewardsPanel._rewardItem._takeButton"));
                 SharedLogicCommand.BattleResultsModule.ClaimReward(GameRun.Module<BattleResultsModule>().Result.MatchId);
-                Assert.Equal("1200", Text(panel, "_ingameMoneyText"));
+                Assert.Equal("1300", Text(panel, "_ingameMoneyText"));
                 Assert.Equal("10/100", Text(panel, "_expText"));
                 Assert.True(GameRun.Tap(menu, "_rewardsPanel._closeButton"));
 
                 run.StartToMainMenu();
                 panel = Object.FindObjectOfType<UiPlayerPanel>();
-                Assert.Equal("1200", Text(panel, "_ingameMoneyText"));
+                Assert.Equal("1300", Text(panel, "_ingameMoneyText"));
                 Assert.Equal("10/100", Text(panel, "_expText"));
             }
         }

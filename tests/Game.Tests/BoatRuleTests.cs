@@ -192,5 +192,25 @@ namespace Game.Tests
                 Assert.Equal(1f, material.GetFloat("_SliceAmount"));
             }
         }
+
+        [Fact]
+        public void EachBoatsDailyBonusIsPaidOnceAUtcDay()
+        {
+            using (var run = new GameRun())
+            {
+                run.StartToMainMenu();
+                var first = Submarines.GetActiveSubmarine();
+                var second = SharedLogicCommand.SubmarinesModule.BuySubmarine("east_t01");
+                var soft = Money.GetAmount(MoneyType.Soft);
+
+                Assert.NotNull(SharedLogicCommand.SubmarinesModule.ClaimSubmarineDailyBonus(first.SerialId));
+                Assert.Null(SharedLogicCommand.SubmarinesModule.ClaimSubmarineDailyBonus(first.SerialId));
+                Assert.NotNull(SharedLogicCommand.SubmarinesModule.ClaimSubmarineDailyBonus(second));
+                Assert.Equal(soft + 200, Money.GetAmount(MoneyType.Soft));
+                first.DailyBonusTime = System.DateTime.UtcNow.Date.AddTicks(-1);
+                Assert.NotNull(SharedLogicCommand.SubmarinesModule.ClaimSubmarineDailyBonus(first.SerialId));
+                Assert.Equal(soft + 300, Money.GetAmount(MoneyType.Soft));
+            }
+        }
     }
 }

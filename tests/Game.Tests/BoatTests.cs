@@ -380,5 +380,39 @@ namespace Game.Tests
                 Assert.Equal("west_t2", Object.FindObjectOfType<SubmarineCustomizationBehaviour>().GetComponentsInChildren<ShipBase>().Single().name);
             }
         }
+
+        /// <summary>
+        /// Plays a match from the main menu, closes its result screen and leaves the map screen.
+        /// </summary>
+        private static void PlayAMatch()
+        {
+            Assert.True(GameRun.Tap(Object.FindObjectOfType<UiMainScreenController>(), "_battleButton"));
+            Assert.True(GameRun.Tap(GameRun.Top, "_playButton"));
+            MatchTests.StepUntil(() => Object.FindObjectOfType<UiBattleResultMenu>() != null);
+            Assert.True(GameRun.Tap(Object.FindObjectOfType<UiBattleResultMenu>(), "_rewardsPanel._closeButton"));
+            Input.Press(KeyCode.Escape);
+            GameRun.Steps(60);
+        }
+
+        [Fact]
+        public void TheBoatsFirstMatchOfTheDayPaysItsBonusOnceAndTurnsTheMarker()
+        {
+            using (var run = new GameRun())
+            {
+                run.ToHangar();
+                UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => Object.Instantiate(Resources.Load("SubmarineNotificationGui"));
+                var panel = Object.FindObjectOfType<UiBoatInfoPanel>();
+                Assert.True(GameRun.At(panel, "_boatMainPanel._noImage").GetComponent<Image>().enabled);
+                var soft = Soft;
+
+                PlayAMatch();
+
+                Assert.Equal(soft + 100, Soft);
+                Assert.False(GameRun.At(panel, "_boatMainPanel._noImage").GetComponent<Image>().enabled);
+                Assert.True(GameRun.At(panel, "_boatMainPanel._hasImage").GetComponent<Image>().enabled);
+                PlayAMatch();
+                Assert.Equal(soft + 100, Soft);
+            }
+        }
     }
 }

@@ -101,7 +101,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ARerollStartsAnUnfinishedRegularQuestOverOnceADay()
+        public void ARerollSwapsAnUnfinishedRegularQuestForAnotherOnceADay()
         {
             using (var run = new GameRun())
             {
@@ -111,11 +111,36 @@ namespace Game.Tests
 
                 Assert.True(GameRun.Tap(tabs, "_tabs._dialyScreen._activeQuest.1._rerollButton"));
 
-                Assert.Equal(new[] { "1/1", "0/5" }, Rows(tabs, "_dialyScreen", "_progress"));
+                Assert.Equal(new[] { "Open a chest", "Open 3 chests" }, Rows(tabs, "_dialyScreen", "_name"));
+                Assert.Equal(new[] { "1/1", "0/3" }, Rows(tabs, "_dialyScreen", "_progress"));
                 Assert.False(GameRun.Tap(tabs, "_tabs._dialyScreen._activeQuest.1._rerollButton"));
-                SharedLogicCommand.QuestModule.IncrementQuestById("open_chests_regular_5", 2);
+                SharedLogicCommand.QuestModule.IncrementQuestById("open_chests_regular_3", 2);
+                SharedLogicCommand.QuestModule.RerollQuest("open_chests_regular_3");
+                Assert.Equal(2, GameRun.Module<QuestModule>().QuestStates().Single(q => q.Id == "open_chests_regular_3").Progress);
+            }
+        }
+
+        [Fact]
+        public void ARerollDrawsOnlyAQuestOfItsClassThatTheProfileDoesNotHold()
+        {
+            using (var run = new GameRun())
+            {
+                run.StartToMainMenu();
+                var state = GameRun.Field<QuestModuleState>(GameRun.Module<QuestModule>(), "State");
+                string[] Held() => state.Quests.Select(q => q.Id).ToArray();
+                Assert.DoesNotContain("open_chests_regular_3", Held());
+
+                SharedLogicCommand.QuestModule.RerollQuest("open_chests_regular");
+                Assert.Contains("open_chests_regular_3", Held());
+                state.LastRerollTime = DateTime.MinValue;
                 SharedLogicCommand.QuestModule.RerollQuest("open_chests_regular_5");
-                Assert.Equal(2, GameRun.Module<QuestModule>().QuestStates().Single(q => q.Id == "open_chests_regular_5").Progress);
+                Assert.Equal(new[] { "open_chests_regular_3", "open_chests_regular" }, Held().Where(id => id.Contains("regular")));
+
+                // The weekly class has no quest left to draw: refused, the day's reroll kept.
+                state.LastRerollTime = DateTime.MinValue;
+                SharedLogicCommand.QuestModule.RerollQuest("open_chests_weekly");
+                Assert.Contains("open_chests_weekly", Held());
+                Assert.Equal(DateTime.MinValue, state.LastRerollTime);
             }
         }
 

@@ -20,5 +20,9 @@ namespace DraviBex.SharedLogic
         /// The ChestsRewardDef given for the completed quest, or null for none.
         /// </summary>
         public string RewardId;
+        /// <summary>
+        /// Whether a new profile goes without the quest, which only a reroll draws.
+        /// </summary>
+        public bool RerollOnly;
     }
 }

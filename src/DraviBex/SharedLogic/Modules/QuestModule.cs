@@ -125,16 +125,19 @@ namespace DraviBex.SharedLogic.Modules
         }
 
         /// <summary>
-        /// Starts an unfinished quest over; allowed once a UTC day.
+        /// Swaps an unfinished quest for a quest of its class that the profile does not hold, drawn
+        /// at random, at 0; allowed once a UTC day.
         /// </summary>
         public void RerollQuest(string questId)
         {
             var quest = State.Quests.Find(x => x.Id == questId);
             var now = ContainerHolder.Container.Resolve<SharedTime>().Now;
-            if (quest == null || quest.CompleteRegistred || State.LastRerollTime.Date >= now.Date)
+            var defs = quest == null ? null : Definitions.QuestDefs.FindAll(d => IsOfClass(Definitions.QuestDefDict, quest, d.QuestClass) && !State.Quests.Exists(x => x.Id == d.Id));
+            if (quest == null || quest.CompleteRegistred || State.LastRerollTime.Date >= now.Date || defs.Count == 0)
             {
                 return;
             }
+            quest.Id = defs[(int)(ContainerHolder.Container.Resolve<RandomModule>().Random() * defs.Count)].Id;
             quest.Progress = 0;
             State.LastRerollTime = now;
         }
@@ -158,7 +161,7 @@ namespace DraviBex.SharedLogic.Modules
 
         protected internal override void InitNewState()
         {
-            foreach (var def in Definitions.QuestDefs)
+            foreach (var def in Definitions.QuestDefs.FindAll(d => !d.RerollOnly))
             {
                 State.Quests.Add(new QuestState { Id = def.Id });
             }
