@@ -84,13 +84,24 @@ namespace Submarines
         }
 
         /// <summary>
-        /// The result screen closes for the premium tab of the shop.
+        /// The result screen closes for the premium tab of the shop and shows again, with the
+        /// match's reward, once the shop closes.
         /// </summary>
         private void OnBuyPremium()
         {
             OnCloseClick();
             var premShop = _gui.Show<UiPremiumShopMenu>(GuiScreenType.Screen, false);
             premShop.WaitForEndFrame(() => { premShop.SelectTab("PremiumSub", false); });
+            Action<GameObject, ScreenEvent> reopen = null;
+            reopen = (screen, screenEvent) =>
+            {
+                if (screen == premShop.gameObject && screenEvent == ScreenEvent.DidClose)
+                {
+                    _gui.OnScreenEvent -= reopen;
+                    ContainerHolder.Container.Resolve<NotificationGui>().Show<UiBattleResultMenu>().ShowResults();
+                }
+            };
+            _gui.OnScreenEvent += reopen;
         }
     }
 }

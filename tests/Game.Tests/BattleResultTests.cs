@@ -154,6 +154,8 @@ namespace Game.Tests
                 }
             };
             MatchTests.StepUntil(() => Object.FindObjectOfType<UiBattleResultMenu>() != null);
+            // A frame more, in which the screen starts, as before a finger's tap.
+            GameRun.Steps(1);
             return Object.FindObjectOfType<UiBattleResultMenu>();
         }
 
@@ -343,7 +345,7 @@ namespace Game.Tests
 
                 var progress = GameRun.At(menu, "_rewardsPanel._levelProgress");
                 Assert.False(GameRun.At(progress, "_simpleRewardExp").activeSelf);
-                Assert.Equal(0.5f, GameRun.At(progress, "_premiumRewardExp").GetComponent<Slider>().value, 3);
+                Assert.Equal(0.6f, GameRun.At(progress, "_premiumRewardExp").GetComponent<Slider>().value, 3);
                 Assert.Equal(0.4f, GameRun.At(progress, "_slider").GetComponent<Slider>().value, 3);
             }
         }
@@ -522,6 +524,50 @@ namespace Game.Tests
                 Assert.Equal(soft, GameRun.Money(MoneyType.Soft));
                 SharedLogicCommand.BattleResultsModule.GiveRewards("given");
                 Assert.Equal(soft + 100, GameRun.Money(MoneyType.Soft));
+            }
+        }
+
+        [Fact]
+        public void BackFromThePremiumShopTheRewardIsThereAndTakenOnce()
+        {
+            using (var run = new GameRun())
+            {
+                var menu = PlayToResult(run);
+                var main = Object.FindObjectOfType<UiMainScreenController>();
+                Assert.True(GameRun.Tap(menu, "_rewardsPanel._premiumRewardItem._buyPremiumButton"));
+                Assert.True(GameRun.Tap(main, "_backButton"));
+                menu = Assert.IsType<UiBattleResultMenu>(ShowingPopUp());
+                Assert.True(GameRun.Tap(menu, "_rewardsPanel._premiumRewardItem._buyPremiumButton"));
+                Assert.True(GameRun.Tap(GameRun.Top, "_cards.0._buyButton"));
+                Assert.True(GameRun.Tap(GameRun.Top, "_buttonA"));
+                Assert.True(GameRun.Tap(GameRun.Top, "_buttonA"));
+                Assert.True(GameRun.Tap(main, "_backButton"));
+
+                menu = Assert.IsType<UiBattleResultMenu>(ShowingPopUp());
+                var soft = GameRun.Money(MoneyType.Soft);
+                Assert.True(GameRun.Tap(menu, "_rewardsPanel._premiumRewardItem._takeButton"));
+                Assert.True(GameRun.Tap(menu, "_rewardsPanel._premiumRewardItem._takeButton"));
+                Assert.Equal(soft + 200, GameRun.Money(MoneyType.Soft));
+                Assert.Equal(20, GameRun.Module<ExperienceModule>().Exp);
+                Assert.Equal(6, LeagueScore());
+            }
+        }
+
+        [Fact]
+        public void PremiumExperienceIsOneFigureInTheDescriptionTheItemTheBarAndThePay()
+        {
+            using (var run = new GameRun())
+            {
+                var menu = PlayToResult(run, () => GameRun.Module<PremiumModule>().AddPremiumDays(3));
+                Assert.Equal("10", Text(menu, "_rewardsPanel._rewardItem._experience"));
+                Assert.Equal("20", Text(menu, "_rewardsPanel._premiumRewardItem._experience"));
+                Assert.Equal(0.2f, GameRun.At(menu, "_rewardsPanel._levelProgress._premiumRewardExp").GetComponent<Slider>().value, 3);
+                Assert.True(GameRun.Tap(menu, "_rewardsPanel._premiumRewardItem._takeButton"));
+                Assert.Equal(20, GameRun.Module<ExperienceModule>().Exp);
+                Assert.True(GameRun.Tap(menu, "_rewardsPanel._closeButton"));
+
+                Assert.True(GameRun.Tap(Object.FindObjectOfType<UiPlayerPanel>(), "_premiumDetails"));
+                Assert.Equal("X2", GameRun.Text(GameRun.Top, "_expValue"));
             }
         }
     }

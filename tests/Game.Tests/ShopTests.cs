@@ -123,7 +123,7 @@ namespace Game.Tests
 
                 Assert.True(GameRun.Tap(panel, "_premiumDetails"));
                 var details = Assert.IsType<UiPremiumDescriptionScreen>(GameRun.Top);
-                Assert.Equal(new[] { "X1.5", "X2", "X1.2", "6" }, new[] { "_expValue", "_moneyValue", "_ptsValue", "_daysValue" }.Select(n => GameRun.Text(details, n)));
+                Assert.Equal(new[] { "X2", "X2", "X1.2", "6" }, new[] { "_expValue", "_moneyValue", "_ptsValue", "_daysValue" }.Select(n => GameRun.Text(details, n)));
                 GameRun.At(details, "_okButton").GetComponent<Button>().onClick.Invoke();
                 GameRun.Steps(3);
                 Assert.NotNull(GameRun.Gui.TopDialog);

@@ -38,11 +38,11 @@ namespace DraviBex.SharedLogic.Modules
         }
 
         /// <summary>
-        /// Premium doubles the match's experience, as the level bar previews it.
+        /// The match's experience, by the premium multiplier for the premium reward.
         /// </summary>
         public int RewardExperience(BattleResult result, bool premium)
         {
-            return premium ? result.Experience * 2 : result.Experience;
+            return premium ? (int)(result.Experience * Premium.ExpKoef) : result.Experience;
         }
 
         /// <summary>
