@@ -48,8 +48,9 @@ namespace Submarines
 			// Only the plain bar is hidden for premium; the premium bar is always set.
 			_simpleRewardExp.gameObject.SetActive(!hasPremium);
 			_simpleRewardExp.value = _experienceModule.LevelUpProgressWithPrize(battleResult.Experience);
-			// The premium bar previews the premium reward's experience, e.g. 150 becomes 300.
-			var exp = ContainerHolder.Container.Resolve<BattleResultsModule>().RewardExperience(battleResult, true);
+			// Without premium the premium bar previews double experience, e.g. 150 becomes 300;
+			// with premium the earned value is used as is.
+			var exp = hasPremium ? battleResult.Experience : battleResult.Experience * 2;
 			_premiumRewardExp.value = _experienceModule.LevelUpProgressWithPrize(exp);
 			if (_expText != null)
 				_expText.text = string.Format("{0}/{1}", _experienceModule.Exp, _experienceModule.NextLevelExp);

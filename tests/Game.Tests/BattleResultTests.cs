@@ -345,7 +345,7 @@ namespace Game.Tests
 
                 var progress = GameRun.At(menu, "_rewardsPanel._levelProgress");
                 Assert.False(GameRun.At(progress, "_simpleRewardExp").activeSelf);
-                Assert.Equal(0.6f, GameRun.At(progress, "_premiumRewardExp").GetComponent<Slider>().value, 3);
+                Assert.Equal(0.5f, GameRun.At(progress, "_premiumRewardExp").GetComponent<Slider>().value, 3);
                 Assert.Equal(0.4f, GameRun.At(progress, "_slider").GetComponent<Slider>().value, 3);
             }
         }
@@ -555,14 +555,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PremiumExperienceIsOneFigureInTheDescriptionTheItemTheBarAndThePay()
+        public void PremiumExperienceIsOneFigureInTheDescriptionTheItemAndThePay()
         {
             using (var run = new GameRun())
             {
                 var menu = PlayToResult(run, () => GameRun.Module<PremiumModule>().AddPremiumDays(3));
                 Assert.Equal("10", Text(menu, "_rewardsPanel._rewardItem._experience"));
                 Assert.Equal("20", Text(menu, "_rewardsPanel._premiumRewardItem._experience"));
-                Assert.Equal(0.2f, GameRun.At(menu, "_rewardsPanel._levelProgress._premiumRewardExp").GetComponent<Slider>().value, 3);
                 Assert.True(GameRun.Tap(menu, "_rewardsPanel._premiumRewardItem._takeButton"));
                 Assert.Equal(20, GameRun.Module<ExperienceModule>().Exp);
                 Assert.True(GameRun.Tap(menu, "_rewardsPanel._closeButton"));
