@@ -211,8 +211,21 @@ namespace Game.Tests
                 Assert.Equal(6, open.Count);
                 Assert.Equal(4, open.Count(n => n.x != path[0].x));
 
+                // On its third node it trims the two behind and opens them (:522-541); a new role
+                // resets the path and opens the nodes it still held (:181-191).
+                var passed = path.Take(4).ToList();
+                player.transform.position = passed[2].worldPosition;
+                GameRun.Steps(1);
+                StepUntil(bot.ShouldUpdate, 1);
+                Assert.Same(passed[2], Path(bot)[0]);
+                Assert.All(passed.Take(2), n => Assert.True(n.isPathAccessible));
+                Assert.All(passed.Skip(2), n => Assert.False(n.isPathAccessible));
+                bot.BotMovementType = BotMovementType.Pusher;
+                Assert.All(passed, n => Assert.True(n.isPathAccessible));
+                bot.BotMovementType = BotMovementType.Base;
+
                 // Above the grid, whose nodes are all below it: it dives; below them, it climbs
-                // (:438-447).
+                // (:428-437).
                 player.transform.position = new Vector3(-100, 100, -360);
                 bot.ResetPath();
                 StepUntil(() => Path(bot).Count > 0, 1);
@@ -234,7 +247,7 @@ namespace Game.Tests
                 Assert.Equal(0f, player.Movement.ThrusterValue);
                 Assert.Equal(0f, player.Movement.UpValue);
 
-                // An enemy on its own node: no search (:385-387).
+                // An enemy on its own node: no search (:386-388).
                 GameRun.Steps(2);
                 Player("Bot 3").transform.position = new Vector3(-95, 0, -355);
                 bot.ResetPath();
@@ -242,6 +255,19 @@ namespace Game.Tests
                 Assert.Contains("wtf222??", log);
                 GameRun.Steps(2);
                 Assert.Empty(Path(bot));
+
+                // After no search, or none found walled in by rock, it asks again on its next turn,
+                // 15 s on (:224-237, :406-407).
+                Player("Bot 3").transform.position = new Vector3(0, 0, -260);
+                StepUntil(() => Path(bot).Count > 0, 16);
+                var rock = grid.GetNeighbours(grid.FindNodeByPosition(player.transform.position));
+                rock.ForEach(n => n.isWalkable = false);
+                bot.ResetPath();
+                StepUntil(() => GameRun.Field<object>(bot, "_aiPositionUpdateTimer") is float t && t < 1, 1);
+                GameRun.Steps(2);
+                Assert.Empty(Path(bot));
+                rock.ForEach(n => n.isWalkable = true);
+                StepUntil(() => Path(bot).Count > 0, 16);
             }
         }
 
@@ -298,7 +324,7 @@ namespace Game.Tests
                 Assert.Same(twelve, Path(bot));
                 Assert.Equal(new[] { false, false, false, false, true }, twelve.Take(5).Select(n => n.isPathAccessible));
 
-                // Both over 10 nodes, ends 7 nodes (140) apart: the old one stays (BotBehaviour.cs:393-403).
+                // Both over 10 nodes, ends 7 nodes (140) apart: the old one stays (BotBehaviour.cs:394-404).
                 var near = Row(9, 12);
                 Call(bot, "UpdatePathList", near);
                 Assert.Same(twelve, Path(bot));
@@ -340,8 +366,8 @@ namespace Game.Tests
                 Assert.Equal((1f, 0f, 1f), Move(new Vector3(0, 11, 50)));
                 Assert.Equal((1f, 0f, -1f), Move(new Vector3(0, -11, 50)));
                 Assert.Equal((1f, 0f, 0f), Move(new Vector3(0, 10, 50)));
-                // Braking distance 20 / 2 = 10 (BotBehaviour.cs:471-474): within it no thrust, to 30
-                // half, beyond full (:481-491).
+                // Braking distance 20 / 2 = 10 (BotBehaviour.cs:461-464): within it no thrust, to 30
+                // half, beyond full (:471-481).
                 Assert.Equal((0f, 1f, 0f), Move(At(20, 9)));
                 Assert.Equal((0.5f, 1f, 0f), Move(At(20, 20)));
                 Assert.Equal((1f, 1f, 0f), Move(At(20, 31)));

@@ -180,8 +180,8 @@ namespace Content.Source.Bots
 
         public void ResetPath()
         {
-            // Clears the list in place, so nodes blocked by the earlier assignment stay blocked
-            // here.
+            // Releases the nodes held by the path before clearing the list in place.
+            GridBase.instance.ChangeNodesPathAccessibility(PathNEW, true);
             PathNEW.Clear();
             _pathReturned = true;
             _shouldUpdatePath = true;
@@ -227,8 +227,8 @@ namespace Content.Source.Bots
                 // is never overlapped by another.
                 if (_pathReturned)
                 {
-                    GetPath();
                     _pathReturned = false;
+                    GetPath();
                 }
 
                 // The timer restarts even when no request was sent because one is still pending.
@@ -335,6 +335,7 @@ namespace Content.Source.Bots
             else
             {
                 Debug.LogWarning("wtf??");
+                _pathReturned = true;
             }
         }
 
@@ -343,7 +344,7 @@ namespace Content.Source.Bots
             var targetNode = GridBase.instance.FindNodeByPosition(targetPos);
 
             // A target inside an unwalkable cell is moved to the nearest walkable node.
-            if (!targetNode.isWalkable)
+            if (targetNode != null && !targetNode.isWalkable)
                 targetNode = GridBase.instance.FindClosestWalkable(targetNode, targetPos);
 
             GetPathToNode(targetNode);
@@ -402,19 +403,8 @@ namespace Content.Source.Bots
                 PathNEW = path;
             }
 
-            // While a target exists, an empty result keeps the request pending, and no new path is
-            // asked for until a later non-empty result arrives.
-            if (Target != null)
-            {
-                if (path.Any())
-                {
-                    _pathReturned = true;
-                }
-            }
-            else
-            {
-                _pathReturned = true;
-            }
+            // Any result, an empty one too, ends the request, so a later update can ask again.
+            _pathReturned = true;
         }
 
         private void MoveByPath()
@@ -544,6 +534,7 @@ namespace Content.Source.Bots
                         break;
                     }
 
+                    GridBase.instance.ChangeNodesPathAccessibility(PathNEW.GetRange(0, 1), true);
                     PathNEW.RemoveAt(0);
                 }
             }
