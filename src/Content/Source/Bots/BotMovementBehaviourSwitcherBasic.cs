@@ -15,7 +15,7 @@ namespace Content.Source.Bots
     {
         private BotMovementType _originalBotMovementType;
         private bool _originalBotMovementTypeSetted;
-        [SerializeField] private readonly float _becamePusherChance = 0.3f;
+        [SerializeField] private float _becamePusherChance = 0.3f;
         [SerializeField] private int _maxPusherCount = 1;
         private bool pusherAppeared = false;
         private System.Collections.Generic.List<CapturePoint> _capturePoints;
