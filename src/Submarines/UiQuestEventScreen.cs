@@ -155,6 +155,11 @@ namespace Submarines
 			int num = 0;
 			for (int i = 0; i < array.Length; i++)
 			{
+				if (!_questDefsDictionary.ContainsKey(array[i].Id))
+				{
+					Debug.LogError("Not found quest def: " + array[i].Id);
+					continue;
+				}
 				string questClass = this._questDefsDictionary[array[i].Id].QuestClass;
 				// Skips quests belonging to other classes.
 				if (!(_questClass != questClass))
@@ -175,12 +180,6 @@ namespace Submarines
 						else
 						{
 							questFromPool.transform.SetAsLastSibling();
-						}
-						// Runs only after the dictionary has been indexed twice above, so a
-						// missing id throws before this log is reached.
-						if (!_questDefsDictionary.ContainsKey(array[i].Id))
-						{
-							Debug.LogError("Not found quest def: " + array[i].Id);
 						}
 						component.Init(questDef);
 						num++;
@@ -251,7 +250,7 @@ namespace Submarines
 			// A quest count of zero makes this divide by zero, giving NaN, or Infinity when some
 			// quests are complete.
 			this._progressImage.fillAmount = (float)_questEvent.GetEventQuestCountComplited() / (float)_questEvent.GetEventQuestCount();
-			this._progressEvent.text = $"{_questEvent.GetEventQuestCount()}/{_questEvent.GetEventQuestCount()}";
+			this._progressEvent.text = $"{_questEvent.GetEventQuestCountComplited()}/{_questEvent.GetEventQuestCount()}";
 		}
 
 		protected void SetChestIcon(QuestEventDef def)

@@ -33,6 +33,12 @@ namespace Submarines
             var activeCount = 0;
             for (var i = 0; i < questStates.Length; i++)
             {
+                if (!_questDefsDictionary.ContainsKey(questStates[i].Id))
+                {
+                    Debug.LogError("Not found quest def: " + questStates[i].Id);
+                    continue;
+                }
+
                 var qClass = _questDefsDictionary[questStates[i].Id].QuestClass;
                 if (_questClass != qClass)
                 {
@@ -58,11 +64,6 @@ namespace Submarines
                 else
                 {
                     obj.transform.SetAsLastSibling();
-                }
-
-                if (!_questDefsDictionary.ContainsKey(questStates[i].Id))
-                {
-                    Debug.LogError("Not found quest def: " + questStates[i].Id);
                 }
 
                 q.Init(def);

@@ -101,6 +101,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AStoredQuestWhoseDefIsGoneIsLoggedAndLeftOutOfTheList()
+        {
+            using (var run = new GameRun())
+            {
+                run.ToHangar();
+                GameRun.Field<QuestModuleState>(GameRun.Module<QuestModule>(), "State").Quests.Insert(0, new QuestState { Id = "retired_quest" });
+
+                QuestsTabsScreen tabs = null;
+                Assert.Contains("Not found quest def: retired_quest", GameRun.Logged(() => tabs = OpenQuests()));
+
+                Assert.Equal(new[] { "Open a chest", "Open 5 chests" }, Rows(tabs, "_dialyScreen", "_name"));
+                Assert.True(GameRun.Tap(tabs, "_tabs._missionsButton"));
+                Assert.Equal(new[] { "Open a chest this week" }, Rows(tabs, "_missionsScreen", "_name"));
+            }
+        }
+
+        [Fact]
         public void ARerollSwapsAnUnfinishedRegularQuestForAnotherOnceADay()
         {
             using (var run = new GameRun())
