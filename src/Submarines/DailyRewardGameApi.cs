@@ -62,7 +62,7 @@ namespace Submarines
             v.IsClaimed = currentDay <= latestClaimDayDeltaT;
             v.IsAvailable = currentDay == this.currentDay;
             // Days past 21 wrap around, for example day 22 shows as 1 and day 25 as 4.
-            v.Day = currentDay > 21 ? (currentDay % 22) + 1 : currentDay;
+            v.Day = currentDay > 21 ? ((currentDay - 1) % 21) + 1 : currentDay;
 
             var color = default(Color);
             // Keeps the default colour when the hex string doesn't parse.
@@ -83,7 +83,7 @@ namespace Submarines
 
         public void ShowAds(Action<bool> callback)
         {
-            // When no ad is ready the callback is never invoked, neither with true nor with false.
+            // When no ad is ready the callback is invoked with false.
             if(_adsManager.IsReady())
             {
                 _adsManager.ShowAd(
@@ -92,6 +92,10 @@ namespace Submarines
                         callback(true);
                     }
                 );
+            }
+            else
+            {
+                callback(false);
             }
         }
     }
