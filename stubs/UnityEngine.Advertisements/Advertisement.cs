@@ -1,4 +1,4 @@
-// Stands in for the Unity Ads API: an ad is always ready and is watched to the end.
+// Stands in for the Unity Ads API: an ad is ready unless a test sets Ready false, and is watched to the end.
 namespace UnityEngine.Advertisements
 {
     public static class Advertisement
@@ -12,9 +12,11 @@ namespace UnityEngine.Advertisements
         {
         }
 
+        public static bool Ready = true;
+
         public static bool IsReady(string placementId)
         {
-            return true;
+            return Ready;
         }
 
         public static void Show(string placementId, ShowOptions options)

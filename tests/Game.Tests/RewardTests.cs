@@ -138,6 +138,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheDailyAdAnswersNotWatchedWhenNoAdIsReady()
+        {
+            using (var run = new GameRun())
+            {
+                run.StartToMainMenu();
+                bool? watched = null;
+                UnityEngine.Advertisements.Advertisement.Ready = false;
+                try
+                {
+                    GameRun.Module<IDailyRewardsConcreteGameInterface>().ShowAds(w => watched = w);
+                }
+                finally
+                {
+                    UnityEngine.Advertisements.Advertisement.Ready = true;
+                }
+                Assert.False(watched);
+            }
+        }
+
+        [Fact]
         public void TheLevelUpBoxIsClaimedAndAnAdRerollsItOnce()
         {
             using (var run = new GameRun())
