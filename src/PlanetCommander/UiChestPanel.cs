@@ -108,12 +108,12 @@ namespace PlanetCommander
 
         /// <summary>
         /// Also runs on every locale change. The title gets an inline TextMeshPro sprite prefix
-        /// unless the cooldown is over and a rewarded video is ready.
+        /// unless the cooldown is over and a "freeChest" ad is ready.
         /// </summary>
         private void SetText()
         {
 			var text = _rouletteEventsModule.GetAdsCooldown(_sharedTime.Now).Ticks <= 0 &&
-			    	  _adsManager.IsReady("rewardedVideo") ? 
+			    	  _adsManager.IsReady("freeChest") ? 
 						   _localization.Get("hangar_title_chest") :
 						   "<sprite index=25>" + _localization.Get("hangar_title_chest");
 			_textLabel.text = text;

@@ -78,6 +78,7 @@ namespace Submarines
 		protected override void Load()
 		{
 			base.Clean();
+			this.itemsInShop.Clear();
 			// Tabs are built in the order their TabId first appears in _shopDefs.
 			var list = from d in this._shopDefs
 			group d by d.TabId;

@@ -236,7 +236,7 @@ namespace Submarines
             }
         }
 
-        private void OpenBox(PirateBoxChestDef box, bool free = false)
+        private bool OpenBox(PirateBoxChestDef box, bool free = false)
         {
             (_roulette as UiSubmarineRouletteMechanic).SetChestType(box.Id, free ? "Free" : "Shop");
 
@@ -244,12 +244,13 @@ namespace Submarines
             // On a failed open, _lastBox and the state stay as they were, so Reroll keeps
             // targeting the previous box.
             if (boxContent == null)
-                return;
+                return false;
 
             _lastBox = box;
 
             SetState(ChestShopState.OpenBox);
             StartCoroutine(GenerateScroll(boxContent));
+            return true;
         }
 
         private IEnumerator GenerateScroll(PirateBoxResult boxContent)
@@ -288,6 +289,7 @@ namespace Submarines
 
                 while (multiroll && !_continue)
                     yield return null;
+                _continue = false;
             }
 
             if (multiroll)
@@ -344,9 +346,9 @@ namespace Submarines
 
             // The cooldown is checked after the ad has played, so a view during cooldown grants no
             // box.
-            OpenBox(box, true);
             // The cooldown timestamp is set only after a free box was actually opened.
-            StartAdsCooldown();
+            if (OpenBox(box, true))
+                StartAdsCooldown();
         }
 
 

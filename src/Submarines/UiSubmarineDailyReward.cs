@@ -94,7 +94,7 @@ namespace Submarines
 	    private PremiumModule _premiumModule;
 
 	    /// <summary>
-	    /// CreatePool runs on every LoadRewards call, so each call adds seven more pooled items.
+	    /// CreatePool runs on a LoadRewards call that finds the pool empty, adding seven pooled items.
 	    /// </summary>
 	    private const int sizePool = 7;
 	    private Queue<UiSubmarineDailyItem> _pool = new Queue<UiSubmarineDailyItem>();
@@ -139,7 +139,10 @@ namespace Submarines
 
 	    public override void LoadRewards()
 	    {
-		    CreatePool();
+		    if (_pool.Count == 0)
+		    {
+			    CreatePool();
+		    }
 		    
 		    // Injection is repeated here, so the dependencies are set even when this runs before
 		    // Start.
@@ -358,7 +361,8 @@ namespace Submarines
 		    if (_pool.Count > 0) {
 			    return _pool.Dequeue();
 		    }
-		    return CreateItem();
+		    CreateItem();
+		    return _pool.Dequeue();
 	    }
 	}
 }
