@@ -40,10 +40,9 @@ namespace Submarines
 		}
 
 		/// <summary>
-		/// Not a Unity message name, so the locale handler is removed only when this is called
-		/// explicitly.
+		/// Removes the locale handler when the card is destroyed.
 		/// </summary>
-		protected void Destroy()
+		protected void OnDestroy()
 		{
 			_localization.OnChangeLocale -= SetBoatStats;
 		}

@@ -115,13 +115,13 @@ namespace Submarines
 
         private void SavePosition()
         {
-            boatPanelLocal = _boatinfo.localPosition;
-            rightPanelLocal = _rightPanel.localPosition;
-            menuPanelLocal = _menuPanel.localPosition;
-            consumablePanelLocal = _consumablePanel.localPosition;
-            buttonPrevLocal = _buttonPrev.localPosition;
-            buttonShopLocal = _buttonShop.localPosition;
-            buttonNextLocal = _buttonNext.localPosition;
+            boatPanelLocal = _boatinfo.anchoredPosition3D;
+            rightPanelLocal = _rightPanel.anchoredPosition3D;
+            menuPanelLocal = _menuPanel.anchoredPosition3D;
+            consumablePanelLocal = _consumablePanel.anchoredPosition3D;
+            buttonPrevLocal = _buttonPrev.anchoredPosition3D;
+            buttonShopLocal = _buttonShop.anchoredPosition3D;
+            buttonNextLocal = _buttonNext.anchoredPosition3D;
         }
 
         private void SetPosition(bool isHide)

@@ -108,6 +108,7 @@ namespace Submarines
 			if (string.IsNullOrEmpty(def.SkuId))
 			{
 				SetPriceInfo(def.PriceId);
+				_priceItem.SetActiveView(true);
 				_priceText.gameObject.SetActive(false);
 				GameObjectUtils.SetActiveFast(_buyButtonNameText.gameObject, true);
 				if (_buyButton != null)
@@ -119,6 +120,7 @@ namespace Submarines
 			else
 			{
 				_priceItem.SetActiveView(false);
+				_priceText.gameObject.SetActive(true);
 				GameObjectUtils.SetActiveFast(_buyButtonNameText.gameObject, false);
 				_priceText.text = _purchaser.GetPriceString(def.SkuId, 1);
 				if (_buyButton != null)

@@ -232,7 +232,7 @@ namespace Submarines
 
             var v_transform = _titleText.transform as RectTransform;
             var addOffset = active ? -60f : -15f; 
-            v_transform.offsetMax = new Vector2(addOffset, v_transform.rect.position.y);
+            v_transform.offsetMax = new Vector2(addOffset, v_transform.offsetMax.y);
         }
 
         private void UpdateState()

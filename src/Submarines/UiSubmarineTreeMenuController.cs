@@ -56,15 +56,15 @@ namespace Submarines
 		}
 
 		/// <summary>
-		/// Each locker links the item named by its LockDefId to the item named by its Tag; a
-		/// missing id throws KeyNotFoundException.
+		/// Each locker links the item named by its LockDefId to the item whose LockerTagId is its
+		/// Tag; a missing one throws.
 		/// </summary>
 		private void SetViewLockers()
 		{
 			foreach (UiTreeLockerItem locker in _lockers)
 			{
 				UiSubmarineItem from = _activeItems[locker.Def.LockDefId];
-				UiSubmarineItem @to = _activeItems[locker.Def.Tag];
+				UiSubmarineItem @to = _activeItems.Values.First(x => x.Def.LockerTagId == locker.Def.Tag);
 				locker.SetView(from, to);
 			}
 		}

@@ -151,6 +151,8 @@ namespace Game.Tests
                 SubmarineStoreState State(string id) => GameRun.At(tree, id).GetComponent<UiSubmarineItem>().State;
                 Assert.Equal(SubmarineStoreState.AlreadyHas, State("west_t01"));
                 Assert.Equal(new Vector2(320, 160), ((RectTransform)GameRun.At(tree, "west_t01").transform).sizeDelta);
+                var title = (RectTransform)GameRun.At(tree, "west_t01._titleText").transform;
+                Assert.Equal(new Vector2(-50, 50), new Vector2(title.offsetMin.y, title.offsetMax.y));
                 Assert.Equal(SubmarineStoreState.Unlocked, State("west_t2"));
                 Assert.Equal(SubmarineStoreState.Unlocked, State("east_t01"));
                 Assert.Equal(SubmarineStoreState.Locked, State("west_t3"));
@@ -237,6 +239,44 @@ namespace Game.Tests
 
                 Assert.Empty(Object.FindObjectsOfType<UiBuySubmarineMenuController>(true));
                 Assert.Equal("west_t01", preview.GetComponentsInChildren<ShipBase>().Single().name);
+                var localeHandlers = GameRun.Field<Action>(GameRun.Module<DraviBex.Localization.LocalizationData>(), "OnChangeLocale").GetInvocationList();
+                Assert.DoesNotContain(localeHandlers, d => d.Target is UiBoatInfoFull card && card == null);
+            }
+        }
+
+        [Fact]
+        public void TheBuyScreenShownAgainForAnotherBoatShowsThatBoatsPrice()
+        {
+            using (var run = new GameRun())
+            {
+                var tree = OpenTreeForNewSlot(run);
+                Assert.True(GameRun.Tap(tree, "west_t2"));
+                var buy = GameRun.Top;
+                void Show(string id) => tree.OnClickSubmarineItem(GameRun.At(tree, id).GetComponent<UiSubmarineItem>());
+
+                Show("west_prem");
+                Assert.Same(buy, GameRun.Top);
+                Assert.True(GameRun.At(buy, "_priceText").activeSelf);
+                Show("west_t2");
+                Assert.True(GameRun.Field<TextMeshProUGUI>(GameRun.Field<UIPriceItem>(buy, "_priceItem"), "_priceText").enabled);
+            }
+        }
+
+        [Fact]
+        public void ALockerOfATagGroupColoursTheLinkToTheBoatsOfThatTag()
+        {
+            using (var run = new GameRun())
+            {
+                run.StartToMainMenu();
+                var definitions = ContainerHolder.Container.Resolve<Definitions>();
+                definitions.LockerDefs.Single(l => l.Tag == "west_t2").Tag = "heavy_group";
+                definitions.SubmarineDefDict["west_t2"].LockerTagId = "heavy_group";
+                GameRun.Set(GameRun.At(Resources.Load("UiSubmarineTreeMenuController"), "locker_west_t2").GetComponent<UiTreeLockerItem>(), "_lockerId", "heavy_group");
+
+                Assert.True(GameRun.Tap(Boats, "_treeButton"));
+
+                var locker = GameRun.At(GameRun.Top, "locker_west_t2").GetComponent<UiTreeLockerItem>();
+                Assert.Equal(GameRun.Field<object>(locker, "_hasColor"), GameRun.Field<List<Image>>(locker, "_lockersImage")[0].color);
             }
         }
 
