@@ -194,10 +194,14 @@ namespace Submarines
 
         /// <summary>
         /// Needs _submarineDef set by UpdateInfo first; events that arrive before any selection
-        /// would read it while still null.
+        /// are ignored.
         /// </summary>
         void CheckMoneyEnough()
         {
+            if (_submarineDef == null)
+            {
+                return;
+            }
             bool enoughMoney = _moneyModule.EnoughMoney(MoneyType.Money, MoneyPirce);
             bool enoughSubmarine = _blueprintModule.SubmarineEnough(_selectedType, _submarineDef.Tier, NeedBlueprints);
             

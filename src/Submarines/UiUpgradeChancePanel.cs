@@ -146,7 +146,11 @@ namespace Submarines
             }
             else
             { _onPressA = ActionFailNoMoney; }
-            SetButton(_isSuccess);
+            // Mid-spin the buttons stay hidden; the result view sets them.
+            if (!_animatorRing.enabled)
+            {
+                SetButton(_isSuccess);
+            }
             SetDescription();
         }
         public void SetData(S.SubmarineBlueprintType type, float deltaChance, bool isSuccess, SubmarineStats stats,
@@ -225,14 +229,18 @@ namespace Submarines
             _descriptionText.gameObject.SetActive(false);
             _animatorRing.enabled = true;
             SetChanceView(true);
-            // Coroutines cannot start on an inactive object, so the sound and the timed switch to
-            // the result view are skipped when hidden.
+            // Coroutines cannot start on an inactive object, so when hidden the sound is skipped and
+            // the result view is shown at once.
             if (gameObject.activeInHierarchy)
             {
                 MasterAudio.PlaySound("upgrade_spin");
 
                 StartCoroutine(PlaySound());
                 StartCoroutine(WaitAnimaton());
+            }
+            else
+            {
+                SetViewAfterAnim();
             }
         }
         private void SetViewAfterAnim()

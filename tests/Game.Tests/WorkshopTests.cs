@@ -122,6 +122,39 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void MoneyArrivingBeforeTheWorkshopPicksAnUpgradeIsTaken()
+        {
+            using (var run = new GameRun())
+            {
+                run.StartToMainMenu();
+                var workshop = GameRun.Gui.Show<UiWorkshopMenuController>();
+
+                ContainerHolder.Container.Resolve<MoneyModule>().Add(MoneyType.Soft, 50);
+                GameRun.Steps(2);
+
+                Assert.Equal(1050, GameRun.Money(MoneyType.Soft));
+                Assert.Equal("250", GameRun.Text(GameRun.Field<Component>(GameRun.Field<UiUpgradeButton>(workshop, "_upgradeButton"), "_moneyPriceItem"), "_priceText"));
+            }
+        }
+
+        [Fact]
+        public void AResultGivenToTheHiddenChancePanelShowsItsButtonsWhenItOpens()
+        {
+            using (var run = new GameRun())
+            {
+                var workshop = OpenWorkshop(run);
+                var chance = GameRun.Field<UiUpgradeChancePanel>(workshop, "_chancePanel");
+                var boats = ContainerHolder.Container.Resolve<SubmarinesModule>();
+
+                chance.SetData(SubmarineBlueprintType.Hull, 0, false, boats.GetStats(boats.GetActiveSubmarine()), 100, 0.5f, 0);
+                chance.gameObject.SetActive(true);
+
+                Assert.True(GameRun.Tap(chance, "_cancelButton"));
+                Assert.False(chance.gameObject.activeSelf);
+            }
+        }
+
+        [Fact]
         public void AFailedUpgradeOffersTheBlueprintsBackForGold()
         {
             using (var run = new GameRun())
