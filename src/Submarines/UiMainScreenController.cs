@@ -428,7 +428,7 @@ namespace Submarines
                     ButtonAAction = () => { Application.Quit(); },
                     ButtonBLabel = _localization.Get("None"),
                     ButtonBAction = () => { },
-                    TapAnywhereAction = () => { Application.Quit(); },
+                    TapAnywhereAction = () => { },
                 });
         }
 

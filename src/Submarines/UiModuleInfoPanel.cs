@@ -189,8 +189,7 @@ namespace Submarines
 						_backImage.sprite = _backStateImage[2];
 					break;
 				default:
-					if (_backStateImage[0] != null)
-						_backImage.enabled = false;
+					_backImage.enabled = false;
 					break;
 			}
 		}
