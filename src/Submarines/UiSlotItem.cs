@@ -185,7 +185,7 @@ public partial class UiSlotItem : MonoBehaviour
         _unlocksOnImage.gameObject.SetActiveFast(isLock);
 
         Vector2 offMax1 = !isLock ? new Vector2(-100, 60) : new Vector2(-20, 20);
-        Vector2 offMax2 = !isLock ? new Vector2(-100, 60) : new Vector2(20, -20);
+        Vector2 offMax2 = !isLock ? new Vector2(-100, 60) : new Vector2(-20, 20);
 
         (_priceItem.transform as RectTransform).offsetMax = offMax1;
         (_priceItem.transform as RectTransform).offsetMin = offMax2;
