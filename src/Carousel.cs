@@ -80,7 +80,7 @@ public partial class Carousel : MonoBehaviour
 		}
 		else
         {
-			if (this.positionIndex > this.numElements) this.positionIndex = numElements; // Edge Case: last element + refesh nuke
+			if (this.positionIndex > this.numElements - 1) this.positionIndex = numElements - 1; // Edge Case: last element + refesh nuke
 			for (int i = 0; i < this.listItems.Count; i++)
 				_callback(this.listItems[i], this.positionIndex - (this.minYElements - 1) + i);
         }
@@ -95,9 +95,9 @@ public partial class Carousel : MonoBehaviour
 
 		this.numElements = elementsCount;
 
-		// The pool is rebuilt only when the count crosses minYElements. Otherwise the existing
-		// items keep their bindings until Refresh.
-		if ((this.listItems.Count < this.minYElements && this.numElements > this.minYElements) ||
+		// The pool is rebuilt when a short pool's count changes or the count drops below
+		// minYElements. Otherwise the existing items keep their bindings until Refresh.
+		if ((this.listItems.Count < this.minYElements && this.numElements != this.listItems.Count) ||
 			(this.listItems.Count == this.minYElements && this.numElements < this.minYElements))
 		{
 			for (int i = 0; i < this.listItems.Count; i++)
@@ -137,7 +137,7 @@ public partial class Carousel : MonoBehaviour
 
 		if (offset.y > 0.0f) // scrolling down
 		{
-			if (this.positionIndex < this.numElements)
+			if (this.positionIndex < this.numElements - 1)
 			{
 				// if the content is off-screen, recycle
 				var bounds = RectTransformUtility.CalculateRelativeRectTransformBounds(this.scrollRect.viewport, this.listItems[0].transform);

@@ -412,6 +412,45 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ScrollingToTheEndAndShrinkingBindOnlyListedElements()
+        {
+            using (new GameRun())
+            {
+                var scene = new ListScene();
+                scene.Carousel.Init(8, scene.Prefab, scene.Bind);
+                GameRun.Steps(1);
+
+                scene.Drag(20f, 30);
+                Assert.Equal(7, scene.Bound.Max());
+                Assert.Equal(Names(2, 7), scene.Items());
+
+                scene.Carousel.SetElementsCount(7);
+                scene.Bound.Clear();
+                scene.Carousel.Refresh();
+                Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, scene.Bound);
+            }
+        }
+
+        [Fact]
+        public void AShortPoolFollowsTheElementCount()
+        {
+            using (new GameRun())
+            {
+                var scene = new ListScene();
+                scene.Carousel.Init(2, scene.Prefab, scene.Bind);
+
+                scene.Carousel.SetElementsCount(4);
+                Assert.Equal(Names(0, 3), scene.Items());
+
+                scene.Carousel.SetElementsCount(2);
+                scene.Bound.Clear();
+                scene.Carousel.Refresh();
+                Assert.Equal(new[] { 0, 1 }, scene.Bound);
+                Assert.Equal(Names(0, 1), scene.Items());
+            }
+        }
+
+        [Fact]
         public void SetElementsCountBeforeInitLogsAnError()
         {
             using (new GameRun())
