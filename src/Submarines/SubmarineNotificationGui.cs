@@ -67,12 +67,12 @@ namespace Submarines
 
                     _activeScreen = _dict[screenClass].Dequeue();
                     _activeScreen.SetActive(true);
-                    _activeScreen.transform.SetAsLastSibling();
 
-                    // The background is raised after the pop-up, so it sits above it in sibling
-                    // order and captures the screen to blur it.
+                    // The background is raised before the pop-up, so it sits just under it in
+                    // sibling order and captures the screen to blur it.
                     _popUpBackgroundInstance.SetActive(true);
                     _popUpBackgroundInstance.transform.SetAsLastSibling();
+                    _activeScreen.transform.SetAsLastSibling();
                     _popUpBackgroundInstance.Capture(true);
 
                     return;

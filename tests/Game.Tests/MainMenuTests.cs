@@ -58,7 +58,8 @@ namespace Game.Tests
                 Assert.Equal("Capture week", GameRun.Field<TextMeshProUGUI>(popUp, "_nameEvent").text);
                 var background = PopUpBackground();
                 Assert.True(background.activeSelf);
-                Assert.Equal(background.transform.parent.childCount - 1, background.transform.GetSiblingIndex());
+                Assert.Equal(background.transform.parent.childCount - 1, popUp.transform.GetSiblingIndex());
+                Assert.Equal(popUp.transform.GetSiblingIndex() - 1, background.transform.GetSiblingIndex());
                 Assert.True(background.GetComponent<Coffee.UIExtensions.UIEffectCapturedImage>().enabled);
 
                 GameRun.Field<Button>(popUp, "_closeButton").onClick.Invoke();
