@@ -209,7 +209,7 @@ namespace Submarines
 			base.OnPointerExit (eventData);
 			_isPointerInside = false;
 		}
-		public override void OnPointerClick(PointerEventData eventData)
+		public override void OnPointerUp(PointerEventData eventData)
 		{
 			// Pointer-up handling runs here, so a release outside the button resets it to Normal
 			// instead of firing OnClickEvent.

@@ -125,5 +125,26 @@ namespace Game.Tests
                 Assert.Equal(ButtonState.Disabled, button.State);
             }
         }
+
+        [Fact]
+        public void AColourButtonReleasedOffItGoesBackWithoutAClick()
+        {
+            using (var run = new GameRun())
+            {
+                run.Start();
+                var button = Object.Instantiate(Resources.Load<UIColorButton>("UIColorButton"));
+                var clicks = 0;
+                button.OnClickEvent = () => clicks++;
+                var data = new PointerEventData();
+
+                button.OnPointerEnter(data);
+                button.OnPointerDown(data);
+                Assert.Equal(ButtonState.Pressed, button.State);
+                button.OnPointerExit(data);
+                button.OnPointerUp(data);
+                Assert.Equal(ButtonState.Normal, button.State);
+                Assert.Equal(0, clicks);
+            }
+        }
     }
 }
