@@ -35,6 +35,7 @@ namespace PlanetCommander
 
 
 			_dissloveValue = 0;
+			StopAllCoroutines();
 			StartCoroutine(Disslove());
 		}
 

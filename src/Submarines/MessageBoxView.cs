@@ -148,7 +148,10 @@ namespace Submarines
             // An empty id hides the id and returns before the version text is set.
             if (string.IsNullOrEmpty(value))
             {
-                _playerId.gameObject.SetActive(false);
+                if (_playerId != null)
+                {
+                    _playerId.gameObject.SetActive(false);
+                }
                 return;
             }
 
