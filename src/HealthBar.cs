@@ -217,6 +217,7 @@ public partial class HealthBar : MonoBehaviour
 	void OnEnable()
     {
     	isSuspended = false;
+		CameraTargetingControl.OnCameraTargetingLateUpdate -= UpdateScreen;
 		CameraTargetingControl.OnCameraTargetingLateUpdate += UpdateScreen;
 		showHealthbar = false;
 		StopCourutineShowBar();
@@ -364,7 +365,8 @@ public partial class HealthBar : MonoBehaviour
 		}
 		
         // Health at or below 0 marks the ship down. Positive health later resets the death state,
-        // hiding everything if the marker had run.
+        // hiding the bar and the marker and restoring the layout of the current range if the
+        // marker had run.
         if (((int)fireable.Health) <= 0)
         {
             if (!shipIsDown)
@@ -378,8 +380,8 @@ public partial class HealthBar : MonoBehaviour
             {
                 _forceHealthBar = false;
                 SetVisible(false, 0);
-                _far.SetActive(false);
-                _close.SetActive(false);
+                _far.SetActive(!isInDistance);
+                _close.SetActive(isInDistance);
                 _death.SetActive(false);
             }
             _deathStarted = false;

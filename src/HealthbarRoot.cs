@@ -7,19 +7,19 @@ public partial class HealthbarRoot : MonoBehaviour
 	private readonly List<HealthBar> _healthBars = new List<HealthBar>();
 
 	/// <summary>
-	/// Each bar's sibling index follows its position in _healthBars, and later siblings draw on
-	/// top.
+	/// Each bar's sibling index follows its place from the farthest to the nearest, and later
+	/// siblings draw on top, so nearer bars cover farther ones.
 	/// </summary>
 	void Update()
 	{
-		var sorted = _healthBars.OrderBy(x => x.DistanceToCamera);
+		var sorted = _healthBars.OrderByDescending(x => x.DistanceToCamera).ToList();
 		for (int i = 0; i < _healthBars.Count; i++)
 		{
-			int siblindIdx = _healthBars[i].HealthbarInstance.GetSiblingIndex();
+			int siblindIdx = sorted[i].HealthbarInstance.GetSiblingIndex();
 			int idx = i;
 			if (siblindIdx != idx)
 			{
-				_healthBars[i].HealthbarInstance.SetSiblingIndex(idx);
+				sorted[i].HealthbarInstance.SetSiblingIndex(idx);
 			}
 		}
 	}

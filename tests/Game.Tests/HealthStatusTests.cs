@@ -127,6 +127,41 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BarsResumeOnceComeBackAfterADeathAndTheNearerDrawsOnTop()
+        {
+            using (var run = new GameRun())
+            {
+                Begin(run);
+                // Suspended, then disabled and enabled: the delta still trails a third of the bar a second.
+                Bar(Local).Suspend();
+                Bar(Local).enabled = false;
+                Bar(Local).enabled = true;
+                Hit(Local, Enemy, 251);
+                GameRun.Steps(1);
+                Assert.Equal(1f - 1f / 90, Part<Image>(Local, "backGround").fillAmount, 3);
+
+                // An ally back from its death at the same range shows its close layout again.
+                var ally = AllyBot;
+                var full = ally.Ship.Fireable.Health;
+                ally.Ship.Fireable.Health = 0;
+                GameRun.Steps(10);
+                Assert.False(Part<GameObject>(ally, "_close").activeSelf);
+                ally.Ship.Fireable.Health = full;
+                GameRun.Steps(10);
+                Assert.True(Part<GameObject>(ally, "_close").activeSelf);
+
+                // The nearer of two bars is the later sibling.
+                PlaceAt(ally, 100);
+                PlaceAt(Enemy, 2000);
+                Assert.True(Sibling(ally) > Sibling(Enemy));
+                PlaceAt(ally, 3000);
+                Assert.True(Sibling(ally) < Sibling(Enemy));
+            }
+        }
+
+        private static int Sibling(PlayerController player) => Bar(player).HealthbarInstance.GetSiblingIndex();
+
+        [Fact]
         public void TheEventHandlerReportsDropsRestoringAndDeathOnce()
         {
             using (var run = new GameRun())
