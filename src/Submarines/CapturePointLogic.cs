@@ -128,8 +128,9 @@ namespace Submarines
             CaptureProgress = LordaraMathf.Clamp01(CaptureProgress);
 
             // Quest credit is only given when the owner actually changes, to living local players
-            // on the point.
-            if (CaptureProgress == 1)
+            // on the point. Full progress against another owner is still that owner's hold, which
+            // must be run down to neutral first.
+            if (CaptureProgress == 1 && (OwnerTeam == -1 || OwnerTeam == CapturingTeam))
             {
                 if (OwnerTeam != CapturingTeam)
                 {

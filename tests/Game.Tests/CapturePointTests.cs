@@ -267,6 +267,17 @@ namespace Game.Tests
                 Run(logic, 7);
                 Assert.Equal(0, logic.OwnerTeam);
                 Assert.Equal(1, local.CpQuestCount);
+
+                // An enemy comes onto team 1's full point and team 1 follows before a frame: the
+                // point stays team 1's.
+                Ship(4, 1, false);
+                logic = Logic(Players());
+                logic.SetProgress(1, 1, 1f);
+                logic.AddPlayer(1);
+                logic.AddPlayer(4);
+                Run(logic, 1);
+                Assert.Equal(1, logic.OwnerTeam);
+                Assert.Equal(1f, logic.CaptureProgress);
             }
         }
 
