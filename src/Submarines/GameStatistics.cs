@@ -483,12 +483,12 @@ namespace Submarines
 
             // MATCH_SCORE is team 0 minus team 1, for example 3 - 5 gives "-2".
             args.Add(KEY_MATCH_SCORE, (team1Score - team2Score).ToString());
-            // SHIP_REMAINS checks GlobalPlayer for null, but the KILLS_TOTAL line below reads it
-            // without that check.
+            // Without a global player, SHIP_REMAINS and KILLS_TOTAL are "0".
             args.Add(KEY_SHIP_REMAINS,
                 PlayerController.GlobalPlayer == null ? "0" : PlayerController.GlobalPlayer.LivesCount.ToString());
 
-            args.Add(KEY_KILLS_TOTAL, PlayerController.GlobalPlayer.GetFrags().ToString());
+            args.Add(KEY_KILLS_TOTAL,
+                PlayerController.GlobalPlayer == null ? "0" : PlayerController.GlobalPlayer.GetFrags().ToString());
             args.Add(KEY_BATTLE_END_TYPE, battleEndType);
 
             args.Add(KEY_GAME_MODE, type.ToString());

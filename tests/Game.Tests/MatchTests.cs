@@ -298,6 +298,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheBattleEndIsReportedAfterTheLocalShipIsGone()
+        {
+            using (var run = new GameRun())
+            {
+                var mode = Begun(run);
+                GameRun.Field<TutorialState>(GameRun.Module<TutorialModule>(), "State").Completed.Add(TutorialType.submarine_battle.ToString());
+                var events = new List<Dictionary<string, string>>();
+                Action<string, Dictionary<string, string>> onEvent = (name, args) => { if (name == "ON_BATTLE_END") events.Add(args); };
+                GameStatistics.OnEvent += onEvent;
+                try
+                {
+                    Object.Destroy(PlayerController.GlobalPlayer.gameObject);
+                    StepUntil(() => BattleServer.Finished);
+                    Finish(mode);
+                    Assert.Equal("0", Assert.Single(events)["KILLS_TOTAL"]);
+                }
+                finally
+                {
+                    GameStatistics.OnEvent -= onEvent;
+                }
+            }
+        }
+
+        [Fact]
         public void TheBattleStatisticsStartOnlyAfterTheBattleTutorial()
         {
             var events = new List<string>();
