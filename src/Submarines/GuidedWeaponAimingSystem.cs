@@ -42,7 +42,11 @@ namespace Submarines
             if (_shipHud != null)
             {
                 _shipHud.GetGuidedWeaponTargetingHud().gameObject.SetActive(false);
+                _shipHud.TargetLocked = false;
+                _shipHud.LockingTarget = false;
             }
+            DarkTonic.MasterAudio.MasterAudio.StopAllOfSound("targeting_loop");
+            _soundPlaying = false;
         }
 
         public override void Update()
@@ -141,6 +145,8 @@ namespace Submarines
         {
             UIGuidedWeaponAimingHud guidedWeaponAimingHud = _shipHud.GetGuidedWeaponAimingHud();
             _aimingTimer = 0.0f;
+            _shipHud.TargetLocked = false;
+            _shipHud.LockingTarget = false;
             guidedWeaponAimingHud.SetAnimation(false, 1);
 
             DarkTonic.MasterAudio.MasterAudio.StopAllOfSound("targeting_loop");

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DarkTonic.MasterAudio;
+using DraviBex.SharedLogic;
+using Newtonsoft.Json;
 using Submarines;
 using UnityEngine;
 using UnityEngine.UI;
@@ -183,6 +185,14 @@ namespace Game.Tests
                     GameRun.Steps(1);
                     Assert.Equal(2, missiles.ShotCount);
 
+                    // A main weapon that is not long-range drops the lock.
+                    local.Ship.MainWeapon.Turret.SubsystemType = SubSystemType.WEAPON;
+                    GameRun.Steps(1);
+                    Assert.IsType<DefaultAimingSystem>(control.AimingSystem);
+                    Assert.False(hud.TargetLocked);
+                    local.Ship.MainWeapon.Turret.SubsystemType = SubSystemType.LONGRANGEWEAPON;
+                    GameRun.Steps(1);
+
                     // Looking away drops the lock.
                     Turn(90f);
                     GameRun.Steps(1);
@@ -197,6 +207,13 @@ namespace Game.Tests
             {
                 TutorialDesigner.EventManager.EventTriggered -= heard;
             }
+        }
+
+        [Fact]
+        public void AWeaponReadFromTheDefinitionsKeepsItsAmmoSize()
+        {
+            var definitions = JsonConvert.DeserializeObject<Definitions>("{\"WeaponDefs\": [{\"_id\": \"w\", \"_ammoSize\": 6}]}");
+            Assert.Equal(6, (int)definitions.WeaponDefDict["w"].AmmoSize);
         }
 
         [Fact]

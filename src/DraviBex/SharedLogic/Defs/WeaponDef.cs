@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Newtonsoft.Json;
 using Sirenix.OdinInspector;
@@ -113,15 +114,19 @@ namespace DraviBex.SharedLogic.Defs {
         public bool UseSecondaryFirePoints { get { return _useSecondaryFirePoints; } }
 
         /// <summary>
-        /// Unity calls this before writing the object, and this is the only place AmmoSize is
-        /// filled from _ammoSize. JSON loading sets _ammoSize but not _ammoSizeObs, which has no
-        /// JsonProperty, so AmmoSize keeps its earlier value until Unity serializes the def.
+        /// Unity calls this before writing the object, filling AmmoSize from _ammoSize. JSON loading
+        /// sets _ammoSize but not _ammoSizeObs, which has no JsonProperty; OnJsonDeserialized fills it.
         /// </summary>
         public void OnBeforeSerialize() {
             _ammoSizeObs = _ammoSize;
         }
 
         public void OnAfterDeserialize() {
+        }
+
+        [OnDeserialized]
+        private void OnJsonDeserialized(StreamingContext context) {
+            _ammoSizeObs = _ammoSize;
         }
     }
 }
