@@ -78,10 +78,10 @@ namespace Submarines
                 targetingHud.SetActive(true);
 
                 var cameraControl = CameraControl.Instance.GetComponent<CameraTargetingControl>();
-                // Unlike the growth, the penalty is not multiplied by deltaTime, so it is
-                // subtracted in full every frame.
-                float penaltyWeight = _movement.AngularSpeed * SpeedToTimerPenalty +
-                    GetNormalizedAimingAngle() * AimErrorPenalty +
+                // Turning and aim error cost per second, like the growth; the camera's turn over the
+                // frame costs per degree turned.
+                float penaltyWeight = _movement.AngularSpeed * SpeedToTimerPenalty * Time.deltaTime +
+                    GetNormalizedAimingAngle() * AimErrorPenalty * Time.deltaTime +
                     cameraControl.CameraAimingDeltaAngle * AimToTimerPenalty;
 
                 _aimingTimer -= Mathf.Abs(penaltyWeight);

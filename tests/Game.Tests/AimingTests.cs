@@ -117,7 +117,7 @@ namespace Game.Tests
                     Turn(angle);
                     Assert.Equal(angle, targeting.AngleError, 3);
                     system.Update();
-                    Assert.Equal(Mathf.Clamp01(1f + growth - cost), system.GetAimingTimer(), 4);
+                    Assert.Equal(Mathf.Clamp01(1f + growth - cost * Time.deltaTime), system.GetAimingTimer(), 4);
                 }
             }
         }
