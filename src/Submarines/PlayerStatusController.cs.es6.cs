@@ -125,6 +125,10 @@ namespace Submarines
 			{
 				OnStatusStart(statusType);
 			}
+			else if (statusType == StatusType.Depressurization)
+			{
+				_playerController.AimingSpeedScale = statusValue;
+			}
 		}
 
 		public bool IsStatusLifetimeMoreThan(StatusType statusType, float time)

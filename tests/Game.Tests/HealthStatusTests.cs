@@ -431,12 +431,12 @@ namespace Game.Tests
                 Assert.True(status.IsStatusLifetimeMoreThan(StatusType.Depressurization, 1.4f));
                 Assert.Equal(0.5f, bot.AimingSpeedScale);
 
-                // A new hit starts the lifetime and the duration again; the scale set at the start stays.
+                // A new hit starts the lifetime and the duration again, with its own scale.
                 Hit(bot, Local, 0, "Depressurization", 2f, 1f, 0.25f);
                 Assert.False(status.IsStatusLifetimeMoreThan(StatusType.Depressurization, 0f));
                 Seconds(1.5f);
                 Assert.True(status.HasStatus);
-                Assert.Equal(0.5f, bot.AimingSpeedScale);
+                Assert.Equal(0.25f, bot.AimingSpeedScale);
                 Seconds(0.6f);
                 Assert.False(status.HasStatus);
                 Assert.Equal(1f, bot.AimingSpeedScale);
