@@ -56,6 +56,12 @@ namespace Submarines
 			_playerName = playerName;
 			_facebookId = facebookId;
 
+			// Update drops the client while no player is set; a new login takes it again.
+			if (_leaguesClient == null)
+			{
+				Start();
+			}
+
 			_pendingOps++;
 			_leaguesClient.Login(_playerId, _playerName, _facebookId);
 		}
@@ -142,7 +148,7 @@ namespace Submarines
 				if (_pendingOps == 0)
 				{
 					// Clearing the client stops all later polling, leaderboard updates and Relogin
-					// logins.
+					// logins until SetData sets a player again.
 					RemoveLeaguesClient();
 				}
 			}

@@ -77,8 +77,8 @@ namespace Submarines
             if (_name == null)
                 return;
 
-            // The name passed in is already localized and is looked up again here.
-            _name.text = _localization.Get(name);
+            // The name passed in is already localized.
+            _name.text = name;
             _name.color = color;
         }
 

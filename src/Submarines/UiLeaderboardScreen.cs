@@ -96,8 +96,14 @@ namespace Submarines
                     ids.Add(_requestQueue.PlayerId);
 
 
-                // The callback may arrive later; _data set above is what FillProfiles reads.
-                _playerProfileClient.Get(ids.ToArray(), FillProfiles);
+                // The callback may arrive later; it fills only while _data is still the rank set
+                // it asked for, so a newer UpdateRanks drops the older reply.
+                var data = _data;
+                _playerProfileClient.Get(ids.ToArray(), (success, profiles) =>
+                {
+                    if (_data == data)
+                        FillProfiles(success, profiles);
+                });
             }
         }
 

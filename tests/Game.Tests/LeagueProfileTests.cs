@@ -90,6 +90,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheLeaderboardTakesARefreshAskedTwiceAndALoginAfterALogout()
+        {
+            using (var run = new GameRun())
+            {
+                run.ToHangar();
+                var board = (UiLeaderboard)OpenLeagues();
+
+                board.UpdateData();
+                board.UpdateData();
+                Assert.DoesNotContain("Exception", GameRun.Logged(() => GameRun.Steps(30)));
+
+                board.SetData(Guid.Empty, "", "");
+                GameRun.Steps(30);
+                board.SetData(GameRun.Module<ISharedLogic>().PlayerId, "Nemo", "");
+                GameRun.Steps(30);
+                Assert.Equal("Nemo", GameRun.Module<DraviBex.Leagues.LeaguesClient>().PlayerName);
+            }
+        }
+
+        [Fact]
         public void TheOwnProfileIsRenamedOnceFreeThenForGold()
         {
             using (var run = new GameRun())
