@@ -22,6 +22,10 @@ namespace Submarines
         public string Country;
         public int Level;
         /// <summary>
+        /// The experience earned, as the level bar counts it.
+        /// </summary>
+        public int Exp;
+        /// <summary>
         /// The days of premium left; 0 without premium.
         /// </summary>
         public int Premium;

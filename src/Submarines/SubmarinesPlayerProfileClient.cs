@@ -46,8 +46,8 @@ namespace Submarines
         }
 
         /// <summary>
-        /// The player's public profile: name, avatar, level, premium days, title, worn medals and
-        /// the league standing last heard from the server.
+        /// The player's public profile: name, avatar, level, experience, premium days, title, worn
+        /// medals and the league standing last heard from the server.
         /// </summary>
         public SubmarinesPlayerProfile CreateOwnProfile()
         {
@@ -72,6 +72,7 @@ namespace Submarines
                 Nick = identity != null ? identity.PlayerName : "",
                 Avatar = identity != null && identity.Avatar != null ? identity.Avatar.Id : "",
                 Level = experience != null ? experience.Level : 0,
+                Exp = experience != null ? experience.Exp : 0,
                 Premium = premium != null && premium.IsPremiumActive(now) ? Math.Max(1, premium.TimeToFinish(now).Days) : 0,
                 Title = titles != null && titles.Title != null ? new PlayerTitle { DefId = titles.Title.Id } : null,
                 Achievements = achievements != null ? achievements.GetEquippedAchievements() : new List<Achievement>()

@@ -140,6 +140,7 @@ namespace Submarines
 		{
 			if (!success)
 			{
+				ShowProfileLoading(false);
 				return;
 			}
 
@@ -159,9 +160,20 @@ namespace Submarines
 			_playerNameText.text = profile.Nick;
 			// Level is shown as at least 1.
 			_uiRankView.SetRank(Math.Max(1, profile.Level), isMyProfile, true);
-			// Experience comes from the local experience module, not the loaded profile, so other
-			// players' profiles show the local values.
-			SetExp();
+			// The local experience module draws the player's own experience; another player's
+			// comes from the loaded profile.
+			if (isMyProfile)
+			{
+				SetExp();
+			}
+			else
+			{
+				var levels = _definitions.LevelExperience;
+				var level = Math.Max(1, profile.Level);
+				var nextLevelExp = level < levels.Count ? levels[level] : profile.Exp;
+				_expText.text = $"{profile.Exp}/{nextLevelExp}";
+				_expProgressBarImg.fillAmount = (float)profile.Exp / nextLevelExp;
+			}
 
 			var hasTitle = profile.Title != null;
 			if (hasTitle)
@@ -262,6 +274,9 @@ namespace Submarines
 
 		private void SetExp()
 		{
+			if (!currentPlayerGuid.Equals(_requestQueue.PlayerId))
+				return;
+
 			_expText.text = $"{_experienceModule.Exp}/{_experienceModule.NextLevelExp}";
 			_expProgressBarImg.fillAmount = _experienceModule.LevelUpProgress;
 		}

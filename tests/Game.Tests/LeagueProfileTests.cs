@@ -110,6 +110,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnotherPlayersProfileShowsItsExperienceAndAMissingOneEndsTheLoading()
+        {
+            using (var run = new GameRun())
+            {
+                LeagueServer.LeagueLevel = 5;
+                var bob = LeagueServer.AddPlayer("Bob", 5, 5000);
+                GameServer.SetProfile(bob, new SubmarinesPlayerProfile { PlayerId = bob, Nick = "Bob", Level = 2, Exp = 150 });
+                run.ToHangar();
+
+                Assert.True(GameRun.Tap(OpenLeagues(), "_divisionTop._TopItemContainer.0._button"));
+                var view = Assert.IsType<UIProfileViewScreen>(GameRun.Top);
+                Assert.Contains("150/300", Texts(view, "_expText"));
+                Assert.True(GameRun.Tap(view, "_buttonBack"));
+
+                view = GameRun.Gui.Show<UIProfileViewScreen>(DraviBex.UI.GuiScreenType.Screen, false);
+                view.RequestPlayerProfile(Guid.NewGuid());
+                GameRun.Steps(5);
+                Assert.Equal(1, GameRun.At(view, "_uiPlayerProfileTab._profileCanvasGroup").GetComponent<CanvasGroup>().alpha);
+            }
+        }
+
+        [Fact]
         public void TheOwnProfileIsRenamedOnceFreeThenForGold()
         {
             using (var run = new GameRun())
