@@ -60,7 +60,7 @@ namespace Submarines
 			initialized = true;
 		}
 
-		private void Destroy()
+		private void OnDestroy()
 		{
 			ContainerHolder.Container.BuildUp(this);
 			_playerIdentityModule.OnPlayerNameChanged.Unsubscribe(SetPlayerName);
@@ -92,6 +92,7 @@ namespace Submarines
 		/// Shows the local player's own name, avatar, level and title, always with no medals.
 		/// </summary>
 		public void SetData([CanBeNull]bool isSimpleRank=false) {
+			Init();
 			SetData(_playerIdentityModule.PlayerName,
 				_playerIdentityModule.Avatar?.Id,
 				_experienceModule.Level,

@@ -101,6 +101,9 @@ namespace Submarines
             else
                 transform.localScale = new Vector3(0, 0, 0);
 
+            // A hide that deactivates the window stops WaitTouch before it clears the touch.
+            isTouch = false;
+
             // Reconnects on re-enable, but only after the chat has been set up once.
             if (_chat.FirstTimeInited)
             {
@@ -204,15 +207,13 @@ namespace Submarines
 
         public void SendMessage()
         {
-            string message = _inputField.text.Trim();
+            // Anything that looks like a rich-text tag is removed, for example "a<b>c</b>" becomes
+            // "ac", before the check, so an input that is only tags is not sent.
+            string message = Regex.Replace(_inputField.text, "<.*?>", string.Empty).Trim();
             if (string.IsNullOrEmpty(message))
             {
                 return;
             }
-
-            // Anything that looks like a rich-text tag is removed, for example "a<b>c</b>" becomes
-            // "ac". An input that is only tags is still sent as empty.
-            message = Regex.Replace(message, "<.*?>", string.Empty);
 
             _chat.ChatClient.SendChatMessage(
                 _chat.ChatClient.MainChannel,
