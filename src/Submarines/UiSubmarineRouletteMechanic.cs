@@ -142,7 +142,7 @@ namespace Submarines
                 {
                     view.OnClickEvent = OnInactiveBoxClick;
                     view.ColorButton = ButtonColor.Red;
-                    // This assigns the raw key, not localized text.
+                    // The key is assigned; Name translates it.
                     view.Name = "NeedKeyButtonLabel";
                 }
             }
