@@ -168,9 +168,7 @@ namespace Submarines
 			}
 			else
 			{
-				var levels = _definitions.LevelExperience;
-				var level = Math.Max(1, profile.Level);
-				var nextLevelExp = level < levels.Count ? levels[level] : profile.Exp;
+				var nextLevelExp = _experienceModule.GetNextLevelExp(Math.Max(1, profile.Level), profile.Exp);
 				_expText.text = $"{profile.Exp}/{nextLevelExp}";
 				_expProgressBarImg.fillAmount = (float)profile.Exp / nextLevelExp;
 			}

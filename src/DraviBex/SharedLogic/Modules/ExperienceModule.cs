@@ -23,13 +23,16 @@ namespace DraviBex.SharedLogic.Modules
         /// The experience that reaches the next level; at the last level listed it is the current
         /// experience.
         /// </summary>
-        public int NextLevelExp
+        public int NextLevelExp => GetNextLevelExp(Level, Exp);
+
+        /// <summary>
+        /// The experience that reaches the level after the given one; at the last level listed it
+        /// is the given experience.
+        /// </summary>
+        public int GetNextLevelExp(int level, int exp)
         {
-            get
-            {
-                var levels = ContainerHolder.Container.Resolve<Definitions>().LevelExperience;
-                return Level < levels.Count ? levels[Level] : Exp;
-            }
+            var levels = ContainerHolder.Container.Resolve<Definitions>().LevelExperience;
+            return level < levels.Count ? levels[level] : exp;
         }
 
         public float LevelUpProgress => (float)Exp / NextLevelExp;
