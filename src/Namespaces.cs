@@ -17,7 +17,6 @@ namespace DraviBex.SharedLogicClient.Clients { }
 namespace DraviBex.SharedLogicClient.Submarine.Submarines { }
 namespace ServerClientCommon { }
 namespace GameLib.Time { }
-namespace DG.Tweening.Core { }
 namespace UnityEngine.UI.Extensions { }
 namespace CommonShared { }
 namespace DraviBex.SDK.ProductAdapter { }
