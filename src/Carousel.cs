@@ -60,7 +60,7 @@ public partial class Carousel : MonoBehaviour
 
   		// The content holds only the pool, so the size is the viewport over the full list height.
   		// For example, 400 / (50 × 100) = 0.08.
-  		scrollRect.verticalScrollbar.size = (float)this.scrollRect.viewport.rect.height / totalContentHeight;
+  		scrollRect.verticalScrollbar.size = this.scrollRect.viewport.rect.height / totalContentHeight;
   		scrollRect.verticalScrollbar.value = 1.0f;
 	}
 
@@ -183,7 +183,7 @@ public partial class Carousel : MonoBehaviour
         float aboveBottom = (this.numElements - this.positionIndex) * deltaHeight;
  
         float sizeOfRenderedItems = deltaHeight  * this.numElements;
-        this.scrollRect.verticalScrollbar.size = (float)this.scrollRect.viewport.rect.height / totalContentHeight;
+        this.scrollRect.verticalScrollbar.size = this.scrollRect.viewport.rect.height / totalContentHeight;
         this.scrollRect.verticalScrollbar.value = -(viewBounds.min.y - (topDelta - aboveBottom)) / (viewBounds.size.y - sizeOfRenderedItems);
 
 		// update last position
