@@ -16,10 +16,9 @@ public partial class HealthbarRoot : MonoBehaviour
 		for (int i = 0; i < _healthBars.Count; i++)
 		{
 			int siblindIdx = sorted[i].HealthbarInstance.GetSiblingIndex();
-			int idx = i;
-			if (siblindIdx != idx)
+			if (siblindIdx != i)
 			{
-				sorted[i].HealthbarInstance.SetSiblingIndex(idx);
+				sorted[i].HealthbarInstance.SetSiblingIndex(i);
 			}
 		}
 	}
