@@ -50,11 +50,11 @@ namespace Content.Source.Bots
             // Picked by the local player's level, not by the level of any one bot.
             int currentLvl = Utilities.GetPlayerLevel();
 
-            foreach (var targetSelectBehaviourByLvl in _movementBehaviourSwitchers)
+            foreach (var movementBehaviourSwitcherByLvl in _movementBehaviourSwitchers)
             {
-                if (targetSelectBehaviourByLvl.Key.MinLvl <= currentLvl && currentLvl <= targetSelectBehaviourByLvl.Key.MaxLvl)
+                if (movementBehaviourSwitcherByLvl.Key.MinLvl <= currentLvl && currentLvl <= movementBehaviourSwitcherByLvl.Key.MaxLvl)
                 {
-                    return (targetSelectBehaviourByLvl.Value as BotMovementBehaviourSwitcher)?.ShallowCopy();
+                    return (movementBehaviourSwitcherByLvl.Value as BotMovementBehaviourSwitcher)?.ShallowCopy();
                 }
             }
             return null;
