@@ -79,7 +79,7 @@ namespace Submarines
             if (_submarineUpgradesModule.HasUpgradeMaxLevel(_selectedType, item))
             {
                 _upgradeInfo.SetActive(false);
-                SetUpgadeChanсеText(_localization.Get("СhanceUpgradeMax"));
+                SetUpgadeChanceText(_localization.Get("СhanceUpgradeMax"));
                 SetUpgadeValueChangeText(0, 0);
             }
             else
@@ -109,7 +109,7 @@ namespace Submarines
             // the chance panel.
             var chance = Mathf.Clamp(Mathf.RoundToInt((float)((float)_submarineUpgradesModule.GetBlueprintChanceUpgrade(_selectedType, blueprints) * 100f)), 0, 99);
 
-            SetUpgadeChanсеText(string.Format("{0}%", chance));
+            SetUpgadeChanceText(string.Format("{0}%", chance));
         }
 
         private void SetUpgradeView(UpgradeViewData viewData)
@@ -163,7 +163,7 @@ namespace Submarines
             }
         }
 
-        private void SetUpgadeChanсеText(string chanceText)
+        private void SetUpgadeChanceText(string chanceText)
         {
             if (_сhanceInfoText != null)
             {
