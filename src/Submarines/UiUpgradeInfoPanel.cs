@@ -107,7 +107,7 @@ namespace Submarines
 
             // Chance with the given extra blueprints, shown as a percent capped at 99, the same as
             // the chance panel.
-            var chance = Mathf.Clamp(Mathf.RoundToInt((float)((float)_submarineUpgradesModule.GetBlueprintChanceUpgrade(_selectedType, blueprints) * 100f)), 0, 99);
+            var chance = Mathf.Clamp(Mathf.RoundToInt(_submarineUpgradesModule.GetBlueprintChanceUpgrade(_selectedType, blueprints) * 100f), 0, 99);
 
             SetUpgadeChanceText(string.Format("{0}%", chance));
         }
