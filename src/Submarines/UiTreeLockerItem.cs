@@ -34,8 +34,7 @@ namespace Submarines
 			ContainerHolder.Container.BuildUp(this);
 			// Def stays null when no locker def has this tag, and SetViewLockers would then throw
 			// on Def access.
-			LockerDef lockerDef = _definitions.LockerDefs.FirstOrDefault((LockerDef a) => a.Tag == _lockerId);
-			_def = lockerDef;
+			_def = _definitions.LockerDefs.FirstOrDefault((LockerDef a) => a.Tag == _lockerId);
 		}
 
 		public void SetView(UiSubmarineItem from, UiSubmarineItem to)
