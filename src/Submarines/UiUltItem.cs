@@ -80,10 +80,9 @@ namespace Submarines
 
             title = _localization.Get("special_ability_header") + " " +
                     _localization.Get(definition.UltId + "_name");
-            var descripyionString =
+            description =
                 string.Format(_localization.Get(definition.UltId + "_desc"), ultPercent,
                     ultDef.Time);
-            description = descripyionString;
         }
 
         void OnDestroy()
