@@ -17,12 +17,12 @@ namespace Submarines
         /// </summary>
         protected override void SetDescription(PremiumShopItemVisualData data)
         {
-            int andsum = 0;
+            int sum = 0;
             foreach (var chestRewards in _submarinePremium.GetRewards(data.Def.Id))
             {
-                andsum += chestRewards.Amount;
+                sum += chestRewards.Amount;
             }
-            SetText(_descriptionTM, string.Format(_localization.Get(data.Description), andsum.ToString()));
+            SetText(_descriptionTM, string.Format(_localization.Get(data.Description), sum.ToString()));
         }
     }
 }
