@@ -19,7 +19,7 @@ namespace Submarines
 
 		public void SetData(string avatar, int rank, bool isPlayer = true, bool isSimpleRank = false)
 		{
-			var sprite = ContainerHolder.Container.Resolve<SpritesDatabase>();
+			var spritesDatabase = ContainerHolder.Container.Resolve<SpritesDatabase>();
 			if (_avatar != null)
 			{
 				// Null or empty avatar ids fall back to the default avatar sprite.
@@ -29,7 +29,7 @@ namespace Submarines
 				}
 				else
 				{
-					_avatar.sprite = sprite.GetSprite(avatar);
+					_avatar.sprite = spritesDatabase.GetSprite(avatar);
 				}
 			}
 

@@ -20,16 +20,16 @@ namespace Submarines
 		{
 			// Dependencies are resolved per call instead of injected, and each is null-checked
 			// before use.
-			var sprite = ContainerHolder.Container.Resolve<SpritesDatabase>();
-			var localized = ContainerHolder.Container.Resolve<DraviBex.Localization.ILocalization>();
-			if (_icon != null && sprite != null)
+			var spritesDatabase = ContainerHolder.Container.Resolve<SpritesDatabase>();
+			var localization = ContainerHolder.Container.Resolve<DraviBex.Localization.ILocalization>();
+			if (_icon != null && spritesDatabase != null)
 			{
-				_icon.sprite = sprite.GetSprite(def.Icon);
+				_icon.sprite = spritesDatabase.GetSprite(def.Icon);
 			}
-			if (_name != null && localized!=null)
+			if (_name != null && localization!=null)
 			{
 				// Ship names are looked up under the "Ships/" prefix followed by the def id.
-				_name.text = localized.Get("Ships/"+def.Id);
+				_name.text = localization.Get("Ships/"+def.Id);
 			}
 
 			// A level of 0 leaves the previous level text in place rather than showing "0".
