@@ -145,7 +145,7 @@ namespace Submarines
         private void OnInactiveBoxClick()
         {
             var localization = ContainerHolder.Container.Resolve<ILocalization>();
-            var _gui = ContainerHolder.Container.Resolve<Gui>();
+            var gui = ContainerHolder.Container.Resolve<Gui>();
 
 
             MessageBoxScreen.Show(new MessageBoxDef
@@ -155,7 +155,7 @@ namespace Submarines
                 ButtonALabel = localization.Get("OK"),
                 ButtonAAction = () =>
                 {
-                    var premShop = _gui.Show<UiPremiumShopMenu>(GuiScreenType.Screen);
+                    var premShop = gui.Show<UiPremiumShopMenu>(GuiScreenType.Screen);
                     CoroutineUtil.WaitForEndFrame(premShop, () =>
                     {
                         premShop.SelectTab("Keys");

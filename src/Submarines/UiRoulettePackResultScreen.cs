@@ -51,8 +51,8 @@ namespace Submarines
 
         public void Close()
         {
-            var _gui = ContainerHolder.Container.Resolve<Gui>();
-            _gui.Close(gameObject);
+            var gui = ContainerHolder.Container.Resolve<Gui>();
+            gui.Close(gameObject);
         }
 
         private void SetBonusSoft(int bonus)
@@ -104,7 +104,7 @@ namespace Submarines
         private void OnInactiveBoxClick()
         {
             var localization = ContainerHolder.Container.Resolve<ILocalization>();
-            var _gui = ContainerHolder.Container.Resolve<Gui>();
+            var gui = ContainerHolder.Container.Resolve<Gui>();
 
             MessageBoxScreen.Show(new MessageBoxDef
             {
