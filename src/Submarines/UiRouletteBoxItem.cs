@@ -210,14 +210,14 @@ namespace Submarines
                 chestType = "ultra";
             }
 
-            var isLeagueChest = "";
+            var leaguePrefix = "";
             if (textChest.Contains("league"))
             {
-                isLeagueChest = "league_";
+                leaguePrefix = "league_";
             }
 
             var localization = ContainerHolder.Container.Resolve<ILocalization>();
-            _name.text = localization.Get(isLeagueChest + chestType + "Roulette");
+            _name.text = localization.Get(leaguePrefix + chestType + "Roulette");
         }
 
         /* Free ad chest feature */
