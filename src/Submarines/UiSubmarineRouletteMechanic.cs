@@ -80,8 +80,8 @@ namespace Submarines
         /// </summary>
         public override void SetFinalReward(ChestsRewardDef rewardDef)
         {
-            foreach (Transform transform1 in _rewardContainer.transform)
-                Destroy(transform1.gameObject);
+            foreach (Transform child in _rewardContainer.transform)
+                Destroy(child.gameObject);
             _finalReward.gameObject.SetActive(true);
             // Resolved here each call instead of relying on the injected field.
             _rewardVisualizer = ContainerHolder.Container.Resolve<ChestsRewardVisualizer>();
@@ -127,7 +127,7 @@ namespace Submarines
             var localization = ContainerHolder.Container.Resolve<ILocalization>();
             var view = isMulti ? _rerollPackButtonView : _rerollButtonView;
             var button = isMulti ? RerollPackButton : RerollButton;
-            var i = isMulti ? 10 : 1;
+            var boxCount = isMulti ? 10 : 1;
             if (view != null)
             {
                 view.gameObject.SetActive(true);
@@ -136,7 +136,7 @@ namespace Submarines
                 {
                     view.OnClickEvent = button;
                     view.ColorButton = ButtonColor.Yellow;
-                    view.Name = i + " " + localization.Get("OpenMoreButtonLabel");
+                    view.Name = boxCount + " " + localization.Get("OpenMoreButtonLabel");
                 }
                 else
                 {
@@ -151,8 +151,8 @@ namespace Submarines
 
         private void OnInactiveBoxClick()
         {
-            var l = ContainerHolder.Container.Resolve<ILocalization>();
-            MessageBoxScreen.Show(new MessageBoxDef(){Caption = l.Get("NeedKeyRoulleteCaption"), Description = l.Get("NeedKeyRoulleteDescription"),ButtonALabel = l.Get("OK"), ButtonAAction = () => { }});
+            var localization = ContainerHolder.Container.Resolve<ILocalization>();
+            MessageBoxScreen.Show(new MessageBoxDef(){Caption = localization.Get("NeedKeyRoulleteCaption"), Description = localization.Get("NeedKeyRoulleteDescription"),ButtonALabel = localization.Get("OK"), ButtonAAction = () => { }});
         }
         
         public override void SetAdsButtonActive(bool active = false)
