@@ -64,7 +64,7 @@ namespace Submarines
 			foreach (UiTreeLockerItem locker in _lockers)
 			{
 				UiSubmarineItem from = _activeItems[locker.Def.LockDefId];
-				UiSubmarineItem @to = _activeItems.Values.First(x => x.Def.LockerTagId == locker.Def.Tag);
+				UiSubmarineItem to = _activeItems.Values.First(x => x.Def.LockerTagId == locker.Def.Tag);
 				locker.SetView(from, to);
 			}
 		}
