@@ -95,16 +95,15 @@ namespace Submarines
 		/// </summary>
 		public void SetFilter(string filter)
 		{
-			List<UiSubmarineItem> list = new List<UiSubmarineItem>();
-			List<UiSubmarineItem> list2 = _activeItems.Values.ToList();
-			list = ((filter == "west") ? list2.FindAll((UiSubmarineItem a) => a.Def.Faction == SubmarineFaction.West) : ((!(filter == "east")) ? ((!(filter == "heavy")) ? ((!(filter == "light")) ? list2 : list2.FindAll((UiSubmarineItem a) => a.Def.BoatType == SubmarineType.Light)) : list2.FindAll((UiSubmarineItem a) => a.Def.BoatType == SubmarineType.Heavy)) : list2.FindAll((UiSubmarineItem a) => a.Def.Faction == SubmarineFaction.East)));
+			List<UiSubmarineItem> items = _activeItems.Values.ToList();
+			List<UiSubmarineItem> shown = ((filter == "west") ? items.FindAll((UiSubmarineItem a) => a.Def.Faction == SubmarineFaction.West) : ((!(filter == "east")) ? ((!(filter == "heavy")) ? ((!(filter == "light")) ? items : items.FindAll((UiSubmarineItem a) => a.Def.BoatType == SubmarineType.Light)) : items.FindAll((UiSubmarineItem a) => a.Def.BoatType == SubmarineType.Heavy)) : items.FindAll((UiSubmarineItem a) => a.Def.Faction == SubmarineFaction.East)));
 			// Everything is hidden first, so items outside the filter stay hidden after the pass
 			// below.
 			foreach (KeyValuePair<string, UiSubmarineItem> activeItem in _activeItems)
 			{
 				activeItem.Value.SetActiveView(active: false);
 			}
-			foreach (UiSubmarineItem item in list)
+			foreach (UiSubmarineItem item in shown)
 			{
 				_activeItems[item.Def.Id].SetActiveView(active: true);
 			}
