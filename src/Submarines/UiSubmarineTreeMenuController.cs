@@ -156,7 +156,7 @@ namespace Submarines
 		{
 			// Half the item width plus half the link width places the link centre just past the
 			// item edge; for a 200 wide item and a 40 wide link the offset is 120.
-			return (from.Rect.rect.width + link.GetComponent<RectTransform>().rect.width) / 2f + 0f;
+			return (from.Rect.rect.width + link.GetComponent<RectTransform>().rect.width) / 2f;
 		}
 
 		private float GetOffsetY(UiSubmarineItem from, Image link)
@@ -186,7 +186,7 @@ namespace Submarines
 			{
 				image = GetLinkView(_linkVertical, from, to);
 				localPosition = image.transform.localPosition;
-				localPosition.y += GetOffsetY(from, image) - 0f;
+				localPosition.y += GetOffsetY(from, image);
 				image.transform.localPosition = localPosition;
 				return image;
 			}
@@ -196,7 +196,7 @@ namespace Submarines
 				// Mirroring the vertical sprite makes it point downward without a separate asset.
 				image.transform.localScale = new Vector3(-1f, 1f);
 				localPosition = image.transform.localPosition;
-				localPosition.y -= GetOffsetY(from, image) - 0f;
+				localPosition.y -= GetOffsetY(from, image);
 				image.transform.localPosition = localPosition;
 				return image;
 			}
@@ -205,7 +205,7 @@ namespace Submarines
 				image = GetLinkView(_linkDiagonal, from, to);
 				localPosition = image.transform.localPosition;
 				localPosition.x += GetOffsetX(from, image);
-				localPosition.y += GetOffsetY(from, image) - 0f;
+				localPosition.y += GetOffsetY(from, image);
 				image.transform.localPosition = localPosition;
 				return image;
 			}
@@ -213,11 +213,11 @@ namespace Submarines
 			Quaternion rotation = image.transform.rotation;
 			// Negating the z component of the quaternion mirrors the diagonal's rotation so it
 			// slants downward.
-			rotation.z = 0f - rotation.z;
+			rotation.z = -rotation.z;
 			image.transform.rotation = rotation;
 			localPosition = image.transform.localPosition;
 			localPosition.x += GetOffsetX(from, image);
-			localPosition.y -= GetOffsetY(from, image) - 0f;
+			localPosition.y -= GetOffsetY(from, image);
 			image.transform.localPosition = localPosition;
 			return image;
 		}
