@@ -80,30 +80,30 @@ namespace Submarines
 			base.Clean();
 			this.itemsInShop.Clear();
 			// Tabs are built in the order their TabId first appears in _shopDefs.
-			var list = from d in this._shopDefs
+			var groups = from d in this._shopDefs
 			group d by d.TabId;
-			foreach (var group in list)
+			foreach (var group in groups)
 			{
-				List<SubmarinePremiumShopItemVisualData> list2 = new List<SubmarinePremiumShopItemVisualData>();
-				PremiumShopItemDef premiumShopItemDef = null;
-				foreach (PremiumShopItemDef premiumShopItemDef2 in group)
+				List<SubmarinePremiumShopItemVisualData> tabItems = new List<SubmarinePremiumShopItemVisualData>();
+				PremiumShopItemDef lastDef = null;
+				foreach (PremiumShopItemDef def in group)
 				{
 					// The tab's icon and name come from the last def in the group, which works
 					// because every def in a group shares the same TabId.
-					premiumShopItemDef = premiumShopItemDef2;
-					list2.Add(this.GetTabItemVisualData(premiumShopItemDef2));
+					lastDef = def;
+					tabItems.Add(this.GetTabItemVisualData(def));
 				}
-				PremiumShopTabVisualData tabVisualData = this.GetTabVisualData(premiumShopItemDef);
+				PremiumShopTabVisualData tabVisualData = this.GetTabVisualData(lastDef);
 				// Special tabs keep only items tied to a currently available offer, so a Special
 				// tab can end up empty and is then not created.
-				List<SubmarinePremiumShopItemVisualData> submarinePremiumShopItemVisualData2 = (tabVisualData.TabType == "Special") ? this.ClearSpecialOffers(list2) : list2;
-				if (submarinePremiumShopItemVisualData2.Count > 0)
+				List<SubmarinePremiumShopItemVisualData> shownItems = (tabVisualData.TabType == "Special") ? this.ClearSpecialOffers(tabItems) : tabItems;
+				if (shownItems.Count > 0)
 				{
-					this.SetBestBuyFlag(submarinePremiumShopItemVisualData2);
-					this.CreateTab(tabVisualData, submarinePremiumShopItemVisualData2.ToArray());
+					this.SetBestBuyFlag(shownItems);
+					this.CreateTab(tabVisualData, shownItems.ToArray());
 				}
 				// Items are added even when their tab was skipped, but an empty list adds nothing.
-				this.itemsInShop.AddRange(submarinePremiumShopItemVisualData2);
+				this.itemsInShop.AddRange(shownItems);
 			}
 			if (this.itemsInShop.Count > 0)
 			{
