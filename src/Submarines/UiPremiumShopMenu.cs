@@ -59,8 +59,8 @@ namespace Submarines
 
 		protected virtual void OnBuySubmarineComplite(int serialId, int slotIndex)
 		{
-			var module = _submarinesModule.GetSubmarine(slotIndex);
-			DraviBex.SharedLogicClient.SharedLogicCommand.SubmarinesModule.SetActiveSubmarine(module.SerialId);
+			var submarine = _submarinesModule.GetSubmarine(slotIndex);
+			DraviBex.SharedLogicClient.SharedLogicCommand.SubmarinesModule.SetActiveSubmarine(submarine.SerialId);
 		}
 
 		public override void SelectTab(string tab, bool fromInitialisation = false)
