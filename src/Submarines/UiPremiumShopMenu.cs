@@ -163,7 +163,7 @@ namespace Submarines
 		/// </summary>
 		private List<SubmarinePremiumShopItemVisualData> ClearSpecialOffers(List<SubmarinePremiumShopItemVisualData> items)
 		{
-			List<SubmarinePremiumShopItemVisualData> list = new List<SubmarinePremiumShopItemVisualData>();
+			List<SubmarinePremiumShopItemVisualData> offerItems = new List<SubmarinePremiumShopItemVisualData>();
 			// Falls back to the container in case this runs before BuildUp has filled the
 			// dependency.
 			if (this._offersModule == null)
@@ -171,7 +171,7 @@ namespace Submarines
 				this._offersModule = ContainerHolder.Container.Resolve<SubmarineSpecialOffersModule>(null);
 			}
 			List<SpecialOfferState> availableOffers = this._offersModule.GetAvailableOffers();
-			foreach (SubmarinePremiumShopItemVisualData submarinePremiumShopItemVisualData in items)
+			foreach (SubmarinePremiumShopItemVisualData item in items)
 			{
 				foreach (SpecialOfferState offer in availableOffers)
 				{
@@ -181,13 +181,13 @@ namespace Submarines
 					}
 					// Offers with no matching OfferDef are skipped.
 					OfferDef offerDef = this._definitions.OfferDefs.Find((OfferDef a) => a.Id == offer.OfferId);
-					if (offerDef != null && offerDef.PremiumItemId == submarinePremiumShopItemVisualData.Def.Id)
+					if (offerDef != null && offerDef.PremiumItemId == item.Def.Id)
 					{
-						list.Add(submarinePremiumShopItemVisualData);
+						offerItems.Add(item);
 					}
 				}
 			}
-			return list;
+			return offerItems;
 		}
 
 		private void OnBuyPremiumComplete()
