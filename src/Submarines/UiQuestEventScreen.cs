@@ -151,28 +151,28 @@ namespace Submarines
 		private void CreateQuest()
 		{
 			base.ClearQuest();
-			QuestState[] array = _questModule.QuestStates();
-			int num = 0;
-			for (int i = 0; i < array.Length; i++)
+			QuestState[] questStates = _questModule.QuestStates();
+			int activeCount = 0;
+			for (int i = 0; i < questStates.Length; i++)
 			{
-				if (!_questDefsDictionary.ContainsKey(array[i].Id))
+				if (!_questDefsDictionary.ContainsKey(questStates[i].Id))
 				{
-					Debug.LogError("Not found quest def: " + array[i].Id);
+					Debug.LogError("Not found quest def: " + questStates[i].Id);
 					continue;
 				}
-				string questClass = this._questDefsDictionary[array[i].Id].QuestClass;
+				string questClass = this._questDefsDictionary[questStates[i].Id].QuestClass;
 				// Skips quests belonging to other classes.
 				if (!(_questClass != questClass))
 				{
-					QuestDef questDef = this._questDefsDictionary[array[i].Id];
+					QuestDef questDef = this._questDefsDictionary[questStates[i].Id];
 					// Hides quests that are completed and already paid out, unless they are marked
 					// always visible.
-					if (questDef.AlwaysVisible || !array[i].CompleteRegistred || !array[i].RevenueUsed)
+					if (questDef.AlwaysVisible || !questStates[i].CompleteRegistred || !questStates[i].RevenueUsed)
 					{
 						GameObject questFromPool = base.GetQuestFromPool();
-						Quest component = questFromPool.GetComponent<Quest>();
+						Quest quest = questFromPool.GetComponent<Quest>();
 						_activeQuest.Add(questFromPool);
-						if (array[i].CompleteRegistred)
+						if (questStates[i].CompleteRegistred)
 						{
 							// Completed quests are placed at the top of the list.
 							questFromPool.transform.SetAsFirstSibling();
@@ -181,15 +181,15 @@ namespace Submarines
 						{
 							questFromPool.transform.SetAsLastSibling();
 						}
-						component.Init(questDef);
-						num++;
+						quest.Init(questDef);
+						activeCount++;
 						questFromPool.SetActive(true);
 					}
 				}
 			}
 			if (_noQuestsAvailable != null)
 			{
-				_noQuestsAvailable.SetActive(num == 0);
+				_noQuestsAvailable.SetActive(activeCount == 0);
 			}
 		}
 
