@@ -162,7 +162,7 @@ namespace Submarines
 				}
 				string questClass = this._questDefsDictionary[questStates[i].Id].QuestClass;
 				// Skips quests belonging to other classes.
-				if (!(_questClass != questClass))
+				if (_questClass == questClass)
 				{
 					QuestDef questDef = this._questDefsDictionary[questStates[i].Id];
 					// Hides quests that are completed and already paid out, unless they are marked
