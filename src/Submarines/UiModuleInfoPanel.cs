@@ -71,13 +71,13 @@ namespace Submarines
 				// found only the plain description is shown.
 				var sharedLogic = ContainerHolder.Container.Resolve<PseudoSharedLogic>();
 				var defs = sharedLogic.Defs;
-				var def1 = defs.GetProjectileDef(def.Id);
-				if (def1 != null)
+				var projectileDef = defs.GetProjectileDef(def.Id);
+				if (projectileDef != null)
 				{
 					// The range figure shown is twice FireRange, rounded.
-					projectileDesc = _localization.Get("torpedoDamageDescription") + ": " + def1.Damage + "\n" +
-										  _localization.Get("torpedoRangeDescription") + ": " + Mathf.RoundToInt(def1.FireRange * 2) + "\n" +
-										  _localization.Get("torpedoSpeedDescription") + ": " + Mathf.RoundToInt(def1.Speed);
+					projectileDesc = _localization.Get("torpedoDamageDescription") + ": " + projectileDef.Damage + "\n" +
+										  _localization.Get("torpedoRangeDescription") + ": " + Mathf.RoundToInt(projectileDef.FireRange * 2) + "\n" +
+										  _localization.Get("torpedoSpeedDescription") + ": " + Mathf.RoundToInt(projectileDef.Speed);
 				}
 			}
 			else
@@ -87,12 +87,12 @@ namespace Submarines
 					time = def.Time.ToString();
 				}
 
-				var def1 = _definitions.ConsumableModuleBuffDefs.Find(a => a.ModuleId == def.Id);
-				if (def1 != null)
+				var buffDef = _definitions.ConsumableModuleBuffDefs.Find(a => a.ModuleId == def.Id);
+				if (buffDef != null)
 				{
 					// A multiplier of 1 or more is shown as its increase, e.g. 1.25 becomes 125
 					// and then "25"; values below 1 are shown as is, e.g. 0.8 gives "80".
-					var percentValue = Mathf.RoundToInt(def1.Value * PERCENT_MULT);
+					var percentValue = Mathf.RoundToInt(buffDef.Value * PERCENT_MULT);
 					percent = percentValue >= PERCENT_MULT ? (percentValue - PERCENT_MULT).ToString() : percentValue.ToString();
 				}
 
