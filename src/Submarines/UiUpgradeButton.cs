@@ -143,10 +143,10 @@ namespace Submarines
             Sprite factionSprite = null;
             if ( fractionIconSprites.Count > 0 )
             {
-                SubmarineFactionSprites factIconSpl = fractionIconSprites.Find( f => f.faction == faction );
-                if ( factIconSpl != null )
+                SubmarineFactionSprites factionSprites = fractionIconSprites.Find( f => f.faction == faction );
+                if ( factionSprites != null )
                 {
-                    factionSprite = factIconSpl.GetSprite( faction );
+                    factionSprite = factionSprites.GetSprite( faction );
                 }
                 
             }
