@@ -177,14 +177,14 @@ namespace Submarines
             // The coin price is the submarine's in-game price scaled by the level factor: a 1000
             // price with PriceSoft 0.25 gives 250.
             MoneyPirce = Mathf.RoundToInt(fullPrice * upgradesDef.PriceSoft);
-            PriceDef UpCostMoney = new PriceDef();
-            UpCostMoney.CurrencyType = MoneyType.Money;
-            UpCostMoney.CurrencyAmount = MoneyPirce;
+            PriceDef moneyPrice = new PriceDef();
+            moneyPrice.CurrencyType = MoneyType.Money;
+            moneyPrice.CurrencyAmount = MoneyPirce;
 
             NeedBlueprints = upgradesDef.PriceBlueprints;
             NeedBlueprints += blueprint;
 
-            _moneyPriceItem.SetDef(UpCostMoney);
+            _moneyPriceItem.SetDef(moneyPrice);
             SetBlueprintPrice(_submarineDef.Tier, NeedBlueprints, _selectedType);
 
             CheckMoneyEnough();
