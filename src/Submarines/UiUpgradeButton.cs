@@ -316,8 +316,8 @@ namespace Submarines
                 return;
             }
 
-            Color color_ = isLock ? notHaveColor : haveColor;
-            text.color = color_;
+            Color color = isLock ? notHaveColor : haveColor;
+            text.color = color;
         }
     }
 }
