@@ -184,11 +184,11 @@ public partial class UiSlotItem : MonoBehaviour
         _unlocksOnLevelText.text = isLock ? lvl.ToString() : string.Empty;
         _unlocksOnImage.gameObject.SetActiveFast(isLock);
 
-        Vector2 offMax1 = !isLock ? new Vector2(-100, 60) : new Vector2(-20, 20);
-        Vector2 offMax2 = !isLock ? new Vector2(-100, 60) : new Vector2(-20, 20);
+        Vector2 offsetMax = !isLock ? new Vector2(-100, 60) : new Vector2(-20, 20);
+        Vector2 offsetMin = !isLock ? new Vector2(-100, 60) : new Vector2(-20, 20);
 
-        (_priceItem.transform as RectTransform).offsetMax = offMax1;
-        (_priceItem.transform as RectTransform).offsetMin = offMax2;
+        (_priceItem.transform as RectTransform).offsetMax = offsetMax;
+        (_priceItem.transform as RectTransform).offsetMin = offsetMin;
 
         // Coins show the silver sprite; any other currency falls back to gold.
         _unlocksOnImage.sprite = price.CurrencyType == MoneyType.Coins ? _silverSprite : _goldSprite;
