@@ -153,12 +153,12 @@ public partial class UiSlotItem : MonoBehaviour
                     // BuySlot always prices the next purchasable slot, whatever slot index was
                     // passed in; this also refreshes the cached Price.
                     _price = _definitions.PriceDefDict[_submarinesModule.GetNextSlot().PriceId];
-                    SubmarineSlotDef slodDef = _submarinesModule.GetNextSlot();
+                    SubmarineSlotDef slotDef = _submarinesModule.GetNextSlot();
                     // A level of zero or less means the slot has no level lock, so the lock badge
                     // is hidden.
-                    if (slodDef.UnlocksOnLevel > 0)
+                    if (slotDef.UnlocksOnLevel > 0)
                     {                        
-                        SetLockView(true, slodDef.UnlocksOnLevel, _price);
+                        SetLockView(true, slotDef.UnlocksOnLevel, _price);
                     }
                     else
                     {                        
