@@ -230,9 +230,9 @@ namespace Submarines
             if(_priceItem != null)
                 _priceItem.SetActiveView(active);
 
-            var v_transform = _titleText.transform as RectTransform;
+            var titleRect = _titleText.transform as RectTransform;
             var addOffset = active ? -60f : -15f; 
-            v_transform.offsetMax = new Vector2(addOffset, v_transform.offsetMax.y);
+            titleRect.offsetMax = new Vector2(addOffset, titleRect.offsetMax.y);
         }
 
         private void UpdateState()
