@@ -330,10 +330,10 @@ namespace Submarines
             Color color = Color.white;
             if (_colorFactionItem.Count > 0)
             {
-                var stuffColor = _colorFactionItem.Find(c => c.faction == fraction);
+                var factionColor = _colorFactionItem.Find(c => c.faction == fraction);
 
-                if (stuffColor != null)
-                    color = stuffColor.color;
+                if (factionColor != null)
+                    color = factionColor.color;
             }
 
             _fractionFlagImage.color = color;
