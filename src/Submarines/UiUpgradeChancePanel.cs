@@ -22,7 +22,7 @@ namespace Submarines
     {
         private const string REFUND_ID_TEMPLATE = "blueprint_refund_{0}";
         [Dependency]
-        private Gui Gui;
+        private Gui _gui;
         [Dependency]
         private DraviBex.SharedLogic.PseudoDefinitions definitions;
         [Dependency]
@@ -118,9 +118,9 @@ namespace Submarines
         }
         private void OnEnable()
         {
-            if (!isClose && Gui.TopOverlay.name == "UiMainScreenController")
+            if (!isClose && _gui.TopOverlay.name == "UiMainScreenController")
             {
-                (Gui.TopOverlay as UiMainScreenController).SetActive(false);
+                (_gui.TopOverlay as UiMainScreenController).SetActive(false);
 
             }
         }
@@ -163,9 +163,9 @@ namespace Submarines
             // Injection runs again here because SetData can be called before Awake when the panel
             // starts inactive.
             ContainerHolder.Container.BuildUp(this);
-            if (Gui.TopOverlay.name == "UiMainScreenController")
+            if (_gui.TopOverlay.name == "UiMainScreenController")
             {
-                (Gui.TopOverlay as UiMainScreenController).SetActive(false);
+                (_gui.TopOverlay as UiMainScreenController).SetActive(false);
 
             }
             _content.transform.DOLocalMoveY(0, 0);
@@ -355,12 +355,12 @@ namespace Submarines
         }
         private void ActionFailNoMoney()
         {
-            if (Gui.TopOverlay.name == "UiMainScreenController")
+            if (_gui.TopOverlay.name == "UiMainScreenController")
             {
-                (Gui.TopOverlay as UiMainScreenController).SetActive(true);
+                (_gui.TopOverlay as UiMainScreenController).SetActive(true);
 
             }
-            UiPremiumShopMenu premShop = Gui.Show<UiPremiumShopMenu>(GuiScreenType.Screen, false);
+            UiPremiumShopMenu premShop = _gui.Show<UiPremiumShopMenu>(GuiScreenType.Screen, false);
             // Tab selection waits a frame so the shop screen finishes building first.
             CoroutineUtil.WaitForEndFrame(premShop, () => premShop.SelectTab("HardMoney", false));
         }
@@ -441,9 +441,9 @@ namespace Submarines
                 // Set only after the slide-out ends, so the next SetData plays the full spin
                 // again.
                 isClose = true;
-                if (Gui.TopOverlay.name == "UiMainScreenController")
+                if (_gui.TopOverlay.name == "UiMainScreenController")
                 {
-                    (Gui.TopOverlay as UiMainScreenController).SetActive(true);
+                    (_gui.TopOverlay as UiMainScreenController).SetActive(true);
 
                 }
                 OnClose();
