@@ -386,15 +386,15 @@ namespace Submarines
                 return;
             image.fillAmount = value / 100;
             // The fill percent maps to degrees: 40% covers 144 degrees.
-            float radius = 360 * value / 100;
+            float arcAngle = 360 * value / 100;
             // A 10% margin keeps the marker off the edge of the arc, e.g. 14.4 degrees for a 144
             // degree arc.
-            float injectTheRadius = radius * 0.1f;
+            float margin = arcAngle * 0.1f;
             // Success puts the marker inside the filled arc and failure outside it, e.g.
             // 14.4..129.6 or 158.4..345.6 degrees.
-            float newRadius = isSuccess ? UnityEngine.Random.Range(0 + injectTheRadius, radius - injectTheRadius)
-                : UnityEngine.Random.Range(radius + injectTheRadius, 360 - injectTheRadius);
-            Quaternion q = Quaternion.Euler(0, 0, newRadius);
+            float markerAngle = isSuccess ? UnityEngine.Random.Range(0 + margin, arcAngle - margin)
+                : UnityEngine.Random.Range(arcAngle + margin, 360 - margin);
+            Quaternion q = Quaternion.Euler(0, 0, markerAngle);
             image.transform.rotation = q;
             if (imageNext == null)
             {
