@@ -183,7 +183,7 @@ namespace Submarines
             _upgradeDef = _definitions.SubmarineUpgradesDefDict[(_level + 1).ToString()];
             // Blueprints to refund are the definition's base price plus whatever extra the player
             // added, e.g. 10 + 5 = 15.
-            needBlueprints = (int)_upgradeDef.PriceBlueprints + addBlueprint;
+            needBlueprints = _upgradeDef.PriceBlueprints + addBlueprint;
             _submarineDef = _definitions.SubmarineDefDict[_submarineItem.ItemId];
             string idBlueprintCurrency = string.Format(REFUND_ID_TEMPLATE, _submarineDef.Tier);
             _priceDef = new PriceDef();
