@@ -49,13 +49,13 @@ namespace Submarines
         {
             // Firepower uses only the first turret weapon; a ship with no turrets would fail
             // there.
-            string[] TurretWeaponIds = definitions.GetShipDef(def.Id).TurretWeaponIds;
+            string[] turretWeaponIds = definitions.GetShipDef(def.Id).TurretWeaponIds;
             SetFlagImage(def.Faction);
             SetIconFactionImage(def.Faction);
             SetText(_healthText, Mathf.RoundToInt(def.Health).ToString());
             // Speed is rounded to two decimals; 12.345 shows as 12.35.
             SetText(_speedText, System.Math.Round(def.Speed, 2).ToString());
-            SetText(_DPSText, Mathf.RoundToInt(Utilities.CalculateShipFirepowerForItem(TurretWeaponIds[0])).ToString());
+            SetText(_DPSText, Mathf.RoundToInt(Utilities.CalculateShipFirepowerForItem(turretWeaponIds[0])).ToString());
             // Overwrites the name set by the base class with the localized ship name.
             SetText(_nameTM, _localization.Get("Ships/" + def.Id));
             if (_boatFlag != null)

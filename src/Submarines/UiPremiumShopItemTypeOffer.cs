@@ -123,12 +123,12 @@ namespace Submarines
 
         private void SetBoatInfo(SubmarineDef def)
         {
-            string[] TurretWeaponIds = definitions.GetShipDef(def.Id).TurretWeaponIds;
+            string[] turretWeaponIds = definitions.GetShipDef(def.Id).TurretWeaponIds;
             SetFlagImage(def.Faction);
             SetIconFactionImage(def.Faction);
             SetText(_healthText, Mathf.RoundToInt(def.Health).ToString());
             SetText(_speedText, System.Math.Round(def.Speed, 2).ToString());
-            SetText(_DPSText, Mathf.RoundToInt(Utilities.CalculateShipFirepowerForItem(TurretWeaponIds[0])).ToString());
+            SetText(_DPSText, Mathf.RoundToInt(Utilities.CalculateShipFirepowerForItem(turretWeaponIds[0])).ToString());
             SetText(_nameTM, _localization.Get("Ships/" + def.Id));
             if (_boatFlag != null)
                 _boatFlag.sprite = _spritesDatabase.GetSprite(def.Country);
