@@ -9,7 +9,7 @@ namespace Submarines
 	public partial class UiTierGroupItem : MonoBehaviour
 	{
 		[Dependency]
-		private ILocalization _localiztion;
+		private ILocalization _localization;
 		[SerializeField]
 		private RectTransform _premiumBlock;
 		[SerializeField]
@@ -49,7 +49,7 @@ namespace Submarines
 		/// </summary>
 		public void SetTier (int tier)
 		{
-			string text = ((tier != 0) ? string.Format (_localiztion.Get ("StoreTier"), tier) : _localiztion.Get ("StoreBase"));
+			string text = ((tier != 0) ? string.Format (_localization.Get ("StoreTier"), tier) : _localization.Get ("StoreBase"));
 			if (_tierNumber != null) {
 				_tierNumber.text = text;
 			}
