@@ -66,15 +66,15 @@ namespace Submarines
         /// </summary>
         private void Init()
         {
-            int maxTears = 0;
+            int maxTiers = 0;
             foreach (var item in _definitions.SubmarineDefs)
             {
-                maxTears = Mathf.Max(maxTears, item.Tier);
+                maxTiers = Mathf.Max(maxTiers, item.Tier);
             }
-            maxTears = maxTears + 1;
-            int countITem = 3;
+            maxTiers = maxTiers + 1;
+            int itemsPerTier = 3;
 
-            for (int t = 0; t < maxTears; t++)
+            for (int t = 0; t < maxTiers; t++)
             {
                 var tierGroup = Instantiate(_tierPrefab, _content);
                 tierGroup.SetTier(t);
@@ -84,7 +84,7 @@ namespace Submarines
                     _fractionItem.transform.SetParent(tierGroup.PremiumBlock);
                     tierGroup.OffBkg();
                 }
-                for (int i = 0; i < countITem; i++)
+                for (int i = 0; i < itemsPerTier; i++)
                 {
                     var item = Instantiate(_submarineItem, tierGroup.transform);
                     item.gameObject.SetActive(false);
