@@ -17,9 +17,9 @@ namespace Submarines
         protected override void SetName(PremiumShopItemVisualData data)
         {
             string name = "";
-            foreach (var chestRewards in _submarinePremium.GetRewards(data.Def.Id))
+            foreach (var reward in _submarinePremium.GetRewards(data.Def.Id))
             {
-                name += chestRewards.Amount.ToString();
+                name += reward.Amount.ToString();
             }
             SetText(_nameTM, name);
         }

@@ -18,9 +18,9 @@ namespace Submarines
         protected override void SetDescription(PremiumShopItemVisualData data)
         {
             string amount = "";
-            foreach (var chestRewards in _submarinePremium.GetRewards(data.Def.Id))
+            foreach (var reward in _submarinePremium.GetRewards(data.Def.Id))
             {
-                amount = chestRewards.Amount.ToString();
+                amount = reward.Amount.ToString();
             }
             SetText(_descriptionTM, string.Format(_localization.Get(data.Description), amount));
         }

@@ -18,9 +18,9 @@ namespace Submarines
         protected override void SetDescription(PremiumShopItemVisualData data)
         {
             int sum = 0;
-            foreach (var chestRewards in _submarinePremium.GetRewards(data.Def.Id))
+            foreach (var reward in _submarinePremium.GetRewards(data.Def.Id))
             {
-                sum += chestRewards.Amount;
+                sum += reward.Amount;
             }
             SetText(_descriptionTM, string.Format(_localization.Get(data.Description), sum.ToString()));
         }
