@@ -38,10 +38,10 @@ namespace Submarines
         /// </summary>
         void InitPool()
         {
-            List<PerkTriggerDef> perkDef = _definitions.PerkTriggerDefs;
-            maxCountPerk = perkDef.Count;
+            List<PerkTriggerDef> triggerDefs = _definitions.PerkTriggerDefs;
+            maxCountPerk = triggerDefs.Count;
 
-            foreach(PerkTriggerDef perk in perkDef )
+            foreach(PerkTriggerDef perk in triggerDefs )
             {
                 CreatePerkItem();
                 CreatePerkSlot(perk.SubmarineLevel);
