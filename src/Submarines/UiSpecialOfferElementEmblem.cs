@@ -33,8 +33,8 @@ namespace Submarines
         }
 
         /// <summary>
-        /// This hides the base method of the same name instead of overriding it, so the base colors
-        /// still apply and this only swaps the icon for the type.
+        /// The base class's method of the same name is private, so this one does not override it:
+        /// the base colors still apply and this only swaps the icon for the type.
         /// </summary>
         private void SetOfferColors(OfferType type)
         {
