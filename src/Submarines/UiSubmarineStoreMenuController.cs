@@ -289,7 +289,7 @@ namespace Submarines
             // on an axis.
             Vector3 dir = to.transform.TransformPoint(to.Rect.rect.position) - from.transform.TransformPoint(from.Rect.rect.position);
             dir = dir.normalized;
-            var offset_y = -25f;
+            var offsetY = -25f;
             Image link = null;
             Vector3 pos = Vector3.zero;
             //right
@@ -306,7 +306,7 @@ namespace Submarines
             {
                 link = GetLinkView(_linkVertical, from, to);
                 pos = link.transform.localPosition;
-                pos.y += GetOffsetY(from, link) - offset_y;
+                pos.y += GetOffsetY(from, link) - offsetY;
                 link.transform.localPosition = pos;
                 return link;
             }
@@ -317,7 +317,7 @@ namespace Submarines
                 // Mirroring on x flips the vertical link to point downward.
                 link.transform.localScale = new Vector3(-1f, 1f);
                 pos = link.transform.localPosition;
-                pos.y -= GetOffsetY(from, link) - offset_y;
+                pos.y -= GetOffsetY(from, link) - offsetY;
                 link.transform.localPosition = pos;
                 return link;
             }
@@ -327,7 +327,7 @@ namespace Submarines
                 link = GetLinkView(_linkDiagonal, from, to);
                 pos = link.transform.localPosition;
                 pos.x += GetOffsetX(from, link);
-                pos.y += GetOffsetY(from, link) - offset_y;
+                pos.y += GetOffsetY(from, link) - offsetY;
                 link.transform.localPosition = pos;
                 return link;
             }
@@ -340,7 +340,7 @@ namespace Submarines
             link.transform.rotation = rotation;
             pos = link.transform.localPosition;
             pos.x += GetOffsetX(from, link);
-            pos.y -= GetOffsetY(from, link) - offset_y;
+            pos.y -= GetOffsetY(from, link) - offsetY;
             link.transform.localPosition = pos;
             return link;
         }
