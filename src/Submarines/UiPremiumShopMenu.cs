@@ -59,8 +59,8 @@ namespace Submarines
 
 		protected virtual void OnBuySubmarineComplite(int serialId, int slotIndex)
 		{
-			var module = _submarinesModule.GetSubmarine(slotIndex);
-			DraviBex.SharedLogicClient.SharedLogicCommand.SubmarinesModule.SetActiveSubmarine(module.SerialId);
+			var submarine = _submarinesModule.GetSubmarine(slotIndex);
+			DraviBex.SharedLogicClient.SharedLogicCommand.SubmarinesModule.SetActiveSubmarine(submarine.SerialId);
 		}
 
 		public override void SelectTab(string tab, bool fromInitialisation = false)
@@ -80,30 +80,30 @@ namespace Submarines
 			base.Clean();
 			this.itemsInShop.Clear();
 			// Tabs are built in the order their TabId first appears in _shopDefs.
-			var list = from d in this._shopDefs
+			var groups = from d in this._shopDefs
 			group d by d.TabId;
-			foreach (var group in list)
+			foreach (var group in groups)
 			{
-				List<SubmarinePremiumShopItemVisualData> list2 = new List<SubmarinePremiumShopItemVisualData>();
-				PremiumShopItemDef premiumShopItemDef = null;
-				foreach (PremiumShopItemDef premiumShopItemDef2 in group)
+				List<SubmarinePremiumShopItemVisualData> tabItems = new List<SubmarinePremiumShopItemVisualData>();
+				PremiumShopItemDef lastDef = null;
+				foreach (PremiumShopItemDef def in group)
 				{
 					// The tab's icon and name come from the last def in the group, which works
 					// because every def in a group shares the same TabId.
-					premiumShopItemDef = premiumShopItemDef2;
-					list2.Add(this.GetTabItemVisualData(premiumShopItemDef2));
+					lastDef = def;
+					tabItems.Add(this.GetTabItemVisualData(def));
 				}
-				PremiumShopTabVisualData tabVisualData = this.GetTabVisualData(premiumShopItemDef);
+				PremiumShopTabVisualData tabVisualData = this.GetTabVisualData(lastDef);
 				// Special tabs keep only items tied to a currently available offer, so a Special
 				// tab can end up empty and is then not created.
-				List<SubmarinePremiumShopItemVisualData> submarinePremiumShopItemVisualData2 = (tabVisualData.TabType == "Special") ? this.ClearSpecialOffers(list2) : list2;
-				if (submarinePremiumShopItemVisualData2.Count > 0)
+				List<SubmarinePremiumShopItemVisualData> shownItems = (tabVisualData.TabType == "Special") ? this.ClearSpecialOffers(tabItems) : tabItems;
+				if (shownItems.Count > 0)
 				{
-					this.SetBestBuyFlag(submarinePremiumShopItemVisualData2);
-					this.CreateTab(tabVisualData, submarinePremiumShopItemVisualData2.ToArray());
+					this.SetBestBuyFlag(shownItems);
+					this.CreateTab(tabVisualData, shownItems.ToArray());
 				}
 				// Items are added even when their tab was skipped, but an empty list adds nothing.
-				this.itemsInShop.AddRange(submarinePremiumShopItemVisualData2);
+				this.itemsInShop.AddRange(shownItems);
 			}
 			if (this.itemsInShop.Count > 0)
 			{
@@ -163,7 +163,7 @@ namespace Submarines
 		/// </summary>
 		private List<SubmarinePremiumShopItemVisualData> ClearSpecialOffers(List<SubmarinePremiumShopItemVisualData> items)
 		{
-			List<SubmarinePremiumShopItemVisualData> list = new List<SubmarinePremiumShopItemVisualData>();
+			List<SubmarinePremiumShopItemVisualData> offerItems = new List<SubmarinePremiumShopItemVisualData>();
 			// Falls back to the container in case this runs before BuildUp has filled the
 			// dependency.
 			if (this._offersModule == null)
@@ -171,7 +171,7 @@ namespace Submarines
 				this._offersModule = ContainerHolder.Container.Resolve<SubmarineSpecialOffersModule>(null);
 			}
 			List<SpecialOfferState> availableOffers = this._offersModule.GetAvailableOffers();
-			foreach (SubmarinePremiumShopItemVisualData submarinePremiumShopItemVisualData in items)
+			foreach (SubmarinePremiumShopItemVisualData item in items)
 			{
 				foreach (SpecialOfferState offer in availableOffers)
 				{
@@ -181,13 +181,13 @@ namespace Submarines
 					}
 					// Offers with no matching OfferDef are skipped.
 					OfferDef offerDef = this._definitions.OfferDefs.Find((OfferDef a) => a.Id == offer.OfferId);
-					if (offerDef != null && offerDef.PremiumItemId == submarinePremiumShopItemVisualData.Def.Id)
+					if (offerDef != null && offerDef.PremiumItemId == item.Def.Id)
 					{
-						list.Add(submarinePremiumShopItemVisualData);
+						offerItems.Add(item);
 					}
 				}
 			}
-			return list;
+			return offerItems;
 		}
 
 		private void OnBuyPremiumComplete()

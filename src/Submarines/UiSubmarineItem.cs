@@ -230,9 +230,9 @@ namespace Submarines
             if(_priceItem != null)
                 _priceItem.SetActiveView(active);
 
-            var v_transform = _titleText.transform as RectTransform;
+            var titleRect = _titleText.transform as RectTransform;
             var addOffset = active ? -60f : -15f; 
-            v_transform.offsetMax = new Vector2(addOffset, v_transform.offsetMax.y);
+            titleRect.offsetMax = new Vector2(addOffset, titleRect.offsetMax.y);
         }
 
         private void UpdateState()
@@ -330,10 +330,10 @@ namespace Submarines
             Color color = Color.white;
             if (_colorFactionItem.Count > 0)
             {
-                var stuffColor = _colorFactionItem.Find(c => c.faction == fraction);
+                var factionColor = _colorFactionItem.Find(c => c.faction == fraction);
 
-                if (stuffColor != null)
-                    color = stuffColor.color;
+                if (factionColor != null)
+                    color = factionColor.color;
             }
 
             _fractionFlagImage.color = color;

@@ -64,7 +64,7 @@ namespace Submarines
 			foreach (UiTreeLockerItem locker in _lockers)
 			{
 				UiSubmarineItem from = _activeItems[locker.Def.LockDefId];
-				UiSubmarineItem @to = _activeItems.Values.First(x => x.Def.LockerTagId == locker.Def.Tag);
+				UiSubmarineItem to = _activeItems.Values.First(x => x.Def.LockerTagId == locker.Def.Tag);
 				locker.SetView(from, to);
 			}
 		}
@@ -95,16 +95,15 @@ namespace Submarines
 		/// </summary>
 		public void SetFilter(string filter)
 		{
-			List<UiSubmarineItem> list = new List<UiSubmarineItem>();
-			List<UiSubmarineItem> list2 = _activeItems.Values.ToList();
-			list = ((filter == "west") ? list2.FindAll((UiSubmarineItem a) => a.Def.Faction == SubmarineFaction.West) : ((!(filter == "east")) ? ((!(filter == "heavy")) ? ((!(filter == "light")) ? list2 : list2.FindAll((UiSubmarineItem a) => a.Def.BoatType == SubmarineType.Light)) : list2.FindAll((UiSubmarineItem a) => a.Def.BoatType == SubmarineType.Heavy)) : list2.FindAll((UiSubmarineItem a) => a.Def.Faction == SubmarineFaction.East)));
+			List<UiSubmarineItem> items = _activeItems.Values.ToList();
+			List<UiSubmarineItem> shown = ((filter == "west") ? items.FindAll((UiSubmarineItem a) => a.Def.Faction == SubmarineFaction.West) : ((!(filter == "east")) ? ((!(filter == "heavy")) ? ((!(filter == "light")) ? items : items.FindAll((UiSubmarineItem a) => a.Def.BoatType == SubmarineType.Light)) : items.FindAll((UiSubmarineItem a) => a.Def.BoatType == SubmarineType.Heavy)) : items.FindAll((UiSubmarineItem a) => a.Def.Faction == SubmarineFaction.East)));
 			// Everything is hidden first, so items outside the filter stay hidden after the pass
 			// below.
 			foreach (KeyValuePair<string, UiSubmarineItem> activeItem in _activeItems)
 			{
 				activeItem.Value.SetActiveView(active: false);
 			}
-			foreach (UiSubmarineItem item in list)
+			foreach (UiSubmarineItem item in shown)
 			{
 				_activeItems[item.Def.Id].SetActiveView(active: true);
 			}
@@ -157,7 +156,7 @@ namespace Submarines
 		{
 			// Half the item width plus half the link width places the link centre just past the
 			// item edge; for a 200 wide item and a 40 wide link the offset is 120.
-			return (from.Rect.rect.width + link.GetComponent<RectTransform>().rect.width) / 2f + 0f;
+			return (from.Rect.rect.width + link.GetComponent<RectTransform>().rect.width) / 2f;
 		}
 
 		private float GetOffsetY(UiSubmarineItem from, Image link)
@@ -187,7 +186,7 @@ namespace Submarines
 			{
 				image = GetLinkView(_linkVertical, from, to);
 				localPosition = image.transform.localPosition;
-				localPosition.y += GetOffsetY(from, image) - 0f;
+				localPosition.y += GetOffsetY(from, image);
 				image.transform.localPosition = localPosition;
 				return image;
 			}
@@ -197,7 +196,7 @@ namespace Submarines
 				// Mirroring the vertical sprite makes it point downward without a separate asset.
 				image.transform.localScale = new Vector3(-1f, 1f);
 				localPosition = image.transform.localPosition;
-				localPosition.y -= GetOffsetY(from, image) - 0f;
+				localPosition.y -= GetOffsetY(from, image);
 				image.transform.localPosition = localPosition;
 				return image;
 			}
@@ -206,7 +205,7 @@ namespace Submarines
 				image = GetLinkView(_linkDiagonal, from, to);
 				localPosition = image.transform.localPosition;
 				localPosition.x += GetOffsetX(from, image);
-				localPosition.y += GetOffsetY(from, image) - 0f;
+				localPosition.y += GetOffsetY(from, image);
 				image.transform.localPosition = localPosition;
 				return image;
 			}
@@ -214,11 +213,11 @@ namespace Submarines
 			Quaternion rotation = image.transform.rotation;
 			// Negating the z component of the quaternion mirrors the diagonal's rotation so it
 			// slants downward.
-			rotation.z = 0f - rotation.z;
+			rotation.z = -rotation.z;
 			image.transform.rotation = rotation;
 			localPosition = image.transform.localPosition;
 			localPosition.x += GetOffsetX(from, image);
-			localPosition.y -= GetOffsetY(from, image) - 0f;
+			localPosition.y -= GetOffsetY(from, image);
 			image.transform.localPosition = localPosition;
 			return image;
 		}

@@ -143,10 +143,10 @@ namespace Submarines
             Sprite factionSprite = null;
             if ( fractionIconSprites.Count > 0 )
             {
-                SubmarineFactionSprites factIconSpl = fractionIconSprites.Find( f => f.faction == faction );
-                if ( factIconSpl != null )
+                SubmarineFactionSprites factionSprites = fractionIconSprites.Find( f => f.faction == faction );
+                if ( factionSprites != null )
                 {
-                    factionSprite = factIconSpl.GetSprite( faction );
+                    factionSprite = factionSprites.GetSprite( faction );
                 }
                 
             }
@@ -177,14 +177,14 @@ namespace Submarines
             // The coin price is the submarine's in-game price scaled by the level factor: a 1000
             // price with PriceSoft 0.25 gives 250.
             MoneyPirce = Mathf.RoundToInt(fullPrice * upgradesDef.PriceSoft);
-            PriceDef UpCostMoney = new PriceDef();
-            UpCostMoney.CurrencyType = MoneyType.Money;
-            UpCostMoney.CurrencyAmount = MoneyPirce;
+            PriceDef moneyPrice = new PriceDef();
+            moneyPrice.CurrencyType = MoneyType.Money;
+            moneyPrice.CurrencyAmount = MoneyPirce;
 
             NeedBlueprints = upgradesDef.PriceBlueprints;
             NeedBlueprints += blueprint;
 
-            _moneyPriceItem.SetDef(UpCostMoney);
+            _moneyPriceItem.SetDef(moneyPrice);
             SetBlueprintPrice(_submarineDef.Tier, NeedBlueprints, _selectedType);
 
             CheckMoneyEnough();
@@ -316,8 +316,8 @@ namespace Submarines
                 return;
             }
 
-            Color color_ = isLock ? notHaveColor : haveColor;
-            text.color = color_;
+            Color color = isLock ? notHaveColor : haveColor;
+            text.color = color;
         }
     }
 }

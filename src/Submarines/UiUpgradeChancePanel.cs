@@ -22,7 +22,7 @@ namespace Submarines
     {
         private const string REFUND_ID_TEMPLATE = "blueprint_refund_{0}";
         [Dependency]
-        private Gui Gui;
+        private Gui _gui;
         [Dependency]
         private DraviBex.SharedLogic.PseudoDefinitions definitions;
         [Dependency]
@@ -118,9 +118,9 @@ namespace Submarines
         }
         private void OnEnable()
         {
-            if (!isClose && Gui.TopOverlay.name == "UiMainScreenController")
+            if (!isClose && _gui.TopOverlay.name == "UiMainScreenController")
             {
-                (Gui.TopOverlay as UiMainScreenController).SetActive(false);
+                (_gui.TopOverlay as UiMainScreenController).SetActive(false);
 
             }
         }
@@ -163,9 +163,9 @@ namespace Submarines
             // Injection runs again here because SetData can be called before Awake when the panel
             // starts inactive.
             ContainerHolder.Container.BuildUp(this);
-            if (Gui.TopOverlay.name == "UiMainScreenController")
+            if (_gui.TopOverlay.name == "UiMainScreenController")
             {
-                (Gui.TopOverlay as UiMainScreenController).SetActive(false);
+                (_gui.TopOverlay as UiMainScreenController).SetActive(false);
 
             }
             _content.transform.DOLocalMoveY(0, 0);
@@ -183,7 +183,7 @@ namespace Submarines
             _upgradeDef = _definitions.SubmarineUpgradesDefDict[(_level + 1).ToString()];
             // Blueprints to refund are the definition's base price plus whatever extra the player
             // added, e.g. 10 + 5 = 15.
-            needBlueprints = (int)_upgradeDef.PriceBlueprints + addBlueprint;
+            needBlueprints = _upgradeDef.PriceBlueprints + addBlueprint;
             _submarineDef = _definitions.SubmarineDefDict[_submarineItem.ItemId];
             string idBlueprintCurrency = string.Format(REFUND_ID_TEMPLATE, _submarineDef.Tier);
             _priceDef = new PriceDef();
@@ -355,12 +355,12 @@ namespace Submarines
         }
         private void ActionFailNoMoney()
         {
-            if (Gui.TopOverlay.name == "UiMainScreenController")
+            if (_gui.TopOverlay.name == "UiMainScreenController")
             {
-                (Gui.TopOverlay as UiMainScreenController).SetActive(true);
+                (_gui.TopOverlay as UiMainScreenController).SetActive(true);
 
             }
-            UiPremiumShopMenu premShop = Gui.Show<UiPremiumShopMenu>(GuiScreenType.Screen, false);
+            UiPremiumShopMenu premShop = _gui.Show<UiPremiumShopMenu>(GuiScreenType.Screen, false);
             // Tab selection waits a frame so the shop screen finishes building first.
             CoroutineUtil.WaitForEndFrame(premShop, () => premShop.SelectTab("HardMoney", false));
         }
@@ -386,15 +386,15 @@ namespace Submarines
                 return;
             image.fillAmount = value / 100;
             // The fill percent maps to degrees: 40% covers 144 degrees.
-            float radius = 360 * value / 100;
+            float arcAngle = 360 * value / 100;
             // A 10% margin keeps the marker off the edge of the arc, e.g. 14.4 degrees for a 144
             // degree arc.
-            float injectTheRadius = radius * 0.1f;
+            float margin = arcAngle * 0.1f;
             // Success puts the marker inside the filled arc and failure outside it, e.g.
             // 14.4..129.6 or 158.4..345.6 degrees.
-            float newRadius = isSuccess ? UnityEngine.Random.Range(0 + injectTheRadius, radius - injectTheRadius)
-                : UnityEngine.Random.Range(radius + injectTheRadius, 360 - injectTheRadius);
-            Quaternion q = Quaternion.Euler(0, 0, newRadius);
+            float markerAngle = isSuccess ? UnityEngine.Random.Range(0 + margin, arcAngle - margin)
+                : UnityEngine.Random.Range(arcAngle + margin, 360 - margin);
+            Quaternion q = Quaternion.Euler(0, 0, markerAngle);
             image.transform.rotation = q;
             if (imageNext == null)
             {
@@ -441,9 +441,9 @@ namespace Submarines
                 // Set only after the slide-out ends, so the next SetData plays the full spin
                 // again.
                 isClose = true;
-                if (Gui.TopOverlay.name == "UiMainScreenController")
+                if (_gui.TopOverlay.name == "UiMainScreenController")
                 {
-                    (Gui.TopOverlay as UiMainScreenController).SetActive(true);
+                    (_gui.TopOverlay as UiMainScreenController).SetActive(true);
 
                 }
                 OnClose();

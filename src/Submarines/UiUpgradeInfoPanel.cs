@@ -79,7 +79,7 @@ namespace Submarines
             if (_submarineUpgradesModule.HasUpgradeMaxLevel(_selectedType, item))
             {
                 _upgradeInfo.SetActive(false);
-                SetUpgadeChanсеText(_localization.Get("СhanceUpgradeMax"));
+                SetUpgadeChanceText(_localization.Get("СhanceUpgradeMax"));
                 SetUpgadeValueChangeText(0, 0);
             }
             else
@@ -107,9 +107,9 @@ namespace Submarines
 
             // Chance with the given extra blueprints, shown as a percent capped at 99, the same as
             // the chance panel.
-            var chance = Mathf.Clamp(Mathf.RoundToInt((float)((float)_submarineUpgradesModule.GetBlueprintChanceUpgrade(_selectedType, blueprints) * 100f)), 0, 99);
+            var chance = Mathf.Clamp(Mathf.RoundToInt(_submarineUpgradesModule.GetBlueprintChanceUpgrade(_selectedType, blueprints) * 100f), 0, 99);
 
-            SetUpgadeChanсеText(string.Format("{0}%", chance));
+            SetUpgadeChanceText(string.Format("{0}%", chance));
         }
 
         private void SetUpgradeView(UpgradeViewData viewData)
@@ -163,7 +163,7 @@ namespace Submarines
             }
         }
 
-        private void SetUpgadeChanсеText(string chanceText)
+        private void SetUpgadeChanceText(string chanceText)
         {
             if (_сhanceInfoText != null)
             {
