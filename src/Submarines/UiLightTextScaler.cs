@@ -24,13 +24,12 @@ namespace Submarines
 			{
 				_parent = _targetTransform.parent as RectTransform; 
 			}
-			// Despite the name this is the target's own size; the text width comes from the
-			// parent.
-			var parentSize = _targetTransform.rect.size;
+			// The text width comes from the parent.
+			var targetSize = _targetTransform.rect.size;
 			var objectSize = new Vector2(_parent.GetComponent<Text>().preferredWidth, 0);
 			// Scale is text preferred width over target width; 300 over 150 doubles the target
 			// width while height stays.
-			var scaleDelta = Mathf.Max(objectSize.x / parentSize.x);
+			var scaleDelta = Mathf.Max(objectSize.x / targetSize.x);
 			var newSizeDelta = new Vector2(_targetTransform.rect.width * scaleDelta,_targetTransform.rect.height);
 			_targetTransform.sizeDelta = newSizeDelta;
 		}
