@@ -89,17 +89,17 @@ namespace Submarines
 				return;
 			}
 
-			Sprite flagSprite = null;
+			Sprite iconSprite = null;
 			if (_fractionIconSprites.Count > 0)
 			{
 				var spriteLine = _fractionIconSprites.Find(f => f.faction == faction);
 				if (spriteLine != null)
 				{
-					flagSprite = spriteLine.GetSprite(faction);
+					iconSprite = spriteLine.GetSprite(faction);
 				}
 			}
 
-			_fractionImage.sprite = flagSprite;
+			_fractionImage.sprite = iconSprite;
 		}
 	}
 }
