@@ -68,18 +68,18 @@ namespace Submarines
         void SetFractionIcon(SubmarineFaction fraction)
         {
             if (_iconImage == null) return;
-            Sprite flagSprite = null;
+            Sprite iconSprite = null;
             if (fractionIconSprites.Count > 0)
             {
                 SubmarineFactionSprites f = fractionIconSprites.Find((c) => { return c.faction == fraction; });
 
                 if (f != null)
                 {
-                    flagSprite = f.GetSprite(fraction);
+                    iconSprite = f.GetSprite(fraction);
                 }
             }
 
-            _iconImage.sprite = flagSprite;
+            _iconImage.sprite = iconSprite;
         }
 
         /// <summary>
