@@ -56,18 +56,18 @@ namespace Submarines
 			_roundType = roundType;
 			for (int i = 0; i < stats.Count; i++)
 			{
-				UIBattleFullStatsItem artilleryBattleFullStatsItem =
+				UIBattleFullStatsItem fullStatsItem =
 					Instantiate(_playerPrefab, _teamGroupCont.transform);
 				// Team 1 is treated as the player's own team for row colouring here, unlike the
 				// short view, which takes the team from the local player.
 				var isMyTeam = stats[i].team == 1;
 				// Alternating rows get the even/odd background: row 0 counts as even.
-				artilleryBattleFullStatsItem.SetColorPosition(isMyTeam, i % 2 == 0);
-				artilleryBattleFullStatsItem.Init(stats[i], roundType);
-				artilleryBattleFullStatsItem.transform.SetAsLastSibling();
+				fullStatsItem.SetColorPosition(isMyTeam, i % 2 == 0);
+				fullStatsItem.Init(stats[i], roundType);
+				fullStatsItem.transform.SetAsLastSibling();
 				if (stats[i].isLocalPlayer)
 				{
-					_playerItem = artilleryBattleFullStatsItem;
+					_playerItem = fullStatsItem;
 					// A coroutine cannot start on an inactive object; in that case OnEnable shows
 					// the shadow later.
 					if (gameObject.activeInHierarchy)
