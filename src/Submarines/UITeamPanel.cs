@@ -64,13 +64,13 @@ namespace Submarines
                 var teammateIcon = Instantiate(_teammatePrefab, transform).GetComponent<UITeammateIcon>();
                 _teammates.Add(player, teammateIcon);
 
-                var serverUserData = player.Ship.ShipID;
-                var serverData = _definitions.SubmarineDefDict[serverUserData];
-                var spriteName = $"BoatType_{serverData.BoatType}";
+                var shipId = player.Ship.ShipID;
+                var submarineDef = _definitions.SubmarineDefDict[shipId];
+                var spriteName = $"BoatType_{submarineDef.BoatType}";
                 teammateIcon._Icon.sprite = SpriteDatabase.GetSprite(spriteName);
                 // Submarine sprites are shifted 6 units on both offsets so they sit differently
                 // from surface ships.
-                if(serverData.BoatType == SubmarineType.Sub)
+                if(submarineDef.BoatType == SubmarineType.Sub)
                 {
                     teammateIcon._Icon.GetComponent<RectTransform>().offsetMax = new Vector2(6f, 0f);
                     teammateIcon._Icon.GetComponent<RectTransform>().offsetMin = new Vector2(6f, 0f);
