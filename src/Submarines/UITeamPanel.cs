@@ -98,9 +98,9 @@ namespace Submarines
 
         private void Update()
         {
-            // Skips recolouring until the local player exists. The bool casts use Unity's
-            // destroyed-object check.
-            if(!(bool) PlayerController.GlobalPlayer)
+            // Skips recolouring until the local player exists. The checks use Unity's
+            // destroyed-object test.
+            if(!PlayerController.GlobalPlayer)
             {
                 return;
             }
@@ -109,7 +109,7 @@ namespace Submarines
             {
                 var player = teammate.Key;
                 // Players whose ship is gone or destroyed keep their last colour.
-                if((bool)player.Ship)
+                if(player.Ship)
                 {
                     teammate.Value._Icon.color = player.IsDead() ? _deadColor : (_myTeam ? _allyColor : _enemyColor);
                 }
