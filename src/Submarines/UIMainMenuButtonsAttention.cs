@@ -173,7 +173,7 @@ namespace Submarines
                     break;
                 }
             }
-            _upgradesAttention.SetActive(canUpgrade || _perksModule.PerksToChoose(((Item)submarineItem).SerialId).Length > 0);
+            _upgradesAttention.SetActive(canUpgrade || _perksModule.PerksToChoose(submarineItem.SerialId).Length > 0);
         }
         /// <summary>
         /// Each unclaimed reward either has a definition or not. Rewards without one are claimed
