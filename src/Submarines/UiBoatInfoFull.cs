@@ -100,7 +100,7 @@ namespace Submarines
 
 		private void SetBoatStats()
 		{
-			SetText(_boatLengthText, Math.Round(ValueLocalization.SetLenght((float)def.Length), 2).ToString());
+			SetText(_boatLengthText, Math.Round(ValueLocalization.SetLenght(def.Length), 2).ToString());
 			SetText(_boatCrewText, def.Crew.ToString());
 			SetText(_boatMassText, Math.Round(ValueLocalization.SetMass(def.Mass), 2).ToString());
 			SetText(_boatYearText, def.Year.ToString());
