@@ -192,8 +192,8 @@ namespace Submarines
 			_ctpBattlesWon.text = profile.CtpBattlesWon.ToString("N0");
 			_tdmBattlesWon.text = profile.TdmBattlesWon.ToString("N0");
 
-			_uiElementCurrentLeague.SetLeague((int)profile.League, _localization.Get("ui_profile_curLeague"), (int)profile.LeagueScore);
-			_uiElementMaxLeague.SetLeague((int)profile.MaxLeague, _localization.Get("ui_profile_maxLeague"), (int)profile.BestLeagueScore);
+			_uiElementCurrentLeague.SetLeague(profile.League, _localization.Get("ui_profile_curLeague"), (int)profile.LeagueScore);
+			_uiElementMaxLeague.SetLeague(profile.MaxLeague, _localization.Get("ui_profile_maxLeague"), (int)profile.BestLeagueScore);
 
 			SetFavorites(profile);
 		}
