@@ -69,7 +69,7 @@ namespace Submarines
 			_capture.gameObject.SetActiveFast(true);
 			// If no def matches the current quest group, the first def is used, so QuestEventDefs
 			// must not be empty.
-			QuestEventDef def = _def.QuestEventDefs.Find(a => a.EventIndex == (int)_questEvent.GetQuestGroupfromIndex());
+			QuestEventDef def = _def.QuestEventDefs.Find(a => a.EventIndex == _questEvent.GetQuestGroupfromIndex());
 			if (def == null)
 				def = _def.QuestEventDefs[0];
 
