@@ -198,7 +198,7 @@ namespace Submarines
 				// Descending then Reverse leaves ascending tier order, and items are re-parented
 				// last in that order to set their on-screen order.
 				_activeItems = _activeItems.OrderByDescending(a => a.Tier).Reverse().ToList();
-				var selectedItem = (UiConsumableItem)null;
+				UiConsumableItem selectedItem = null;
 				foreach (var item in _activeItems)
 				{
 					item.transform.SetAsLastSibling();
