@@ -54,7 +54,7 @@ namespace Submarines
         /// Names outside the four known parts fall back to None; the amount passed here then
         /// overwrites the count read from the module.
         /// </summary>
-        public void SetBlueBrintView(string type, int tierCount, int amount)
+        public void SetBlueprintView(string type, int tierCount, int amount)
         {
             SubmarineBlueprintType newType = SubmarineBlueprintType.None;
             switch ( type )
@@ -76,7 +76,7 @@ namespace Submarines
                     break;
             }
 
-            SetBlueBrintView( newType, tierCount );
+            SetBlueprintView( newType, tierCount );
             SetBlueprintText( amount );
         }
 
@@ -84,7 +84,7 @@ namespace Submarines
         /// Blueprint count is always reread from the module for this type and tier, so the view
         /// follows the module's state.
         /// </summary>
-        public void SetBlueBrintView(SubmarineBlueprintType type, int tierCount)
+        public void SetBlueprintView(SubmarineBlueprintType type, int tierCount)
         {
             _type = type;
             tier = tierCount;

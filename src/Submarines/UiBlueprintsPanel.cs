@@ -64,7 +64,7 @@ namespace Submarines
                 UiBlueprintsItem currentBlueprints = _blueprints.Find( x => x.BlueprientTier == def.Tier && _type == type ); 
             if(currentBlueprints != null)
             {
-                currentBlueprints.SetBlueBrintView( type, def.Tier );
+                currentBlueprints.SetBlueprintView( type, def.Tier );
             }
             
         }
@@ -79,7 +79,7 @@ namespace Submarines
 
             foreach(UiBlueprintsItem item in _blueprints)
             {
-                item.SetBlueBrintView( type, tier );
+                item.SetBlueprintView( type, tier );
                 tier++;
             }
 
