@@ -159,14 +159,14 @@ namespace Submarines
 
         void OnShowDescription()
         {
-            ILocalization Localization = UnityDI.ContainerHolder.Container.Resolve<ILocalization>();
+            ILocalization localization = UnityDI.ContainerHolder.Container.Resolve<ILocalization>();
 
             MessageBoxScreen.Show(
                 new MessageBoxDef()
                 {
-                    Caption = Localization.Get(_type.ToString()),
-                    Description = string.Format(Localization.Get($"{_type.ToString()}Blueprint"), new object[] { }),
-                    ButtonALabel = Localization.Get("OK"),
+                    Caption = localization.Get(_type.ToString()),
+                    Description = string.Format(localization.Get($"{_type.ToString()}Blueprint"), new object[] { }),
+                    ButtonALabel = localization.Get("OK"),
                     ButtonAAction = delegate
                     {
                         return;
