@@ -30,28 +30,28 @@ namespace Submarines
             ContainerHolder.Container.BuildUp(this);
         }
 
-        public void SetViewReward(string ChestId)
+        public void SetViewReward(string chestId)
         {
             string emblemRarity = "common";
             string emblemReward = "";
 
             // Checks run in order and are not exclusive; the last matching suffix wins. With no
             // match the rarity stays common and the emblem id stays empty, so no emblem is shown.
-            if (ChestId.EndsWith("common"))
+            if (chestId.EndsWith("common"))
             {
                 emblemRarity = "common";
                 // Replace swaps every occurrence of the suffix word, not just the trailing one.
-                emblemReward = ChestId.Replace("common", "top_20");
+                emblemReward = chestId.Replace("common", "top_20");
             }
-            if (ChestId.EndsWith("epic"))
+            if (chestId.EndsWith("epic"))
             {
                 emblemRarity = "epic";
-                emblemReward = ChestId.Replace("epic", "top_1");
+                emblemReward = chestId.Replace("epic", "top_1");
             }
-            if (ChestId.EndsWith("advanced"))
+            if (chestId.EndsWith("advanced"))
             {
                 emblemRarity = "advanced";
-                emblemReward = ChestId.Replace("advanced", "top_5");
+                emblemReward = chestId.Replace("advanced", "top_5");
             }
 
             SetViewChest(emblemRarity);
