@@ -131,13 +131,13 @@ namespace Submarines
 			}
 		}
 
-		protected virtual void SetPlayerView(bool IsPlayer)
+		protected virtual void SetPlayerView(bool isPlayer)
 		{
 			var color = Color.white;
-			SetTextFontAndColor(_killsText, IsPlayer, color);
-			SetTextFontAndColor(_assistsText, IsPlayer, color);
-			SetTextFontAndColor(_deathsText, IsPlayer, color);
-			_playerInfo.SetColorAndFont(IsPlayer, color);
+			SetTextFontAndColor(_killsText, isPlayer, color);
+			SetTextFontAndColor(_assistsText, isPlayer, color);
+			SetTextFontAndColor(_deathsText, isPlayer, color);
+			_playerInfo.SetColorAndFont(isPlayer, color);
 			_subView.SetColorAndFont(false, color);
 		}
 
@@ -148,14 +148,14 @@ namespace Submarines
 			image.color = color;
 		}
 
-		protected virtual void SetLeftPlayer(bool IsLeft, bool IsPlayer)
+		protected virtual void SetLeftPlayer(bool isLeft, bool isPlayer)
 		{
 			// Players who left are greyed, except the local player, who stays white.
-			var color = IsPlayer ? Color.white : (IsLeft ? Color.gray : Color.white);
-			SetTextFontAndColor(_killsText, IsPlayer, color);
-			SetTextFontAndColor(_assistsText, IsPlayer, color);
-			SetTextFontAndColor(_deathsText, IsPlayer, color);
-			_playerInfo.SetColorAndFont(IsPlayer, color);
+			var color = isPlayer ? Color.white : (isLeft ? Color.gray : Color.white);
+			SetTextFontAndColor(_killsText, isPlayer, color);
+			SetTextFontAndColor(_assistsText, isPlayer, color);
+			SetTextFontAndColor(_deathsText, isPlayer, color);
+			_playerInfo.SetColorAndFont(isPlayer, color);
 		}
 	}
 }
