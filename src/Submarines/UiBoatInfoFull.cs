@@ -51,7 +51,7 @@ namespace Submarines
 		{
 			base.ShowDefaultInfoBoat(itemId);
 			SetText(_descriptionBoatText, _localization.Get("Ships/" + def.Id + "_description"));
-			setUltInfo();
+			SetUltInfo();
 			SetBoatStats();
 		}
 
@@ -59,11 +59,11 @@ namespace Submarines
 		{
 			base.ShowStatsInfoBoat(item);
 			SetText(_descriptionBoatText, def.Name);
-			setUltInfo();
+			SetUltInfo();
 			SetBoatStats();
 		}
 
-		private void setUltInfo()
+		private void SetUltInfo()
 		{
 			ShipDef shipDef = definitions.GetShipDef(def.Id);
 			ConsumableModule instance = ContainerHolder.Container.Resolve<ConsumableModule>();
