@@ -485,11 +485,11 @@ namespace Submarines
 			}
 		}
 		
-		private string GetRequirementsText(LockerDef lockerDefs)
+		private string GetRequirementsText(LockerDef lockerDef)
 		{
-			if (lockerDefs != null)
+			if (lockerDef != null)
 			{
-				return _localization.Get("Ships/" + lockerDefs.LockDefId);
+				return _localization.Get("Ships/" + lockerDef.LockDefId);
 			}
 			return _localization.Get("CANCEL");
 		}
