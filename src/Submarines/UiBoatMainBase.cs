@@ -82,17 +82,17 @@ namespace Submarines
 		private void SetMainInfo(SubmarineDef def)
 		{
 			// Only Enemy2 gets blue; every other faction uses red.
-			Color color = ((def.Faction == SubmarineFaction.Enemy2) ? _blueColor : _redColor);
+			Color factionColor = ((def.Faction == SubmarineFaction.Enemy2) ? _blueColor : _redColor);
 			// Premium boats tint name and level badge with the premium color.
-			Color color2 = (def.IsPremium ? _premiumColor : Color.white);
+			Color nameColor = (def.IsPremium ? _premiumColor : Color.white);
 			SetBoatIcon(_spritesDatabase.GetSprite(def.Icon));
 			SetBoatNameText(_localization.Get("Ships/" + def.Id));
-			SetTextColor(_boatLevel, color);
+			SetTextColor(_boatLevel, factionColor);
 			// Title panel keeps the faction hue at 40% alpha.
-			SetImageColor(_boatTitlePanel, color, 0.4f);
-			SetTextColor(_boatName, color2);
-			SetImageColor(_boatLevelImage, color2);
-			SetImageColor(_boatTitleLine, color);
+			SetImageColor(_boatTitlePanel, factionColor, 0.4f);
+			SetTextColor(_boatName, nameColor);
+			SetImageColor(_boatLevelImage, nameColor);
+			SetImageColor(_boatTitleLine, factionColor);
 			SetClassBoatIcon(def.BoatType);
 		}
 
