@@ -141,10 +141,10 @@ namespace Submarines
 		protected void SetImageColor(Image image, Color color, float alfa = 1f)
 		{
 			// Input alpha is discarded; alfa always replaces it.
-			Color color2 = new Color(color.r, color.g, color.b, alfa);
+			Color newColor = new Color(color.r, color.g, color.b, alfa);
 			if (image != null)
 			{
-				image.color = color2;
+				image.color = newColor;
 			}
 		}
 
