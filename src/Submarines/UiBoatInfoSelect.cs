@@ -52,8 +52,8 @@ namespace Submarines
 		/// </summary>
 		private void SetClassBoatRender(SubmarineType type)
 		{
-			int num = ((type == SubmarineType.Attack) ? 3 : 5);
-			string text = "<sprite index=" + num + ">" + _localization.Get(type.ToString());
+			int spriteIndex = ((type == SubmarineType.Attack) ? 3 : 5);
+			string text = "<sprite index=" + spriteIndex + ">" + _localization.Get(type.ToString());
 			SetText(_classBoatText, text);
 		}
 

@@ -158,8 +158,8 @@ namespace Submarines
 
 		private void SetClassBoatIcon(SubmarineType type)
 		{
-			int num = ((type == SubmarineType.Attack) ? 3 : 5);
-			SetBoatTypeText("<sprite index=" + num + ">" + _localization.Get(type.ToString()));
+			int spriteIndex = ((type == SubmarineType.Attack) ? 3 : 5);
+			SetBoatTypeText("<sprite index=" + spriteIndex + ">" + _localization.Get(type.ToString()));
 		}
 
 		protected void SetActiveImage(Image image, bool isActive)
