@@ -66,8 +66,8 @@ namespace Submarines
 		private void SetUltInfo()
 		{
 			ShipDef shipDef = definitions.GetShipDef(def.Id);
-			ConsumableModule instance = ContainerHolder.Container.Resolve<ConsumableModule>();
-			ConsumableModuleDef ultDef = instance.GetDef(shipDef.UltId);
+			ConsumableModule consumableModule = ContainerHolder.Container.Resolve<ConsumableModule>();
+			ConsumableModuleDef ultDef = consumableModule.GetDef(shipDef.UltId);
 			// Bonus may be absent; then the percent stays 0 and the description gets an empty
 			// first argument.
 			ConsumableModuleBuffDef bonus = ContainerHolder.Container.Resolve<Definitions>().ConsumableModuleBuffDefs.Find(a => a.ModuleId == ultDef.Id);
