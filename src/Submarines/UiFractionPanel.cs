@@ -30,14 +30,12 @@ namespace Submarines
 
         private void Init()
         {
-            // Records every faction that has a boat; count is not used afterwards.
-            int count = 0;
+            // Records every faction that has a boat.
             foreach (SubmarineDef subm in _definitions.SubmarineDefs)
             {
                 if (!_fractions.ContainsKey(subm.Faction))
                 {
                     _fractions[subm.Faction] = Color.white;
-                    count ++;
                 }
             }
 
