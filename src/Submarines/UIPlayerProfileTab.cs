@@ -307,9 +307,9 @@ namespace Submarines
 		/// When any other screen closes while this tab is visible, such as the name, avatar or
 		/// medal dialogs, the profile is reloaded so edits appear.
 		/// </summary>
-		private void OnScreenEvent(GameObject arg1, ScreenEvent arg2)
+		private void OnScreenEvent(GameObject screen, ScreenEvent screenEvent)
 		{
-			if (!arg1.GetInstanceID().Equals(gameObject.GetInstanceID()) && arg2 == ScreenEvent.Closing && isShowing)
+			if (!screen.GetInstanceID().Equals(gameObject.GetInstanceID()) && screenEvent == ScreenEvent.Closing && isShowing)
 			{
 				RequestPlayerProfile(currentPlayerGuid);
 			}
