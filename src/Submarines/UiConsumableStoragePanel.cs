@@ -87,7 +87,7 @@ namespace Submarines
 			UpdateStorage();
 		}
 
-		private void OnModuleConsumed(string s, ModuleSlotType slotType)
+		private void OnModuleConsumed(string moduleId, ModuleSlotType slotType)
 		{
 			UpdateStorage();
 		}
