@@ -99,8 +99,8 @@ namespace Submarines
 		{
 			// An empty slot opens the chooser with an empty id and the "empty" flag set so it
 			// equips rather than replaces.
-			var type = _isSetted ? _currentAchievement.DefId : string.Empty;
-			_gui.Show<UIChooseMedalPopupScreen>(GuiScreenType.Dialog).UpdateView(_slotNum, !_isSetted, type);
+			var defId = _isSetted ? _currentAchievement.DefId : string.Empty;
+			_gui.Show<UIChooseMedalPopupScreen>(GuiScreenType.Dialog).UpdateView(_slotNum, !_isSetted, defId);
 		}
 
 		private void OnDestroy()
