@@ -176,12 +176,12 @@ namespace Submarines
 			}
 		}
 
-		private void SetBackHangarButton(bool isOffer)
+		private void SetBackHangarButton(bool isActive)
 		{
 			if (_backHangarButton != null)
 			{
 				_backHangarButton.onClick.RemoveAllListeners();
-				GameObjectUtils.SetActiveFast(_backHangarButton.gameObject, isOffer);
+				GameObjectUtils.SetActiveFast(_backHangarButton.gameObject, isActive);
 				_backHangarButton.onClick.AddListener(OnClose);
 			}
 		}
