@@ -192,8 +192,8 @@ namespace Submarines
 			_ctpBattlesWon.text = profile.CtpBattlesWon.ToString("N0");
 			_tdmBattlesWon.text = profile.TdmBattlesWon.ToString("N0");
 
-			_uiElementCurrentLeague.SetLeague((int)profile.League, _localization.Get("ui_profile_curLeague"), (int)profile.LeagueScore);
-			_uiElementMaxLeague.SetLeague((int)profile.MaxLeague, _localization.Get("ui_profile_maxLeague"), (int)profile.BestLeagueScore);
+			_uiElementCurrentLeague.SetLeague(profile.League, _localization.Get("ui_profile_curLeague"), (int)profile.LeagueScore);
+			_uiElementMaxLeague.SetLeague(profile.MaxLeague, _localization.Get("ui_profile_maxLeague"), (int)profile.BestLeagueScore);
 
 			SetFavorites(profile);
 		}
@@ -307,9 +307,9 @@ namespace Submarines
 		/// When any other screen closes while this tab is visible, such as the name, avatar or
 		/// medal dialogs, the profile is reloaded so edits appear.
 		/// </summary>
-		private void OnScreenEvent(GameObject arg1, ScreenEvent arg2)
+		private void OnScreenEvent(GameObject screen, ScreenEvent screenEvent)
 		{
-			if (!arg1.GetInstanceID().Equals(gameObject.GetInstanceID()) && arg2 == ScreenEvent.Closing && isShowing)
+			if (!screen.GetInstanceID().Equals(gameObject.GetInstanceID()) && screenEvent == ScreenEvent.Closing && isShowing)
 			{
 				RequestPlayerProfile(currentPlayerGuid);
 			}

@@ -64,13 +64,13 @@ namespace Submarines
                 var teammateIcon = Instantiate(_teammatePrefab, transform).GetComponent<UITeammateIcon>();
                 _teammates.Add(player, teammateIcon);
 
-                var serverUserData = player.Ship.ShipID;
-                var serverData = _definitions.SubmarineDefDict[serverUserData];
-                var spriteName = $"BoatType_{serverData.BoatType}";
+                var shipId = player.Ship.ShipID;
+                var submarineDef = _definitions.SubmarineDefDict[shipId];
+                var spriteName = $"BoatType_{submarineDef.BoatType}";
                 teammateIcon._Icon.sprite = SpriteDatabase.GetSprite(spriteName);
                 // Submarine sprites are shifted 6 units on both offsets so they sit differently
                 // from surface ships.
-                if(serverData.BoatType == SubmarineType.Sub)
+                if(submarineDef.BoatType == SubmarineType.Sub)
                 {
                     teammateIcon._Icon.GetComponent<RectTransform>().offsetMax = new Vector2(6f, 0f);
                     teammateIcon._Icon.GetComponent<RectTransform>().offsetMin = new Vector2(6f, 0f);
@@ -98,9 +98,9 @@ namespace Submarines
 
         private void Update()
         {
-            // Skips recolouring until the local player exists. The bool casts use Unity's
-            // destroyed-object check.
-            if(!(bool) PlayerController.GlobalPlayer)
+            // Skips recolouring until the local player exists. The checks use Unity's
+            // destroyed-object test.
+            if(!PlayerController.GlobalPlayer)
             {
                 return;
             }
@@ -109,7 +109,7 @@ namespace Submarines
             {
                 var player = teammate.Key;
                 // Players whose ship is gone or destroyed keep their last colour.
-                if((bool)player.Ship)
+                if(player.Ship)
                 {
                     teammate.Value._Icon.color = player.IsDead() ? _deadColor : (_myTeam ? _allyColor : _enemyColor);
                 }

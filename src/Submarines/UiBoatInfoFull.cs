@@ -51,7 +51,7 @@ namespace Submarines
 		{
 			base.ShowDefaultInfoBoat(itemId);
 			SetText(_descriptionBoatText, _localization.Get("Ships/" + def.Id + "_description"));
-			setUltInfo();
+			SetUltInfo();
 			SetBoatStats();
 		}
 
@@ -59,15 +59,15 @@ namespace Submarines
 		{
 			base.ShowStatsInfoBoat(item);
 			SetText(_descriptionBoatText, def.Name);
-			setUltInfo();
+			SetUltInfo();
 			SetBoatStats();
 		}
 
-		private void setUltInfo()
+		private void SetUltInfo()
 		{
 			ShipDef shipDef = definitions.GetShipDef(def.Id);
-			ConsumableModule instance = ContainerHolder.Container.Resolve<ConsumableModule>();
-			ConsumableModuleDef ultDef = instance.GetDef(shipDef.UltId);
+			ConsumableModule consumableModule = ContainerHolder.Container.Resolve<ConsumableModule>();
+			ConsumableModuleDef ultDef = consumableModule.GetDef(shipDef.UltId);
 			// Bonus may be absent; then the percent stays 0 and the description gets an empty
 			// first argument.
 			ConsumableModuleBuffDef bonus = ContainerHolder.Container.Resolve<Definitions>().ConsumableModuleBuffDefs.Find(a => a.ModuleId == ultDef.Id);
@@ -100,7 +100,7 @@ namespace Submarines
 
 		private void SetBoatStats()
 		{
-			SetText(_boatLengthText, Math.Round(ValueLocalization.SetLenght((float)def.Length), 2).ToString());
+			SetText(_boatLengthText, Math.Round(ValueLocalization.SetLenght(def.Length), 2).ToString());
 			SetText(_boatCrewText, def.Crew.ToString());
 			SetText(_boatMassText, Math.Round(ValueLocalization.SetMass(def.Mass), 2).ToString());
 			SetText(_boatYearText, def.Year.ToString());

@@ -176,12 +176,12 @@ namespace Submarines
 			}
 		}
 
-		private void SetBackHangarButton(bool isOffer)
+		private void SetBackHangarButton(bool isActive)
 		{
 			if (_backHangarButton != null)
 			{
 				_backHangarButton.onClick.RemoveAllListeners();
-				GameObjectUtils.SetActiveFast(_backHangarButton.gameObject, isOffer);
+				GameObjectUtils.SetActiveFast(_backHangarButton.gameObject, isActive);
 				_backHangarButton.onClick.AddListener(OnClose);
 			}
 		}
@@ -485,11 +485,11 @@ namespace Submarines
 			}
 		}
 		
-		private string GetRequirementsText(LockerDef lockerDefs)
+		private string GetRequirementsText(LockerDef lockerDef)
 		{
-			if (lockerDefs != null)
+			if (lockerDef != null)
 			{
-				return _localization.Get("Ships/" + lockerDefs.LockDefId);
+				return _localization.Get("Ships/" + lockerDef.LockDefId);
 			}
 			return _localization.Get("CANCEL");
 		}
