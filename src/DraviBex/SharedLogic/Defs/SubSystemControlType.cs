@@ -3,8 +3,4 @@ namespace DraviBex.SharedLogic.Defs
     public enum SubSystemControlType
     {
     }
-
-    public enum WeaponShootHandleType
-    {
-    }
 }

@@ -1,0 +1,6 @@
+namespace DraviBex.SharedLogic.Defs
+{
+    public enum WeaponShootHandleType
+    {
+    }
+}
