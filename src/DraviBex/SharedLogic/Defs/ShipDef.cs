@@ -27,7 +27,7 @@ namespace DraviBex.SharedLogic.Defs {
             get { return ShipBase.ShipDisplaySizeClass.Frigate; }
         }
 
-        [HeaderAttribute("Plain Types")]
+        [Header("Plain Types")]
         public string Id;
         public string Prefab;
         public int Health;

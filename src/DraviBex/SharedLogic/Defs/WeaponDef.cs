@@ -13,7 +13,7 @@ namespace DraviBex.SharedLogic.Defs {
         /// Every stat is a private field stored by Unity through SerializeField and by Newtonsoft
         /// through JsonProperty, and is exposed only through a read-only property.
         /// </summary>
-        [HeaderAttribute("Plain Types")]
+        [Header("Plain Types")]
         [SerializeField]
         [JsonProperty]
         private string _id;
@@ -96,7 +96,7 @@ namespace DraviBex.SharedLogic.Defs {
         /// Ammo size is held as an ObscuredInt so its value stays encrypted in memory. A plain int
         /// converts to it implicitly on assignment and back on read.
         /// </summary>
-        [HeaderAttribute("Obscured Types")]
+        [Header("Obscured Types")]
         [SerializeField]
         private ObscuredInt _ammoSizeObs;
         public ObscuredInt AmmoSize { get { return _ammoSizeObs; } }
