@@ -81,7 +81,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job5CapturePointsCaptureScaleConflictReleaseAndRecapture()
+        public void CapturePointsCaptureScaleConflictReleaseAndRecapture()
         {
             using (var run = new GameRun())
             {
@@ -162,7 +162,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job5MistakeRemovingAnAbsentIdCountsItsTeamDown()
+        public void RemovingAnAbsentIdCountsItsTeamDown()
         {
             using (var run = new GameRun())
             {
