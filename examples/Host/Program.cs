@@ -15,7 +15,7 @@ using Object = UnityEngine.Object;
 
 public static class Program
 {
-    // The prefabs each scene would hold, the fewest that the jobs need.
+    // The prefabs each scene would hold, the fewest that the start needs.
     private static readonly Dictionary<string, string[]> ScenePrefabs = new Dictionary<string, string[]>
     {
         { "hangar", new[] { "LoadingScreen", "TutorialStarter", "SubmarineNotificationGui", "UiPlayerPanel", "UIMainMenuButtonsAttention", "UIEnergy", "UiChestPanel", "GooglePlayLoginIntegration" } },
