@@ -627,10 +627,9 @@ namespace Submarines
         public static void OnReciveRewardForBattle(string rewardMoney, string rewardPts, string rewardExp, bool isPremium, bool win, string matchId)
         {
             Dictionary<string, string> args = new Dictionary<string, string>();
-            // Despite the variable name, this reads the per-session match counter.
-            var sesNumber = StatisticTrackerLink.GetLabel(KEY_MATCH_NUMBER_PER_SESSION);
+            var matchNumber = StatisticTrackerLink.GetLabel(KEY_MATCH_NUMBER_PER_SESSION);
 
-            args.Add(KEY_MATCH_NUMBER_PER_SESSION, sesNumber._value.ToString());
+            args.Add(KEY_MATCH_NUMBER_PER_SESSION, matchNumber._value.ToString());
             args.Add(KEY_PLAYER_LEVEL, Utilities.GetPlayerLevel().ToString());
             args.Add(KEY_SOFT_GAINED, rewardMoney);
             args.Add(KEY_PTS_GAINED, rewardPts);
@@ -694,10 +693,10 @@ namespace Submarines
             var playerDist = 0;
             if (PlayerController.GlobalPlayer != null)
             {
-                var targer = PlayerController.GlobalPlayer.Ship.Target;
-                if (targer != null)
+                var target = PlayerController.GlobalPlayer.Ship.Target;
+                if (target != null)
                 {
-                    playerDist = (int)Vector3.Distance(PlayerController.GlobalPlayer.transform.position, targer.transform.position);
+                    playerDist = (int)Vector3.Distance(PlayerController.GlobalPlayer.transform.position, target.transform.position);
                 }
             }
             args.Add(KEY_DISTANCE_TO_TARGET, playerDist.ToString());
