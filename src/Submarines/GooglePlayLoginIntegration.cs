@@ -212,14 +212,14 @@ namespace Submarines
         private IEnumerator ShowDataConflictMessagebox()
         {
             while (ContainerHolder.Container.Resolve<ExperienceModule>() == null) yield return null;
-            var tankModule = ContainerHolder.Container.Resolve<ExperienceModule>();
+            var experienceModule = ContainerHolder.Container.Resolve<ExperienceModule>();
 
-            string databaseMessage = Application.platform == RuntimePlatform.Android ? string.Format(_localizationData.Get("googleplay_migrate_progress"), facebookProgressExp, tankModule.Exp)
-            : string.Format(_localizationData.Get("gamecenter_migrate_progress"), facebookProgressExp, tankModule.Exp);
+            string databaseMessage = Application.platform == RuntimePlatform.Android ? string.Format(_localizationData.Get("googleplay_migrate_progress"), facebookProgressExp, experienceModule.Exp)
+            : string.Format(_localizationData.Get("gamecenter_migrate_progress"), facebookProgressExp, experienceModule.Exp);
             
             // When both sides have 0 experience, there is nothing to lose, so the local device is
             // bound without asking.
-            if (facebookProgressExp == 0 && facebookProgressExp == tankModule.Exp)
+            if (facebookProgressExp == 0 && facebookProgressExp == experienceModule.Exp)
             {
                 ReplaceFacebookIdWithCurrentUserFacebookId();
                 yield break;
@@ -251,7 +251,7 @@ namespace Submarines
                     Forced = true
                 }
 
-            }, (response1, collection) => { 
+            }, (response, collection) => { 
             } );
         }
         
