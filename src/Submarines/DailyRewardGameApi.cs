@@ -54,26 +54,26 @@ namespace Submarines
             }
 
             var currentDay = int.Parse(dailyRewardDef.Id);
-            var v = new DailyRewardsVisualData();
+            var visualData = new DailyRewardsVisualData();
             
-            var latestClaimDayDeltaT = _dailyRewards.LastClaimedDay;
+            var lastClaimedDay = _dailyRewards.LastClaimedDay;
             // Days up to the last claimed day count as claimed. Only the day set by SetCurrentDay
             // is available.
-            v.IsClaimed = currentDay <= latestClaimDayDeltaT;
-            v.IsAvailable = currentDay == this.currentDay;
+            visualData.IsClaimed = currentDay <= lastClaimedDay;
+            visualData.IsAvailable = currentDay == this.currentDay;
             // Days past 21 wrap around, for example day 22 shows as 1 and day 25 as 4.
-            v.Day = currentDay > 21 ? ((currentDay - 1) % 21) + 1 : currentDay;
+            visualData.Day = currentDay > 21 ? ((currentDay - 1) % 21) + 1 : currentDay;
 
             var color = default(Color);
             // Keeps the default colour when the hex string doesn't parse.
             if(ColorUnitls.HexToColor(dailyRewardDef.Color, ref color))
             {
-                v.Color = color;
+                visualData.Color = color;
             }
             
-            v.Description = _localizationData.Get(dailyRewardDef.RewardId);
+            visualData.Description = _localizationData.Get(dailyRewardDef.RewardId);
             
-            return v;
+            return visualData;
         }
 
         public void ResetRewards()
