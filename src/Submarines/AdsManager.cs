@@ -51,7 +51,7 @@ namespace Submarines
                 zone = null;
 
             ShowOptions options = new ShowOptions();
-            options.resultCallback = AdCallbackhandler;
+            options.resultCallback = AdCallbackHandler;
             // Only the latest callback is kept. A second ShowAd before the first finishes replaces
             // the first reward action.
             _successCallback = onSuccess;
@@ -78,7 +78,7 @@ namespace Submarines
         /// Only a finished ad grants the reward. A skip or failure is recorded as an unwatched
         /// video.
         /// </summary>
-        private void AdCallbackhandler(ShowResult result)
+        private void AdCallbackHandler(ShowResult result)
         {
             switch (result)
             {
