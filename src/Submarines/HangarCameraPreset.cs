@@ -56,9 +56,9 @@ namespace Submarines
 			slot.position = _slotPosition;
 			slot.rotation = _slotRotation;
 			Camera[] componentsInChildren = camera.gameObject.GetComponentsInChildren<Camera>();
-			foreach (Camera ccamera in componentsInChildren)
+			foreach (Camera childCamera in componentsInChildren)
 			{
-				ccamera.fieldOfView = _fov;
+				childCamera.fieldOfView = _fov;
 			}
 		}
 
