@@ -101,9 +101,9 @@ public partial class SubmarineCustomizationBehaviour : MonoBehaviour
         }
         _shipInstance = _shipConstructor.GetCachedShipInstance(ship.Name);
         // The hangar preview drops the HealthBar component, which it doesn't need.
-        var hp = _shipInstance.GetComponent<HealthBar>();
-        if (hp != null)
-            Destroy(hp);
+        var healthBar = _shipInstance.GetComponent<HealthBar>();
+        if (healthBar != null)
+            Destroy(healthBar);
         _shipInstance.gameObject.SetActive(true);
         _shipInstance.transform.SetParent(transform);
         _shipInstance.transform.localPosition = Vector3.zero;
