@@ -219,15 +219,15 @@ namespace Submarines
             }
         }
 
-        private bool ShowResultsCalled = false;
+        private bool _showResultsCalled = false;
         [PunRPC]
         public void ShowResults()
         {
             // Only the first RPC starts the results sequence.
-            if (!ShowResultsCalled)
+            if (!_showResultsCalled)
             {
                 StartCoroutine(ShowDelayedResults());
-                ShowResultsCalled = true;
+                _showResultsCalled = true;
             }
         }
 
