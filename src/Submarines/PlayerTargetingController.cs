@@ -31,7 +31,7 @@ namespace Submarines
 			Vector3 targetPoint;
 			if (_owner.IsBot())
 			{
-				targetPoint = _owner.transform.position + UnityEngine.Random.onUnitSphere * 500f;
+				targetPoint = _owner.transform.position + UnityEngine.Random.onUnitSphere * DefaultFocalDistance;
 			}
 			else
 			{
@@ -104,7 +104,7 @@ namespace Submarines
 				}
 				else
 				{
-					result = 500f;
+					result = DefaultFocalDistance;
 				}
 			}
 			return result;
@@ -127,7 +127,7 @@ namespace Submarines
 			{
 				return Vector3.Distance(focusTransform.position, camera.transform.position);
 			}
-			return 500f;
+			return DefaultFocalDistance;
 		}
 
 		public Vector2 AimingDirectionToViewportPoint()
