@@ -168,11 +168,11 @@ namespace Submarines
 			if (statusType == StatusType.Fire && Time.time - _lastFireUpdate >= 1f)
 			{
 				int shipHealth = _playerController.Ship.Fireable.Health.GetDecrypted();
-				StatusDamage statusDamage = new StatusDamage((float)shipHealth * _statusValues[(byte)statusType], _statusSourcePlayerController, StatusType.Fire, (!(_statusSourcePlayerController.photonView != null)) ? 0 : _statusSourcePlayerController.photonView.viewID);
+				StatusDamage statusDamage = new StatusDamage(shipHealth * _statusValues[(byte)statusType], _statusSourcePlayerController, StatusType.Fire, (!(_statusSourcePlayerController.photonView != null)) ? 0 : _statusSourcePlayerController.photonView.viewID);
 				_playerController.Ship.Fireable.DamageLocally(statusDamage);
 				if ((bool)_playerController.photonView && _playerController.photonView.isMine && (_playerController.IsBot() || _playerController.DisconnectedPlayer) && !_playerController.IsDead())
 				{
-					_playerController.AddHashtableScore(CustomProperties.TOTAL_DAMAGE_TAKEN, (float)shipHealth * _statusValues[(byte)statusType]);
+					_playerController.AddHashtableScore(CustomProperties.TOTAL_DAMAGE_TAKEN, shipHealth * _statusValues[(byte)statusType]);
 				}
 				_lastFireUpdate = Time.time;
 			}
@@ -214,12 +214,12 @@ namespace Submarines
 					bool isStillActive = true;
 					_statusDurations[i] -= Time.deltaTime;
 					_statusLifetime[i] += Time.deltaTime;
-					OnStatusUpdate((StatusType)(byte)i);
+					OnStatusUpdate((StatusType)i);
 					if (_statusDurations[i] <= 0f)
 					{
 						_statusLifetime[i] = 0f;
 						_statusDurations[i] = 0f;
-						OnStatusEnd((StatusType)(byte)i);
+						OnStatusEnd((StatusType)i);
 						isStillActive = false;
 					}
 					if (!hasStatus && isStillActive)
@@ -273,11 +273,11 @@ namespace Submarines
 		{
 			if (oldValue <= 0f && newValue > 0f)
 			{
-				SetHealthBarStatusActive((StatusType)(byte)statusIndex, true);
+				SetHealthBarStatusActive((StatusType)statusIndex, true);
 			}
 			else if (oldValue > 0f && newValue <= 0f)
 			{
-				SetHealthBarStatusActive((StatusType)(byte)statusIndex, false);
+				SetHealthBarStatusActive((StatusType)statusIndex, false);
 			}
 		}
 
