@@ -235,13 +235,11 @@ namespace Submarines
 		{
 			if (stream.isWriting)
 			{
-				float[] statusDurations = _statusDurations;
-				foreach (float statusDuration in statusDurations)
+				foreach (float statusDuration in _statusDurations)
 				{
 					stream.SendNext(statusDuration);
 				}
-                statusDurations = _statusLifetime;
-				foreach (float statusLifetime in statusDurations)
+				foreach (float statusLifetime in _statusLifetime)
 				{
 					stream.SendNext(statusLifetime);
 				}
