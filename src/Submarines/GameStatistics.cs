@@ -582,10 +582,10 @@ namespace Submarines
                 // The victim is found by matching ShipID against the ids of the ships in the
                 // player list. If no ship matches, the distance stays 0, and it is cut down to
                 // whole units.
-                var kill = PlayerController.PlayerList.FirstOrDefault(x => x.Ship != null && x.Ship.ShipID == killedShipId);
-                if (kill != null)
+                var victim = PlayerController.PlayerList.FirstOrDefault(x => x.Ship != null && x.Ship.ShipID == killedShipId);
+                if (victim != null)
                 {
-                    distance = (int)Vector3.Distance(PlayerController.GlobalPlayer.transform.position, kill.transform.position);
+                    distance = (int)Vector3.Distance(PlayerController.GlobalPlayer.transform.position, victim.transform.position);
                 }
             }
 
@@ -976,8 +976,8 @@ namespace Submarines
             // Among Eastern submarines this picks the first one with the highest upgrade level,
             // not the highest tier. When none are owned the id is an empty string. The maximum is
             // worked out again for every item checked.
-            var maxTierEast = eastSubmarines.FirstOrDefault(a => SubmarineModuleLink.SubmarineLevel(a) == eastSubmarines.Max(x => SubmarineModuleLink.SubmarineLevel(x)));
-            args.Add(KEY_MAX_BOAT_EAST_ID, maxTierEast != null ? maxTierEast.ItemId : string.Empty);
+            var maxLevelEast = eastSubmarines.FirstOrDefault(a => SubmarineModuleLink.SubmarineLevel(a) == eastSubmarines.Max(x => SubmarineModuleLink.SubmarineLevel(x)));
+            args.Add(KEY_MAX_BOAT_EAST_ID, maxLevelEast != null ? maxLevelEast.ItemId : string.Empty);
 
             OnEvent(ON_SHIP_PURCHASE, args);
             Log(ON_SHIP_PURCHASE, args);
