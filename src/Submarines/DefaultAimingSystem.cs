@@ -73,9 +73,9 @@ namespace Submarines
 
                 _aimingTimer += timerWeight * Time.deltaTime * AimingSpeedScale * _ship.Stats.AimingSpeedScale;
 
-                var targetingHud = _shipHud.GetDefaultAimingHud();
-                targetingHud.SetAimingCircleMinMaxRadius(weapon.MinAimingRadius, weapon.MaxAimingRadius);
-                targetingHud.SetActive(true);
+                var aimingHud = _shipHud.GetDefaultAimingHud();
+                aimingHud.SetAimingCircleMinMaxRadius(weapon.MinAimingRadius, weapon.MaxAimingRadius);
+                aimingHud.SetActive(true);
 
                 var cameraControl = CameraControl.Instance.GetComponent<CameraTargetingControl>();
                 // Turning and aim error cost per second, like the growth; the camera's turn over the
@@ -88,7 +88,7 @@ namespace Submarines
 
                 // The clamp comes after the penalty, so the timer never goes below 0 or above 1.
                 _aimingTimer = Mathf.Clamp01(_aimingTimer);
-                targetingHud.SetAimingDuration(_aimingTimer);
+                aimingHud.SetAimingDuration(_aimingTimer);
 
                 if (cameraControl.IsTrackingTarget)
                 {
