@@ -112,8 +112,7 @@ namespace Submarines
 
 		public float CalculateFocalDistance(CameraControl cameraControl)
 		{
-			float result = Vector3.Distance(cameraControl.GetUnjitteredPosition(), _targetPoint);
-			return result;
+			return Vector3.Distance(cameraControl.GetUnjitteredPosition(), _targetPoint);
 		}
 
 		public float CalculateDistanceToTarget(Camera camera)
