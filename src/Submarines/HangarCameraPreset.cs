@@ -55,8 +55,7 @@ namespace Submarines
 			camera.fieldOfView = _fov;
 			slot.position = _slotPosition;
 			slot.rotation = _slotRotation;
-			Camera[] componentsInChildren = camera.gameObject.GetComponentsInChildren<Camera>();
-			foreach (Camera childCamera in componentsInChildren)
+			foreach (Camera childCamera in camera.gameObject.GetComponentsInChildren<Camera>())
 			{
 				childCamera.fieldOfView = _fov;
 			}
