@@ -876,9 +876,9 @@ namespace Submarines
             Dictionary<string, string> args = new Dictionary<string, string>();
             args.Add(KEY_ID, productId);
             args.Add(KEY_CONTENT_TYPE, contentType);
-            var parent = GuiLink.TopScreen;
+            var topScreen = GuiLink.TopScreen;
             // SOURCE_ID is the name of the top screen, or an empty string when no screen is open.
-            args.Add(KEY_SOURCE_ID, parent != null ? parent.name : "");
+            args.Add(KEY_SOURCE_ID, topScreen != null ? topScreen.name : "");
 
             args.Add(KEY_PRICE, price);
             args.Add(KEY_CURRENCY, currency);
@@ -894,8 +894,8 @@ namespace Submarines
             Dictionary<string, string> args = new Dictionary<string, string>();
             args.Add(KEY_ID, productId);
             args.Add(KEY_CONTENT_TYPE, contentType);
-            var parent = GuiLink.TopScreen;
-            args.Add(KEY_SOURCE_ID, parent != null ? parent.name : "");
+            var topScreen = GuiLink.TopScreen;
+            args.Add(KEY_SOURCE_ID, topScreen != null ? topScreen.name : "");
             var sesNumber = StatisticTrackerLink.GetLabel(KEY_SESSION_NUMBER);
             args.Add(KEY_SESSION_NUMBER, sesNumber._value.ToString());
 
@@ -934,8 +934,8 @@ namespace Submarines
         public static void OnVideoWatch(bool finished)
         {
             Dictionary<string, string> args = new Dictionary<string, string>();
-            var parent = GuiLink.TopScreen;
-            args.Add(KEY_SOURCE_ID, parent != null ? parent.name : "");
+            var topScreen = GuiLink.TopScreen;
+            args.Add(KEY_SOURCE_ID, topScreen != null ? topScreen.name : "");
             args.Add(KEY_VIDEO_FINISHED, finished ? "Yes" : "No");
             args.Add(EXPERIMENT_GROUP, AbTesting.IsInExperimentGroup() ? "ExperimentGroupB" : "ExperimentGroupA");
             OnEvent(ON_VIDEO_WATCH, args);
