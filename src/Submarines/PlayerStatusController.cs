@@ -117,11 +117,11 @@ namespace Submarines
 
 		private void SetStatusActive(StatusType statusType, float duration, float statusValue)
 		{
-			float statusDuration = _statusDurations[(byte)statusType];
+			float previousDuration = _statusDurations[(byte)statusType];
 			_statusDurations[(byte)statusType] = duration;
 			_statusLifetime[(byte)statusType] = 0f;
 			_statusValues[(byte)statusType] = statusValue;
-			if (statusDuration <= 0f)
+			if (previousDuration <= 0f)
 			{
 				OnStatusStart(statusType);
 			}
