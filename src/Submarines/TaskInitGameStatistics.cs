@@ -9,7 +9,7 @@ namespace Submarines
     public partial class TaskInitGameStatistics : Task
     {
         [Dependency]
-        private GameAnalyticsIntegration _gameAnalitycsIntegration;
+        private GameAnalyticsIntegration _gameAnalyticsIntegration;
         [Dependency]
         private FlurryIntegration _flurryIntegration;
 
@@ -19,7 +19,7 @@ namespace Submarines
         public override void Run()
         {
             ContainerHolder.Container.BuildUp(this);
-            _gameAnalitycsIntegration.Initialize();
+            _gameAnalyticsIntegration.Initialize();
             _flurryIntegration.Initialize();
 
             // The first-launch event is sent once; the flag is written only after it fires, so
