@@ -582,10 +582,10 @@ namespace Submarines
                 // The victim is found by matching ShipID against the ids of the ships in the
                 // player list. If no ship matches, the distance stays 0, and it is cut down to
                 // whole units.
-                var kill = PlayerController.PlayerList.FirstOrDefault(x => x.Ship != null && x.Ship.ShipID == killedShipId);
-                if (kill != null)
+                var victim = PlayerController.PlayerList.FirstOrDefault(x => x.Ship != null && x.Ship.ShipID == killedShipId);
+                if (victim != null)
                 {
-                    distance = (int)Vector3.Distance(PlayerController.GlobalPlayer.transform.position, kill.transform.position);
+                    distance = (int)Vector3.Distance(PlayerController.GlobalPlayer.transform.position, victim.transform.position);
                 }
             }
 
@@ -627,10 +627,9 @@ namespace Submarines
         public static void OnReciveRewardForBattle(string rewardMoney, string rewardPts, string rewardExp, bool isPremium, bool win, string matchId)
         {
             Dictionary<string, string> args = new Dictionary<string, string>();
-            // Despite the variable name, this reads the per-session match counter.
-            var sesNumber = StatisticTrackerLink.GetLabel(KEY_MATCH_NUMBER_PER_SESSION);
+            var matchNumber = StatisticTrackerLink.GetLabel(KEY_MATCH_NUMBER_PER_SESSION);
 
-            args.Add(KEY_MATCH_NUMBER_PER_SESSION, sesNumber._value.ToString());
+            args.Add(KEY_MATCH_NUMBER_PER_SESSION, matchNumber._value.ToString());
             args.Add(KEY_PLAYER_LEVEL, Utilities.GetPlayerLevel().ToString());
             args.Add(KEY_SOFT_GAINED, rewardMoney);
             args.Add(KEY_PTS_GAINED, rewardPts);
@@ -694,10 +693,10 @@ namespace Submarines
             var playerDist = 0;
             if (PlayerController.GlobalPlayer != null)
             {
-                var targer = PlayerController.GlobalPlayer.Ship.Target;
-                if (targer != null)
+                var target = PlayerController.GlobalPlayer.Ship.Target;
+                if (target != null)
                 {
-                    playerDist = (int)Vector3.Distance(PlayerController.GlobalPlayer.transform.position, targer.transform.position);
+                    playerDist = (int)Vector3.Distance(PlayerController.GlobalPlayer.transform.position, target.transform.position);
                 }
             }
             args.Add(KEY_DISTANCE_TO_TARGET, playerDist.ToString());
@@ -877,9 +876,9 @@ namespace Submarines
             Dictionary<string, string> args = new Dictionary<string, string>();
             args.Add(KEY_ID, productId);
             args.Add(KEY_CONTENT_TYPE, contentType);
-            var parent = GuiLink.TopScreen;
+            var topScreen = GuiLink.TopScreen;
             // SOURCE_ID is the name of the top screen, or an empty string when no screen is open.
-            args.Add(KEY_SOURCE_ID, parent != null ? parent.name : "");
+            args.Add(KEY_SOURCE_ID, topScreen != null ? topScreen.name : "");
 
             args.Add(KEY_PRICE, price);
             args.Add(KEY_CURRENCY, currency);
@@ -895,8 +894,8 @@ namespace Submarines
             Dictionary<string, string> args = new Dictionary<string, string>();
             args.Add(KEY_ID, productId);
             args.Add(KEY_CONTENT_TYPE, contentType);
-            var parent = GuiLink.TopScreen;
-            args.Add(KEY_SOURCE_ID, parent != null ? parent.name : "");
+            var topScreen = GuiLink.TopScreen;
+            args.Add(KEY_SOURCE_ID, topScreen != null ? topScreen.name : "");
             var sesNumber = StatisticTrackerLink.GetLabel(KEY_SESSION_NUMBER);
             args.Add(KEY_SESSION_NUMBER, sesNumber._value.ToString());
 
@@ -935,8 +934,8 @@ namespace Submarines
         public static void OnVideoWatch(bool finished)
         {
             Dictionary<string, string> args = new Dictionary<string, string>();
-            var parent = GuiLink.TopScreen;
-            args.Add(KEY_SOURCE_ID, parent != null ? parent.name : "");
+            var topScreen = GuiLink.TopScreen;
+            args.Add(KEY_SOURCE_ID, topScreen != null ? topScreen.name : "");
             args.Add(KEY_VIDEO_FINISHED, finished ? "Yes" : "No");
             args.Add(EXPERIMENT_GROUP, AbTesting.IsInExperimentGroup() ? "ExperimentGroupB" : "ExperimentGroupA");
             OnEvent(ON_VIDEO_WATCH, args);
@@ -977,8 +976,8 @@ namespace Submarines
             // Among Eastern submarines this picks the first one with the highest upgrade level,
             // not the highest tier. When none are owned the id is an empty string. The maximum is
             // worked out again for every item checked.
-            var maxTierEast = eastSubmarines.FirstOrDefault(a => SubmarineModuleLink.SubmarineLevel(a) == eastSubmarines.Max(x => SubmarineModuleLink.SubmarineLevel(x)));
-            args.Add(KEY_MAX_BOAT_EAST_ID, maxTierEast != null ? maxTierEast.ItemId : string.Empty);
+            var maxLevelEast = eastSubmarines.FirstOrDefault(a => SubmarineModuleLink.SubmarineLevel(a) == eastSubmarines.Max(x => SubmarineModuleLink.SubmarineLevel(x)));
+            args.Add(KEY_MAX_BOAT_EAST_ID, maxLevelEast != null ? maxLevelEast.ItemId : string.Empty);
 
             OnEvent(ON_SHIP_PURCHASE, args);
             Log(ON_SHIP_PURCHASE, args);

@@ -55,10 +55,9 @@ namespace Submarines
 			camera.fieldOfView = _fov;
 			slot.position = _slotPosition;
 			slot.rotation = _slotRotation;
-			Camera[] componentsInChildren = camera.gameObject.GetComponentsInChildren<Camera>();
-			foreach (Camera ccamera in componentsInChildren)
+			foreach (Camera childCamera in camera.gameObject.GetComponentsInChildren<Camera>())
 			{
-				ccamera.fieldOfView = _fov;
+				childCamera.fieldOfView = _fov;
 			}
 		}
 
