@@ -168,7 +168,7 @@ namespace Submarines
 			if (statusType == StatusType.Fire && Time.time - _lastFireUpdate >= 1f)
 			{
 				int shipHealth = _playerController.Ship.Fireable.Health.GetDecrypted();
-				StatusDamage statusDamage = new StatusDamage(shipHealth * _statusValues[(byte)statusType], _statusSourcePlayerController, StatusType.Fire, (!(_statusSourcePlayerController.photonView != null)) ? 0 : _statusSourcePlayerController.photonView.viewID);
+				StatusDamage statusDamage = new StatusDamage(shipHealth * _statusValues[(byte)statusType], _statusSourcePlayerController, StatusType.Fire, (_statusSourcePlayerController.photonView == null) ? 0 : _statusSourcePlayerController.photonView.viewID);
 				_playerController.Ship.Fireable.DamageLocally(statusDamage);
 				if ((bool)_playerController.photonView && _playerController.photonView.isMine && (_playerController.IsBot() || _playerController.DisconnectedPlayer) && !_playerController.IsDead())
 				{

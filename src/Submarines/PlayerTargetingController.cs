@@ -72,9 +72,9 @@ namespace Submarines
 		{
 			Camera main = Utilities.GetCamera();
 			CameraControl shipCamera = Utilities.GetCameraControl();
-			if (!(main == null))
+			if (main != null)
 			{
-				if (!(shipCamera == null))
+				if (shipCamera != null)
 				{
 					_targetDirection = shipCamera.GetUnjitteredForward().normalized;
 					_targetPoint = shipCamera.GetUnjitteredPosition() + _targetDirection * CalculateDistanceToTarget(shipCamera);
