@@ -96,7 +96,7 @@ namespace Submarines
 		public void SetFilter(string filter)
 		{
 			List<UiSubmarineItem> items = _activeItems.Values.ToList();
-			List<UiSubmarineItem> shown = ((filter == "west") ? items.FindAll((UiSubmarineItem a) => a.Def.Faction == SubmarineFaction.West) : ((!(filter == "east")) ? ((!(filter == "heavy")) ? ((!(filter == "light")) ? items : items.FindAll((UiSubmarineItem a) => a.Def.BoatType == SubmarineType.Light)) : items.FindAll((UiSubmarineItem a) => a.Def.BoatType == SubmarineType.Heavy)) : items.FindAll((UiSubmarineItem a) => a.Def.Faction == SubmarineFaction.East)));
+			List<UiSubmarineItem> shown = ((filter == "west") ? items.FindAll((UiSubmarineItem a) => a.Def.Faction == SubmarineFaction.West) : ((filter != "east") ? ((filter != "heavy") ? ((filter != "light") ? items : items.FindAll((UiSubmarineItem a) => a.Def.BoatType == SubmarineType.Light)) : items.FindAll((UiSubmarineItem a) => a.Def.BoatType == SubmarineType.Heavy)) : items.FindAll((UiSubmarineItem a) => a.Def.Faction == SubmarineFaction.East)));
 			// Everything is hidden first, so items outside the filter stay hidden after the pass
 			// below.
 			foreach (KeyValuePair<string, UiSubmarineItem> activeItem in _activeItems)
